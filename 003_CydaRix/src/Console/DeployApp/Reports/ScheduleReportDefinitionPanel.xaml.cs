@@ -1,0 +1,21 @@
+using QuabeNix.ZALVOTODeploy.Deploy.Schedules;
+using QuabeNix.Reports;
+using System.Windows;
+
+namespace QuabeNix.ZALVOTODeploy.Reports
+{
+    [ReportSourcePanel(typeof(ScheduleDetailReportDefinitionViewModel))]
+    public partial class ScheduleReportDefinitionPanel
+    {
+        public ScheduleReportDefinitionPanel()
+        {
+            InitializeComponent();
+        }
+
+        private void DetailReportWindow_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            NameBox.Focus();
+            NameBox.SelectAll();
+        }
+    }
+}

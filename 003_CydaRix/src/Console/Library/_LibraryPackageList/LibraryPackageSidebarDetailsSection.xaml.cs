@@ -1,0 +1,93 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Input;
+using QuabeNix.Application;
+using QuabeNix.Controls;
+using QuabeNix.QA;
+
+namespace QuabeNix.ZALVOTODeploy.Library;
+
+public partial class LibraryPackageSidebarDetailsSection
+{
+    #region Construction
+
+    public LibraryPackageSidebarDetailsSection()
+    {
+        DataContextChanged += OnDataContextChanged;
+        InitializeComponent();
+    }
+
+    #endregion
+
+    #region Event Handlers
+
+    private void GoToPageCommand_Executed(object? sender, ExecutedRoutedEventArgs e)
+    {
+        if (e.OriginalSource is Hyperlink {NavigateUri: { } x})
+        {
+            try
+            {
+                Documentation.OpenUrl(x.ToString());
+            }
+            catch (Exception ex)
+            {
+                Prompt.Warning(ex);
+            }
+        }
+        else
+        {
+            NavigationCommands.GoToPage.Execute(e.Parameter, Parent as IInputElement);
+        }
+    }
+
+    private void LatestVersion_OnPropertyChanged(object? sender, PropertyChangedEventArgs e)
+    {
+        if (e.HasProperty(LibraryPackageVersionViewModel.DescriptionProperty))
+        {
+            descriptionBox.Text = LibraryPackage?.LatestVersion.Description;
+        }
+    }
+
+    private void LibraryPackage_OnPropertyChanged(object? sender, PropertyChangedEventArgs e)
+    {
+        if (e.HasProperty(LibraryPackageViewModel.LatestVersionProperty))
+        {
+            ViewModelThreads.Invoke(() =>
+            {
+                LibraryPackage?.LatestVersion.PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
+            });
+        }
+    }
+
+    private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+    {
+        if (e.OldValue is LibraryPackageViewModel oldPackage)
+        {
+            oldPackage.LatestVersion.PropertyChanged.Unsubscribe(LatestVersion_OnPropertyChanged);
+            oldPackage.PropertyChanged.Unsubscribe(LibraryPackage_OnPropertyChanged);
+        }
+
+        if (e.NewValue is LibraryPackageViewModel newPackage)
+        {
+            newPackage.PropertyChanged.Subscribe(LibraryPackage_OnPropertyChanged);
+            newPackage.LatestVersion.PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
+
+            descriptionBox.Text = newPackage.LatestVersion.Description;
+        }
+        else
+        {
+            descriptionBox.Text = "";
+        }
+    }
+
+    #endregion
+
+    #region Properties
+
+    [CanBeNull]
+    public LibraryPackageViewModel LibraryPackage => DataContext as LibraryPackageViewModel;
+
+    #endregion
+}

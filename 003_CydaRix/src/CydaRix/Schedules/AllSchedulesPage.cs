@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using QuabeNix.Authentication;
+using QuabeNix.Containers;
+using QuabeNix.Controls;
+using QuabeNix.General;
+using QuabeNix.Output;
+using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.ViewModel;
+
+namespace QuabeNix.ZALVOTODeploy.Schedules
+{
+
+  [PageControl(typeof(AllSchedulesViewModel))]
+  internal sealed partial class AllSchedulesPage : AAUserControl, IReportSourceProvider
+  {
+
+    [NotNull]
+    private static readonly NotifyPublisher<IEnumerable<ScheduleViewModel>> _selectSchedules = new NotifyPublisher<IEnumerable<ScheduleViewModel>>();
+
+    public AllSchedulesPage()
+    {
+      InitializeComponent();
+      SelectSchedules.Subscribe(SelectSchedulesPublished);
+    }
+
+    public static AllSchedulesPage CurrentMainWindowPage => App.MainWindow.CurrentPage as AllSchedulesPage;
+    public SelectedSchedulesCollection SelectedSchedules => List.SelectedSchedules;
+    [NotNull] public static INotifySubscriber<IEnumerable<ScheduleViewModel>> SelectSchedules => _selectSchedules;
+
+    bool IPrintSourceProviderBase.CanPrint => false;
+    IEnumerable<IPrintSource> IPrintSourceProviderBase.PrintSources => PrintableControl.EmptyPrintSources;
+
+    void IPrintSourceProviderBase.InvalidatePrintSource() {
+      ( (IPrintSourceProviderBase) List )?.InvalidatePrintSource();
+    }
+
+
+    IEnumerable<IReportSourceProvider> IReportSourceProvider.ChildProviders => new[] { List };
+
+
+    public void GotoSchedule(ScheduleViewModel schedule) {
+      List.List.SelectedSchedule = schedule;
+    }
+
+    [ViewModelEventInitializer]
+    private static void ViewModelEventInitializer() {
+      ScheduleViewModel.CommandHandlers.OnDuplicateSchedulesFinished.Published += OnDuplicateSchedulesFinished_Published;
+      ScheduleViewModel.CommandHandlers.OnCreateScheduleFinished.Published += OnCreateScheduleFinished_Published;
+      AllSchedulesViewModel.OnSelectSchedules.Published += OnSelectSchedulesOnPublished;
+    }
+
+    private static void OnCreateScheduleFinished_Published(ScheduleViewModel schedule) {
+      CurrentMainWindowPage?.List.List.GotoSchedules(new[] { schedule });
+    }
+
+    private static void OnDuplicateSchedulesFinished_Published(IEnumerable<ScheduleViewModel> schedules) {
+      CurrentMainWindowPage?.List.List.GotoSchedules(schedules.ToArray());
+    }
+
+    private static void OnSelectSchedulesOnPublished(IEnumerable<ScheduleViewModel> scheduleViewModels) {
+      App.MainWindow.GotoNode(AllSchedulesViewModel.Current.Node);
+      _selectSchedules.Publish(scheduleViewModels);
+    }
+
+    private void SelectSchedulesPublished(IEnumerable<ScheduleViewModel> obj) {
+      List.List.GotoSchedules(obj.ToArray());
+    }
+
+    private void DeployOnce_CanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e) {
+      e.Handled = true;
+      e.CanExecute = false;
+
+      if (License.ProductLicenseViewModel.Current.IsNotEnterpriseMode) {
+        return;
+      }
+
+      var schedule = SelectedSchedules.First;
+      var packages = schedule?.Packages;
+
+      if (schedule != null && packages.IsNotEmpty()) {
+
+        if (packages.All(pkg => pkg.CanDeploy)) {
+          e.CanExecute = true;
+        }
+      }
+    }
+
+    private void DeployOnce_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
+      try {
+        Prompt.ShowWaitPointer();
+        e.Handled = true;
+
+        var schedule = SelectedSchedules.FirstOrDefault();
+
+        // force the 'fresh' version of the packages
+        var packages = schedule?.Packages
+          .Select(pkg => new PackageViewModel(pkg.Model.OpenPackage()))
+          .AsList();
+
+        if (schedule != null && packages.IsNotEmpty()) {
+
+          if (schedule.Packages.All(pkg => pkg.CanDeploy)) {
+
+            DeploymentWindow.Open(packages.Select(item => item != null
+                ? new DeploymentViewModel(item, null, null)
+                : null)
+              .Where(item => item != null)
+              .ToList());
+          }
+        }
+      }
+      catch (Exception ex) {
+        Prompt.Warning(ex);
+      }
+    }
+  }
+}

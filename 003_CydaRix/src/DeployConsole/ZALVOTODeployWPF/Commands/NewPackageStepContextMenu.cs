@@ -1,0 +1,12 @@
+using QuabeNix.Bars;
+
+namespace QuabeNix.ZALVOTODeploy.Commands
+{
+	internal sealed class NewPackageStepContextMenu : AAContextMenu
+	{
+		public NewPackageStepContextMenu()
+		{
+			ItemsSource = NewPackageStepMenu.GetMenuItems(this);
+		}
+	}
+}

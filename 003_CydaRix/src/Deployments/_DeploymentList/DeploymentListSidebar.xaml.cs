@@ -1,0 +1,10 @@
+namespace QuabeNix.ZALVOTODeploy.Deployments
+{
+    public partial class DeploymentListSidebar
+    {
+        public DeploymentListSidebar()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+#region Using Directives
+
+using QuabeNix.Controls;
+using QuabeNix.Performance;
+using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
+using QuabeNix.ZALVOTODeploy.Preferences;
+using QuabeNix.Preferences;
+using QuabeNix.Bars;
+
+#endregion
+
+namespace QuabeNix.ZALVOTODeploy.Performance
+{
+    internal sealed class DeployPerformanceNavigationService : PerformanceNavigationService
+    {
+        #region Constructors
+
+        public DeployPerformanceNavigationService()
+        {
+            Register(PerformancePreferenceLocation.Performance, () => PreferencesWindow.Open<PerformanceSettingsViewModel>());
+            Register(PerformancePreferenceLocation.PackageDisk, () => PreferencesWindow.Open<DeploymentSettingsViewModel>());
+            Register(PerformancePreferenceLocation.PackageCommit, () => PreferencesWindow.Open<DeploymentSettingsViewModel>());
+            Register(PerformancePreferenceLocation.TargetList, () => PreferencesWindow.Open<DeploymentSettingsViewModel>());
+            Register(PerformancePreferenceLocation.CentralServer, CentralServer.CentralServerPreferencesWindow.Open);
+            Register(PerformancePreferenceLocation.BackgroundService, Services.BackgroundServiceWindow.Open);
+            Register(PerformancePreferenceLocation.MyDeployments, GoToAllDeployments);
+        }
+
+        #endregion
+
+        #region Methods
+
+        protected override void HandOff(PerformancePreferenceLocation location) => ZALVOTOInventoryIntegration.GoToPerformanceLocation(location);
+
+        private static void GoToAllDeployments()
+        {
+            App.MainWindow.FullyActivate();
+            App.MainWindow.GotoNode(AllDeploymentsViewModel.Current.Node);
+        }
+
+        #endregion
+    }
+}

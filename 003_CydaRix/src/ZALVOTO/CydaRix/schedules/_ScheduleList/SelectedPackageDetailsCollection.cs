@@ -1,0 +1,4 @@
+using QuabeNix.DevEx;
+namespace QuabeNix.ZALVOTODeploy.Schedules {
+    public class SelectedPackageDetailsCollection : TableGridSelectedObjects<SchedulePackageViewModel> {}
+}

@@ -1,0 +1,4 @@
+using QuabeNix.DevEx;
+namespace QuabeNix.ZALVOTODeploy.Schedules {
+    public class SelectedScheduleComputersCollection : TableGridSelectedObjects<ScheduleComputerViewModel> {}
+}

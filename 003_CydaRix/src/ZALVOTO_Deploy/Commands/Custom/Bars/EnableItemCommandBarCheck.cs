@@ -1,0 +1,11 @@
+using QuabeNix.Bars;
+
+namespace QuabeNix.ZALVOTODeploy.Commands
+{
+    internal sealed class EnableItemCommandBarCheck : CommandCheckMenuBarItem
+    {
+        public EnableItemCommandBarCheck() : base(ConsoleCommands.EnableItem, "_Enabled")
+        {
+        }
+    }
+}
