@@ -1,0 +1,23 @@
+namespace QuabeNix
+{
+    using System;
+
+    public static class Assert
+    {
+        /// <summary>
+        /// Returns the value, or throws when it is null.
+        /// </summary>
+        [NotNull]
+        [ContractAnnotation("value:null => halt")]
+        public static T NotNull<T>([CanBeNull] T value)
+            where T : class
+        {
+            if (value == null)
+            {
+                throw new ArgumentNullException(nameof(value), "Value of type " + typeof(T).Name + " is null");
+            }
+
+            return value;
+        }
+    }
+}

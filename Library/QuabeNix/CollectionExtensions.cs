@@ -1,0 +1,42 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    public static class CollectionExtensions
+    {
+        public static bool IsEmpty<T>([CanBeNull] this IEnumerable<T> items)
+        {
+            return items == null || !items.Any();
+        }
+
+        public static bool IsNotEmpty<T>([CanBeNull] this IEnumerable<T> items)
+        {
+            return !items.IsEmpty();
+        }
+
+        public static void ForEach<T>([NotNull] this IEnumerable<T> items, [NotNull] Action<T> action)
+        {
+            foreach (var item in items)
+            {
+                action(item);
+            }
+        }
+
+        public static void RemoveWhere<T>([NotNull] this ICollection<T> items, [NotNull] Func<T, bool> predicate)
+        {
+            foreach (var item in items.Where(predicate).ToList())
+            {
+                items.Remove(item);
+            }
+        }
+
+        public static void ResetWith<T>([NotNull] this ICollection<T> items, [NotNull] IEnumerable<T> values)
+        {
+            var list = values.ToList();
+            items.Clear();
+            list.ForEach(items.Add);
+        }
+    }
+}

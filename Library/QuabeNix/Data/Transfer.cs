@@ -1,0 +1,82 @@
+namespace QuabeNix.Data
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Xml.Linq;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
+
+    /// <summary>
+    /// Data on its way out of the program (or in), independent of the format it is written in.
+    /// </summary>
+    public abstract class Transfer
+    {
+        [NotNull]
+        internal abstract XElement ToXml();
+
+        [NotNull]
+        internal abstract JToken ToJson();
+    }
+
+    /// <summary>
+    /// A named set of text values, in the order they were added.
+    /// </summary>
+    public sealed class TransferMap : Transfer
+    {
+        private readonly List<KeyValuePair<string, string>> _values = new List<KeyValuePair<string, string>>();
+
+        public TransferMap([NotNull] string name)
+        {
+            Name = name;
+        }
+
+        [NotNull]
+        public string Name { get; }
+
+        public void Add([NotNull] string key, [CanBeNull] string value, bool skipIfEmpty)
+        {
+            if (!(skipIfEmpty && value.IsEmpty()))
+            {
+                _values.Add(new KeyValuePair<string, string>(key, value));
+            }
+        }
+
+        internal override XElement ToXml()
+        {
+            return new XElement(Name, _values.Select(pair => new XElement(pair.Key, pair.Value)));
+        }
+
+        internal override JToken ToJson()
+        {
+            return new JObject(_values.Select(pair => new JProperty(pair.Key, pair.Value)));
+        }
+    }
+
+    public abstract class TransferFormat
+    {
+        [NotNull]
+        public static readonly TransferFormat Xml = new XmlTransferFormat();
+
+        [NotNull]
+        public static readonly TransferFormat Json = new JsonTransferFormat();
+
+        [NotNull]
+        public abstract string ToString([NotNull] Transfer transfer);
+
+        private sealed class XmlTransferFormat : TransferFormat
+        {
+            public override string ToString(Transfer transfer)
+            {
+                return transfer.ToXml().ToString();
+            }
+        }
+
+        private sealed class JsonTransferFormat : TransferFormat
+        {
+            public override string ToString(Transfer transfer)
+            {
+                return transfer.ToJson().ToString(Formatting.Indented);
+            }
+        }
+    }
+}

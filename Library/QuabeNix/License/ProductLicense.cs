@@ -1,0 +1,87 @@
+namespace QuabeNix.License
+{
+    using System;
+    using System.Security.Cryptography;
+    using System.Text;
+    using QuabeNix.Data;
+
+    public enum LicenseMode
+    {
+        None,
+        Free,
+        Pro,
+    }
+
+    /// <summary>
+    /// The product's licence, read from the database's "License" setting. A licence is the licensed mode's
+    /// name and its signature, both base64 and joined by a dot; only QuabeNix's licence server holds the key
+    /// that signs it. Without a valid licence the product runs in free mode.
+    /// </summary>
+    public sealed class ProductLicense
+    {
+        private const string PublicKey = "<RSAKeyValue><Modulus>xcJ0NLKTct4yT/I9NNKLRjSa8HNKilsojrfl/8dPSMsLCnS2FwLhmdA1Wa5d8+zGoYfsAFVv7lES0m+z5yc1kRd3cOPnhTwqhoxUZlzsI3m5MfC9DsiOTVk27ZtUCFYQD/zo3MWOUfuOxTg9Uh+4zQHFTrZ+Yarq2Z1UW1CF7jUUFUtaiJMcObAPUMPMp7flaRblmRUh31bRn7sibd0R7qomUGcnjifJ6RhMquB7MlSanLd6QVZ/OdQKPySzKIa6JpuUf9wBzfoduLcLvar8/VAMXACAegXQadkGr6wqbmHHbhVOlLpr05DsJ/N0g+BK2hXADO0xcmbIVc7Uzs22BQ==</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+
+        private static readonly ProductLicense _current = new ProductLicense();
+
+        [NotNull]
+        public static ProductLicense Current
+        {
+            get { return _current; }
+        }
+
+        /// <summary>
+        /// Published when the stored licence changes.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher LicenseChanged { get; } = new NotifyPublisher();
+
+        public LicenseMode Mode
+        {
+            get { return Verify(DatabaseManager.Current == null ? null : DatabaseManager.ReadSetting("License", null)); }
+        }
+
+        public bool IsFreeMode
+        {
+            get { return Mode == LicenseMode.Free; }
+        }
+
+        public bool IsProMode
+        {
+            get { return Mode == LicenseMode.Pro; }
+        }
+
+        private static LicenseMode Verify([CanBeNull] string license)
+        {
+            try
+            {
+                var parts = (license ?? string.Empty).Split('.');
+                if (parts.Length == 2)
+                {
+                    var data = Convert.FromBase64String(parts[0]);
+                    using (var rsa = new RSACryptoServiceProvider())
+                    {
+                        rsa.FromXmlString(PublicKey);
+                        LicenseMode mode;
+                        if (rsa.VerifyData(data, "SHA256", Convert.FromBase64String(parts[1])) && Enum.TryParse(Encoding.UTF8.GetString(data), out mode))
+                        {
+                            return mode;
+                        }
+                    }
+                }
+            }
+            catch (FormatException)
+            {
+            }
+
+            return LicenseMode.Free;
+        }
+    }
+
+    public class ProModeRequiredException : Exception
+    {
+        public ProModeRequiredException([NotNull] string message)
+            : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+namespace QuabeNix
+{
+    using System;
+
+    /// <summary>
+    /// An event that can be passed around: its owner publishes it, others subscribe.
+    /// </summary>
+    public class NotifyPublisher
+    {
+        public event Action Published;
+
+        public void Subscribe([NotNull] Action handler)
+        {
+            Published += handler;
+        }
+
+        public void Unsubscribe([NotNull] Action handler)
+        {
+            Published -= handler;
+        }
+
+        public void Publish()
+        {
+            Published?.Invoke();
+        }
+    }
+
+    public class NotifyPublisher<T>
+    {
+        public event Action<T> Published;
+
+        public void Subscribe([NotNull] Action<T> handler)
+        {
+            Published += handler;
+        }
+
+        public void Unsubscribe([NotNull] Action<T> handler)
+        {
+            Published -= handler;
+        }
+
+        public void Publish(T value)
+        {
+            Published?.Invoke(value);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Globalization;
+    using System.Linq;
+    using System.Reflection;
+
+    public static class ObjectExtensions
+    {
+        /// <summary>
+        /// The value as text, formatted for the current culture; null gives an empty string.
+        /// </summary>
+        [NotNull]
+        public static string AsString([CanBeNull] this object value)
+        {
+            return Convert.ToString(value, CultureInfo.CurrentCulture) ?? string.Empty;
+        }
+
+        public static int AsInt(this double value)
+        {
+            return (int)Math.Round(value);
+        }
+
+        public static bool AsBool(this bool? value)
+        {
+            return value ?? false;
+        }
+
+        public static bool IsOneOf<T>(this T value, params T[] values)
+        {
+            return values.Contains(value);
+        }
+
+        /// <summary>
+        /// Wraps the value to read its properties, public or not, and to convert it loosely.
+        /// </summary>
+        [NotNull]
+        public static Reflector Reflect([CanBeNull] this object value)
+        {
+            return new Reflector(value);
+        }
+    }
+
+    public sealed class Reflector
+    {
+        private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        [CanBeNull]
+        private readonly object _value;
+
+        public Reflector([CanBeNull] object value)
+        {
+            _value = value;
+        }
+
+        [CanBeNull]
+        public object GetPropertyValue([NotNull] string name)
+        {
+            for (var type = _value?.GetType(); type != null; type = type.BaseType)
+            {
+                var property = type.GetProperty(name, AnyInstance | BindingFlags.DeclaredOnly);
+                if (property != null)
+                {
+                    return property.GetValue(_value, null);
+                }
+            }
+
+            return null;
+        }
+
+        public long AsLong()
+        {
+            return AsLong(0L);
+        }
+
+        public int AsInt()
+        {
+            return (int)AsLong(0L);
+        }
+
+        public bool AsBool()
+        {
+            if (_value is bool)
+            {
+                return (bool)_value;
+            }
+
+            bool result;
+            return _value is string ? bool.TryParse((string)_value, out result) && result : AsLong(0L) != 0L;
+        }
+
+        private long AsLong(long fallback)
+        {
+            try
+            {
+                return _value == null || _value is string && ((string)_value).Length == 0 ? fallback : Convert.ToInt64(_value, CultureInfo.InvariantCulture);
+            }
+            catch (Exception)
+            {
+                return fallback;
+            }
+        }
+    }
+}

@@ -1,0 +1,73 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.InteropServices;
+    using System.Security;
+
+    public static class StringExtensions
+    {
+        [ContractAnnotation("null => true")]
+        public static bool IsEmpty([CanBeNull] this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        [ContractAnnotation("null => false")]
+        public static bool IsNotEmpty([CanBeNull] this string value)
+        {
+            return !string.IsNullOrEmpty(value);
+        }
+
+        public static string IfEmpty([CanBeNull] this string value, string fallback)
+        {
+            return value.IsEmpty() ? fallback : value;
+        }
+
+        public static bool EqualsIgnoreCase([CanBeNull] this string value, [CanBeNull] string other)
+        {
+            return string.Equals(value, other, StringComparison.CurrentCultureIgnoreCase);
+        }
+
+        public static bool EqualsIgnoreCaseOrdinal([CanBeNull] this string value, [CanBeNull] string other)
+        {
+            return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static bool ContainsOrdinalIgnoreCase([CanBeNull] this string value, [NotNull] string part)
+        {
+            return value != null && value.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        [NotNull]
+        public static string JoinLines([NotNull] this IEnumerable<string> lines)
+        {
+            return lines.JoinWith(Environment.NewLine);
+        }
+
+        [NotNull]
+        public static string JoinWith([NotNull] this IEnumerable<string> values, string separator)
+        {
+            return string.Join(separator, values);
+        }
+
+        [CanBeNull]
+        public static string ToUnsecureString([CanBeNull] this SecureString value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            var pointer = Marshal.SecureStringToGlobalAllocUnicode(value);
+            try
+            {
+                return Marshal.PtrToStringUni(pointer);
+            }
+            finally
+            {
+                Marshal.ZeroFreeGlobalAllocUnicode(pointer);
+            }
+        }
+    }
+}
