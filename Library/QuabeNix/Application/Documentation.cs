@@ -1,0 +1,25 @@
+namespace QuabeNix.Application
+{
+    using System.Diagnostics;
+
+    /// <summary>
+    /// The product's help: its pages on the web documentation site, opened in the browser.
+    /// </summary>
+    public static class Documentation
+    {
+        private const string HelpUrl = "http://www.quabenix.example/help/";
+
+        public static void ShowContents()
+        {
+            Process.Start(HelpUrl);
+        }
+
+        /// <summary>
+        /// Opens a help topic, a page of the site such as Repair_Create_Service.htm.
+        /// </summary>
+        public static void ShowTopic([NotNull] string topic)
+        {
+            Process.Start(HelpUrl + topic);
+        }
+    }
+}
