@@ -8,7 +8,6 @@ using QuabeNix.Application;
 using QuabeNix.Controls;
 using QuabeNix.Data;
 using QuabeNix.Diagnostics;
-using QuabeNix.Windows.Controls;
 
 namespace QuabeNix.RemoteRepair
 {

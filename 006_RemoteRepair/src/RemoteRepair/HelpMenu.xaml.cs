@@ -4,6 +4,7 @@ using System.Security.Permissions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
+using QuabeNix.Controls;
 
 namespace QuabeNix.RemoteRepair
 {

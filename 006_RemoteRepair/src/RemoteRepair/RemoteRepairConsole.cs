@@ -6,9 +6,7 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using QuabeNix.Collections;
 using QuabeNix.Controls;
-using QuabeNix.Extensions;
 using QuabeNix.RemoteRepair.Engine;
 using Microsoft.Win32;
 
