@@ -70,8 +70,8 @@ namespace QuabeNix
 
         /// <summary>
         /// Copies a file in blocks. A throttle below 100 percent pauses after each block, so that the copy
-        /// takes about that share of the link's time. The callback gets the bytes copied and the total after
-        /// each block; when it returns false the copy stops with OperationCanceledException.
+        /// takes about that share of the link's time. The callback gets the total and the bytes copied after
+        /// each block; when it returns true the copy stops with OperationCanceledException.
         /// </summary>
         public static void ThrottledFileCopy([NotNull] string source, [NotNull] string target, int throttlePercent, [CanBeNull] Func<long, long, bool> progress)
         {
@@ -87,7 +87,7 @@ namespace QuabeNix
                     var watch = Stopwatch.StartNew();
                     output.Write(buffer, 0, count);
                     copied += count;
-                    if (progress != null && !progress(copied, total))
+                    if (progress != null && progress(total, copied))
                     {
                         throw new OperationCanceledException("File copy canceled: " + source);
                     }

@@ -71,6 +71,42 @@ namespace QuabeNix
             }
         }
 
+        [StructLayout(LayoutKind.Sequential)]
+        public struct SERVICE_STATUS
+        {
+            public int ServiceType;
+            public int CurrentState;
+            public int ControlsAccepted;
+            public int Win32ExitCode;
+            public int ServiceSpecificExitCode;
+            public int CheckPoint;
+            public int WaitHint;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct SHARE_INFO_2
+        {
+            public string NetName;
+            public int Type;
+            public string Remark;
+            public int Permissions;
+            public int MaxUses;
+            public int CurrentUses;
+            public string Path;
+            public string Password;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct SERVER_INFO_101
+        {
+            public int PlatformId;
+            public string Name;
+            public int VersionMajor;
+            public int VersionMinor;
+            public int Type;
+            public string Comment;
+        }
+
         /// <summary>
         /// Tells whether the exception, or one of its inner exceptions, carries the Win32 error code
         /// (or the HRESULT) given.
@@ -118,6 +154,12 @@ namespace QuabeNix
         [DllImport("netapi32.dll")]
         public static extern int NetApiBufferFree(IntPtr buffer);
 
+        [DllImport("netapi32.dll", CharSet = CharSet.Unicode)]
+        public static extern int NetShareGetInfo(string serverName, string netName, int level, out IntPtr buffer);
+
+        [DllImport("netapi32.dll", CharSet = CharSet.Unicode)]
+        public static extern int NetServerGetInfo(string serverName, int level, out IntPtr buffer);
+
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr OpenSCManager(string machineName, string databaseName, int desiredAccess);
 
@@ -129,6 +171,15 @@ namespace QuabeNix
 
         [DllImport("advapi32.dll", SetLastError = true)]
         public static extern bool DeleteService(IntPtr service);
+
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern bool StartService(IntPtr service, int argumentCount, string[] arguments);
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        public static extern bool QueryServiceStatus(IntPtr service, ref SERVICE_STATUS status);
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        public static extern bool ControlService(IntPtr service, int control, ref SERVICE_STATUS status);
 
         [DllImport("advapi32.dll", SetLastError = true)]
         public static extern bool CloseServiceHandle(IntPtr handle);

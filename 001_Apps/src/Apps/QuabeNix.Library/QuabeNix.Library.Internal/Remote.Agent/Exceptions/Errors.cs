@@ -38,7 +38,7 @@ namespace QuabeNix.Remote.Agent
       if (Win32.IsWin32Error(ex, -2147023446L))
         return new InsufficientResourcesException("Insufficient resources to write file", ex, filePath);
 
-      if (ex is DirectoryNotFoundException || ex is FileNotFoundException || Win32.IsWin32Error(ex, Win32.ERROR_BAD_NETPATH) || Win32.IsWin32Error(ex, 55L)
+      if (ex is DirectoryNotFoundException || ex is System.IO.FileNotFoundException || Win32.IsWin32Error(ex, Win32.ERROR_BAD_NETPATH) || Win32.IsWin32Error(ex, 55L)
         || Win32.IsWin32Error(ex, 67L) || Win32.IsWin32Error(ex, 51L))
       {
         return new PathNotFoundException(message, filePath, ex);

@@ -204,6 +204,16 @@ namespace QuabeNix.Remote.Agent
 
   [Serializable]
   [PublicAPI]
+  public sealed class ExtendedNetworkException : FileException
+  {
+    public ExtendedNetworkException(string message, string path)
+      : base(message, path)
+    {
+    }
+  }
+
+  [Serializable]
+  [PublicAPI]
   public sealed class FileAuthenticationException : FileException
   {
     public FileAuthenticationException(string message, string path)

@@ -52,11 +52,11 @@ namespace QuabeNix.Remote.Agent
 
       if (step != null)
       {
-        if (status.CurrentStep._parentStep != null)
-        {
-          if (status.CurrentStep._parentStep != status.ParentStep)
-            _index = status.CurrentStep._parentStep.Index + 1;
-        }
+        var previous = status.CurrentStep;
+        while (previous._parentStep != null && previous._parentStep != status.ParentStep)
+          previous = previous._parentStep;
+
+        _index = previous.Index + 1;
       }
 
       if (_parentStep != null)
