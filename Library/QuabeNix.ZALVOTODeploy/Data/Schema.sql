@@ -4,3 +4,100 @@ create table Settings
     Name text primary key collate nocase,
     Value text
 );
+
+create table Credentials
+(
+    UserName text primary key collate nocase,
+    Password text,
+    IsDefault integer not null default 0
+);
+
+create table Packages
+(
+    PackageId integer primary key,
+    Path text not null,
+    PackageDefinitionId integer not null,
+    RunAsLocalSystem integer
+);
+
+create table PackageDefinitions
+(
+    PackageDefinitionId integer primary key,
+    Timeout integer,
+    CopyMode text,
+    RunAsLocalSystem integer
+);
+
+create table PackageSteps
+(
+    PackageDefinitionId integer not null,
+    StepNumber integer not null,
+    Type text not null,
+    Title text,
+    IsEnabled integer not null default 1,
+    ErrorMode text not null default 'StopProcess',
+    InstallFile text,
+    Parameters text,
+    SuccessCodes text,
+    primary key (PackageDefinitionId, StepNumber)
+);
+
+create table Schedules
+(
+    ScheduleId integer primary key,
+    PackageId integer not null,
+    Start text not null,
+    Interval integer,
+    LastError text
+);
+
+create table ScheduleComputers
+(
+    ScheduleId integer not null,
+    Name text not null collate nocase
+);
+
+create table Deployments
+(
+    DeploymentId integer primary key,
+    PackageId integer not null,
+    PackageDefinitionId integer not null,
+    PackagePath text not null,
+    ScheduleId integer,
+    UserName text,
+    RunAsLocalSystem integer,
+    Status text not null,
+    Created text not null,
+    Started text,
+    Finished text
+);
+
+create table DeploymentComputers
+(
+    DeploymentComputerId integer primary key,
+    DeploymentId integer not null,
+    Name text not null collate nocase,
+    Stage text not null,
+    Error text,
+    Started text,
+    Ended text
+);
+
+create table DeploymentComputerSteps
+(
+    DeploymentComputerId integer not null,
+    Number text not null,
+    Title text,
+    ReturnCode integer,
+    Output text,
+    Error text,
+    Started text,
+    Finished text,
+    primary key (DeploymentComputerId, Number)
+);
+
+create table Filters
+(
+    Pattern text not null,
+    IsExclusion integer not null
+);

@@ -1,0 +1,134 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Threading;
+    using QuabeNix.Authentication;
+    using QuabeNix.Data;
+    using QuabeNix.Diagnostics;
+    using QuabeNix.ZALVOTODeploy.Packages;
+
+    /// <summary>
+    /// A deployment while the service runs it: a RunningDeploymentComputer a target, whose status is written
+    /// back to the database as it changes.
+    /// </summary>
+    internal sealed class RunningDeployment
+    {
+        private readonly List<RunningDeploymentComputer> _computers = new List<RunningDeploymentComputer>();
+
+        private RunningDeployment([NotNull] Deployment deployment)
+        {
+            Deployment = deployment;
+            Package = PackageDefinition.Open(deployment.PackageDefinitionId);
+            if (Package == null)
+            {
+                throw new InvalidOperationException("Package definition not found: " + deployment.PackageDefinitionId);
+            }
+
+            Credentials = (deployment.UserName.IsEmpty() ? null : Credentials.Open(deployment.UserName)) ?? Credentials.OpenDefault();
+            var schedule = deployment.ScheduleId == null ? null : Schedule.Open(deployment.ScheduleId);
+            foreach (var computer in deployment.Computers)
+            {
+                var scheduleComputer = schedule?.Computers.FirstOrDefault(item => item.Name.EqualsIgnoreCase(computer.Name));
+                _computers.Add(new RunningDeploymentComputer(this, new TargetComputer(computer.Name), scheduleComputer) { RowId = computer.RowId });
+            }
+        }
+
+        [NotNull]
+        internal Deployment Deployment { get; }
+
+        [NotNull]
+        internal PackageDefinition Package { get; }
+
+        [NotNull]
+        internal Credentials Credentials { get; }
+
+        internal DateTime StartTime { get; private set; }
+
+        [NotNull]
+        internal IEnumerable<RunningDeploymentComputer> Computers
+        {
+            get { return _computers; }
+        }
+
+        /// <summary>
+        /// Marks the queued deployment running and prepares its computers' runners.
+        /// </summary>
+        [NotNull]
+        internal static RunningDeployment Start([NotNull] Deployment.IdType id)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("update Deployments set Status = 'Running', Started = @1 where DeploymentId = @0", id, DateTime.Now);
+            }
+
+            return new RunningDeployment(Assert.NotNull(Deployment.Open(id))) { StartTime = DateTime.Now };
+        }
+
+        internal static void Finish([NotNull] Deployment.IdType id)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("update Deployments set Status = 'Finished', Finished = @1 where DeploymentId = @0", id, DateTime.Now);
+            }
+        }
+
+        /// <summary>
+        /// Runs every computer, writes their status while they run, then finishes the deployment and sends
+        /// its notification.
+        /// </summary>
+        internal void Run()
+        {
+            try
+            {
+                _computers.ForEach(item => item.Start());
+                bool isAlive;
+                do
+                {
+                    isAlive = _computers.Any(item => item.IsAlive);
+                    foreach (var computer in _computers)
+                    {
+                        computer.UpdateStatus();
+                        if (computer.IsChanged)
+                        {
+                            Write(computer);
+                        }
+                    }
+
+                    if (isAlive)
+                    {
+                        Thread.Sleep(TimeSpan.FromSeconds(1d));
+                    }
+                }
+                while (isAlive);
+            }
+            catch (Exception exception)
+            {
+                Log.Current.Error(exception);
+            }
+
+            Finish(Deployment.Id);
+            Notification.SendNotification(this);
+        }
+
+        private static void Write([NotNull] RunningDeploymentComputer computer)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            using (var transaction = database.BeginTransaction())
+            {
+                database.Execute(
+                    "update DeploymentComputers set Stage = @1, Error = @2, Started = @3, Ended = @4 where DeploymentComputerId = @0",
+                    computer.RowId, computer.Stage, computer.Error, computer.Started, computer.Finished);
+                foreach (var step in computer.Steps)
+                {
+                    database.Execute(
+                        "insert or replace into DeploymentComputerSteps (DeploymentComputerId, Number, Title, ReturnCode, Output, Error, Started, Finished) values (@0, @1, @2, @3, @4, @5, @6, @7)",
+                        computer.RowId, step.Number, step.Title, step.ReturnCode, step.Output, step.Error, step.Started, step.Finished);
+                }
+
+                transaction.Commit();
+            }
+        }
+    }
+}

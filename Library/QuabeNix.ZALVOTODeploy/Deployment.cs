@@ -1,0 +1,254 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Data;
+    using QuabeNix.Diagnostics;
+    using QuabeNix.Remote.Agent;
+    using QuabeNix.ZALVOTODeploy.Packages;
+
+    public enum DeploymentStatus
+    {
+        Queued,
+        Running,
+        Finished,
+    }
+
+    /// <summary>
+    /// One deployment of a package to computers. A new one is queued when saved; the service runs it.
+    /// </summary>
+    public sealed class Deployment
+    {
+        internal Deployment()
+        {
+        }
+
+        public sealed class IdType : EntityId
+        {
+            public IdType(int value)
+                : base(value)
+            {
+            }
+        }
+
+        [CanBeNull]
+        public IdType Id { get; internal set; }
+
+        public int PackageId { get; internal set; }
+
+        public int PackageDefinitionId { get; internal set; }
+
+        [NotNull]
+        public string PackagePath { get; internal set; }
+
+        [CanBeNull]
+        public ScheduleId ScheduleId { get; internal set; }
+
+        /// <summary>
+        /// The credentials' user name; empty for the default credentials.
+        /// </summary>
+        [CanBeNull]
+        public string UserName { get; internal set; }
+
+        public bool? RunAsLocalSystem { get; internal set; }
+
+        public DeploymentStatus Status { get; internal set; }
+
+        public DateTime Created { get; internal set; }
+
+        /// <summary>
+        /// The computers a new deployment is for.
+        /// </summary>
+        [NotNull]
+        public List<TargetComputer> Targets { get; } = new List<TargetComputer>();
+
+        /// <summary>
+        /// The computers of a saved deployment, with their results.
+        /// </summary>
+        [NotNull]
+        public List<DeploymentComputer> Computers { get; } = new List<DeploymentComputer>();
+
+        [CanBeNull]
+        public static Deployment Open([NotNull] IdType id)
+        {
+            return DeploymentDataManager.Current.Open(id);
+        }
+
+        [NotNull]
+        public static IEnumerable<Deployment> OpenAllForSchedule([NotNull] ScheduleId scheduleId)
+        {
+            return GetIds("ScheduleId", scheduleId).Select(Open).ToList();
+        }
+
+        [NotNull]
+        public static List<IdType> GetIdsByStatus(DeploymentStatus status)
+        {
+            return GetIds("Status", status);
+        }
+
+        /// <summary>
+        /// A new deployment of the schedule's package to the schedule's computers.
+        /// </summary>
+        [NotNull]
+        public static Deployment Create([NotNull] Schedule schedule)
+        {
+            var package = Package.Open(schedule.PackageId);
+            if (package == null)
+            {
+                throw new InvalidOperationException("The schedule's package does not exist: " + schedule.PackageId);
+            }
+
+            var deployment = new Deployment
+                {
+                    PackageId = package.PackageId,
+                    PackageDefinitionId = package.PackageDefinitionId,
+                    PackagePath = package.Path,
+                    ScheduleId = schedule.ScheduleId,
+                };
+            deployment.Targets.AddRange(schedule.Computers.Select(item => new TargetComputer(item.Name)));
+            return deployment;
+        }
+
+        /// <summary>
+        /// Saves a new deployment, queued, with a computer for each target.
+        /// </summary>
+        public void Save()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            using (var transaction = database.BeginTransaction())
+            {
+                Created = DateTime.Now;
+                Status = DeploymentStatus.Queued;
+                database.Execute(
+                    "insert into Deployments (PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created) values (@0, @1, @2, @3, @4, @5, @6, @7)",
+                    PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created);
+                Id = new IdType(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
+                foreach (var target in Targets)
+                {
+                    database.Execute("insert into DeploymentComputers (DeploymentId, Name, Stage) values (@0, @1, 'Queued')", Id, target.Name);
+                }
+
+                transaction.Commit();
+            }
+        }
+
+        private static List<IdType> GetIds(string column, object value)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select DeploymentId from Deployments where " + column + " = @0 order by DeploymentId", value).Select(row => new IdType(row.Get<int>("DeploymentId"))).ToList();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A computer to deploy to.
+    /// </summary>
+    public sealed class TargetComputer
+    {
+        public TargetComputer([NotNull] string name)
+        {
+            Name = name;
+        }
+
+        [NotNull]
+        public string Name { get; }
+    }
+
+    /// <summary>
+    /// A computer of a saved deployment: how far it got and the error it ended with.
+    /// </summary>
+    public sealed class DeploymentComputer
+    {
+        internal DeploymentComputer()
+        {
+        }
+
+        public int RowId { get; internal set; }
+
+        [NotNull]
+        public string Name { get; internal set; }
+
+        [NotNull]
+        public string Stage { get; internal set; }
+
+        [NotNull]
+        public Error Error { get; internal set; }
+
+        public bool IsFailed
+        {
+            get { return !Error.IsEmpty; }
+        }
+    }
+
+    public sealed class DeploymentDataManager
+    {
+        private static readonly DeploymentDataManager _current = new DeploymentDataManager();
+
+        [NotNull]
+        public static DeploymentDataManager Current
+        {
+            get { return _current; }
+        }
+
+        [CanBeNull]
+        public Deployment Open([NotNull] Deployment.IdType id)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                var row = database.Query("select * from Deployments where DeploymentId = @0", id).FirstOrDefault();
+                if (row == null)
+                {
+                    return null;
+                }
+
+                var scheduleId = row.Get<int?>("ScheduleId");
+                var deployment = new Deployment
+                    {
+                        Id = id,
+                        PackageId = row.Get<int>("PackageId"),
+                        PackageDefinitionId = row.Get<int>("PackageDefinitionId"),
+                        PackagePath = row.Get<string>("PackagePath"),
+                        ScheduleId = scheduleId == null ? null : new ScheduleId(scheduleId.Value),
+                        UserName = row.Get<string>("UserName"),
+                        RunAsLocalSystem = row.Get<bool?>("RunAsLocalSystem"),
+                        Status = row.Get<DeploymentStatus>("Status"),
+                        Created = row.Get<DateTime>("Created"),
+                    };
+                deployment.Computers.AddRange(database.Query("select * from DeploymentComputers where DeploymentId = @0 order by DeploymentComputerId", id).Select(item => new DeploymentComputer
+                    {
+                        RowId = item.Get<int>("DeploymentComputerId"),
+                        Name = item.Get<string>("Name"),
+                        Stage = item.Get<string>("Stage"),
+                        Error = Error.Deserialize(item.Get<string>("Error")),
+                    }));
+                return deployment;
+            }
+        }
+    }
+
+    public sealed class DeploymentComputerDataManager
+    {
+        private static readonly DeploymentComputerDataManager _current = new DeploymentComputerDataManager();
+
+        [NotNull]
+        public static DeploymentComputerDataManager Current
+        {
+            get { return _current; }
+        }
+
+        /// <summary>
+        /// Ends an unfinished computer of a deployment as aborted.
+        /// </summary>
+        public void Abort([NotNull] DeploymentComputer computer)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute(
+                    "update DeploymentComputers set Stage = 'Finished', Error = @1, Ended = @2, Started = coalesce(Started, @2) where DeploymentComputerId = @0 and Stage != 'Finished'",
+                    computer.RowId, Error.Create(new AbortedException()), DateTime.Now);
+            }
+        }
+    }
+}

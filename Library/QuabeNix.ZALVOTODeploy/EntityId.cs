@@ -1,0 +1,50 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System.Globalization;
+
+    /// <summary>
+    /// The id of a database row of one kind; ids of different kinds are never equal.
+    /// </summary>
+    public abstract class EntityId
+    {
+        protected EntityId(int value)
+        {
+            Value = value;
+        }
+
+        public int Value { get; }
+
+        public static bool operator ==(EntityId left, EntityId right)
+        {
+            return Equals(left, right);
+        }
+
+        public static bool operator !=(EntityId left, EntityId right)
+        {
+            return !Equals(left, right);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj != null && obj.GetType() == GetType() && ((EntityId)obj).Value == Value;
+        }
+
+        public override int GetHashCode()
+        {
+            return Value;
+        }
+
+        public override string ToString()
+        {
+            return Value.ToString(CultureInfo.InvariantCulture);
+        }
+    }
+
+    public sealed class ScheduleId : EntityId
+    {
+        public ScheduleId(int value)
+            : base(value)
+        {
+        }
+    }
+}

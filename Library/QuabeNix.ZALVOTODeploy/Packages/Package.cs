@@ -1,0 +1,43 @@
+namespace QuabeNix.ZALVOTODeploy.Packages
+{
+    using System.Linq;
+    using QuabeNix.Data;
+
+    /// <summary>
+    /// A package of the console's package tree; its definition holds what a deployment of it runs.
+    /// </summary>
+    public sealed class Package
+    {
+        private Package()
+        {
+        }
+
+        public int PackageId { get; private set; }
+
+        /// <summary>
+        /// The package's place and name in the package tree, as Folder\Name.
+        /// </summary>
+        [NotNull]
+        public string Path { get; private set; }
+
+        public int PackageDefinitionId { get; private set; }
+
+        [CanBeNull]
+        public static Package Open(int packageId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                var row = database.Query("select * from Packages where PackageId = @0", packageId).FirstOrDefault();
+                return row == null ? null : new Package { PackageId = packageId, Path = row.Get<string>("Path"), PackageDefinitionId = row.Get<int>("PackageDefinitionId") };
+            }
+        }
+
+        public static bool? GetRunAsLocalSystem(int packageId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select RunAsLocalSystem from Packages where PackageId = @0", packageId).Select(row => row.Get<bool?>("RunAsLocalSystem")).FirstOrDefault();
+            }
+        }
+    }
+}

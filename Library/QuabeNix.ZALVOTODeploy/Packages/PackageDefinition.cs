@@ -1,0 +1,75 @@
+namespace QuabeNix.ZALVOTODeploy.Packages
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Data;
+
+    public enum CopyMode
+    {
+        Push,
+        Pull,
+    }
+
+    /// <summary>
+    /// What a package deploys: its steps and how they run. A setting it leaves empty takes the default of
+    /// the deployment settings.
+    /// </summary>
+    public sealed class PackageDefinition
+    {
+        private PackageDefinition()
+        {
+        }
+
+        public int PackageDefinitionId { get; private set; }
+
+        public int? Timeout { get; private set; }
+
+        public CopyMode? CopyMode { get; private set; }
+
+        /// <summary>
+        /// Minutes a step may run.
+        /// </summary>
+        public int EffectiveTimeout
+        {
+            get { return Timeout ?? DeploymentSettings.Current.DefaultTimeout.Value; }
+        }
+
+        public CopyMode EffectiveCopyMode
+        {
+            get { return CopyMode ?? DeploymentSettings.Current.DefaultCopyMode.Value; }
+        }
+
+        [NotNull]
+        public List<PackageStep> Steps { get; } = new List<PackageStep>();
+
+        [CanBeNull]
+        public static PackageDefinition Open(int packageDefinitionId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                var row = database.Query("select * from PackageDefinitions where PackageDefinitionId = @0", packageDefinitionId).FirstOrDefault();
+                if (row == null)
+                {
+                    return null;
+                }
+
+                var definition = new PackageDefinition
+                    {
+                        PackageDefinitionId = packageDefinitionId,
+                        Timeout = row.Get<int?>("Timeout"),
+                        CopyMode = row.Get<CopyMode?>("CopyMode"),
+                    };
+                definition.Steps.AddRange(database.Query("select * from PackageSteps where PackageDefinitionId = @0 order by StepNumber", packageDefinitionId).Select(PackageStep.Create));
+                return definition;
+            }
+        }
+
+        public static bool? GetRunAsLocalSystem(int packageDefinitionId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select RunAsLocalSystem from PackageDefinitions where PackageDefinitionId = @0", packageDefinitionId).Select(row => row.Get<bool?>("RunAsLocalSystem")).FirstOrDefault();
+            }
+        }
+    }
+}

@@ -1,0 +1,53 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Net;
+    using System.Text.RegularExpressions;
+    using QuabeNix.Data;
+
+    /// <summary>
+    /// The computers that deployments may reach: when there are inclusions a computer must match one, and
+    /// it must match no exclusion.
+    /// </summary>
+    public static class FilterSettings
+    {
+        [NotNull]
+        public static IEnumerable<TargetFilter> Inclusions
+        {
+            get { return Open(false); }
+        }
+
+        [NotNull]
+        public static IEnumerable<TargetFilter> Exclusions
+        {
+            get { return Open(true); }
+        }
+
+        private static List<TargetFilter> Open(bool isExclusion)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select Pattern from Filters where IsExclusion = @0", isExclusion).Select(row => new TargetFilter(row.Get<string>("Pattern"))).ToList();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A wildcard pattern (* and ?) for a computer's host name or one of its addresses.
+    /// </summary>
+    public sealed class TargetFilter
+    {
+        private readonly Regex _regex;
+
+        public TargetFilter([NotNull] string pattern)
+        {
+            _regex = new Regex("^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase);
+        }
+
+        public bool Matches([NotNull] IPHostEntry host)
+        {
+            return _regex.IsMatch(host.HostName ?? string.Empty) || (host.AddressList ?? new IPAddress[0]).Any(address => _regex.IsMatch(address.ToString()));
+        }
+    }
+}

@@ -1,0 +1,63 @@
+namespace QuabeNix.Authentication
+{
+    using System;
+    using System.Linq;
+    using System.Security;
+    using System.Security.Cryptography;
+    using System.Text;
+    using QuabeNix.Data;
+
+    /// <summary>
+    /// An account that deployments run as, from the database's Credentials table. The password is kept
+    /// encrypted for this computer.
+    /// </summary>
+    public sealed class Credentials
+    {
+        private Credentials([NotNull] string userName, [NotNull] SecureString password)
+        {
+            UserName = userName;
+            Password = password;
+        }
+
+        [NotNull]
+        public string UserName { get; }
+
+        [NotNull]
+        public SecureString Password { get; }
+
+        /// <summary>
+        /// The default credentials; without any, the account this program runs as, with no password.
+        /// </summary>
+        [NotNull]
+        public static Credentials OpenDefault()
+        {
+            return Open(null) ?? new Credentials(Environment.UserDomainName + @"\" + Environment.UserName, new SecureString());
+        }
+
+        /// <summary>
+        /// The credentials of the user name; null gives the default ones.
+        /// </summary>
+        [CanBeNull]
+        public static Credentials Open([CanBeNull] string userName)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                var row = database.Query("select UserName, Password from Credentials where UserName = @0 or (@0 is null and IsDefault = 1)", userName).FirstOrDefault();
+                return row == null ? null : new Credentials(row.Get<string>("UserName"), Decrypt(row.Get<string>("Password")));
+            }
+        }
+
+        [NotNull]
+        private static SecureString Decrypt([CanBeNull] string encrypted)
+        {
+            var password = new SecureString();
+            if (encrypted.IsNotEmpty())
+            {
+                Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encrypted), null, DataProtectionScope.LocalMachine)).ToList().ForEach(password.AppendChar);
+            }
+
+            password.MakeReadOnly();
+            return password;
+        }
+    }
+}

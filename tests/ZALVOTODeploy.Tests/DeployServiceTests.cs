@@ -1,0 +1,255 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using QuabeNix.Data;
+using QuabeNix.Diagnostics;
+using QuabeNix.ZALVOTODeploy;
+using Xunit;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class DeployServiceTests
+    {
+        private static readonly Assembly CommandLine = typeof(QuabeNix.ZALVOTODeploy.Commands.Help).Assembly;
+
+        [Fact]
+        public void ServerStartAbortsTheDeploymentsLeftRunningAndStopEndsItsThreads()
+        {
+            TestDatabase.Create();
+            var id = SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1", "pc2"));
+            Execute("update Deployments set Status = 'Running' where DeploymentId = @0", id);
+            Execute("update DeploymentComputers set Stage = 'Finished' where Name = 'pc2'");
+
+            Server.Start();
+            WaitFor(() => Deployment.Open(id).Status == DeploymentStatus.Finished && ServiceThreadsRun());
+            Server.Stop();
+
+            var computers = Deployment.Open(id).Computers;
+            Assert.Equal("Finished", computers[0].Stage);
+            Assert.Equal("AbortedException", computers[0].Error.TypeName);
+            Assert.Equal("Finished", computers[1].Stage);
+            Assert.False(computers[1].IsFailed);
+            WaitFor(() => !Server.IsAlive);
+        }
+
+        [Fact]
+        public void TheRunnerTakesAQueuedDeploymentToFinishedWithItsComputersResults()
+        {
+            TestDatabase.Create();
+            var id = SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid", "pc2.invalid"));
+
+            Invoke(new RunQueuedDeployments(), "Execute");
+            WaitFor(() => Deployment.Open(id).Status == DeploymentStatus.Finished);
+
+            var deployment = Deployment.Open(id);
+            Assert.Equal(2, deployment.Computers.Count);
+            foreach (var computer in deployment.Computers)
+            {
+                Assert.Equal("Finished", computer.Stage);
+                Assert.True(computer.IsFailed);
+                Assert.Equal(computer.Name, computer.Error.Data["Computer Name"]);
+                Assert.Equal("Package A", computer.Error.Data["Package"]);
+            }
+
+            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+        }
+
+        [Fact]
+        public void ADueScheduleStartsNothingInFreeModeAndCreatesItsDeploymentBehindTheCheck()
+        {
+            TestDatabase.Create();
+            var thread = new StartScheduledDeployments();
+            var schedule = CreateSchedule(DateTime.Now.AddMilliseconds(100), 60, "pc1", "pc2");
+            Thread.Sleep(300);
+
+            Invoke(thread, "Execute");
+
+            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+            var deployment = Deployment.Create(schedule);
+            deployment.Save();
+            var saved = Deployment.Open(deployment.Id);
+            Assert.Equal(schedule.ScheduleId, saved.ScheduleId);
+            Assert.Equal("Package A", saved.PackagePath);
+            Assert.Equal(new[] { "pc1", "pc2" }, saved.Computers.Select(item => item.Name));
+            Assert.Equal(new[] { deployment.Id }, Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+        }
+
+        [Fact]
+        public void GetNextRunGivesTheFirstRunAtOrAfterTheWindowStart()
+        {
+            TestDatabase.Create();
+            var start = new DateTime(2026, 1, 1, 8, 0, 0);
+            var hourly = CreateSchedule(start, 60, "pc1");
+            var once = CreateSchedule(start, null, "pc1");
+
+            Assert.Equal(start, hourly.GetNextRun(start.AddDays(-1)));
+            Assert.Equal(start, hourly.GetNextRun(start));
+            Assert.Equal(start.AddHours(2), hourly.GetNextRun(start.AddHours(1).AddSeconds(1)));
+            Assert.Equal(DateTime.MaxValue, once.GetNextRun(start.AddSeconds(1)));
+        }
+
+        [Fact]
+        public void StartScheduleIsRefusedInFreeMode()
+        {
+            TestDatabase.Create();
+            var schedule = CreateSchedule(DateTime.Now, null, "pc1");
+
+            var run = ProgramRun.Start(CommandLine, "StartSchedule", "schedule=" + schedule.ScheduleId);
+
+            Assert.Equal(1, run.ExitCode);
+            Assert.Equal("The StartSchedule command requires ZALVOTO Deploy Pro.", run.Error.Trim());
+            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+        }
+
+        [Fact]
+        public void TheRepositoryTestRecordsAMissingFolderAndClearsItForAPresentOne()
+        {
+            TestDatabase.Create();
+            RepositorySettings.Current.Path.Value = Path.Combine(TestFolder.Create(), "missing");
+            var thread = new RepositoryTestThread();
+
+            Invoke(thread, "Execute");
+            var missing = RepositorySettings.Current.TestError.Value;
+            RepositorySettings.Current.Path.Value = TestFolder.Create();
+            RepositorySettings.Current.StartTesting(true);
+            Invoke(thread, "Execute");
+
+            Assert.NotEqual(string.Empty, missing);
+            Assert.Equal(string.Empty, RepositorySettings.Current.TestError.Value);
+            Assert.False(RepositorySettings.Current.IsTesting.Value);
+        }
+
+        [Fact]
+        public void ANotificationIsNotSentInFreeMode()
+        {
+            TestDatabase.Create();
+            using (var listener = new SmtpListener())
+            {
+                SetMailSettings(listener.Host);
+                var id = SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid"));
+
+                RunningDeployment.Start(id).Run();
+
+                Assert.Equal(DeploymentStatus.Finished, Deployment.Open(id).Status);
+                Assert.Empty(listener.Messages);
+            }
+        }
+
+        [Fact]
+        public void TheNotificationMailCarriesTheDeploymentsResultsBehindTheCheck()
+        {
+            TestDatabase.Create();
+            using (var listener = new SmtpListener())
+            {
+                SetMailSettings(listener.Host);
+                var deployment = RunningDeployment.Start(SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid", "pc2.invalid")));
+                deployment.Run();
+
+                SendNotificationBehindTheLicenceCheck(deployment);
+
+                var message = WaitFor(() => listener.Messages.SingleOrDefault());
+                Assert.Contains("Subject: ZALVOTO Deploy Deployment", message);
+                Assert.Contains("<h2>Deployment Failed</h2>", message);
+                Assert.Contains("<td>0 of 2 (0%)</td>", message);
+                Assert.Contains("<tr><td>pc1.invalid</td><td>Failed</td><td></td><td>", message);
+                Assert.Contains("<tr><td>pc2.invalid</td><td>Failed</td><td></td><td>", message);
+            }
+        }
+
+        private static void SendNotificationBehindTheLicenceCheck(RunningDeployment deployment)
+        {
+            var notification = typeof(RunningDeployment).Assembly.GetType("QuabeNix.ZALVOTODeploy.Notification");
+            Func<string, object[], object> call = (name, args) => notification.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            QuabeNix.Net.MailSender.Host = MailServerSettings.Current.Host;
+            call("LoadHtmlTemplate", new object[0]);
+            var message = (string)notification.GetProperty("MessageTemplate", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            message = (string)call("ReplaceVariable", new object[] { message, "status", call("GetDeploymentStatus", new object[] { deployment }) });
+            message = (string)call("ReplaceVariable", new object[] { message, "successrate", call("GetSuccessRate", new object[] { deployment }) });
+            message = (string)call("ReplaceVariable", new object[] { message, "successcount", 0 });
+            message = (string)call("ReplaceVariable", new object[] { message, "computercount", 2 });
+            message = (string)call("ReplaceSubTemplate", new object[] { message, "computerrow", call("GetComputerRows", new object[] { deployment }) });
+            QuabeNix.Net.MailSender.SendHtml(MailServerSettings.Current.Sender, MailServerSettings.Current.NotifyAddresses, "ZALVOTO Deploy Deployment", message);
+        }
+
+        private static void SetMailSettings(string host)
+        {
+            DatabaseManager.WriteSetting("Mail.Host", host);
+            DatabaseManager.WriteSetting("Mail.SendDeploymentNotificationMode", "Always");
+            DatabaseManager.WriteSetting("Mail.Sender", "deploy@example.com");
+            DatabaseManager.WriteSetting("Mail.NotifyAddresses", "admin@example.com");
+        }
+
+        private static Schedule CreateSchedule(DateTime start, int? interval, params string[] computers)
+        {
+            Execute("insert or ignore into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+            Execute("insert or ignore into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+            Execute("insert or ignore into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
+            Execute("insert into Schedules (PackageId, Start, Interval) values (3, @0, @1)", start, interval);
+            var id = new ScheduleId(Convert.ToInt32(Scalar("select max(ScheduleId) from Schedules")));
+            foreach (var computer in computers)
+            {
+                Execute("insert into ScheduleComputers (ScheduleId, Name) values (@0, @1)", id, computer);
+            }
+
+            return Schedule.Open(id);
+        }
+
+        private static Deployment.IdType SaveDeployment(Schedule schedule)
+        {
+            var deployment = Deployment.Create(schedule);
+            deployment.Save();
+            return deployment.Id;
+        }
+
+        private static bool ServiceThreadsRun()
+        {
+            return (bool)typeof(QuabeNix.Service.ServiceThread).GetProperty("IsAlive").GetValue(null);
+        }
+
+        private static void Invoke(object target, string method)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, null);
+        }
+
+        private static void Execute(string sql, params object[] args)
+        {
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(sql, args);
+            }
+        }
+
+        private static object Scalar(string sql)
+        {
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                return database.ExecuteScalar(sql);
+            }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            WaitFor(() => condition() ? "done" : null);
+        }
+
+        private static T WaitFor<T>(Func<T> value)
+            where T : class
+        {
+            var start = DateTime.Now;
+            while (DateTime.Now - start < TimeSpan.FromSeconds(30))
+            {
+                var result = value();
+                if (result != null)
+                {
+                    return result;
+                }
+
+                Thread.Sleep(100);
+            }
+
+            throw new TimeoutException("Condition not met in 30 seconds");
+        }
+    }
+}
