@@ -41,11 +41,7 @@ namespace QuabeNix.CommandLine
         [NotNull]
         internal static IEnumerable<Type> GetTypes()
         {
-            var framework = typeof(Command).Assembly;
-            return AppDomain.CurrentDomain.GetAssemblies()
-                .Where(assembly => !assembly.IsDynamic && assembly.GetReferencedAssemblies().Any(name => name.Name == framework.GetName().Name))
-                .SelectMany(GetLoadableTypes)
-                .Where(type => type.IsSubclassOf(typeof(Command)) && !type.IsAbstract);
+            return typeof(Command).GetProgramSubclasses();
         }
 
         [NotNull]
@@ -58,18 +54,6 @@ namespace QuabeNix.CommandLine
             catch (TargetInvocationException ex) when (ex.InnerException != null)
             {
                 throw ex.InnerException;
-            }
-        }
-
-        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException ex)
-            {
-                return ex.Types.Where(type => type != null);
             }
         }
     }

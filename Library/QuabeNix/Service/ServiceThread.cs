@@ -36,13 +36,9 @@ namespace QuabeNix.Service
 
         public static void Start()
         {
-            var types = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(assembly => !assembly.IsDynamic && assembly.GetReferencedAssemblies().Any(name => name.Name == typeof(ServiceThread).Assembly.GetName().Name))
-                .SelectMany(assembly => assembly.GetTypes())
-                .Where(type => type.IsSubclassOf(typeof(ServiceThread)) && !type.IsAbstract);
             lock (_threads)
             {
-                foreach (var type in types)
+                foreach (var type in typeof(ServiceThread).GetProgramSubclasses())
                 {
                     var thread = (ServiceThread)Activator.CreateInstance(type, true);
                     thread._thread = Threads.StartBackgroundThread(thread.Run, type.Name);

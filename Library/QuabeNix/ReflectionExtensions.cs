@@ -1,0 +1,36 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Reflection;
+
+    public static class ReflectionExtensions
+    {
+        /// <summary>
+        /// The classes of the program that derive from the type and can be created: those of the loaded
+        /// assemblies built on this framework.
+        /// </summary>
+        [NotNull]
+        internal static IEnumerable<Type> GetProgramSubclasses([NotNull] this Type baseType)
+        {
+            var framework = typeof(ReflectionExtensions).Assembly.GetName().Name;
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Where(assembly => !assembly.IsDynamic && assembly.GetReferencedAssemblies().Any(name => name.Name == framework))
+                .SelectMany(GetLoadableTypes)
+                .Where(type => type.IsSubclassOf(baseType) && !type.IsAbstract);
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(type => type != null);
+            }
+        }
+    }
+}
