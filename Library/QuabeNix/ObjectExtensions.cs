@@ -68,14 +68,24 @@ namespace QuabeNix
             return null;
         }
 
+        /// <summary>
+        /// The value as a number; 0 when it is null, empty or not a number.
+        /// </summary>
         public long AsLong()
         {
-            return AsLong(0L);
+            try
+            {
+                return _value == null || _value is string && ((string)_value).Length == 0 ? 0L : Convert.ToInt64(_value, CultureInfo.InvariantCulture);
+            }
+            catch (Exception)
+            {
+                return 0L;
+            }
         }
 
         public int AsInt()
         {
-            return (int)AsLong(0L);
+            return (int)AsLong();
         }
 
         public bool AsBool()
@@ -86,19 +96,7 @@ namespace QuabeNix
             }
 
             bool result;
-            return _value is string ? bool.TryParse((string)_value, out result) && result : AsLong(0L) != 0L;
-        }
-
-        private long AsLong(long fallback)
-        {
-            try
-            {
-                return _value == null || _value is string && ((string)_value).Length == 0 ? fallback : Convert.ToInt64(_value, CultureInfo.InvariantCulture);
-            }
-            catch (Exception)
-            {
-                return fallback;
-            }
+            return _value is string ? bool.TryParse((string)_value, out result) && result : AsLong() != 0L;
         }
     }
 }

@@ -28,8 +28,6 @@ namespace QuabeNix
         {
             Any = 0,
             ANY = Any,
-            Disk = 1,
-            Print = 2,
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]

@@ -20,7 +20,7 @@ namespace QuabeNix.Diagnostics
         }
 
         [NotNull]
-        public string FileName
+        private static string FileName
         {
             get
             {

@@ -7,7 +7,6 @@ namespace QuabeNix.License
 
     public enum LicenseMode
     {
-        None,
         Free,
         Pro,
     }

@@ -1,7 +1,6 @@
 using System;
 using QuabeNix.CommandLine;
 using QuabeNix.Diagnostics;
-using QuabeNix.ZALVOTODeploy.Packages;
 
 namespace QuabeNix.ZALVOTODeploy.Commands
 {
@@ -23,17 +22,11 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 
             try
             {
-                Package package = Package.Open(schedule.PackageId);
-                if (package == null)
-                {
-                    throw new ItemNotFoundException("Package not found: {0}".FormatWith(schedule.PackageId));
-                }
-
                 Deployment deployment = Deployment.Create(schedule);
                 if (deployment.Targets.IsNotEmpty())
                 {
                     deployment.Save();
-                    Console.WriteLine("Deployment {0} queued: {1}", deployment.Id, package.Path);
+                    Console.WriteLine("Deployment {0} queued: {1}", deployment.Id, deployment.PackagePath);
                 }
 
                 Schedule.SetLastError(schedule.ScheduleId, Error.Empty);
