@@ -53,6 +53,33 @@ namespace QuabeNix
         }
 
         /// <summary>
+        /// The product's name without spaces, which names what belongs to it outside its folders.
+        /// </summary>
+        [NotNull]
+        public string ProductCode
+        {
+            get { return ProductName.Replace(" ", string.Empty); }
+        }
+
+        /// <summary>
+        /// The product's key under the registry's Software key.
+        /// </summary>
+        [NotNull]
+        public string AssemblyRegistryPath
+        {
+            get { return Path.Combine("Software", "QuabeNix", ProductName); }
+        }
+
+        /// <summary>
+        /// The product's key in the 32-bit view of a 64-bit registry.
+        /// </summary>
+        [NotNull]
+        public string AssemblyRegistryPathWow6432
+        {
+            get { return Path.Combine("Software", "Wow6432Node", "QuabeNix", ProductName); }
+        }
+
+        /// <summary>
         /// A beta build says so in its informational version, as 8.1.0-beta does.
         /// </summary>
         public bool IsBeta

@@ -24,6 +24,22 @@ namespace QuabeNix
             }
         }
 
+        public static void AddItems<T>([NotNull] this ICollection<T> items, [NotNull] IEnumerable<T> values)
+        {
+            values.ToList().ForEach(items.Add);
+        }
+
+        public static void RemoveItems<T>([NotNull] this ICollection<T> items, [NotNull] IEnumerable<T> values)
+        {
+            values.ToList().ForEach(value => items.Remove(value));
+        }
+
+        [NotNull]
+        public static List<T> AsList<T>([NotNull] this IEnumerable<T> items)
+        {
+            return items as List<T> ?? items.ToList();
+        }
+
         public static void RemoveWhere<T>([NotNull] this ICollection<T> items, [NotNull] Func<T, bool> predicate)
         {
             foreach (var item in items.Where(predicate).ToList())

@@ -12,7 +12,7 @@ namespace QuabeNix
         /// assemblies built on this framework.
         /// </summary>
         [NotNull]
-        internal static IEnumerable<Type> GetProgramSubclasses([NotNull] this Type baseType)
+        public static IEnumerable<Type> GetProgramSubclasses([NotNull] this Type baseType)
         {
             var framework = typeof(ReflectionExtensions).Assembly.GetName().Name;
             return AppDomain.CurrentDomain.GetAssemblies()

@@ -1,6 +1,6 @@
 using System.IO;
 
-using QuabeNix.AppInfo;
+using static QuabeNix.AppInfo;
 
 namespace QuabeNix.ZALVOTODeploy
 {

@@ -1718,7 +1718,7 @@ namespace QuabeNix.ZALVOTODeploy
       {
          try
          {
-            System.Windows.Resources.StreamResourceInfo streamInfo = Application.GetResourceStream(GetUri(name));
+            System.Windows.Resources.StreamResourceInfo streamInfo = System.Windows.Application.GetResourceStream(GetUri(name));
             Assert.NotNull(streamInfo);
             Icon icon = new Icon(streamInfo.Stream);
             return icon.ToBitmapImage();

@@ -11,5 +11,19 @@ namespace QuabeNix.Controls
         {
             window.DialogResult = dialogResult;
         }
+
+        public static T GetValue<T>([NotNull] this DependencyObject element, [NotNull] DependencyProperty property)
+        {
+            return (T)element.GetValue(property);
+        }
+
+        /// <summary>
+        /// The current user's settings of this kind of control; dispose of them when done.
+        /// </summary>
+        [NotNull]
+        public static UISettings Settings([NotNull] this FrameworkElement element)
+        {
+            return new UISettings(element.GetType());
+        }
     }
 }

@@ -6,7 +6,6 @@ using QuabeNix.Controls;
 using QuabeNix.DevEx;
 using QuabeNix.General;
 using QuabeNix.Output;
-using QuabeNix.ZALVOTODeploy.App;
 using QuabeNix.Subscription;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
@@ -24,7 +23,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
             OnGotoTab.Subscribe(OnGotoTab_Published);
         }
 
-        public static LibraryPage Current => ViewModelThreads.Invoke(() => MainWindow.CurrentPage as LibraryPage);
+        public static LibraryPage Current => ViewModelThreads.Invoke(() => App.MainWindow.CurrentPage as LibraryPage);
 
         [NotNull] public static readonly DependencyProperty SelectedPackagesProperty = DependencyProperty.Register(nameof(SelectedPackages), typeof(SelectedLibraryPackagesCollection), typeof(LibraryPage), new FrameworkPropertyMetadata(null));
         public SelectedLibraryPackagesCollection SelectedPackages { get { return (SelectedLibraryPackagesCollection)GetValue(SelectedPackagesProperty); } set { SetValue(SelectedPackagesProperty, value); } }
@@ -67,19 +66,19 @@ namespace QuabeNix.ZALVOTODeploy.Library
 
         private static void OnGotoPackageLibraryPageAndSelectPackageOnPublished(LibraryPackageViewModel package)
         {
-            MainWindow.GotoNode(PackageLibraryViewModel.Current.Node);
+            App.MainWindow.GotoNode(PackageLibraryViewModel.Current.Node);
             OnGotoTabPublish(0, package);
         }
 
         private static void OnGotoPackageLibraryPageOnPublished()
         {
-            MainWindow.GotoNode(PackageLibraryViewModel.Current.Node);
+            App.MainWindow.GotoNode(PackageLibraryViewModel.Current.Node);
             OnGotoTabPublish(0, null);
         }
 
         private static void OnGotoPackageLibraryUpdatesPagePublished()
         {
-            MainWindow.GotoNode(PackageLibraryViewModel.Current.Node);
+            App.MainWindow.GotoNode(PackageLibraryViewModel.Current.Node);
             OnGotoTabPublish(1, null);
         }
 

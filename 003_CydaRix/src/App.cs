@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using QuabeNix.Application;
+using QuabeNix.Controls;
+using QuabeNix.Data;
+using QuabeNix.ZALVOTODeploy.QA;
+
+namespace QuabeNix.ZALVOTODeploy
+{
+    /// <summary>
+    /// The console: it opens the database, subscribes the pages to their view-models' events, starts the QA host and
+    /// shows the main window.
+    /// </summary>
+    internal sealed class App : FrameworkApplication
+    {
+        [NotNull]
+        public static new App Current => (App)System.Windows.Application.Current;
+
+        [NotNull]
+        public static new MainWindow MainWindow => (MainWindow)Current.GetMainWindow();
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            try
+            {
+                DatabaseSettings.Initialize(string.Empty);
+                if (Assert.NotNull(DatabaseManager.Current).IsNotReady)
+                {
+                    Prompt.Warning("Database needs to be upgraded");
+                    Shutdown(1);
+                    return;
+                }
+
+                foreach (var method in typeof(App).Assembly.GetTypes()
+                    .SelectMany(type => type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    .Where(method => method.IsDefined(typeof(ViewModelEventInitializerAttribute), false)))
+                {
+                    method.Invoke(null, null);
+                }
+
+                AppViewModel.Current.Load();
+                QADeployConsoleApplication.Current.Start();
+                new MainWindow().Show();
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning("Error starting the console", exception);
+                Shutdown(-1);
+            }
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            AppViewModel.Current.Unload();
+            base.OnExit(e);
+        }
+
+        private Window GetMainWindow() => base.MainWindow;
+    }
+}

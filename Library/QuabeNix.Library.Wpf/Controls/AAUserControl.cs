@@ -1,0 +1,35 @@
+namespace QuabeNix.Controls
+{
+    using System;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// The base of the programs' user controls.
+    /// </summary>
+    public class AAUserControl : UserControl
+    {
+    }
+
+    /// <summary>
+    /// Names the view-model whose page in the main window this control is.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class PageControlAttribute : Attribute
+    {
+        public PageControlAttribute([NotNull] Type viewModelType)
+        {
+            ViewModelType = viewModelType;
+        }
+
+        [NotNull]
+        public Type ViewModelType { get; }
+    }
+
+    /// <summary>
+    /// Marks a static method that subscribes a window or page to view-model events; the application calls each at start.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ViewModelEventInitializerAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,27 @@
+namespace QuabeNix.Controls
+{
+    using System.Windows;
+
+    /// <summary>
+    /// The clipboard, with the data of a drop read the same way.
+    /// </summary>
+    public static class ClipboardEx
+    {
+        [NotNull]
+        public static IDataObject GetDataObject()
+        {
+            return Clipboard.GetDataObject() ?? new DataObject();
+        }
+
+        public static bool HasFileDrop([NotNull] this IDataObject data)
+        {
+            return data.GetDataPresent(DataFormats.FileDrop);
+        }
+
+        [NotNull]
+        public static string[] GetFileDrop([NotNull] this IDataObject data)
+        {
+            return data.GetData(DataFormats.FileDrop) as string[] ?? new string[0];
+        }
+    }
+}

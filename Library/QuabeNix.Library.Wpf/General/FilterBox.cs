@@ -1,0 +1,11 @@
+namespace QuabeNix.General
+{
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// The text box whose text filters a list.
+    /// </summary>
+    public class FilterBox : TextBox
+    {
+    }
+}

@@ -1,0 +1,32 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Windows.Input;
+
+    /// <summary>
+    /// Routed commands that the programs' windows share, and the way their commands are made.
+    /// </summary>
+    public static class GeneralCommands
+    {
+        /// <summary>
+        /// Imports the files given as the parameter, or the ones the user chooses.
+        /// </summary>
+        [NotNull]
+        public static readonly RoutedUICommand Import = NewCommand(typeof(GeneralCommands), nameof(Import), new KeyGesture(Key.I, ModifierKeys.Control));
+
+        /// <summary>
+        /// A routed command whose text is its name and whose gesture, if any, is its only input gesture.
+        /// </summary>
+        [NotNull]
+        public static RoutedUICommand NewCommand([NotNull] Type ownerType, [NotNull] string name, [CanBeNull] KeyGesture gesture = null, bool supportsAutomationEventRaisedObserver = false)
+        {
+            var gestures = new InputGestureCollection();
+            if (gesture != null)
+            {
+                gestures.Add(gesture);
+            }
+
+            return new RoutedUICommand(name, name, ownerType, gestures);
+        }
+    }
+}

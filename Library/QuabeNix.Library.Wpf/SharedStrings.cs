@@ -1,0 +1,14 @@
+namespace QuabeNix
+{
+    /// <summary>
+    /// Texts that the programs' windows share.
+    /// </summary>
+    public static class SharedStrings
+    {
+        public static string Move_Button => "Move";
+
+        public static string Copy_Button => "Copy";
+
+        public static string Remember_This_Until_Restart => "Remember this until restart";
+    }
+}

@@ -1,0 +1,33 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Windows.Threading;
+
+    /// <summary>
+    /// Runs work on the thread of the view-models, the application's UI thread.
+    /// </summary>
+    public static class ViewModelThreads
+    {
+        [NotNull]
+        private static Dispatcher Dispatcher => System.Windows.Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
+
+        public static bool CanInvokeDirectly => Dispatcher.CheckAccess();
+
+        public static void Invoke([NotNull] Action action)
+        {
+            if (CanInvokeDirectly)
+            {
+                action();
+            }
+            else
+            {
+                Dispatcher.Invoke(action);
+            }
+        }
+
+        public static T Invoke<T>([NotNull] Func<T> function)
+        {
+            return CanInvokeDirectly ? function() : Dispatcher.Invoke(function);
+        }
+    }
+}

@@ -1,0 +1,241 @@
+namespace QuabeNix.MainTree
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Data;
+    using System.Windows.Input;
+    using System.Windows.Media;
+    using QuabeNix.Controls;
+
+    /// <summary>
+    /// The tree of the main window's nodes. It copies and pastes through the clipboard, takes drops, and keeps a
+    /// selection of several nodes besides the selected one.
+    /// </summary>
+    public class MainTreeControl : TreeView
+    {
+        [NotNull]
+        private readonly List<MainTreeNode> _selectedNodes = new List<MainTreeNode>();
+
+        public MainTreeControl()
+        {
+            var template = new HierarchicalDataTemplate { ItemsSource = new Binding(nameof(MainTreeNode.Children)) };
+            template.VisualTree = new FrameworkElementFactory(typeof(TextBlock));
+            template.VisualTree.SetBinding(TextBlock.TextProperty, new Binding(nameof(MainTreeNode.Name)));
+            ItemTemplate = template;
+            var style = new Style(typeof(TreeViewItem));
+            style.Setters.Add(new Setter(TreeViewItem.IsExpandedProperty, new Binding(nameof(MainTreeNode.IsExpanded)) { Mode = BindingMode.TwoWay }));
+            style.Setters.Add(new Setter(TreeViewItem.IsSelectedProperty, new Binding(nameof(MainTreeNode.IsSelected)) { Mode = BindingMode.TwoWay }));
+            ItemContainerStyle = style;
+            AllowDrop = true;
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => Copy(), (sender, e) => e.CanExecute = SelectedNode != null));
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Paste, (sender, e) => PasteFromClipboard?.Invoke(this, EventArgs.Empty)));
+        }
+
+        public event EventHandler<MainTreeCanDropEventArgs> CanDropOnNode;
+
+        public event EventHandler<CopyToDataObjectArgs> CopyToDataObject;
+
+        public event EventHandler<MainTreeDropEventArgs> DropOnNode;
+
+        public event EventHandler PasteFromClipboard;
+
+        /// <summary>
+        /// Raised before nodes are moved under another parent; the packages' moves handle it.
+        /// </summary>
+        public event EventHandler<MainTreePreviewNodeMoveArgs> PreviewNodeMove;
+
+        public event EventHandler SelectionChanged;
+
+        [NotNull]
+        public IEnumerable<MainTreeNode> AllNodes => (ItemsSource ?? new MainTreeNode[0]).OfType<MainTreeNode>().SelectMany(node => node.SelfAndDescendants());
+
+        /// <summary>
+        /// Whether the root nodes keep the order they are added in, as while the tree is filled.
+        /// </summary>
+        public bool IsRootFreezeSort { get; set; }
+
+        [CanBeNull]
+        public MainTreeNode SelectedNode
+        {
+            get => SelectedItem as MainTreeNode;
+            set
+            {
+                if (value == null)
+                {
+                    if (SelectedNode != null)
+                    {
+                        SelectedNode.IsSelected = false;
+                    }
+
+                    return;
+                }
+
+                for (var parent = value.ParentNode; parent != null; parent = parent.ParentNode)
+                {
+                    parent.IsExpanded = true;
+                }
+
+                value.IsSelected = true;
+            }
+        }
+
+        [NotNull]
+        public IEnumerable<MainTreeNode> SelectedNodes => _selectedNodes.Union(new[] { SelectedNode }.Where(node => node != null));
+
+        public void AddSelectedNode([NotNull] MainTreeNode node)
+        {
+            if (!_selectedNodes.Contains(node))
+            {
+                _selectedNodes.Add(node);
+            }
+        }
+
+        public void DeselectAll()
+        {
+            _selectedNodes.Clear();
+            SelectedNode = null;
+        }
+
+        public void CollapseNode([NotNull] MainTreeNode node) => node.IsExpanded = false;
+
+        public void ExpandNode([NotNull] MainTreeNode node) => node.IsExpanded = true;
+
+        [NotNull]
+        public IEnumerable<MainTreeNode> GetExpandedNodes() => AllNodes.Where(node => node.IsExpanded);
+
+        [CanBeNull]
+        public MainTreeNode FindNode([NotNull] Predicate<MainTreeNode> predicate) => AllNodes.FirstOrDefault(node => predicate(node));
+
+        [NotNull]
+        public IEnumerable<MainTreeNode> GetSelectedNodesAndChildren() => SelectedNodes.SelectMany(node => node.SelfAndDescendants()).Distinct();
+
+        /// <summary>
+        /// Puts the nodes' names into the data object as text, one a line.
+        /// </summary>
+        public void CopyNodesToDataObject([NotNull] DataObject dataObject, [NotNull] List<MainTreeNode> nodes)
+        {
+            dataObject.SetText(string.Join(Environment.NewLine, nodes.Select(node => node.Name)));
+        }
+
+        /// <summary>
+        /// Pastes nodes that a tree copied. The tree copies nodes as text only, so there are none to paste and a paste
+        /// is left to the PasteFromClipboard handler.
+        /// </summary>
+        public bool PasteNodesFromClipboard() => false;
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            if (!Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
+            {
+                _selectedNodes.Clear();
+            }
+
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnDragOver(DragEventArgs e)
+        {
+            base.OnDragOver(e);
+            var args = new MainTreeCanDropEventArgs(e.Data, NodeAt(e.OriginalSource));
+            CanDropOnNode?.Invoke(this, args);
+            e.Effects = args.CanDrop ? DragDropEffects.Copy : DragDropEffects.None;
+            e.Handled = true;
+        }
+
+        protected override void OnDrop(DragEventArgs e)
+        {
+            base.OnDrop(e);
+            var node = NodeAt(e.OriginalSource);
+            var args = new MainTreeCanDropEventArgs(e.Data, node);
+            CanDropOnNode?.Invoke(this, args);
+            if (args.CanDrop)
+            {
+                DropOnNode?.Invoke(this, new MainTreeDropEventArgs(e.Data, node));
+            }
+
+            e.Handled = true;
+        }
+
+        private void Copy()
+        {
+            var dataObject = new DataObject();
+            if (CopyToDataObject != null)
+            {
+                CopyToDataObject(this, new CopyToDataObjectArgs(dataObject));
+            }
+            else
+            {
+                CopyNodesToDataObject(dataObject, SelectedNodes.ToList());
+            }
+
+            Clipboard.SetDataObject(dataObject, true);
+        }
+
+        [CanBeNull]
+        private static MainTreeNode NodeAt([CanBeNull] object source)
+        {
+            for (var element = source as DependencyObject; element != null; element = VisualTreeHelper.GetParent(element))
+            {
+                if (element is TreeViewItem item)
+                {
+                    return item.DataContext as MainTreeNode;
+                }
+            }
+
+            return null;
+        }
+    }
+
+    public sealed class MainTreeCanDropEventArgs : EventArgs
+    {
+        public MainTreeCanDropEventArgs([NotNull] IDataObject data, [CanBeNull] MainTreeNode node)
+        {
+            Data = data;
+            Node = node;
+        }
+
+        [NotNull]
+        public IDataObject Data { get; }
+
+        [CanBeNull]
+        public MainTreeNode Node { get; }
+
+        public bool CanDrop { get; set; }
+    }
+
+    public sealed class MainTreeDropEventArgs : EventArgs
+    {
+        public MainTreeDropEventArgs([NotNull] IDataObject data, [CanBeNull] MainTreeNode node)
+        {
+            Data = data;
+            Node = node;
+        }
+
+        [NotNull]
+        public IDataObject Data { get; }
+
+        [CanBeNull]
+        public MainTreeNode Node { get; }
+    }
+
+    public sealed class MainTreePreviewNodeMoveArgs : EventArgs
+    {
+        public MainTreePreviewNodeMoveArgs([CanBeNull] MainTreeNode newParent, [NotNull] IList<MainTreeNode> nodes)
+        {
+            NewParent = newParent;
+            Nodes = nodes;
+        }
+
+        [CanBeNull]
+        public MainTreeNode NewParent { get; }
+
+        [NotNull]
+        public IList<MainTreeNode> Nodes { get; }
+
+        public MainTreePreviewNodeMoveResult Result { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    /// <summary>
+    /// The console's texts.
+    /// </summary>
+    public static class DeployAppStrings
+    {
+        public static string Private_Packages_Question => "Move the items into the private folder, or copy them there?";
+
+        public static string Private_Packages_Title => "Private Packages";
+
+        public static string Prompt_Move_Node_Has_Private_Children => "This move makes private items public and public items private. Move anyway?";
+    }
+}

@@ -1,0 +1,173 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows;
+    using QuabeNix.Containers;
+    using QuabeNix.MainTree;
+
+    public sealed class PackageViewModel : IMainTreeNodeViewModel
+    {
+        private const string PackageIdsFormat = "ZALVOTODeploy.PackageIds";
+
+        internal PackageViewModel(int id, [NotNull] string path)
+        {
+            Id = id;
+            Path = path;
+            Node = new PackageViewModelNode(this);
+        }
+
+        /// <summary>
+        /// The packages outside every folder.
+        /// </summary>
+        [NotNull]
+        public static NotifyList<PackageViewModel> RootPackages { get; } = new NotifyList<PackageViewModel>();
+
+        public int Id { get; }
+
+        [NotNull]
+        public string Path { get; }
+
+        [NotNull]
+        public string Name => Path.Substring(Path.LastIndexOf('\\') + 1);
+
+        [NotNull]
+        public MainTreeNode Node { get; }
+
+        /// <summary>
+        /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
+        /// </summary>
+        public static void CopyPackageIds([NotNull] DataObject dataObject, [NotNull] IEnumerable<PackageViewModel> packages)
+        {
+            dataObject.SetData(PackageIdsFormat, string.Join(",", packages.Select(package => package.Id)));
+        }
+    }
+
+    /// <summary>
+    /// A folder of the package tree, named by the path that its packages share.
+    /// </summary>
+    public sealed class FolderViewModel : IMainTreeNodeViewModel
+    {
+        internal FolderViewModel([NotNull] string path)
+        {
+            Id = new FolderId(path);
+            Node = new FolderViewModelNode(this);
+        }
+
+        [NotNull]
+        public static NotifyList<FolderViewModel> RootFolders { get; } = new NotifyList<FolderViewModel>();
+
+        [NotNull]
+        public FolderId Id { get; }
+
+        [NotNull]
+        public string Name => Id.Path.Substring(Id.Path.LastIndexOf('\\') + 1);
+
+        [NotNull]
+        public FolderViewModelNode Node { get; }
+
+        MainTreeNode IMainTreeNodeViewModel.Node => Node;
+    }
+
+    public sealed class FolderId
+    {
+        public FolderId([NotNull] string path)
+        {
+            Path = path;
+        }
+
+        [NotNull]
+        public string Path { get; }
+
+        public override bool Equals(object obj) => obj is FolderId other && other.Path.EqualsIgnoreCase(Path);
+
+        public override int GetHashCode() => Path.ToUpperInvariant().GetHashCode();
+
+        public override string ToString() => Path;
+    }
+
+    /// <summary>
+    /// A named list of target computers. The target lists are the targets issue's; until then there are none.
+    /// </summary>
+    public sealed class TargetListViewModel : IMainTreeNodeViewModel
+    {
+        private TargetListViewModel()
+        {
+            Node = new TargetListViewModelNode(this);
+        }
+
+        [NotNull]
+        public static NotifyList<TargetListViewModel> RootTargetLists { get; } = new NotifyList<TargetListViewModel>();
+
+        [NotNull]
+        public string Name { get; private set; }
+
+        [NotNull]
+        public MainTreeNode Node { get; }
+    }
+
+    /// <summary>
+    /// A node of the tree that can be copied, a package, folder or target list.
+    /// </summary>
+    public abstract class MainWindowDuplicatableTreeNode : MainTreeNode
+    {
+        protected MainWindowDuplicatableTreeNode([NotNull] object content)
+            : base(content)
+        {
+        }
+
+        /// <summary>
+        /// The private nodes that this node names, such as private packages nested in it; the console has no private items.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<MainTreeNode> GetPrivateNodeReferences() => Enumerable.Empty<MainTreeNode>();
+    }
+
+    public sealed class PackageViewModelNode : MainWindowDuplicatableTreeNode
+    {
+        public PackageViewModelNode([NotNull] PackageViewModel viewModel)
+            : base(viewModel)
+        {
+            ViewModel = viewModel;
+        }
+
+        [NotNull]
+        public PackageViewModel ViewModel { get; }
+
+        public override string Name => ViewModel.Name;
+
+        public override string NodeKey => "Package:" + ViewModel.Id;
+    }
+
+    public sealed class FolderViewModelNode : MainWindowDuplicatableTreeNode
+    {
+        public FolderViewModelNode([NotNull] FolderViewModel viewModel)
+            : base(viewModel)
+        {
+            ViewModel = viewModel;
+        }
+
+        [NotNull]
+        public FolderViewModel ViewModel { get; }
+
+        public override string Name => ViewModel.Name;
+
+        public override string NodeKey => "Folder:" + ViewModel.Id;
+    }
+
+    public sealed class TargetListViewModelNode : MainWindowDuplicatableTreeNode
+    {
+        public TargetListViewModelNode([NotNull] TargetListViewModel viewModel)
+            : base(viewModel)
+        {
+            ViewModel = viewModel;
+        }
+
+        [NotNull]
+        public TargetListViewModel ViewModel { get; }
+
+        public override string Name => ViewModel.Name;
+
+        public override string NodeKey => "TargetList:" + ViewModel.Name;
+    }
+}

@@ -1,0 +1,100 @@
+namespace QuabeNix.Containers
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+
+    /// <summary>
+    /// The items a change added to a notify list and the ones it removed.
+    /// </summary>
+    public sealed class NotifyCollectionChangedEventArgs<T> : EventArgs
+    {
+        public NotifyCollectionChangedEventArgs([NotNull] IList<T> newItems, [NotNull] IList<T> oldItems)
+        {
+            NewItems = newItems;
+            OldItems = oldItems;
+        }
+
+        [NotNull]
+        public IList<T> NewItems { get; }
+
+        [NotNull]
+        public IList<T> OldItems { get; }
+
+        public bool HasNewItem => NewItems.Count > 0;
+
+        public bool HasOldItem => OldItems.Count > 0;
+    }
+
+    /// <summary>
+    /// An event with a sender that can be passed around: its owner publishes it, others subscribe.
+    /// </summary>
+    public sealed class NotifyEvent<TArgs>
+        where TArgs : EventArgs
+    {
+        public event EventHandler<TArgs> Published;
+
+        public void Publish([CanBeNull] object sender, [NotNull] TArgs e) => Published?.Invoke(sender, e);
+    }
+
+    /// <summary>
+    /// A list that publishes each change of its items through Changed.
+    /// </summary>
+    public class NotifyList<T> : IEnumerable<T>
+    {
+        [NotNull]
+        private readonly List<T> _items = new List<T>();
+
+        [NotNull]
+        public NotifyEvent<NotifyCollectionChangedEventArgs<T>> Changed { get; } = new NotifyEvent<NotifyCollectionChangedEventArgs<T>>();
+
+        public int Count => _items.Count;
+
+        public void Add(T item)
+        {
+            _items.Add(item);
+            Changed.Publish(this, new NotifyCollectionChangedEventArgs<T>(new[] { item }, new T[0]));
+        }
+
+        public void Remove(T item)
+        {
+            if (_items.Remove(item))
+            {
+                Changed.Publish(this, new NotifyCollectionChangedEventArgs<T>(new T[0], new[] { item }));
+            }
+        }
+
+        /// <summary>
+        /// Replaces every item, publishing one change.
+        /// </summary>
+        public void ResetWith([NotNull] IEnumerable<T> items)
+        {
+            var oldItems = _items.ToArray();
+            _items.Clear();
+            _items.AddRange(items);
+            Changed.Publish(this, new NotifyCollectionChangedEventArgs<T>(_items.ToArray(), oldItems));
+        }
+
+        public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>
+    /// An observable collection that keeps its items in their natural order wherever they are added.
+    /// </summary>
+    public class SortedNotifyList<T> : ObservableCollection<T>
+    {
+        protected override void InsertItem(int index, T item)
+        {
+            index = 0;
+            while (index < Count && Comparer<T>.Default.Compare(this[index], item) <= 0)
+            {
+                index++;
+            }
+
+            base.InsertItem(index, item);
+        }
+    }
+}

@@ -1,0 +1,64 @@
+namespace QuabeNix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Microsoft.Win32;
+
+    /// <summary>
+    /// Values kept under one registry key of the current user or of the machine.
+    /// </summary>
+    public abstract class RegistrySettings : IDisposable
+    {
+        [NotNull]
+        private readonly RegistryKey _key;
+
+        protected RegistrySettings(bool isUser, [NotNull] string keyPath)
+        {
+            _key = (isUser ? Registry.CurrentUser : Registry.LocalMachine).CreateSubKey(keyPath);
+        }
+
+        [NotNull]
+        public string ReadString([NotNull] string name, [CanBeNull] string defaultValue)
+        {
+            return _key.GetValue(name) as string ?? defaultValue;
+        }
+
+        public void WriteString([NotNull] string name, [CanBeNull] string value, [CanBeNull] string defaultValue = null)
+        {
+            if (value == null || value == defaultValue)
+            {
+                _key.DeleteValue(name, false);
+            }
+            else
+            {
+                _key.SetValue(name, value);
+            }
+        }
+
+        [NotNull]
+        public IEnumerable<string> ReadStrings([NotNull] string name)
+        {
+            return _key.GetValue(name) as string[] ?? new string[0];
+        }
+
+        public void WriteStrings([NotNull] string name, [NotNull] IEnumerable<string> values)
+        {
+            _key.SetValue(name, values.ToArray(), RegistryValueKind.MultiString);
+        }
+
+        public void Dispose()
+        {
+            _key.Dispose();
+        }
+
+        /// <summary>
+        /// The key that protects the secure values of these settings.
+        /// </summary>
+        [CanBeNull]
+        protected virtual string GetSecureKey()
+        {
+            return null;
+        }
+    }
+}
