@@ -24,16 +24,8 @@ namespace QuabeNix.ZALVOTODeploy
         {
         }
 
-        public sealed class IdType : EntityId
-        {
-            public IdType(int value)
-                : base(value)
-            {
-            }
-        }
-
         [CanBeNull]
-        public IdType Id { get; internal set; }
+        public DeploymentId Id { get; internal set; }
 
         public int PackageId { get; internal set; }
 
@@ -70,7 +62,7 @@ namespace QuabeNix.ZALVOTODeploy
         public List<DeploymentComputer> Computers { get; } = new List<DeploymentComputer>();
 
         [CanBeNull]
-        public static Deployment Open([NotNull] IdType id)
+        public static Deployment Open([NotNull] DeploymentId id)
         {
             return DeploymentDataManager.Current.Open(id);
         }
@@ -82,7 +74,7 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         [NotNull]
-        public static List<IdType> GetIdsByStatus(DeploymentStatus status)
+        public static List<DeploymentId> GetIdsByStatus(DeploymentStatus status)
         {
             return GetIds("Status", status);
         }
@@ -123,7 +115,7 @@ namespace QuabeNix.ZALVOTODeploy
                 database.Execute(
                     "insert into Deployments (PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created) values (@0, @1, @2, @3, @4, @5, @6, @7)",
                     PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created);
-                Id = new IdType(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
+                Id = new DeploymentId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
                 foreach (var target in Targets)
                 {
                     database.Execute("insert into DeploymentComputers (DeploymentId, Name, Stage) values (@0, @1, 'Queued')", Id, target.Name);
@@ -133,11 +125,11 @@ namespace QuabeNix.ZALVOTODeploy
             }
         }
 
-        private static List<IdType> GetIds(string column, object value)
+        private static List<DeploymentId> GetIds(string column, object value)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                return database.Query("select DeploymentId from Deployments where " + column + " = @0 order by DeploymentId", value).Select(row => new IdType(row.Get<int>("DeploymentId"))).ToList();
+                return database.Query("select DeploymentId from Deployments where " + column + " = @0 order by DeploymentId", value).Select(row => new DeploymentId(row.Get<int>("DeploymentId"))).ToList();
             }
         }
     }
@@ -193,7 +185,7 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         [CanBeNull]
-        public Deployment Open([NotNull] Deployment.IdType id)
+        public Deployment Open([NotNull] DeploymentId id)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {

@@ -47,4 +47,12 @@ namespace QuabeNix.ZALVOTODeploy
         {
         }
     }
+
+    public sealed class DeploymentId : EntityId
+    {
+        public DeploymentId(int value)
+            : base(value)
+        {
+        }
+    }
 }

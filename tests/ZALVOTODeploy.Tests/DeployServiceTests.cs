@@ -196,7 +196,7 @@ namespace ZALVOTODeploy.Tests
             return Schedule.Open(id);
         }
 
-        private static Deployment.IdType SaveDeployment(Schedule schedule)
+        private static DeploymentId SaveDeployment(Schedule schedule)
         {
             var deployment = Deployment.Create(schedule);
             deployment.Save();

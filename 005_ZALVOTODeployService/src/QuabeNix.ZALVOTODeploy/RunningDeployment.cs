@@ -56,7 +56,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// Marks the queued deployment running and prepares its computers' runners.
         /// </summary>
         [NotNull]
-        internal static RunningDeployment Start([NotNull] Deployment.IdType id)
+        internal static RunningDeployment Start([NotNull] DeploymentId id)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             {
@@ -66,7 +66,7 @@ namespace QuabeNix.ZALVOTODeploy
             return new RunningDeployment(Assert.NotNull(Deployment.Open(id))) { StartTime = DateTime.Now };
         }
 
-        internal static void Finish([NotNull] Deployment.IdType id)
+        internal static void Finish([NotNull] DeploymentId id)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             {

@@ -23,7 +23,7 @@ namespace QuabeNix.ZALVOTODeploy
             }
         }
 
-        private static void AbortPriorRunningDeployment(Deployment.IdType deploymentId)
+        private static void AbortPriorRunningDeployment(DeploymentId deploymentId)
         {
             Log.Current.Info("Aborting unfinished deployment " + deploymentId);
             using (var cn = DatabaseManager.Current.NewDatabase(readOnly: true))

@@ -16,7 +16,7 @@ namespace QuabeNix.ZALVOTODeploy
 
         protected override void Execute()
         {
-            foreach (Deployment.IdType id in Deployment.GetIdsByStatus(DeploymentStatus.Queued))
+            foreach (DeploymentId id in Deployment.GetIdsByStatus(DeploymentStatus.Queued))
             {
                 RunningDeployment deployment;
                 try
