@@ -4,6 +4,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Collections.Generic;
     using System.Linq;
     using QuabeNix.Data;
+    using QuabeNix.ZALVOTODeploy.Deployments;
 
     /// <summary>
     /// The console's data as a whole: it loads the packages and their folders from the database.
@@ -30,11 +31,13 @@ namespace QuabeNix.ZALVOTODeploy
             var folders = new Dictionary<string, FolderViewModel>(StringComparer.OrdinalIgnoreCase);
             var rootFolders = new List<FolderViewModel>();
             var rootPackages = new List<PackageViewModel>();
+            var allPackages = new List<PackageViewModel>();
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
                 foreach (var row in database.Query("select PackageId, Path from Packages order by Path"))
                 {
-                    var package = new PackageViewModel(row.Get<int>("PackageId"), row.Get<string>("Path"));
+                    var package = new PackageViewModel(new PackageId(row.Get<int>("PackageId")), row.Get<string>("Path"));
+                    allPackages.Add(package);
                     var parts = package.Path.Split('\\');
                     FolderViewModel parent = null;
                     for (var i = 1; i < parts.Length; i++)
@@ -69,6 +72,8 @@ namespace QuabeNix.ZALVOTODeploy
 
             PackageViewModel.RootPackages.ResetWith(rootPackages);
             FolderViewModel.RootFolders.ResetWith(rootFolders);
+            PackageViewModel.AllPackages.ResetWith(allPackages);
+            DeploymentViewModel.Refresh();
             Loaded = true;
         }
 

@@ -3,7 +3,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// The console's texts.
     /// </summary>
-    public static class DeployAppStrings
+    public static partial class DeployAppStrings
     {
         public static string Private_Packages_Question => "Move the items into the private folder, or copy them there?";
 

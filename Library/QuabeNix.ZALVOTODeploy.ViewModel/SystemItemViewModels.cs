@@ -68,7 +68,7 @@ namespace QuabeNix.ZALVOTODeploy
         public static AllSystemItemsViewModel Current { get; } = new AllSystemItemsViewModel();
 
         [NotNull]
-        public NotifyList<SystemItemViewModel> RootSystemItems { get; } = new NotifyList<SystemItemViewModel>();
+        public NotifyCollection<SystemItemViewModel> RootSystemItems { get; } = new NotifyCollection<SystemItemViewModel>();
     }
 }
 

@@ -10,7 +10,7 @@ namespace QuabeNix.ZALVOTODeploy
     {
         private const string PackageIdsFormat = "ZALVOTODeploy.PackageIds";
 
-        internal PackageViewModel(int id, [NotNull] string path)
+        internal PackageViewModel([NotNull] PackageId id, [NotNull] string path)
         {
             Id = id;
             Path = path;
@@ -21,9 +21,16 @@ namespace QuabeNix.ZALVOTODeploy
         /// The packages outside every folder.
         /// </summary>
         [NotNull]
-        public static NotifyList<PackageViewModel> RootPackages { get; } = new NotifyList<PackageViewModel>();
+        public static NotifyCollection<PackageViewModel> RootPackages { get; } = new NotifyCollection<PackageViewModel>();
 
-        public int Id { get; }
+        /// <summary>
+        /// Every package, in and out of folders.
+        /// </summary>
+        [NotNull]
+        public static NotifyCollection<PackageViewModel> AllPackages { get; } = new NotifyCollection<PackageViewModel>();
+
+        [NotNull]
+        public PackageId Id { get; }
 
         [NotNull]
         public string Path { get; }
@@ -37,6 +44,9 @@ namespace QuabeNix.ZALVOTODeploy
         /// <summary>
         /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
         /// </summary>
+        [CanBeNull]
+        public static PackageViewModel Get([CanBeNull] PackageId id) => AllPackages.FirstOrDefault(package => package.Id == id);
+
         public static void CopyPackageIds([NotNull] DataObject dataObject, [NotNull] IEnumerable<PackageViewModel> packages)
         {
             dataObject.SetData(PackageIdsFormat, string.Join(",", packages.Select(package => package.Id)));
@@ -55,7 +65,7 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         [NotNull]
-        public static NotifyList<FolderViewModel> RootFolders { get; } = new NotifyList<FolderViewModel>();
+        public static NotifyCollection<FolderViewModel> RootFolders { get; } = new NotifyCollection<FolderViewModel>();
 
         [NotNull]
         public FolderId Id { get; }
@@ -97,7 +107,7 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         [NotNull]
-        public static NotifyList<TargetListViewModel> RootTargetLists { get; } = new NotifyList<TargetListViewModel>();
+        public static NotifyCollection<TargetListViewModel> RootTargetLists { get; } = new NotifyCollection<TargetListViewModel>();
 
         [NotNull]
         public string Name { get; private set; }

@@ -12,6 +12,11 @@ namespace QuabeNix.ZALVOTODeploy
     {
         Queued,
         Running,
+
+        /// <summary>
+        /// Running, and asked by the console to abort: the service aborts its computers.
+        /// </summary>
+        Aborting,
         Finished,
     }
 
@@ -41,13 +46,17 @@ namespace QuabeNix.ZALVOTODeploy
         /// The credentials' user name; empty for the default credentials.
         /// </summary>
         [CanBeNull]
-        public string UserName { get; internal set; }
+        public string UserName { get; set; }
 
         public bool? RunAsLocalSystem { get; internal set; }
 
         public DeploymentStatus Status { get; internal set; }
 
         public DateTime Created { get; internal set; }
+
+        public DateTime? Started { get; internal set; }
+
+        public DateTime? Finished { get; internal set; }
 
         /// <summary>
         /// The computers a new deployment is for.
@@ -91,15 +100,24 @@ namespace QuabeNix.ZALVOTODeploy
                 throw new InvalidOperationException("The schedule's package does not exist: " + schedule.PackageId);
             }
 
-            var deployment = new Deployment
+            var deployment = Create(package);
+            deployment.ScheduleId = schedule.ScheduleId;
+            deployment.Targets.AddRange(schedule.Computers.Select(item => new TargetComputer(item.Name)));
+            return deployment;
+        }
+
+        /// <summary>
+        /// A new deployment of the package, to the targets that are added to it.
+        /// </summary>
+        [NotNull]
+        public static Deployment Create([NotNull] Package package)
+        {
+            return new Deployment
                 {
                     PackageId = package.PackageId,
                     PackageDefinitionId = package.PackageDefinitionId,
                     PackagePath = package.Path,
-                    ScheduleId = schedule.ScheduleId,
                 };
-            deployment.Targets.AddRange(schedule.Computers.Select(item => new TargetComputer(item.Name)));
-            return deployment;
         }
 
         /// <summary>
@@ -207,6 +225,8 @@ namespace QuabeNix.ZALVOTODeploy
                         RunAsLocalSystem = row.Get<bool?>("RunAsLocalSystem"),
                         Status = row.Get<DeploymentStatus>("Status"),
                         Created = row.Get<DateTime>("Created"),
+                        Started = row.Get<DateTime?>("Started"),
+                        Finished = row.Get<DateTime?>("Finished"),
                     };
                 deployment.Computers.AddRange(database.Query("select * from DeploymentComputers where DeploymentId = @0 order by DeploymentComputerId", id).Select(item => new DeploymentComputer
                     {

@@ -55,4 +55,12 @@ namespace QuabeNix.ZALVOTODeploy
         {
         }
     }
+
+    public sealed class PackageId : EntityId
+    {
+        public PackageId(int value)
+            : base(value)
+        {
+        }
+    }
 }

@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using DevExpress.Data.Filtering;
+using QuabeNix.Data;
+using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Deployments;
 using Xunit;
 
@@ -7,6 +12,67 @@ namespace ZALVOTODeploy.Tests
 {
     public class ConsoleDeploymentTests
     {
+        [Fact]
+        public void ANewDeploymentIsQueuedForItsComputersAndTheServiceRunsIt()
+        {
+            var package = CreatePackage();
+            var empty = new DeploymentViewModel(package, null, null);
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid", "pc2.invalid" }, null);
+
+            Assert.False(empty.CanSave);
+            Assert.True(deployment.CanSave);
+            deployment.Save();
+
+            Assert.Equal(DeploymentStatus.Queued, deployment.Status);
+            Assert.Same(deployment, DeploymentViewModel.AllDeployments.Single());
+            Assert.Equal(new[] { "pc1.invalid", "pc2.invalid" }, Deployment.Open(deployment.Id).Computers.Select(item => item.Name));
+            typeof(RunQueuedDeployments).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new RunQueuedDeployments(), null);
+            WaitFor(() => Deployment.Open(deployment.Id).Status == DeploymentStatus.Finished);
+            DeploymentViewModel.Refresh();
+            Assert.True(deployment.IsFinished);
+            Assert.Equal(2, deployment.ComputerCounts.Failed);
+        }
+
+        [Fact]
+        public void RedeployToFailedQueuesOnlyTheFailedComputers()
+        {
+            var deployment = new DeploymentViewModel(CreatePackage(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"));
+            deployment.Save();
+            Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"failed\" />' where Name != 'pc2'");
+
+            var failed = DeploymentComputerClient.Current.OpenAllForDeployment(deployment.Id).Where(item => item.IsFailed).Select(item => item.Name).ToList();
+            var redeploy = new DeploymentViewModel(deployment, failed);
+            redeploy.Save();
+
+            Assert.Equal(new[] { "pc1", "pc3" }, Deployment.Open(redeploy.Id).Computers.Select(item => item.Name));
+            Assert.Equal(@"OFFICE\admin", Deployment.Open(redeploy.Id).UserName);
+            Assert.Equal(2, DeploymentViewModel.AllDeployments.Count());
+        }
+
+        [Fact]
+        public void AbortEndsARunningDeploymentAndAQueuedOne()
+        {
+            var package = CreatePackage();
+            var running = new DeploymentViewModel(package, new List<string> { "pc1" }, null);
+            var queued = new DeploymentViewModel(package, new List<string> { "pc2" }, null);
+            running.Save();
+            queued.Save();
+            var service = RunningDeployment.Start(running.Id);
+            DeploymentViewModel.Refresh();
+
+            running.Abort();
+            queued.Abort();
+            Assert.Equal(DeploymentStatus.Aborting, running.Status);
+            service.Run();
+            DeploymentViewModel.Refresh();
+
+            foreach (var deployment in new[] { running, queued })
+            {
+                Assert.True(deployment.IsFinished);
+                Assert.Equal("AbortedException", Deployment.Open(deployment.Id).Computers.Single().Error.TypeName);
+            }
+        }
+
         [Fact]
         public void TheHistoryFilterTranslatesTheGridsColumnFilters()
         {
@@ -38,6 +104,34 @@ namespace ZALVOTODeploy.Tests
             Assert.False(filter.FoldersIncludeBlanks);
             Assert.True(filter.DeployConsolesIncludeBlanks);
             Assert.Empty(DeploymentHistoryFilterTranslator.Translate(null).Statuses);
+        }
+
+        private static PackageViewModel CreatePackage()
+        {
+            TestDatabase.Create();
+            Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+            Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+            Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+            AppViewModel.Current.Load();
+            return PackageViewModel.AllPackages.Single();
+        }
+
+        private static void Execute(string sql, params object[] args)
+        {
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(sql, args);
+            }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            var start = DateTime.Now;
+            while (!condition())
+            {
+                Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(60), "timed out");
+                System.Threading.Thread.Sleep(100);
+            }
         }
     }
 }

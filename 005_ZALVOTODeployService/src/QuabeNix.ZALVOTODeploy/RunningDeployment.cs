@@ -82,10 +82,21 @@ namespace QuabeNix.ZALVOTODeploy
         {
             try
             {
+                if (IsAborting())
+                {
+                    Deployment.Computers.ForEach(DeploymentComputerDataManager.Current.Abort);
+                    _computers.Clear();
+                }
+
                 _computers.ForEach(item => item.Start());
                 bool isAlive;
                 do
                 {
+                    if (IsAborting())
+                    {
+                        _computers.Where(item => item.IsAlive).ToList().ForEach(item => item.Abort());
+                    }
+
                     isAlive = _computers.Any(item => item.IsAlive);
                     foreach (var computer in _computers)
                     {
@@ -110,6 +121,17 @@ namespace QuabeNix.ZALVOTODeploy
 
             Finish(Deployment.Id);
             Notification.SendNotification(this);
+        }
+
+        /// <summary>
+        /// Whether the console has asked to abort the deployment.
+        /// </summary>
+        private bool IsAborting()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.ExecuteScalar("select Status from Deployments where DeploymentId = @0", Deployment.Id) as string == DeploymentStatus.Aborting.ToString();
+            }
         }
 
         private static void Write([NotNull] RunningDeploymentComputer computer)

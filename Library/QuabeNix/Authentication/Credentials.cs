@@ -61,3 +61,26 @@ namespace QuabeNix.Authentication
         }
     }
 }
+
+namespace QuabeNix.Authentication
+{
+    /// <summary>
+    /// Names stored credentials by their key, the user name.
+    /// </summary>
+    public sealed class CredentialsId
+    {
+        public CredentialsId([NotNull] string userName)
+        {
+            UserName = userName;
+        }
+
+        [NotNull]
+        public string UserName { get; }
+
+        public override bool Equals(object obj) => obj is CredentialsId other && other.UserName.EqualsIgnoreCase(UserName);
+
+        public override int GetHashCode() => UserName.ToUpperInvariant().GetHashCode();
+
+        public override string ToString() => UserName;
+    }
+}

@@ -8,7 +8,7 @@ namespace QuabeNix.Containers
     /// <summary>
     /// The items a change added to a notify list and the ones it removed.
     /// </summary>
-    public sealed class NotifyCollectionChangedEventArgs<T> : EventArgs
+    public class NotifyCollectionChangedEventArgs<T> : EventArgs
     {
         public NotifyCollectionChangedEventArgs([NotNull] IList<T> newItems, [NotNull] IList<T> oldItems)
         {
@@ -27,6 +27,14 @@ namespace QuabeNix.Containers
         public bool HasOldItem => OldItems.Count > 0;
     }
 
+    public sealed class NotifyListChangedEventArgs<T> : NotifyCollectionChangedEventArgs<T>
+    {
+        public NotifyListChangedEventArgs([NotNull] IList<T> newItems, [NotNull] IList<T> oldItems)
+            : base(newItems, oldItems)
+        {
+        }
+    }
+
     /// <summary>
     /// An event with a sender that can be passed around: its owner publishes it, others subscribe.
     /// </summary>
@@ -35,13 +43,26 @@ namespace QuabeNix.Containers
     {
         public event EventHandler<TArgs> Published;
 
+        public void Subscribe([NotNull] EventHandler<TArgs> handler) => Published += handler;
+
+        public void Unsubscribe([NotNull] EventHandler<TArgs> handler) => Published -= handler;
+
         public void Publish([CanBeNull] object sender, [NotNull] TArgs e) => Published?.Invoke(sender, e);
     }
 
     /// <summary>
-    /// A list that publishes each change of its items through Changed.
+    /// A view of a collection that publishes each change of its items.
     /// </summary>
-    public class NotifyList<T> : IEnumerable<T>
+    public interface INotifyCollectionView<T> : IEnumerable<T>
+    {
+        [NotNull]
+        NotifyEvent<NotifyCollectionChangedEventArgs<T>> Changed { get; }
+    }
+
+    /// <summary>
+    /// A collection that publishes each change of its items through Changed.
+    /// </summary>
+    public class NotifyCollection<T> : INotifyCollectionView<T>
     {
         [NotNull]
         private readonly List<T> _items = new List<T>();

@@ -1,0 +1,272 @@
+namespace QuabeNix.ZALVOTODeploy.Deployments
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Threading.Tasks;
+    using QuabeNix.Authentication;
+    using QuabeNix.Containers;
+    using QuabeNix.Data;
+    using QuabeNix.ZALVOTODeploy.Packages;
+
+    /// <summary>
+    /// A deployment as the console shows it: a saved one, read from the database that the service writes, or a new
+    /// one that Save queues for the service.
+    /// </summary>
+    public sealed partial class DeploymentViewModel : NotifyObject
+    {
+        [NotNull]
+        public static readonly NotifyProperty StatusTextProperty = new NotifyProperty(nameof(StatusText));
+
+        private DeploymentViewModel([NotNull] Deployment model, [NotNull] DeploymentComputerCounts counts)
+        {
+            Model = model;
+            ComputerCounts = counts;
+        }
+
+        /// <summary>
+        /// A new deployment of the package to the computers.
+        /// </summary>
+        public DeploymentViewModel([NotNull] PackageViewModel package, [CanBeNull] List<string> computers, [CanBeNull] CredentialsId credentialsId)
+            : this(Deployment.Create(Assert.NotNull(Package.Open(package.Id.Value))), new DeploymentComputerCounts())
+        {
+            Model.Targets.AddRange((computers ?? new List<string>()).Select(name => new TargetComputer(name)));
+            CredentialsId = credentialsId;
+        }
+
+        /// <summary>
+        /// A new deployment of a deployment's package, with its credentials, to the computers.
+        /// </summary>
+        public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] List<string> computers)
+            : this(Deployment.Create(Assert.NotNull(Package.Open(deployment.PackageId.Value))), new DeploymentComputerCounts())
+        {
+            Model.Targets.AddRange(computers.Select(name => new TargetComputer(name)));
+            CredentialsId = deployment.CredentialsId;
+        }
+
+        public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] IEnumerable<DeploymentComputer> computers)
+            : this(deployment, computers.Select(item => item.Name).ToList())
+        {
+        }
+
+        public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] IEnumerable<DeploymentComputerViewModel> computers)
+            : this(deployment, computers.Select(item => item.Name).ToList())
+        {
+        }
+
+        /// <summary>
+        /// The saved deployments, newest last, as the last Refresh read them.
+        /// </summary>
+        [NotNull]
+        public static NotifyCollection<DeploymentViewModel> AllDeployments { get; } = new NotifyCollection<DeploymentViewModel>();
+
+        /// <summary>
+        /// Raised when Refresh finds that a deployment has finished.
+        /// </summary>
+        public static event Action DeploymentFinished;
+
+        [NotNull]
+        public Deployment Model { get; private set; }
+
+        [CanBeNull]
+        public DeploymentId Id => Model.Id;
+
+        public DeploymentStatus Status => Model.Status;
+
+        [NotNull]
+        public string StatusText => Status.GetDisplay();
+
+        public DateTime Created => Model.Created;
+
+        public DateTime? Started => Model.Started;
+
+        public DateTime? Finished => Model.Finished;
+
+        [NotNull]
+        public PackageId PackageId => new PackageId(Model.PackageId);
+
+        /// <summary>
+        /// The package deployed, while it is still in the console.
+        /// </summary>
+        [CanBeNull]
+        public PackageViewModel ActualPackage => PackageViewModel.Get(PackageId);
+
+        [NotNull]
+        public string PackageName => Model.PackagePath.Substring(Model.PackagePath.LastIndexOf('\\') + 1);
+
+        /// <summary>
+        /// The folder the package was in, empty for a package outside every folder.
+        /// </summary>
+        [NotNull]
+        public string FolderPath => Model.PackagePath.Substring(0, Math.Max(0, Model.PackagePath.LastIndexOf('\\')));
+
+        [NotNull]
+        public DeploymentComputerCounts ComputerCounts { get; private set; }
+
+        /// <summary>
+        /// The credentials the deployment runs with; none means the default credentials.
+        /// </summary>
+        [CanBeNull]
+        public CredentialsId CredentialsId
+        {
+            get => Model.UserName.IsEmpty() ? null : new CredentialsId(Model.UserName);
+            set => Model.UserName = value?.UserName;
+        }
+
+        /// <summary>
+        /// Whether this is a new deployment that has a target to save it for.
+        /// </summary>
+        public bool CanSave => Id == null && Model.Targets.Any();
+
+        public bool IsRunning => Status != DeploymentStatus.Finished;
+
+        public bool IsFinished => Status == DeploymentStatus.Finished;
+
+        public bool IsFailed => ComputerCounts.Failed > 0;
+
+        public bool CanDelete => Id != null;
+
+        public TimeSpan ElapsedTime => Started == null ? TimeSpan.Zero : (Finished ?? DateTime.Now) - Started.Value;
+
+        [NotNull]
+        public string ElapsedTimeFormatted => ElapsedTime.ToString(@"hh\:mm\:ss");
+
+        /// <summary>
+        /// Reads the saved deployments and their computer counts, updating the view-models of those already read,
+        /// and raises DeploymentFinished when one has finished since.
+        /// </summary>
+        public static void Refresh()
+        {
+            var counts = new Dictionary<DeploymentId, DeploymentComputerCounts>();
+            List<Deployment> models;
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                foreach (var row in database.Query(
+                    "select DeploymentId, count(*) as Count, sum(Error is not null) as Failed, sum(Stage = 'Finished' and Error is null) as Successful from DeploymentComputers group by DeploymentId"))
+                {
+                    counts[new DeploymentId(row.Get<int>("DeploymentId"))] = new DeploymentComputerCounts(row.Get<int>("Count"), row.Get<int>("Failed"), row.Get<int>("Successful"));
+                }
+
+                models = database.Query("select DeploymentId from Deployments order by DeploymentId").Select(row => Deployment.Open(new DeploymentId(row.Get<int>("DeploymentId")))).Where(item => item != null).ToList();
+            }
+
+            var finished = false;
+            var all = new List<DeploymentViewModel>();
+            foreach (var model in models)
+            {
+                var count = counts.TryGetValue(model.Id, out var found) ? found : new DeploymentComputerCounts();
+                var deployment = AllDeployments.FirstOrDefault(item => item.Id == model.Id);
+                if (deployment == null)
+                {
+                    deployment = new DeploymentViewModel(model, count);
+                }
+                else if (deployment.Status != model.Status || !deployment.ComputerCounts.Equals(count))
+                {
+                    finished |= !deployment.IsFinished && model.Status == DeploymentStatus.Finished;
+                    deployment.Model = model;
+                    deployment.ComputerCounts = count;
+                    deployment.NotifyAllPropertiesChanged();
+                }
+
+                all.Add(deployment);
+            }
+
+            if (!all.SequenceEqual(AllDeployments))
+            {
+                AllDeployments.ResetWith(all);
+            }
+
+            if (finished)
+            {
+                DeploymentFinished?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// Deletes the deployments with their computers and steps, and gives how many were deleted.
+        /// </summary>
+        [NotNull]
+        public static Task<int> Delete([NotNull] IEnumerable<DeploymentId> ids)
+        {
+            var list = ids.ToList();
+            return Task.Run(() =>
+            {
+                var count = 0;
+                using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+                using (var transaction = database.BeginTransaction())
+                {
+                    foreach (var id in list)
+                    {
+                        database.Execute("delete from DeploymentComputerSteps where DeploymentComputerId in (select DeploymentComputerId from DeploymentComputers where DeploymentId = @0)", id);
+                        database.Execute("delete from DeploymentComputers where DeploymentId = @0", id);
+                        count += database.Execute("delete from Deployments where DeploymentId = @0", id);
+                    }
+
+                    transaction.Commit();
+                }
+
+                return count;
+            });
+        }
+
+        /// <summary>
+        /// Queues the new deployment for the service, with a computer for each target.
+        /// </summary>
+        public void Save()
+        {
+            Model.Save();
+            AllDeployments.Add(this);
+            NotifyAllPropertiesChanged();
+            Refresh();
+        }
+
+        /// <summary>
+        /// Aborts the deployment. A queued one finishes at once with its computers aborted; the service aborts the
+        /// computers of a running one.
+        /// </summary>
+        public void Abort()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            using (var transaction = database.BeginTransaction())
+            {
+                database.Execute("update Deployments set Status = 'Aborting' where DeploymentId = @0 and Status = 'Running'", Id);
+                if (database.Execute("update Deployments set Status = 'Finished', Finished = @1 where DeploymentId = @0 and Status = 'Queued'", Id, DateTime.Now) > 0)
+                {
+                    transaction.Commit();
+                    Assert.NotNull(Deployment.Open(Assert.NotNull(Id))).Computers.ForEach(DeploymentComputerDataManager.Current.Abort);
+                }
+                else
+                {
+                    transaction.Commit();
+                }
+            }
+
+            Refresh();
+        }
+    }
+
+    /// <summary>
+    /// How many computers a deployment has, and how many of them failed or succeeded.
+    /// </summary>
+    public sealed class DeploymentComputerCounts
+    {
+        public DeploymentComputerCounts(int count = 0, int failed = 0, int successful = 0)
+        {
+            Count = count;
+            Failed = failed;
+            Successful = successful;
+        }
+
+        public int Count { get; }
+
+        public int Failed { get; }
+
+        public int Successful { get; }
+
+        public int Running => Count - Failed - Successful;
+
+        public override bool Equals(object obj) => obj is DeploymentComputerCounts other && other.Count == Count && other.Failed == Failed && other.Successful == Successful;
+
+        public override int GetHashCode() => Count ^ (Failed << 10) ^ (Successful << 20);
+    }
+}
