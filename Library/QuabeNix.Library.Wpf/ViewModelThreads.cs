@@ -1,6 +1,7 @@
 namespace QuabeNix
 {
     using System;
+    using System.Windows.Input;
     using System.Windows.Threading;
 
     /// <summary>
@@ -23,6 +24,34 @@ namespace QuabeNix
             {
                 Dispatcher.Invoke(action);
             }
+        }
+
+        public static void BeginInvoke([NotNull] Action action)
+        {
+            Dispatcher.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// Runs the action now on the UI thread, or queues it there from another thread.
+        /// </summary>
+        public static void InvokeOrBegin([NotNull] Action action)
+        {
+            if (CanInvokeDirectly)
+            {
+                action();
+            }
+            else
+            {
+                BeginInvoke(action);
+            }
+        }
+
+        /// <summary>
+        /// Has the commands ask again whether they can execute.
+        /// </summary>
+        public static void UpdateCommands()
+        {
+            InvokeOrBegin(CommandManager.InvalidateRequerySuggested);
         }
 
         public static T Invoke<T>([NotNull] Func<T> function)

@@ -20,6 +20,12 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public NotifyPublisher Unloading { get; } = new NotifyPublisher();
 
+        /// <summary>
+        /// Published when the view-models have been read.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher Loading { get; } = new NotifyPublisher();
+
         public bool Loaded { get; private set; }
 
         /// <summary>
@@ -75,6 +81,7 @@ namespace QuabeNix.ZALVOTODeploy
             PackageViewModel.AllPackages.ResetWith(allPackages);
             DeploymentViewModel.Refresh();
             Loaded = true;
+            Loading.Publish();
         }
 
         public void Unload()

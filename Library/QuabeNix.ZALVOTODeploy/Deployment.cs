@@ -12,11 +12,6 @@ namespace QuabeNix.ZALVOTODeploy
     {
         Queued,
         Running,
-
-        /// <summary>
-        /// Running, and asked by the console to abort: the service aborts its computers.
-        /// </summary>
-        Aborting,
         Finished,
     }
 
@@ -186,10 +181,48 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public Error Error { get; internal set; }
 
+        public DateTime? Started { get; internal set; }
+
+        public DateTime? Ended { get; internal set; }
+
+        /// <summary>
+        /// The steps the computer ran, with their results.
+        /// </summary>
+        [NotNull]
+        public List<DeploymentComputerStep> Steps { get; } = new List<DeploymentComputerStep>();
+
         public bool IsFailed
         {
             get { return !Error.IsEmpty; }
         }
+    }
+
+    /// <summary>
+    /// A step that a computer of a deployment ran, and its result.
+    /// </summary>
+    public sealed class DeploymentComputerStep
+    {
+        internal DeploymentComputerStep()
+        {
+        }
+
+        [NotNull]
+        public string Number { get; internal set; }
+
+        [CanBeNull]
+        public string Title { get; internal set; }
+
+        public int? ReturnCode { get; internal set; }
+
+        [CanBeNull]
+        public string Output { get; internal set; }
+
+        [NotNull]
+        public Error Error { get; internal set; }
+
+        public DateTime? Started { get; internal set; }
+
+        public DateTime? Finished { get; internal set; }
     }
 
     public sealed class DeploymentDataManager
@@ -234,7 +267,23 @@ namespace QuabeNix.ZALVOTODeploy
                         Name = item.Get<string>("Name"),
                         Stage = item.Get<string>("Stage"),
                         Error = Error.Deserialize(item.Get<string>("Error")),
+                        Started = item.Get<DateTime?>("Started"),
+                        Ended = item.Get<DateTime?>("Ended"),
                     }));
+                foreach (var computer in deployment.Computers)
+                {
+                    computer.Steps.AddRange(database.Query("select * from DeploymentComputerSteps where DeploymentComputerId = @0 order by rowid", computer.RowId).Select(item => new DeploymentComputerStep
+                        {
+                            Number = item.Get<string>("Number"),
+                            Title = item.Get<string>("Title"),
+                            ReturnCode = item.Get<int?>("ReturnCode"),
+                            Output = item.Get<string>("Output"),
+                            Error = Error.Deserialize(item.Get<string>("Error")),
+                            Started = item.Get<DateTime?>("Started"),
+                            Finished = item.Get<DateTime?>("Finished"),
+                        }));
+                }
+
                 return deployment;
             }
         }

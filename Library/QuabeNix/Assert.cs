@@ -21,3 +21,19 @@ namespace QuabeNix
         }
     }
 }
+
+namespace QuabeNix
+{
+    /// <summary>
+    /// The console's name for Assert.
+    /// </summary>
+    public static class Assertion
+    {
+        [NotNull]
+        public static T NotNull<T>([CanBeNull] T value)
+            where T : class
+        {
+            return Assert.NotNull(value);
+        }
+    }
+}

@@ -49,7 +49,7 @@ namespace DevExpress.Xpf.Grid
     public class DataControlBase : DataGrid
     {
         public static readonly DependencyProperty SelectedItemsProperty =
-            DependencyProperty.Register(nameof(SelectedItems), typeof(IList), typeof(DataControlBase));
+            DependencyProperty.Register(nameof(SelectedItems), typeof(object), typeof(DataControlBase));
 
         public static readonly new DependencyProperty SelectionModeProperty =
             DependencyProperty.Register(nameof(SelectionMode), typeof(MultiSelectMode), typeof(DataControlBase), new FrameworkPropertyMetadata(MultiSelectMode.None, OnSelectionModeChanged));
@@ -63,7 +63,7 @@ namespace DevExpress.Xpf.Grid
 
         public new IList SelectedItems
         {
-            get { return (IList)GetValue(SelectedItemsProperty) ?? base.SelectedItems; }
+            get { return GetValue(SelectedItemsProperty) as IList ?? base.SelectedItems; }
             set { SetValue(SelectedItemsProperty, value); }
         }
 
@@ -137,11 +137,23 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
+    // Its columns are shown as the data grid's (a row is its own data context, so a "RowData.Row.X" binding reads
+    // X), and a column of custom sort mode sorts through CustomColumnSort.
     public class GridControl : DataControlBase
     {
         public GridControl()
         {
+            AutoGenerateColumns = false;
             Columns = new GridColumnCollection(this);
+            Columns.CollectionChanged += (sender, e) =>
+            {
+                base.Columns.Clear();
+                foreach (var column in Columns)
+                {
+                    var path = GetPath(column);
+                    base.Columns.Add(new DataGridTextColumn { Header = column.Header ?? column.Name, Binding = path == null ? null : new Binding(path), SortMemberPath = path });
+                }
+            };
         }
 
         public new GridColumnCollection Columns { get; }
@@ -155,6 +167,58 @@ namespace DevExpress.Xpf.Grid
         public object GetFocusedRow()
         {
             return CurrentItem;
+        }
+
+        internal static string GetPath(ColumnBase column)
+        {
+            return ((column.Binding as Binding)?.Path?.Path ?? column.FieldName)?.Replace("RowData.Row.", string.Empty);
+        }
+
+        protected override void OnSorting(DataGridSortingEventArgs e)
+        {
+            var column = Columns.FirstOrDefault(item => Equals(item.Header ?? item.Name, e.Column.Header) && item.SortMode == ColumnSortMode.Custom);
+            if (column == null || !(CollectionViewSource.GetDefaultView(ItemsSource) is ListCollectionView view))
+            {
+                base.OnSorting(e);
+                return;
+            }
+
+            var direction = e.Column.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+            e.Column.SortDirection = direction;
+            view.CustomSort = new CustomComparer(this, column, direction == ListSortDirection.Ascending ? 1 : -1);
+            e.Handled = true;
+        }
+
+        private sealed class CustomComparer : IComparer
+        {
+            private readonly GridControl _grid;
+            private readonly GridColumn _column;
+            private readonly int _sign;
+
+            public CustomComparer(GridControl grid, GridColumn column, int sign)
+            {
+                _grid = grid;
+                _column = column;
+                _sign = sign;
+            }
+
+            public int Compare(object x, object y)
+            {
+                var args = new CustomColumnSortEventArgs { Column = _column, Row1 = x, Row2 = y };
+                _grid.CustomColumnSort?.Invoke(_grid, args);
+                return _sign * (args.Handled ? args.Result : string.Compare(GetValue(x), GetValue(y), StringComparison.CurrentCultureIgnoreCase));
+            }
+
+            private string GetValue(object row)
+            {
+                var value = row;
+                foreach (var name in (GetPath(_column) ?? string.Empty).Split('.'))
+                {
+                    value = value?.GetType().GetProperty(name)?.GetValue(value);
+                }
+
+                return Convert.ToString(value);
+            }
         }
 
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)

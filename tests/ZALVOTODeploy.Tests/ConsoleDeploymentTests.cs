@@ -62,7 +62,7 @@ namespace ZALVOTODeploy.Tests
 
             running.Abort();
             queued.Abort();
-            Assert.Equal(DeploymentStatus.Aborting, running.Status);
+            Assert.Equal("Aborting", Deployment.Open(running.Id).Computers.Single().Stage);
             service.Run();
             DeploymentViewModel.Refresh();
 

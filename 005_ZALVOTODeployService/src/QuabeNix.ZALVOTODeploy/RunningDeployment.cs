@@ -82,20 +82,15 @@ namespace QuabeNix.ZALVOTODeploy
         {
             try
             {
-                if (IsAborting())
-                {
-                    Deployment.Computers.ForEach(DeploymentComputerDataManager.Current.Abort);
-                    _computers.Clear();
-                }
-
+                var aborted = GetAbortedComputers();
+                Deployment.Computers.Where(item => aborted.Contains(item.RowId)).ToList().ForEach(DeploymentComputerDataManager.Current.Abort);
+                _computers.RemoveAll(item => aborted.Contains(item.RowId));
                 _computers.ForEach(item => item.Start());
                 bool isAlive;
                 do
                 {
-                    if (IsAborting())
-                    {
-                        _computers.Where(item => item.IsAlive).ToList().ForEach(item => item.Abort());
-                    }
+                    aborted = GetAbortedComputers();
+                    _computers.Where(item => item.IsAlive && aborted.Contains(item.RowId)).ToList().ForEach(item => item.Abort());
 
                     isAlive = _computers.Any(item => item.IsAlive);
                     foreach (var computer in _computers)
@@ -124,13 +119,15 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Whether the console has asked to abort the deployment.
+        /// The rows of the computers that the console has asked to abort (their stage is Aborting).
         /// </summary>
-        private bool IsAborting()
+        [NotNull]
+        private HashSet<int> GetAbortedComputers()
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                return database.ExecuteScalar("select Status from Deployments where DeploymentId = @0", Deployment.Id) as string == DeploymentStatus.Aborting.ToString();
+                return new HashSet<int>(database.Query("select DeploymentComputerId from DeploymentComputers where DeploymentId = @0 and Stage = 'Aborting'", Deployment.Id)
+                    .Select(row => row.Get<int>("DeploymentComputerId")));
             }
         }
 
@@ -140,7 +137,7 @@ namespace QuabeNix.ZALVOTODeploy
             using (var transaction = database.BeginTransaction())
             {
                 database.Execute(
-                    "update DeploymentComputers set Stage = @1, Error = @2, Started = @3, Ended = @4 where DeploymentComputerId = @0",
+                    "update DeploymentComputers set Stage = case when Stage = 'Aborting' and @1 != 'Finished' then Stage else @1 end, Error = @2, Started = @3, Ended = @4 where DeploymentComputerId = @0",
                     computer.RowId, computer.Stage, computer.Error, computer.Started, computer.Finished);
                 foreach (var step in computer.Steps)
                 {

@@ -222,14 +222,14 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
         /// <summary>
         /// Aborts the deployment. A queued one finishes at once with its computers aborted; the service aborts the
-        /// computers of a running one.
+        /// unfinished computers of a running one, which the console marks Aborting.
         /// </summary>
         public void Abort()
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             using (var transaction = database.BeginTransaction())
             {
-                database.Execute("update Deployments set Status = 'Aborting' where DeploymentId = @0 and Status = 'Running'", Id);
+                database.Execute("update DeploymentComputers set Stage = 'Aborting' where DeploymentId = @0 and Stage != 'Finished' and (select Status from Deployments where DeploymentId = @0) = 'Running'", Id);
                 if (database.Execute("update Deployments set Status = 'Finished', Finished = @1 where DeploymentId = @0 and Status = 'Queued'", Id, DateTime.Now) > 0)
                 {
                     transaction.Commit();

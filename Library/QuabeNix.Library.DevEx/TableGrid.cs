@@ -1,0 +1,153 @@
+namespace QuabeNix.DevEx
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Data;
+    using DevExpress.Xpf.Grid;
+    using QuabeNix.General;
+
+    /// <summary>
+    /// The programs' grid: a filter box filters its rows by their text, and its selection is kept in SelectedObjects.
+    /// </summary>
+    public class TableGrid : GridControl
+    {
+        [NotNull]
+        public static readonly DependencyProperty SelectedObjectsProperty = DependencyProperty.Register(nameof(SelectedObjects), typeof(ITableGridSelectedObjects), typeof(TableGrid),
+            new FrameworkPropertyMetadata(null, (d, e) => ((TableGrid)d).UpdateSelectedObjects()));
+
+        private FilterBox _filterBox;
+
+        public TableGrid()
+        {
+            IsReadOnly = true;
+        }
+
+        [CanBeNull]
+        public ITableGridSelectedObjects SelectedObjects
+        {
+            get => (ITableGridSelectedObjects)GetValue(SelectedObjectsProperty);
+            set => SetValue(SelectedObjectsProperty, value);
+        }
+
+        /// <summary>
+        /// The box whose text filters the rows.
+        /// </summary>
+        [CanBeNull]
+        public FilterBox FilterBox
+        {
+            get => _filterBox;
+            set
+            {
+                if (_filterBox != null)
+                {
+                    _filterBox.TextChanged -= FilterBox_TextChanged;
+                }
+
+                _filterBox = value;
+                if (value != null)
+                {
+                    value.TextChanged += FilterBox_TextChanged;
+                }
+            }
+        }
+
+        [NotNull]
+        public new TableGridView View
+        {
+            get => (TableGridView)base.View;
+            set => base.View = value;
+        }
+
+        /// <summary>
+        /// Shows only the rows one of whose columns holds the text.
+        /// </summary>
+        public void ApplyTextFilter([CanBeNull] string text)
+        {
+            Items.Filter = text.IsEmpty() ? null : new Predicate<object>(row => Columns.Any(column => GetText(column, row).ContainsOrdinalIgnoreCase(text)));
+        }
+
+        public void SelectRows([NotNull] IEnumerable rows)
+        {
+            UnselectAll();
+            foreach (var row in rows.Cast<object>().Where(row => row != null))
+            {
+                ((DataGrid)this).SelectedItems.Add(row);
+            }
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            UpdateSelectedObjects();
+        }
+
+        [NotNull]
+        private static string GetText([NotNull] GridColumn column, [CanBeNull] object row) =>
+            row.Reflect().GetPropertyValue(((column.Binding as Binding)?.Path?.Path ?? column.FieldName ?? string.Empty).Replace("RowData.Row.", string.Empty)).AsString();
+
+        private void FilterBox_TextChanged(object sender, TextChangedEventArgs e) => ApplyTextFilter(_filterBox?.Text);
+
+        private void UpdateSelectedObjects()
+        {
+            var selected = ((DataGrid)this).SelectedItems.Cast<object>().ToList();
+            SelectedObjects?.Reset(selected);
+            (GetValue(SelectedItemsProperty) as ITableGridSelectedObjects)?.Reset(selected);
+        }
+    }
+
+    /// <summary>
+    /// The grid's view: it selects rows and sorts them again.
+    /// </summary>
+    public class TableGridView : TableView
+    {
+        [NotNull]
+        public new TableGrid Grid => (TableGrid)DataControl;
+
+        public bool AllowPaging { get; set; }
+
+        public int PageSize { get; set; }
+
+        public bool SuppressFilterPanel { get; set; }
+
+        public void SelectRows([NotNull] IEnumerable rows) => Grid.SelectRows(rows);
+
+        public void SelectRowObject([CanBeNull] object row)
+        {
+            if (row != null)
+            {
+                ((DataGrid)Grid).SelectedItems.Add(row);
+            }
+        }
+
+        public void ReapplySort() => Grid.Items.Refresh();
+
+        public void QueueReapplySort() => Dispatcher.BeginInvoke(new Action(ReapplySort));
+
+        /// <summary>
+        /// Reads the grid's rows from their source again.
+        /// </summary>
+        public void RefreshDataSourceAsync() => Dispatcher.BeginInvoke(new Action(() => (Grid.ItemsSource as IRefreshable)?.Refresh()));
+    }
+
+    /// <summary>
+    /// A source of rows that can read them again.
+    /// </summary>
+    public interface IRefreshable
+    {
+        void Refresh();
+    }
+
+    public class TableGridColumn : GridColumn
+    {
+        /// <summary>
+        /// Fills the column's filter list; a column that fills it sets e.Handled.
+        /// </summary>
+        protected virtual void ShowFilterPopup([NotNull] FilterPopupEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,48 @@
+namespace QuabeNix.DevEx
+{
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Containers;
+
+    /// <summary>
+    /// The rows a grid has selected, as it sets them.
+    /// </summary>
+    public interface ITableGridSelectedObjects
+    {
+        void Reset([NotNull] IEnumerable rows);
+    }
+
+    /// <summary>
+    /// The rows of one type that a grid has selected; Changed publishes each change of the selection.
+    /// </summary>
+    public class TableGridSelectedObjects<T> : ITableGridSelectedObjects, IEnumerable<T>
+    {
+        [NotNull]
+        private readonly List<T> _items = new List<T>();
+
+        [NotNull]
+        public NotifyEvent<NotifyListChangedEventArgs<T>> Changed { get; } = new NotifyEvent<NotifyListChangedEventArgs<T>>();
+
+        public int Count => _items.Count;
+
+        public void Reset(IEnumerable rows)
+        {
+            var items = rows.OfType<T>().ToList();
+            if (items.SequenceEqual(_items))
+            {
+                return;
+            }
+
+            var oldItems = _items.Except(items).ToList();
+            var newItems = items.Except(_items).ToList();
+            _items.Clear();
+            _items.AddRange(items);
+            Changed.Publish(this, new NotifyListChangedEventArgs<T>(newItems, oldItems));
+        }
+
+        public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
