@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Media;
+
+namespace QuabeNix.ZALVOTODeploy
+{
+    /// <summary>
+    /// The console's own icons, drawn on a 16 by 16 square.
+    /// </summary>
+    public static class ApplicationSVGs
+    {
+        [NotNull]
+        public static ImageSource Deployment { get; } = Icon(Brushes.SteelBlue, "M1,6 H8 V2 L15,8 L8,14 V10 H1 Z");
+
+        [NotNull]
+        public static ImageSource DeploymentStart { get; } = Icon(Brushes.ForestGreen, "M4,2 L14,8 L4,14 Z");
+
+        [NotNull]
+        public static ImageSource RetryFailed { get; } = Icon(Brushes.Firebrick, "M8,1 L12,4 L8,7 V5 A3.5,3.5 0 1 0 11.5,8.5 H13.5 A5.5,5.5 0 1 1 8,3 Z");
+
+        [NotNull]
+        private static ImageSource Icon([NotNull] Brush brush, [NotNull] string geometry)
+        {
+            var drawing = new DrawingGroup();
+            drawing.Children.Add(new GeometryDrawing(Brushes.Transparent, null, new RectangleGeometry(new Rect(0, 0, 16, 16))));
+            drawing.Children.Add(new GeometryDrawing(brush, null, Geometry.Parse(geometry)));
+            var image = new DrawingImage(drawing);
+            image.Freeze();
+            return image;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+namespace QuabeNix.Bars
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Data;
+    using System.Windows.Input;
+    using System.Windows.Media;
+
+    /// <summary>
+    /// A toolbar or menu item that runs a command. Its header shows its caption unless a subclass sets another
+    /// header; the bindings of such a header read the item itself.
+    /// </summary>
+    public class CommandMenuBarItem : MenuItem
+    {
+        [NotNull]
+        public static readonly DependencyProperty CaptionProperty =
+            DependencyProperty.Register(nameof(Caption), typeof(string), typeof(CommandMenuBarItem), new FrameworkPropertyMetadata(null));
+
+        public CommandMenuBarItem([NotNull] ICommand command, [NotNull] string caption, [NotNull] ImageSource icon)
+            : this(command, caption)
+        {
+            Icon = new Image { Source = icon, Width = 16, Height = 16 };
+        }
+
+        public CommandMenuBarItem([NotNull] ICommand command, [NotNull] string caption)
+        {
+            Command = command;
+            Caption = caption;
+            SetBinding(HeaderProperty, new Binding(CaptionProperty.Name) { Source = this });
+        }
+
+        public string Caption
+        {
+            get { return (string)GetValue(CaptionProperty); }
+            set { SetValue(CaptionProperty, value); }
+        }
+
+        protected override void OnHeaderChanged(object oldHeader, object newHeader)
+        {
+            base.OnHeaderChanged(oldHeader, newHeader);
+            if (newHeader is FrameworkElement header && header.ReadLocalValue(DataContextProperty) == DependencyProperty.UnsetValue)
+            {
+                header.DataContext = this;
+            }
+        }
+    }
+}
