@@ -5,6 +5,7 @@ using System.Windows;
 using QuabeNix.Application;
 using QuabeNix.Controls;
 using QuabeNix.Data;
+using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.ZALVOTODeploy.QA;
 
 namespace QuabeNix.ZALVOTODeploy
@@ -15,6 +16,12 @@ namespace QuabeNix.ZALVOTODeploy
     /// </summary>
     internal sealed class App : FrameworkApplication
     {
+        /// <summary>
+        /// Reads the deployments again every two seconds, to follow the service's progress.
+        /// </summary>
+        [NotNull]
+        private readonly SafeDispatcherTimer _refreshDeployments = new SafeDispatcherTimer { Interval = TimeSpan.FromSeconds(2) };
+
         [NotNull]
         public static new App Current => (App)System.Windows.Application.Current;
 
@@ -42,6 +49,8 @@ namespace QuabeNix.ZALVOTODeploy
                 }
 
                 AppViewModel.Current.Load();
+                _refreshDeployments.Tick.Subscribe((sender, args) => DeploymentViewModel.Refresh());
+                _refreshDeployments.Start();
                 QADeployConsoleApplication.Current.Start();
                 new MainWindow().Show();
             }

@@ -3,10 +3,12 @@ namespace QuabeNix.DevEx
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
+    using DevExpress.Xpf.Data;
     using DevExpress.Xpf.Grid;
     using QuabeNix.General;
 
@@ -128,17 +130,16 @@ namespace QuabeNix.DevEx
         public void QueueReapplySort() => Dispatcher.BeginInvoke(new Action(ReapplySort));
 
         /// <summary>
-        /// Reads the grid's rows from their source again.
+        /// Fetches the page of a paged source again, with the grid's filter.
         /// </summary>
-        public void RefreshDataSourceAsync() => Dispatcher.BeginInvoke(new Action(() => (Grid.ItemsSource as IRefreshable)?.Refresh()));
-    }
-
-    /// <summary>
-    /// A source of rows that can read them again.
-    /// </summary>
-    public interface IRefreshable
-    {
-        void Refresh();
+        public void RefreshDataSourceAsync() => Dispatcher.BeginInvoke(new Action(() =>
+        {
+            if (Grid.ItemsSource is PagedAsyncSource source)
+            {
+                source.PageSize = PageSize;
+                source.Fetch(Grid.CriteriaConverter?.Convert(Grid.FilterCriteria, typeof(object), null, CultureInfo.CurrentCulture));
+            }
+        }));
     }
 
     public class TableGridColumn : GridColumn

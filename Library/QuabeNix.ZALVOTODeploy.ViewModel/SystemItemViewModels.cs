@@ -74,15 +74,62 @@ namespace QuabeNix.ZALVOTODeploy
 
 namespace QuabeNix.ZALVOTODeploy.Deployments
 {
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Containers;
+
+    /// <summary>
+    /// The All Deployments page: the deployments queued or running, and the history of those finished.
+    /// </summary>
     public sealed class AllDeploymentsViewModel : SystemItemViewModel
     {
         private AllDeploymentsViewModel()
             : base("All Deployments", -3)
         {
+            DeploymentViewModel.AllDeployments.Changed.Subscribe((sender, e) => UpdateActiveDeployments());
+            DeploymentViewModel.AllDeployments.BindPropertyChanged((sender, e) => UpdateActiveDeployments());
         }
 
         [NotNull]
         public static AllDeploymentsViewModel Current { get; } = new AllDeploymentsViewModel();
+
+        /// <summary>
+        /// The deployments that are queued or running.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<DeploymentViewModel> ActiveDeployments { get; } = new NotifyCollection<DeploymentViewModel>();
+
+        /// <summary>
+        /// The finished deployments, a page at a time.
+        /// </summary>
+        [NotNull]
+        public DeploymentHistoryPagingViewModel History { get; } = new DeploymentHistoryPagingViewModel();
+
+        private void UpdateActiveDeployments()
+        {
+            var active = DeploymentViewModel.AllDeployments.Where(item => item.IsRunning).ToList();
+            if (!active.SequenceEqual(ActiveDeployments))
+            {
+                ActiveDeployments.ResetWith(active);
+            }
+        }
+
+        /// <summary>
+        /// The events that take the main window to the page.
+        /// </summary>
+        public static class CommandHandlers
+        {
+            [NotNull]
+            public static NotifyPublisher OnGotoAllDeploymentsPage { get; } = new NotifyPublisher();
+
+            [NotNull]
+            public static NotifyPublisher<DeploymentId> OnGotoAllDepoymentsPageDeployment { get; } = new NotifyPublisher<DeploymentId>();
+
+            [NotNull]
+            public static NotifyPublisher<IEnumerable<DeploymentId>> GotoAllDeploymentsPageSelectDeployments { get; } = new NotifyPublisher<IEnumerable<DeploymentId>>();
+
+            public static void GotoAllDeploymentsPageSelectDeploymentsPublish([NotNull] IEnumerable<DeploymentId> ids) => GotoAllDeploymentsPageSelectDeployments.Publish(ids);
+        }
     }
 }
 

@@ -36,6 +36,16 @@ namespace QuabeNix
             }
         }
 
+        public bool ReadBoolean([NotNull] string name, bool defaultValue)
+        {
+            return bool.TryParse(ReadString(name, null), out var value) ? value : defaultValue;
+        }
+
+        public void WriteBoolean([NotNull] string name, bool value, bool? defaultValue = null)
+        {
+            WriteString(name, value.ToString(), defaultValue?.ToString());
+        }
+
         [NotNull]
         public IEnumerable<string> ReadStrings([NotNull] string name)
         {

@@ -1,9 +1,10 @@
 // Stand-in for DevExpress, a commercial UI suite not available here. Holds only what the console's
-// code names from DevExpress.Xpf.Data and DevExpress.Xpf.Data.Native. The stand-in source fetches no
-// pages: it yields no rows and its page cache stays empty.
+// code names from DevExpress.Xpf.Data and DevExpress.Xpf.Data.Native. The stand-in source fetches one page
+// through its FetchPageCommand when it is first read or fetched again; its page cache stays empty.
 
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Windows.Input;
 
 namespace DevExpress.Xpf.Data
@@ -21,13 +22,52 @@ namespace DevExpress.Xpf.Data
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            yield break;
+            return GetRows();
         }
+
+        protected abstract IEnumerator GetRows();
     }
 
-    public class PagedAsyncSource : VirtualSourceBase
+    // What a source asks its FetchPageCommand for: the rows to skip and take, as the filter allows; the command
+    // sets Result.
+    public class FetchPageAsyncArgs
     {
+        public int Skip { get; set; }
+
+        public int Take { get; set; }
+
+        public object Filter { get; set; }
+
+        public object[] Result { get; set; }
+    }
+
+    public class PagedAsyncSource : VirtualSourceBase, INotifyCollectionChanged
+    {
+        private object[] _rows;
+
+        public event NotifyCollectionChangedEventHandler CollectionChanged;
+
+        public int PageSize { get; set; } = 200;
+
         public Type ElementType { get; set; }
+
+        public void Fetch(object filter)
+        {
+            var args = new FetchPageAsyncArgs { Skip = PageIndex * PageSize, Take = PageSize, Filter = filter };
+            FetchPageCommand?.Execute(args);
+            _rows = args.Result ?? new object[0];
+            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        protected override IEnumerator GetRows()
+        {
+            if (_rows == null)
+            {
+                Fetch(null);
+            }
+
+            return _rows.GetEnumerator();
+        }
 
         public PageNavigationMode PageNavigationMode { get; set; }
 

@@ -1,12 +1,20 @@
 namespace QuabeNix.Controls
 {
     using System;
+    using System.Windows;
     using System.Windows.Controls;
 
     /// <summary>
     /// The base of the programs' user controls.
     /// </summary>
     public class AAUserControl : UserControl
+    {
+    }
+
+    /// <summary>
+    /// The base of the programs' windows.
+    /// </summary>
+    public class AAWindow : Window
     {
     }
 

@@ -183,6 +183,23 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
+        /// The saved deployment's view-model: the one Refresh read, or a new one for a deployment it has not.
+        /// </summary>
+        [CanBeNull]
+        public static DeploymentViewModel Get([NotNull] DeploymentId id)
+        {
+            var deployment = AllDeployments.FirstOrDefault(item => item.Id == id);
+            if (deployment != null)
+            {
+                return deployment;
+            }
+
+            var model = Deployment.Open(id);
+            var computers = model?.Computers ?? new List<DeploymentComputer>();
+            return model == null ? null : new DeploymentViewModel(model, new DeploymentComputerCounts(computers.Count, computers.Count(item => item.IsFailed), computers.Count(item => item.Stage == "Finished" && !item.IsFailed)));
+        }
+
+        /// <summary>
         /// Deletes the deployments with their computers and steps, and gives how many were deleted.
         /// </summary>
         [NotNull]

@@ -4,6 +4,7 @@ namespace QuabeNix.Containers
     using System.Collections;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Collections.Specialized;
 
     /// <summary>
     /// The items a change added to a notify list and the ones it removed.
@@ -62,10 +63,18 @@ namespace QuabeNix.Containers
     /// <summary>
     /// A collection that publishes each change of its items through Changed.
     /// </summary>
-    public class NotifyCollection<T> : INotifyCollectionView<T>
+    public class NotifyCollection<T> : INotifyCollectionView<T>, INotifyCollectionChanged
     {
         [NotNull]
         private readonly List<T> _items = new List<T>();
+
+        event NotifyCollectionChangedEventHandler INotifyCollectionChanged.CollectionChanged
+        {
+            add => _bindings += value;
+            remove => _bindings -= value;
+        }
+
+        private NotifyCollectionChangedEventHandler _bindings;
 
         [NotNull]
         public NotifyEvent<NotifyCollectionChangedEventArgs<T>> Changed { get; } = new NotifyEvent<NotifyCollectionChangedEventArgs<T>>();
@@ -75,14 +84,14 @@ namespace QuabeNix.Containers
         public void Add(T item)
         {
             _items.Add(item);
-            Changed.Publish(this, new NotifyCollectionChangedEventArgs<T>(new[] { item }, new T[0]));
+            Publish(new NotifyCollectionChangedEventArgs<T>(new[] { item }, new T[0]));
         }
 
         public void Remove(T item)
         {
             if (_items.Remove(item))
             {
-                Changed.Publish(this, new NotifyCollectionChangedEventArgs<T>(new T[0], new[] { item }));
+                Publish(new NotifyCollectionChangedEventArgs<T>(new T[0], new[] { item }));
             }
         }
 
@@ -94,12 +103,21 @@ namespace QuabeNix.Containers
             var oldItems = _items.ToArray();
             _items.Clear();
             _items.AddRange(items);
-            Changed.Publish(this, new NotifyCollectionChangedEventArgs<T>(_items.ToArray(), oldItems));
+            Publish(new NotifyCollectionChangedEventArgs<T>(_items.ToArray(), oldItems));
         }
 
         public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>
+        /// Publishes the change to the console's code, and to WPF's bindings as a reset.
+        /// </summary>
+        private void Publish([NotNull] NotifyCollectionChangedEventArgs<T> e)
+        {
+            Changed.Publish(this, e);
+            _bindings?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
     }
 
     /// <summary>
