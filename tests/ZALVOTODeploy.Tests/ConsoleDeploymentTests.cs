@@ -74,6 +74,32 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void AnOfflineComputerWaitsInTheRetryQueueUntilItsNextTry()
+        {
+            var package = CreatePackage();
+            DatabaseManager.WriteSetting("Deployment.OfflinePolicy", "CancelInstallation");
+            var deployment = new DeploymentViewModel(package, new List<string> { "offline.invalid" }, null);
+            deployment.Save();
+            RunningDeployment.Start(deployment.Id).Run();
+
+            RetryQueuePackageViewModel.Refresh();
+            var queued = RetryQueuePackageViewModel.AllPackages.Single();
+            Assert.Equal("offline.invalid", queued.RetryQueueComputerViewModel.Name);
+            Assert.Equal(9, queued.RemainingTries);
+            Assert.True(queued.NextTry > DateTime.Now.AddMinutes(59));
+            RetryQueueComputer.RetryDue();
+            Assert.Single(Deployment.GetIdsByStatus(DeploymentStatus.Finished));
+
+            queued.RetryQueueComputerViewModel.Model.LastTry = DateTime.Now - OfflineSettings.Current.RetryInterval;
+            RetryQueueComputerClient.Current.Save(queued.RetryQueueComputerViewModel.Model);
+            RetryQueueComputer.RetryDue();
+
+            var retry = Deployment.Open(Deployment.GetIdsByStatus(DeploymentStatus.Queued).Single());
+            Assert.Equal("offline.invalid", retry.Computers.Single().Name);
+            Assert.Equal(new List<DeploymentId> { retry.Id }, RetryQueueComputerClient.Current.GetLastDeploymentId(new[] { Tuple.Create(package.Id, "OFFLINE.invalid") }).Result);
+        }
+
+        [Fact]
         public void TheHistoryFilterTranslatesTheGridsColumnFilters()
         {
             var status = new InOperator { LeftOperand = new OperandProperty { PropertyName = "RowData.Row.Status" } };

@@ -115,6 +115,7 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             Finish(Deployment.Id);
+            UpdateRetryQueue();
             Notification.SendNotification(this);
         }
 
@@ -128,6 +129,26 @@ namespace QuabeNix.ZALVOTODeploy
             {
                 return new HashSet<int>(database.Query("select DeploymentComputerId from DeploymentComputers where DeploymentId = @0 and Stage = 'Aborting'", Deployment.Id)
                     .Select(row => row.Get<int>("DeploymentComputerId")));
+            }
+        }
+
+        /// <summary>
+        /// Puts the computers that were offline into the package's retry queue, when retries are enabled, and takes
+        /// the others out of it.
+        /// </summary>
+        private void UpdateRetryQueue()
+        {
+            var packageId = new PackageId(Deployment.PackageId);
+            foreach (var computer in Assert.NotNull(Deployment.Open(Deployment.Id)).Computers)
+            {
+                if (computer.Error.TypeName == typeof(OfflinePolicyException).Name && OfflineSettings.Current.IsRetryEnabled.Value)
+                {
+                    RetryQueueComputer.Enqueue(computer.Name, packageId, Deployment.Id);
+                }
+                else
+                {
+                    RetryQueueComputer.Remove(computer.Name, packageId);
+                }
             }
         }
 

@@ -7,6 +7,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     using QuabeNix.Authentication;
     using QuabeNix.Containers;
     using QuabeNix.Data;
+    using QuabeNix.RBAC;
     using QuabeNix.ZALVOTODeploy.Packages;
 
     /// <summary>
@@ -125,6 +126,12 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         public bool IsFailed => ComputerCounts.Failed > 0;
 
         public bool CanDelete => Id != null;
+
+        /// <summary>
+        /// What the user may do with the deployment.
+        /// </summary>
+        [NotNull]
+        public RBACManager RBACManager => RBACManager.Current;
 
         public TimeSpan ElapsedTime => Started == null ? TimeSpan.Zero : (Finished ?? DateTime.Now) - Started.Value;
 

@@ -101,3 +101,15 @@ create table Filters
     Pattern text not null,
     IsExclusion integer not null
 );
+
+-- Offline computers that the service deploys to again: each try queues a new deployment of the package.
+create table RetryQueueComputers
+(
+    RetryQueueComputerId integer primary key,
+    Name text not null collate nocase,
+    PackageId integer not null,
+    DeploymentId integer not null,
+    LastTry text not null,
+    Tries integer not null,
+    MaxTries integer not null
+);

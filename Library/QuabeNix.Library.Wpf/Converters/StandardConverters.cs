@@ -1,0 +1,50 @@
+namespace QuabeNix.Converters
+{
+    using System;
+    using System.Globalization;
+    using System.Linq;
+    using System.Windows.Data;
+
+    /// <summary>
+    /// Converters that the programs' bindings share.
+    /// </summary>
+    public static class StandardConverters
+    {
+        /// <summary>
+        /// True when any of the values is true.
+        /// </summary>
+        [NotNull]
+        public static IMultiValueConverter AnyTrueBooleanConverter { get; } = new AnyTrue();
+
+        /// <summary>
+        /// True when the value is null.
+        /// </summary>
+        [NotNull]
+        public static IValueConverter NullToBooleanConverter { get; } = new EqualsConverter(null);
+
+        private sealed class AnyTrue : IMultiValueConverter
+        {
+            public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) => values.OfType<bool>().Any(value => value);
+
+            public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>
+    /// True when the value equals the one given.
+    /// </summary>
+    public sealed class EqualsConverter : IValueConverter
+    {
+        [CanBeNull]
+        private readonly object _value;
+
+        public EqualsConverter([CanBeNull] object value)
+        {
+            _value = value;
+        }
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => Equals(value, _value);
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+}
