@@ -12,6 +12,17 @@ namespace QuabeNix
             return DateTime.Now - value;
         }
 
+        /// <summary>
+        /// The time span as hours, minutes and seconds, such as 26:04:09; the hours go past a day.
+        /// </summary>
+        [NotNull]
+        public static string ToStringElapsed(this TimeSpan value)
+        {
+            var duration = value.Duration();
+            var text = "{0:00}:{1:00}:{2:00}".FormatWith((long)duration.TotalHours, duration.Minutes, duration.Seconds);
+            return value < TimeSpan.Zero ? "-" + text : text;
+        }
+
         public static TimeSpan StripMilliseconds(this TimeSpan value)
         {
             return TimeSpan.FromSeconds(Math.Floor(value.TotalSeconds));

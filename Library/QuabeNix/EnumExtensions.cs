@@ -16,6 +16,12 @@ namespace QuabeNix
 
         [NotNull]
         public string Display { get; }
+
+        /// <summary>
+        /// The short text, such as the name of a column that holds the value; none means the value's name.
+        /// </summary>
+        [CanBeNull]
+        public string Short { get; set; }
     }
 
     public static class EnumExtensions
@@ -26,8 +32,23 @@ namespace QuabeNix
         [NotNull]
         public static string GetDisplay([NotNull] this Enum value)
         {
+            return GetDisplayAttribute(value)?.Display ?? value.ToString();
+        }
+
+        /// <summary>
+        /// The value's short [EnumDisplay] text, or else its name.
+        /// </summary>
+        [NotNull]
+        public static string GetDisplayShort([NotNull] this Enum value)
+        {
+            return GetDisplayAttribute(value)?.Short ?? value.ToString();
+        }
+
+        [CanBeNull]
+        private static EnumDisplayAttribute GetDisplayAttribute([NotNull] Enum value)
+        {
             var field = value.GetType().GetField(value.ToString());
-            return field?.GetCustomAttributes(typeof(EnumDisplayAttribute), false).OfType<EnumDisplayAttribute>().FirstOrDefault()?.Display ?? value.ToString();
+            return field?.GetCustomAttributes(typeof(EnumDisplayAttribute), false).OfType<EnumDisplayAttribute>().FirstOrDefault();
         }
     }
 }

@@ -283,6 +283,11 @@ namespace DevExpress.XtraReports.UI
 
         public DXMargins Margins { get; set; }
 
+        // In hundredths of an inch, as the margins; a Letter page by default.
+        public int PageWidth { get; set; } = 850;
+
+        public int PageHeight { get; set; } = 1100;
+
         public string Version { get; set; }
 
         public string DisplayName { get; set; }
