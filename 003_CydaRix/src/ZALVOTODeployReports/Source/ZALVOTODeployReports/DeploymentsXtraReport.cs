@@ -5,6 +5,7 @@ using System.Linq;
 
 using QuabeNix.Output;
 using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.Reports.DevEx;
 using QuabeNix.Units;
 

@@ -1,0 +1,26 @@
+namespace QuabeNix.ZALVOTODeploy.Reports
+{
+    using QuabeNix.Output;
+
+    /// <summary>
+    /// The settings of a deployment detail report: which facts, computers and columns it shows, and in what order.
+    /// </summary>
+    public abstract class DeploymentDetailReportDefinitionViewModelBase : IPrintSourceDefinition
+    {
+        public string Name { get; set; }
+
+        public string HeaderText { get; set; }
+
+        public string FooterText { get; set; }
+
+        public DeploymentDetailReportSummaryOptions SummaryOptions { get; set; }
+
+        public DeploymentDetailReportComputerColumns ComputerColumns { get; set; }
+
+        public DeploymentDetailReportComputerSort ComputerSort { get; set; }
+
+        public bool ComputerSortAscending { get; set; } = true;
+
+        public DeploymentDetailReportComputerFilter ComputerFilter { get; set; }
+    }
+}
