@@ -5,6 +5,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Windows;
     using QuabeNix.Containers;
     using QuabeNix.MainTree;
+    using QuabeNix.ZALVOTODeploy.Packages;
 
     public sealed class PackageViewModel : IMainTreeNodeViewModel
     {
@@ -40,6 +41,18 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public MainTreeNode Node { get; }
+
+        /// <summary>
+        /// Whether the package can be deployed: it still exists and has a step that is enabled.
+        /// </summary>
+        public bool CanDeploy
+        {
+            get
+            {
+                var package = Package.Open(Id.Value);
+                return package != null && (PackageDefinition.Open(package.PackageDefinitionId)?.Steps.Any(step => step.IsEnabled) ?? false);
+            }
+        }
 
         /// <summary>
         /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.

@@ -20,6 +20,15 @@ namespace QuabeNix
         }
 
         /// <summary>
+        /// The text protected for the current user, as UnprotectForUser reads it.
+        /// </summary>
+        [NotNull]
+        public static string ProtectForUser([NotNull] string text)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(text), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
         /// The text from its protected form: base64 of its UTF-8 bytes protected by Windows (DPAPI) for
         /// the current user, so only that user on that computer reads it.
         /// </summary>

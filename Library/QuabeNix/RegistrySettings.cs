@@ -57,6 +57,16 @@ namespace QuabeNix
             _key.SetValue(name, values.ToArray(), RegistryValueKind.MultiString);
         }
 
+        protected bool IsEmpty => _key.ValueCount == 0;
+
+        protected static void CopyTo([NotNull] RegistrySettings source, [NotNull] RegistrySettings target)
+        {
+            foreach (var name in source._key.GetValueNames())
+            {
+                target._key.SetValue(name, source._key.GetValue(name), source._key.GetValueKind(name));
+            }
+        }
+
         public void Dispose()
         {
             _key.Dispose();

@@ -9,8 +9,27 @@ namespace QuabeNix.Controls
     public sealed class UISettings : RegistrySettings
     {
         public UISettings([NotNull] Type type)
-            : base(true, Path.Combine(AppInfo.Entry.AssemblyRegistryPath, "UI", type.Name))
+            : this(type.Name)
         {
+        }
+
+        private UISettings([NotNull] string name)
+            : base(true, Path.Combine(AppInfo.Entry.AssemblyRegistryPath, "UI", name))
+        {
+        }
+
+        /// <summary>
+        /// Takes the settings kept under the control's older name, while it has none of its own.
+        /// </summary>
+        public void UpgradeFrom([NotNull] string oldName)
+        {
+            if (IsEmpty)
+            {
+                using (var old = new UISettings(oldName))
+                {
+                    CopyTo(old, this);
+                }
+            }
         }
     }
 }

@@ -3,6 +3,8 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.IO;
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
@@ -73,6 +75,16 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             {
                 database.Execute("update DeploymentComputers set Stage = 'Aborting' where DeploymentComputerId = @0 and Stage != 'Finished'", Model.RowId);
             }
+        }
+
+        /// <summary>
+        /// Opens the output of the computer's steps as a text file.
+        /// </summary>
+        public void OpenLog()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "ZALVOTO Deploy " + Deployment.Id + " " + Name + ".txt");
+            File.WriteAllLines(file, Model.Steps.Select(step => "{0} {1} ({2}){3}{4}{3}".FormatWith(step.Number, step.Title, step.ReturnCode, Environment.NewLine, step.Output ?? step.Error.Message)));
+            Process.Start(file);
         }
 
         internal void Update([NotNull] DeploymentComputer model)

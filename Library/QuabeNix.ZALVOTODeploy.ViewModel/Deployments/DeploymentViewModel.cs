@@ -115,6 +115,12 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
+        /// The credentials that the deployment runs with, unless they are the default ones.
+        /// </summary>
+        [CanBeNull]
+        public CredentialsViewModel Credentials => CredentialsViewModel.Get(CredentialsId);
+
+        /// <summary>
         /// Whether this is a new deployment that has a target to save it for.
         /// </summary>
         public bool CanSave => Id == null && Model.Targets.Any();
@@ -266,6 +272,23 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             }
 
             Refresh();
+        }
+    }
+
+    public sealed partial class DeploymentViewModel
+    {
+        /// <summary>
+        /// The events that the console's windows handle for the deployments.
+        /// </summary>
+        public static class CommandHandlers
+        {
+            /// <summary>
+            /// Published with a new deployment to show in the deployment window before it is started.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<DeploymentViewModel> OnPromptToStart { get; } = new NotifyPublisher<DeploymentViewModel>();
+
+            public static void PromptToStart([NotNull] DeploymentViewModel deployment) => OnPromptToStart.Publish(deployment);
         }
     }
 

@@ -1,0 +1,33 @@
+namespace QuabeNix.Controls
+{
+    using System;
+    using System.Windows.Input;
+
+    /// <summary>
+    /// A command that runs an action on its parameter, when a test of the parameter allows it.
+    /// </summary>
+    public class RelayCommand<T> : ICommand
+    {
+        [NotNull]
+        private readonly Action<T> _execute;
+
+        [CanBeNull]
+        private readonly Func<T, bool> _canExecute;
+
+        public RelayCommand([NotNull] Action<T> execute, [CanBeNull] Func<T, bool> canExecute = null)
+        {
+            _execute = execute;
+            _canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
+        }
+
+        public bool CanExecute(object parameter) => parameter is T value ? _canExecute?.Invoke(value) ?? true : parameter == null && _canExecute == null;
+
+        public void Execute(object parameter) => _execute((T)parameter);
+    }
+}
