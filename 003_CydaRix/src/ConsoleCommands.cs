@@ -126,6 +126,10 @@ internal sealed class ConsoleCommands
             supportsAutomationEventRaisedObserver: true );
 
     [NotNull]
+    public static readonly RoutedUICommand OpenOutput =
+        NewCommand( typeof( ConsoleCommands ), nameof( OpenOutput ), null, supportsAutomationEventRaisedObserver: true );
+
+    [NotNull]
     public static readonly RoutedUICommand OpenPackage =
         NewCommand( typeof( ConsoleCommands ), nameof( OpenPackage ), null, supportsAutomationEventRaisedObserver: true );
 

@@ -287,8 +287,6 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             /// </summary>
             [NotNull]
             public static NotifyPublisher<DeploymentViewModel> OnPromptToStart { get; } = new NotifyPublisher<DeploymentViewModel>();
-
-            public static void PromptToStart([NotNull] DeploymentViewModel deployment) => OnPromptToStart.Publish(deployment);
         }
     }
 

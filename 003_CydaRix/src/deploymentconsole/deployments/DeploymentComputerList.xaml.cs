@@ -14,7 +14,7 @@ using QuabeNix.Diagnostics;
 using QuabeNix.General;
 using QuabeNix.Issues;
 using QuabeNix.Output;
-using QuabeNix.ZALVOTODeploy.Commands.ConsoleCommands;
+using static QuabeNix.ZALVOTODeploy.ConsoleCommands;
 using QuabeNix.ZALVOTODeploy.Integration;
 using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
 using QuabeNix.Runner;
