@@ -9,7 +9,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// The user the deployment runs as: that of its credentials, else that of the default credentials.
         /// </summary>
         [NotNull]
-        public string DeployUserName => (Credentials ?? CredentialsViewModel.Default.Current).UserName;
+        public string DeployUserName => CredentialsId?.UserName ?? CredentialsViewModel.Default.Current.UserName;
 
         /// <summary>
         /// The share of the computers that succeeded, from 0 to 1; none while the deployment has no computers.
