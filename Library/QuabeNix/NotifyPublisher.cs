@@ -25,7 +25,17 @@ namespace QuabeNix
         }
     }
 
-    public class NotifyPublisher<T>
+    /// <summary>
+    /// The side of a published event that others subscribe to.
+    /// </summary>
+    public interface INotifySubscriber<out T>
+    {
+        void Subscribe([NotNull] Action<T> handler);
+
+        void Unsubscribe([NotNull] Action<T> handler);
+    }
+
+    public class NotifyPublisher<T> : INotifySubscriber<T>
     {
         public event Action<T> Published;
 
