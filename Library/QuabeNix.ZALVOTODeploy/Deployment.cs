@@ -131,7 +131,7 @@ namespace QuabeNix.ZALVOTODeploy
                 Id = new DeploymentId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
                 foreach (var target in Targets)
                 {
-                    database.Execute("insert into DeploymentComputers (DeploymentId, Name, Stage) values (@0, @1, 'Queued')", Id, target.Name);
+                    database.Execute("insert into DeploymentComputers (DeploymentId, Name, Stage, StartStep) values (@0, @1, 'Queued', @2)", Id, target.Name, (target as TargetPackageComputer)?.StartStep);
                 }
 
                 transaction.Commit();
@@ -150,7 +150,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// A computer to deploy to.
     /// </summary>
-    public sealed class TargetComputer
+    public class TargetComputer
     {
         public TargetComputer([NotNull] string name)
         {
@@ -159,6 +159,30 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public string Name { get; }
+
+        public override bool Equals(object obj) => obj is TargetComputer other && other.GetType() == GetType() && other.Name.EqualsIgnoreCase(Name);
+
+        public override int GetHashCode() => Name.ToUpperInvariant().GetHashCode();
+    }
+
+    /// <summary>
+    /// A computer to deploy a package to, from a chosen step of the package onwards.
+    /// </summary>
+    public sealed class TargetPackageComputer : TargetComputer
+    {
+        public TargetPackageComputer([NotNull] string name)
+            : base(name)
+        {
+        }
+
+        [CanBeNull]
+        public PackageId PackageId { get; set; }
+
+        /// <summary>
+        /// The step to start at; none starts at the first.
+        /// </summary>
+        [CanBeNull]
+        public PackageStepId StartStep { get; set; }
     }
 
     /// <summary>

@@ -63,4 +63,15 @@ namespace QuabeNix.ZALVOTODeploy
         {
         }
     }
+
+    /// <summary>
+    /// A step of a package definition, by its row.
+    /// </summary>
+    public sealed class PackageStepId : EntityId
+    {
+        public PackageStepId(int value)
+            : base(value)
+        {
+        }
+    }
 }

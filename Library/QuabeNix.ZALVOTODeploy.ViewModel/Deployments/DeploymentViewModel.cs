@@ -9,6 +9,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     using QuabeNix.Data;
     using QuabeNix.RBAC;
     using QuabeNix.ZALVOTODeploy.Packages;
+    using QuabeNix.ZALVOTODeploy.Targets;
 
     /// <summary>
     /// A deployment as the console shows it: a saved one, read from the database that the service writes, or a new
@@ -31,7 +32,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         public DeploymentViewModel([NotNull] PackageViewModel package, [CanBeNull] List<string> computers, [CanBeNull] CredentialsId credentialsId)
             : this(Deployment.Create(Assert.NotNull(Package.Open(package.Id.Value))), new DeploymentComputerCounts())
         {
-            Model.Targets.AddRange((computers ?? new List<string>()).Select(name => new TargetComputer(name)));
+            Model.Targets.AddRange((computers ?? new List<string>()).Select(name => new TargetPackageComputer(name)));
             CredentialsId = credentialsId;
         }
 
@@ -41,7 +42,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] List<string> computers)
             : this(Deployment.Create(Assert.NotNull(Package.Open(deployment.PackageId.Value))), new DeploymentComputerCounts())
         {
-            Model.Targets.AddRange(computers.Select(name => new TargetComputer(name)));
+            Model.Targets.AddRange(computers.Select(name => new TargetPackageComputer(name)));
             CredentialsId = deployment.CredentialsId;
         }
 
@@ -113,6 +114,12 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             get => Model.UserName.IsEmpty() ? null : new CredentialsId(Model.UserName);
             set => Model.UserName = value?.UserName;
         }
+
+        /// <summary>
+        /// The computers the deployment is for.
+        /// </summary>
+        [NotNull]
+        public List<TargetViewModel> Targets => Model.Targets.Select(item => (TargetViewModel)new TargetPackageComputerViewModel(item as TargetPackageComputer ?? new TargetPackageComputer(item.Name))).ToList();
 
         /// <summary>
         /// The credentials that the deployment runs with, unless they are the default ones.

@@ -78,6 +78,7 @@ create table DeploymentComputers
     DeploymentId integer not null,
     Name text not null collate nocase,
     Stage text not null,
+    StartStep integer,
     Error text,
     Started text,
     Ended text

@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+using QuabeNix.Controls;
+
+namespace QuabeNix.ZALVOTODeploy.Targets
+{
+    /// <summary>
+    /// The targets of the window it is in: computer names typed into the box are added by ConsoleCommands.AddItem
+    /// (several at once when separated by commas, semicolons or spaces), and the selected ones are deleted.
+    /// </summary>
+    internal sealed partial class TargetsEditor
+    {
+        public TargetsEditor()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The package whose steps the targets can start at, when the window deploys one package.
+        /// </summary>
+        [CanBeNull]
+        public PackageId PackageId { get; set; }
+
+        [CanBeNull]
+        private TargetsViewModel Targets => (Window.GetWindow(this) as ITargetEditorWindow)?.Targets;
+
+        private void TargetsEditor_Loaded(object sender, RoutedEventArgs e)
+        {
+            TargetsList.ItemsSource = Targets;
+        }
+
+        private void AddItem_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Targets != null && ComputerNameBox.Text.Trim().IsNotEmpty();
+            e.Handled = true;
+        }
+
+        private void AddItem_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Targets?.AddComputers(ComputerNameBox.Text.Split(new[] { ',', ';', ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            ComputerNameBox.Clear();
+            e.Handled = true;
+        }
+
+        private void Delete_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = TargetsList.SelectedItems.Count > 0;
+            e.Handled = true;
+        }
+
+        private void Delete_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            TargetsList.SelectedItems.OfType<TargetViewModel>().ToList().ForEach(item => Targets?.Remove(item));
+            e.Handled = true;
+        }
+    }
+
+    /// <summary>
+    /// A window that edits targets with a TargetsEditor.
+    /// </summary>
+    public interface ITargetEditorWindow
+    {
+        [CanBeNull]
+        TargetsViewModel Targets { get; }
+    }
+}

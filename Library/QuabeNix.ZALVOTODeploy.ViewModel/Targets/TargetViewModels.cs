@@ -1,0 +1,124 @@
+namespace QuabeNix.ZALVOTODeploy.Targets
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Containers;
+
+    /// <summary>
+    /// A target of a deployment, schedule or target list.
+    /// </summary>
+    public abstract class TargetViewModel : NotifyObject
+    {
+        protected TargetViewModel([NotNull] TargetComputer model)
+        {
+            Model = model;
+        }
+
+        [NotNull]
+        public TargetComputer Model { get; }
+
+        [NotNull]
+        public string Name => Model.Name;
+    }
+
+    /// <summary>
+    /// A target computer, by its name.
+    /// </summary>
+    public class TargetComputerViewModel : TargetViewModel
+    {
+        public TargetComputerViewModel([NotNull] TargetComputer model)
+            : base(model)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A target computer of a package's deployment, which may start at a chosen step of the package.
+    /// </summary>
+    public sealed class TargetPackageComputerViewModel : TargetComputerViewModel
+    {
+        [NotNull]
+        public static readonly NotifyProperty StartStepDisplayProperty = new NotifyProperty(nameof(StartStepDisplay));
+
+        public TargetPackageComputerViewModel([NotNull] TargetPackageComputer model)
+            : base(model)
+        {
+        }
+
+        [NotNull]
+        public new TargetPackageComputer Model => (TargetPackageComputer)base.Model;
+
+        [CanBeNull]
+        public PackageId PackageId => Model.PackageId;
+
+        [CanBeNull]
+        public PackageStepId StartStep => Model.StartStep;
+
+        /// <summary>
+        /// The nested packages' steps that lead to the start step.
+        /// </summary>
+        [CanBeNull]
+        public List<KeyValuePair<PackageId, PackageStepId>> Parents { get; private set; }
+
+        /// <summary>
+        /// The step the computer starts at, as the target list shows it.
+        /// </summary>
+        [NotNull]
+        public string StartStepDisplay => StartStep == null ? string.Empty : "Start at step " + StartStep;
+
+        /// <summary>
+        /// Whether the arguments of a step selection name a step to start at.
+        /// </summary>
+        public static bool CanSetStartingTargets([CanBeNull] StepSelectionMenuItemArgs args) => args?.PackageId != null;
+
+        public void SetPackage([CanBeNull] PackageId packageId, [CanBeNull] PackageStepId stepId, [CanBeNull] List<KeyValuePair<PackageId, PackageStepId>> parents)
+        {
+            Model.PackageId = packageId;
+            Model.StartStep = stepId;
+            Parents = parents;
+            NotifyPropertyChanged(StartStepDisplayProperty.Name);
+        }
+
+        /// <summary>
+        /// The step that a step selection menu item chose.
+        /// </summary>
+        public sealed class StepSelectionMenuItemArgs
+        {
+            public StepSelectionMenuItemArgs([CanBeNull] PackageId packageId, [CanBeNull] PackageStepId packageStepId, [CanBeNull] List<KeyValuePair<PackageId, PackageStepId>> parents)
+            {
+                PackageId = packageId;
+                PackageStepId = packageStepId;
+                Parents = parents;
+            }
+
+            [CanBeNull]
+            public PackageId PackageId { get; }
+
+            [CanBeNull]
+            public PackageStepId PackageStepId { get; }
+
+            [CanBeNull]
+            public List<KeyValuePair<PackageId, PackageStepId>> Parents { get; }
+        }
+    }
+
+    /// <summary>
+    /// The targets of a deployment, schedule or target list.
+    /// </summary>
+    public sealed class TargetsViewModel : NotifyList<TargetViewModel>
+    {
+        /// <summary>
+        /// Adds a computer of each name that is not a target yet.
+        /// </summary>
+        public void AddComputers([NotNull] IEnumerable<string> names)
+        {
+            foreach (var name in names.Select(item => item.Trim()).Where(item => item.IsNotEmpty()).Distinct(System.StringComparer.OrdinalIgnoreCase))
+            {
+                if (!this.Any(item => item.Name.EqualsIgnoreCase(name)))
+                {
+                    Add(new TargetPackageComputerViewModel(new TargetPackageComputer(name)));
+                }
+            }
+        }
+    }
+}
