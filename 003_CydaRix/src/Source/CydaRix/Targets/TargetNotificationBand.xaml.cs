@@ -7,7 +7,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Resources = QuabeNix.ZALVOTODeploy.Resources.QuabeNix.ZALVOTODeploy.DeployAppStrings;
+using Resources = QuabeNix.ZALVOTODeploy.DeployAppStrings;
 
 #endregion
 
@@ -31,7 +31,7 @@ namespace QuabeNix.ZALVOTODeploy.Targets
         [NotNull]
         public static readonly DependencyProperty NotificationsProperty = DependencyProperty.Register(nameof(Notifications), typeof(INotifyList<TargetRetrievalNotification>), typeof(TargetNotificationBand), new FrameworkPropertyMetadata(null, OnNotificationsChanged));
         [NotNull]
-        public static readonly DependencyProperty CancelingTextProperty = DependencyProperty.Register(nameof(CancelingText), typeof(string), typeof(TargetNotificationBand), new FrameworkPropertyMetadata(Resources.Status_Canceling_Please_Wait));
+        public static readonly DependencyProperty CancelingTextProperty = DependencyProperty.Register(nameof(CancelingText), typeof(string), typeof(TargetNotificationBand), new FrameworkPropertyMetadata(DeployAppStrings.Status_Canceling_Please_Wait));
         [NotNull]
         private static readonly DependencyPropertyKey _hasNotificationsProperty = DependencyProperty.RegisterReadOnly(nameof(HasNotifications), typeof(bool), typeof(TargetNotificationBand), new FrameworkPropertyMetadata(false));
 
