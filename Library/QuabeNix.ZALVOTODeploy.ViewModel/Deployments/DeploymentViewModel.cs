@@ -152,13 +152,13 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         public string ElapsedTimeFormatted => ElapsedTime.ToString(@"hh\:mm\:ss");
 
         /// <summary>
-        /// Reads the saved deployments and their computer counts, updating the view-models of those already read,
-        /// and raises DeploymentFinished when one has finished since.
+        /// Reads the saved deployments and their computer counts, again only for those that are new, running or
+        /// changed since, and raises DeploymentFinished when one has finished since.
         /// </summary>
         public static void Refresh()
         {
             var counts = new Dictionary<DeploymentId, DeploymentComputerCounts>();
-            List<Deployment> models;
+            List<Dictionary<string, object>> rows;
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
                 foreach (var row in database.Query(
@@ -167,25 +167,36 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                     counts[new DeploymentId(row.Get<int>("DeploymentId"))] = new DeploymentComputerCounts(row.Get<int>("Count"), row.Get<int>("Failed"), row.Get<int>("Successful"));
                 }
 
-                models = database.Query("select DeploymentId from Deployments order by DeploymentId").Select(row => Deployment.Open(new DeploymentId(row.Get<int>("DeploymentId")))).Where(item => item != null).ToList();
+                rows = database.Query("select DeploymentId, Status from Deployments order by DeploymentId");
             }
 
             var finished = false;
+            var known = AllDeployments.ToDictionary(item => item.Id);
             var all = new List<DeploymentViewModel>();
-            foreach (var model in models)
+            foreach (var row in rows)
             {
-                var count = counts.TryGetValue(model.Id, out var found) ? found : new DeploymentComputerCounts();
-                var deployment = AllDeployments.FirstOrDefault(item => item.Id == model.Id);
-                if (deployment == null)
+                var id = new DeploymentId(row.Get<int>("DeploymentId"));
+                var count = counts.TryGetValue(id, out var found) ? found : new DeploymentComputerCounts();
+                known.TryGetValue(id, out var deployment);
+                if (deployment == null || deployment.IsRunning || deployment.Status != row.Get<DeploymentStatus>("Status") || !deployment.ComputerCounts.Equals(count))
                 {
-                    deployment = new DeploymentViewModel(model, count);
-                }
-                else if (deployment.Status != model.Status || !deployment.ComputerCounts.Equals(count))
-                {
-                    finished |= !deployment.IsFinished && model.Status == DeploymentStatus.Finished;
-                    deployment.Model = model;
-                    deployment.ComputerCounts = count;
-                    deployment.NotifyAllPropertiesChanged();
+                    var model = Deployment.Open(id);
+                    if (model == null)
+                    {
+                        continue;
+                    }
+
+                    if (deployment == null)
+                    {
+                        deployment = new DeploymentViewModel(model, count);
+                    }
+                    else
+                    {
+                        finished |= !deployment.IsFinished && model.Status == DeploymentStatus.Finished;
+                        deployment.Model = model;
+                        deployment.ComputerCounts = count;
+                        deployment.NotifyAllPropertiesChanged();
+                    }
                 }
 
                 all.Add(deployment);
