@@ -15,6 +15,18 @@ namespace QuabeNix
         public static readonly RoutedUICommand Import = NewCommand(typeof(GeneralCommands), nameof(Import), new KeyGesture(Key.I, ModifierKeys.Control));
 
         /// <summary>
+        /// Moves the chosen items of a left list to the right one; a true parameter moves all that are shown.
+        /// </summary>
+        [NotNull]
+        public static readonly RoutedUICommand MoveItemRight = NewCommand(typeof(GeneralCommands), nameof(MoveItemRight));
+
+        /// <summary>
+        /// Moves the chosen items of a right list back to the left one; a true parameter moves all that are shown.
+        /// </summary>
+        [NotNull]
+        public static readonly RoutedUICommand MoveItemLeft = NewCommand(typeof(GeneralCommands), nameof(MoveItemLeft));
+
+        /// <summary>
         /// A routed command whose text is its name and whose gesture, if any, is its only input gesture.
         /// </summary>
         [NotNull]

@@ -10,5 +10,7 @@ namespace QuabeNix
         public static string Copy_Button => "Copy";
 
         public static string Remember_This_Until_Restart => "Remember this until restart";
+
+        public static string Status_Items_Selected => "{0} selected";
     }
 }

@@ -35,5 +35,12 @@ namespace QuabeNix
         {
             return Assert.NotNull(value);
         }
+
+        [NotNull]
+        public static T AssertNotNull<T>([CanBeNull] this T value)
+            where T : class
+        {
+            return Assert.NotNull(value);
+        }
     }
 }

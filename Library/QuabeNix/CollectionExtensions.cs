@@ -40,6 +40,12 @@ namespace QuabeNix
             return items as List<T> ?? items.ToList();
         }
 
+        [NotNull]
+        public static HashSet<TKey> ToHashSet<T, TKey>([NotNull] this IEnumerable<T> items, [NotNull] Func<T, TKey> keySelector, [NotNull] IEqualityComparer<TKey> comparer)
+        {
+            return new HashSet<TKey>(items.Select(keySelector), comparer);
+        }
+
         public static void RemoveWhere<T>([NotNull] this ICollection<T> items, [NotNull] Func<T, bool> predicate)
         {
             foreach (var item in items.Where(predicate).ToList())

@@ -19,5 +19,16 @@ namespace QuabeNix
         {
             return (count == 1 ? singular : pluralFormat).FormatWith(count);
         }
+
+        /// <summary>
+        /// The format's singular form when count is 1, else its plural form, filled with the count; the
+        /// format holds the two forms separated by "|".
+        /// </summary>
+        [NotNull]
+        public static string Plural([NotNull] this string format, int count)
+        {
+            var forms = format.Split('|');
+            return forms[0].Plural(forms[forms.Length - 1], count);
+        }
     }
 }

@@ -21,6 +21,15 @@ namespace QuabeNix
                 .Where(type => type.IsSubclassOf(baseType) && !type.IsAbstract);
         }
 
+        /// <summary>
+        /// The pack URI of a resource that the assembly holds, such as "/Images/32/Icon.png".
+        /// </summary>
+        [NotNull]
+        public static Uri GetResourceUri([NotNull] this Assembly assembly, [NotNull] string path)
+        {
+            return new Uri("pack://application:,,,/" + assembly.GetName().Name + ";component" + path, UriKind.Absolute);
+        }
+
         private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
         {
             try

@@ -34,6 +34,11 @@ namespace QuabeNix
             return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
         }
 
+        public static bool StartsWithIgnoreCase([CanBeNull] this string value, [NotNull] string prefix)
+        {
+            return value != null && value.StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase);
+        }
+
         public static bool ContainsOrdinalIgnoreCase([CanBeNull] this string value, [NotNull] string part)
         {
             return value != null && value.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;

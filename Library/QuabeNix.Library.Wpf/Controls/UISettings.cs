@@ -1,16 +1,56 @@
 namespace QuabeNix.Controls
 {
     using System;
+    using System.Globalization;
     using System.IO;
+    using System.Windows;
 
     /// <summary>
     /// The current user's settings of one kind of window or control, such as its layout.
     /// </summary>
-    public sealed class UISettings : RegistrySettings
+    public sealed class UISettings : UIRegistrySettings
     {
         public UISettings([NotNull] Type type)
-            : base(true, Path.Combine(AppInfo.Entry.AssemblyRegistryPath, "UI", type.Name))
+            : base(Path.Combine(AppInfo.Entry.AssemblyRegistryPath, "UI", type.Name))
         {
+        }
+    }
+
+    /// <summary>
+    /// The current user's settings of windows and controls, kept under a registry key.
+    /// </summary>
+    public class UIRegistrySettings : RegistrySettings
+    {
+        [NotNull]
+        private readonly string _keyPath;
+
+        public UIRegistrySettings([NotNull] string keyPath)
+            : base(true, keyPath)
+        {
+            _keyPath = keyPath;
+        }
+
+        /// <summary>
+        /// Gives the window the size it had when it was last closed, and keeps its size when it closes.
+        /// </summary>
+        public void ReadWindowSize([NotNull] Window window)
+        {
+            double width, height;
+            if (double.TryParse(ReadString("Width", null), NumberStyles.Float, CultureInfo.InvariantCulture, out width) &&
+                double.TryParse(ReadString("Height", null), NumberStyles.Float, CultureInfo.InvariantCulture, out height))
+            {
+                window.Width = width;
+                window.Height = height;
+            }
+
+            window.Closed += (sender, e) =>
+            {
+                using (var settings = new UIRegistrySettings(_keyPath))
+                {
+                    settings.WriteString("Width", window.ActualWidth.ToString(CultureInfo.InvariantCulture));
+                    settings.WriteString("Height", window.ActualHeight.ToString(CultureInfo.InvariantCulture));
+                }
+            };
         }
     }
 }

@@ -9,6 +9,8 @@ namespace QuabeNix.Application
     {
         private const string HelpUrl = "http://www.quabenix.example/help/";
 
+        private const string RedirectUrl = "http://www.quabenix.example/redirect/";
+
         public static void ShowContents()
         {
             Process.Start(HelpUrl);
@@ -20,6 +22,14 @@ namespace QuabeNix.Application
         public static void ShowTopic([NotNull] string topic)
         {
             Process.Start(HelpUrl + topic);
+        }
+
+        /// <summary>
+        /// Opens a page that the site redirects the name to, such as a sibling product's download page.
+        /// </summary>
+        public static void OpenRedirect([NotNull] string name, [CanBeNull] string query = null)
+        {
+            Process.Start(RedirectUrl + name + (query.IsEmpty() ? string.Empty : "?" + query));
         }
     }
 }

@@ -6,6 +6,7 @@ namespace QuabeNix.Net
     using System.Net;
     using System.Net.NetworkInformation;
     using System.Net.Sockets;
+    using System.Text.RegularExpressions;
 
     public static class Network
     {
@@ -59,6 +60,33 @@ namespace QuabeNix.Net
         {
             var name = (computerName ?? string.Empty).Trim().TrimStart('\\');
             return name.IsEmpty() || name == "." || name.EqualsIgnoreCase("localhost") ? Environment.MachineName : name;
+        }
+
+        /// <summary>
+        /// Tells whether the name is a DNS host name: labels of letters, digits and hyphens, not an address.
+        /// </summary>
+        public static bool IsValidHostName([CanBeNull] string name)
+        {
+            IPAddress address;
+            return name != null && name.Length <= 255 && !IPAddress.TryParse(name, out address) &&
+                Regex.IsMatch(name, @"^[A-Za-z0-9]([A-Za-z0-9-]{0,61}[A-Za-z0-9])?(\.[A-Za-z0-9]([A-Za-z0-9-]{0,61}[A-Za-z0-9])?)*\.?$");
+        }
+
+        /// <summary>
+        /// Looks the name or address up in DNS; false when it is not found.
+        /// </summary>
+        public static bool TryLookupHostEntry([CanBeNull] string name, out IPHostEntry entry)
+        {
+            try
+            {
+                entry = Dns.GetHostEntry(name);
+                return true;
+            }
+            catch (Exception ex) when (ex is SocketException || ex is ArgumentException)
+            {
+                entry = null;
+                return false;
+            }
         }
 
         /// <summary>

@@ -1,0 +1,16 @@
+namespace QuabeNix.QA
+{
+    using System.Windows;
+    using System.Windows.Automation.Peers;
+
+    public static class AutomationExtensions
+    {
+        /// <summary>
+        /// Has UI automation, which QA drives the windows through, read the element's children again.
+        /// </summary>
+        public static void ResetAutomationPeer([NotNull] this UIElement element)
+        {
+            UIElementAutomationPeer.FromElement(element)?.ResetChildrenCache();
+        }
+    }
+}
