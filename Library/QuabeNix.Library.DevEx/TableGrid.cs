@@ -21,7 +21,9 @@ namespace QuabeNix.DevEx
         public static readonly DependencyProperty SelectedObjectsProperty = DependencyProperty.Register(nameof(SelectedObjects), typeof(ITableGridSelectedObjects), typeof(TableGrid),
             new FrameworkPropertyMetadata(null, (d, e) => ((TableGrid)d).UpdateSelectedObjects()));
 
-        private FilterBox _filterBox;
+        [NotNull]
+        public static readonly DependencyProperty FilterBoxProperty = DependencyProperty.Register(nameof(FilterBox), typeof(FilterBox), typeof(TableGrid),
+            new FrameworkPropertyMetadata(null, (d, e) => ((TableGrid)d).OnFilterBoxChanged((FilterBox)e.OldValue, (FilterBox)e.NewValue)));
 
         public TableGrid()
         {
@@ -41,20 +43,8 @@ namespace QuabeNix.DevEx
         [CanBeNull]
         public FilterBox FilterBox
         {
-            get => _filterBox;
-            set
-            {
-                if (_filterBox != null)
-                {
-                    _filterBox.TextChanged -= FilterBox_TextChanged;
-                }
-
-                _filterBox = value;
-                if (value != null)
-                {
-                    value.TextChanged += FilterBox_TextChanged;
-                }
-            }
+            get => (FilterBox)GetValue(FilterBoxProperty);
+            set => SetValue(FilterBoxProperty, value);
         }
 
         [NotNull]
@@ -91,7 +81,20 @@ namespace QuabeNix.DevEx
         private static string GetText([NotNull] GridColumn column, [CanBeNull] object row) =>
             row.Reflect().GetPropertyValue(((column.Binding as Binding)?.Path?.Path ?? column.FieldName ?? string.Empty).Replace("RowData.Row.", string.Empty)).AsString();
 
-        private void FilterBox_TextChanged(object sender, TextChangedEventArgs e) => ApplyTextFilter(_filterBox?.Text);
+        private void OnFilterBoxChanged([CanBeNull] FilterBox oldBox, [CanBeNull] FilterBox newBox)
+        {
+            if (oldBox != null)
+            {
+                oldBox.TextChanged -= FilterBox_TextChanged;
+            }
+
+            if (newBox != null)
+            {
+                newBox.TextChanged += FilterBox_TextChanged;
+            }
+        }
+
+        private void FilterBox_TextChanged(object sender, TextChangedEventArgs e) => ApplyTextFilter(FilterBox?.Text);
 
         private void UpdateSelectedObjects()
         {

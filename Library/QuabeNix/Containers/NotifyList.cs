@@ -18,6 +18,12 @@ namespace QuabeNix.Containers
     {
         public NotifyEvent<NotifyListChangedEventArgs<T>> Changed { get; } = new NotifyEvent<NotifyListChangedEventArgs<T>>();
 
+        /// <summary>
+        /// The list's items as WPF's bindings show them.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<T> SynchronizedView => this;
+
         protected override void ClearItems()
         {
             var oldItems = this.ToList();
