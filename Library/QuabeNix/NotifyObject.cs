@@ -1,6 +1,7 @@
 namespace QuabeNix
 {
     using System.Collections.Generic;
+    using System.Linq;
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
     using QuabeNix.Containers;
@@ -69,6 +70,8 @@ namespace QuabeNix
         /// Whether the change is of the named property; a change of every property (no name) is of each.
         /// </summary>
         public static bool HasProperty([NotNull] this PropertyChangedEventArgs e, [NotNull] string name) => e.PropertyName.IsEmpty() || e.PropertyName == name;
+
+        public static bool HasProperty([NotNull] this PropertyChangedEventArgs e, [NotNull] params string[] names) => names.Any(e.HasProperty);
 
         public static bool HasProperty([NotNull] this PropertyChangedEventArgs e, [NotNull] NotifyProperty property) => e.HasProperty(property.Name);
     }

@@ -17,6 +17,7 @@ using QuabeNix.Output;
 using static QuabeNix.ZALVOTODeploy.ConsoleCommands;
 using QuabeNix.ZALVOTODeploy.Integration;
 using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
+using QuabeNix.Remote.Agent;
 using QuabeNix.Runner;
 using QuabeNix.Threading;
 using DevExpress.Xpf.Grid;
