@@ -98,5 +98,25 @@ namespace QuabeNix
             bool result;
             return _value is string ? bool.TryParse((string)_value, out result) && result : AsLong() != 0L;
         }
+
+        /// <summary>
+        /// The value as a value of the enumeration: the value itself, its name or its number; the
+        /// enumeration's default when it is none of those.
+        /// </summary>
+        public T AsEnum<T>() where T : struct, Enum
+        {
+            if (_value is T)
+            {
+                return (T)_value;
+            }
+
+            T result;
+            if (_value is string)
+            {
+                return Enum.TryParse((string)_value, true, out result) ? result : default(T);
+            }
+
+            return (T)Enum.ToObject(typeof(T), AsLong());
+        }
     }
 }

@@ -192,8 +192,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     internal CopyModeDisplayConverter(string defaultText, CopyMode? defaultCopyMode)
     {
       _dict.Add(AppliedCopyMode.UseField, DisplayValue.GetDefaultValue(defaultText, defaultCopyMode));
-      _dict.Add(AppliedCopyMode.RemoteExe, new DisplayValue(CopyMode.RemoteExe));
-      _dict.Add(AppliedCopyMode.LocalCopy, new DisplayValue(CopyMode.LocalCopy));
+      _dict.Add(AppliedCopyMode.RemoteExe, new DisplayValue(CopyMode.Push));
+      _dict.Add(AppliedCopyMode.LocalCopy, new DisplayValue(CopyMode.Pull));
       _dict.Values.ForEach(item => _items.Add(item));
     }
 
@@ -216,10 +216,10 @@ namespace QuabeNix.ZALVOTODeploy.Packages
       {
         switch (value.Reflect().AsEnum<CopyMode>())
         {
-          case CopyMode.RemoteExe:
+          case CopyMode.Push:
             copyMode = AppliedCopyMode.RemoteExe;
             break;
-          case CopyMode.LocalCopy:
+          case CopyMode.Pull:
             copyMode = AppliedCopyMode.LocalCopy;
             break;
         }
@@ -248,7 +248,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
       private readonly string _displayText;
 
       public DisplayValue(CopyMode value)
-				: this(value == CopyMode.LocalCopy ? AppliedCopyMode.LocalCopy : AppliedCopyMode.RemoteExe, GetDisplay(value))
+				: this(value == CopyMode.Pull ? AppliedCopyMode.LocalCopy : AppliedCopyMode.RemoteExe, GetDisplay(value))
       {
       }
 

@@ -25,5 +25,13 @@ namespace QuabeNix.Controls
         {
             return new UISettings(element.GetType());
         }
+
+        /// <summary>
+        /// Whether the element is shown in a designer rather than in the program.
+        /// </summary>
+        public static bool GetIsDesignMode([NotNull] this DependencyObject element)
+        {
+            return System.ComponentModel.DesignerProperties.GetIsInDesignMode(element);
+        }
     }
 }

@@ -21,5 +21,21 @@ namespace QuabeNix.Application
         {
             Process.Start(HelpUrl + topic);
         }
+
+        /// <summary>
+        /// Opens a help topic of the product.
+        /// </summary>
+        public static void ShowTopic([NotNull] Help.HelpTopic topic)
+        {
+            ShowTopic(topic.Page);
+        }
+
+        /// <summary>
+        /// Opens one of the site's redirects, such as the page about another product.
+        /// </summary>
+        public static void OpenRedirect([NotNull] string name)
+        {
+            Process.Start("http://www.quabenix.example/redirect/" + name);
+        }
     }
 }

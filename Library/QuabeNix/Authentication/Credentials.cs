@@ -59,6 +59,21 @@ namespace QuabeNix.Authentication
             password.MakeReadOnly();
             return password;
         }
+
+        [NotNull]
+        public CredentialsId CredentialsId => new CredentialsId(UserName);
+
+        /// <summary>
+        /// The keys of all stored credentials, by user name.
+        /// </summary>
+        [NotNull]
+        public static System.Collections.Generic.List<CredentialsId> OpenAllIds()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select UserName from Credentials order by UserName").Select(row => new CredentialsId(row.Get<string>("UserName"))).ToList();
+            }
+        }
     }
 }
 

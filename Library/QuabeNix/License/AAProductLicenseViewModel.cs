@@ -1,0 +1,13 @@
+namespace QuabeNix.License
+{
+    /// <summary>
+    /// The product's licence, as the console shows it.
+    /// </summary>
+    public abstract class AAProductLicenseViewModel : NotifyObject
+    {
+        public bool IsNotFreeMode
+        {
+            get { return !ProductLicense.Current.IsFreeMode; }
+        }
+    }
+}
