@@ -25,6 +25,14 @@ namespace QuabeNix.Application
         }
 
         /// <summary>
+        /// Opens a help topic of the product.
+        /// </summary>
+        public static void ShowTopic([NotNull] Help.HelpTopic topic)
+        {
+            ShowTopic(topic.Page);
+        }
+
+        /// <summary>
         /// Opens a page that the site redirects the name to, such as a sibling product's download page.
         /// </summary>
         public static void OpenRedirect([NotNull] string name, [CanBeNull] string query = null)
