@@ -62,6 +62,8 @@ namespace QuabeNix.DevEx
             Items.Filter = text.IsEmpty() ? null : new Predicate<object>(row => Columns.Any(column => GetText(column, row).ContainsOrdinalIgnoreCase(text)));
         }
 
+        public void SelectRows([NotNull] params object[] rows) => SelectRows((IEnumerable)rows);
+
         public void SelectRows([NotNull] IEnumerable rows)
         {
             UnselectAll();

@@ -55,6 +55,12 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
+        /// The package's computers in the retry queue.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<RetryQueuePackageViewModel> RetryQueuePackages => RetryQueuePackageViewModel.AllPackages.Where(item => item.PackageId == Id).ToList();
+
+        /// <summary>
         /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
         /// </summary>
         [CanBeNull]

@@ -1,6 +1,7 @@
 namespace QuabeNix
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
 
@@ -9,6 +10,11 @@ namespace QuabeNix
         public static bool IsEmpty<T>([CanBeNull] this IEnumerable<T> items)
         {
             return items == null || !items.Any();
+        }
+
+        public static bool IsEmpty([CanBeNull] this IEnumerable items)
+        {
+            return items == null || !items.GetEnumerator().MoveNext();
         }
 
         public static bool IsNotEmpty<T>([CanBeNull] this IEnumerable<T> items)

@@ -1,6 +1,10 @@
 namespace QuabeNix.QA
 {
     using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Media;
 
     /// <summary>
     /// A command of the QA automation host. It runs on the host's thread and reaches the windows through Invoke.
@@ -26,6 +30,35 @@ namespace QuabeNix.QA
         protected void Invoke([NotNull] Action action)
         {
             ViewModelThreads.Invoke(action);
+        }
+
+        protected T Invoke<T>([NotNull] Func<T> function)
+        {
+            return ViewModelThreads.Invoke(function);
+        }
+
+        /// <summary>
+        /// The control of the type that comes at the index among the open windows and their contents.
+        /// </summary>
+        [NotNull]
+        protected T FindControl<T>(int index)
+            where T : DependencyObject
+        {
+            return Invoke(() => Application.Current.Windows.OfType<Window>().SelectMany(SelfAndDescendants).OfType<T>().ElementAtOrDefault(index))
+                   ?? throw new InvalidOperationException("Cannot find " + typeof(T).Name + " " + index);
+        }
+
+        [NotNull]
+        private static IEnumerable<DependencyObject> SelfAndDescendants([NotNull] DependencyObject element)
+        {
+            yield return element;
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+            {
+                foreach (var descendant in SelfAndDescendants(VisualTreeHelper.GetChild(element, i)))
+                {
+                    yield return descendant;
+                }
+            }
         }
     }
 }
