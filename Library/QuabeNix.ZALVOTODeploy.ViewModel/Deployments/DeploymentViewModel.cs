@@ -9,7 +9,6 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     using QuabeNix.Data;
     using QuabeNix.RBAC;
     using QuabeNix.ZALVOTODeploy.Packages;
-    using QuabeNix.ZALVOTODeploy.Targets;
 
     /// <summary>
     /// A deployment as the console shows it: a saved one, read from the database that the service writes, or a new

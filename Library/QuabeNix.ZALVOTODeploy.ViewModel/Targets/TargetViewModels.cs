@@ -1,4 +1,4 @@
-namespace QuabeNix.ZALVOTODeploy.Targets
+namespace QuabeNix.ZALVOTODeploy
 {
     using System.Collections.Generic;
     using System.Linq;
@@ -65,6 +65,12 @@ namespace QuabeNix.ZALVOTODeploy.Targets
         /// </summary>
         [NotNull]
         public string StartStepDisplay => StartStep == null ? string.Empty : "Start at step " + StartStep;
+
+        /// <summary>
+        /// The start step, as the long text of the target list's link tells it.
+        /// </summary>
+        [NotNull]
+        public string ToolTip => StartStep == null ? "Starts at the package's first step" : "Starts at step " + StartStep + " of the package";
 
         /// <summary>
         /// Whether the arguments of a step selection name a step to start at.
