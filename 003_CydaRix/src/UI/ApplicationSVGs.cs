@@ -1,5 +1,5 @@
-using System.Windows;
 using System.Windows.Media;
+using static QuabeNix.Resources.StandardSVGs;
 
 namespace QuabeNix.ZALVOTODeploy
 {
@@ -16,16 +16,5 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public static ImageSource RetryFailed { get; } = Icon(Brushes.Firebrick, "M8,1 L12,4 L8,7 V5 A3.5,3.5 0 1 0 11.5,8.5 H13.5 A5.5,5.5 0 1 1 8,3 Z");
-
-        [NotNull]
-        private static ImageSource Icon([NotNull] Brush brush, [NotNull] string geometry)
-        {
-            var drawing = new DrawingGroup();
-            drawing.Children.Add(new GeometryDrawing(Brushes.Transparent, null, new RectangleGeometry(new Rect(0, 0, 16, 16))));
-            drawing.Children.Add(new GeometryDrawing(brush, null, Geometry.Parse(geometry)));
-            var image = new DrawingImage(drawing);
-            image.Freeze();
-            return image;
-        }
     }
 }

@@ -14,8 +14,11 @@ namespace QuabeNix.Resources
         [NotNull]
         public static ImageSource Stop { get; } = Icon(Brushes.Firebrick, "M3,3 H13 V13 H3 Z");
 
+        /// <summary>
+        /// An icon of one shape in one colour, on the 16 by 16 square.
+        /// </summary>
         [NotNull]
-        private static ImageSource Icon([NotNull] Brush brush, [NotNull] string geometry)
+        public static ImageSource Icon([NotNull] Brush brush, [NotNull] string geometry)
         {
             var drawing = new DrawingGroup();
             drawing.Children.Add(new GeometryDrawing(Brushes.Transparent, null, new RectangleGeometry(new Rect(0, 0, 16, 16))));
