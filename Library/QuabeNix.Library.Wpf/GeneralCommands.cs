@@ -40,5 +40,11 @@ namespace QuabeNix
 
             return new RoutedUICommand(name, name, ownerType, gestures);
         }
+
+        /// <summary>
+        /// Exports the selected items, or all of them, to a file the user chooses.
+        /// </summary>
+        [NotNull]
+        public static readonly RoutedUICommand Export = NewCommand(typeof(GeneralCommands), nameof(Export));
     }
 }

@@ -12,5 +12,11 @@ namespace QuabeNix
         public static string Remember_This_Until_Restart => "Remember this until restart";
 
         public static string Status_Items_Selected => "{0} selected";
+
+        public static string File_Browser_Type_All_Files => "All Files";
+
+        public static string File_Browser_Type_XML_Files => "XML Files (*.xml)";
+
+        public static string Dialog_Title_Import => "Import";
     }
 }

@@ -99,5 +99,15 @@ namespace QuabeNix
                 }
             }
         }
+
+        /// <summary>
+        /// The name with each character that a file name can't hold replaced by an underscore.
+        /// </summary>
+        [NotNull]
+        public static string MakeSafeFileName([NotNull] string name)
+        {
+            var invalid = Path.GetInvalidFileNameChars().Concat(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }).ToArray();
+            return new string(name.Select(item => invalid.Contains(item) ? '_' : item).ToArray());
+        }
     }
 }

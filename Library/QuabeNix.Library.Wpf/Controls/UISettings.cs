@@ -33,6 +33,21 @@ namespace QuabeNix.Controls
                 }
             }
         }
+
+        /// <summary>
+        /// Opens the file dialog in the folder of the file last chosen under that name, and keeps the folder of the
+        /// file chosen now; the settings must stay open while the dialog is shown.
+        /// </summary>
+        public void ReadFileDialog([NotNull] System.Windows.Forms.FileDialog dialog, [NotNull] string name = "File Dialog", [CanBeNull] string defaultFolder = null)
+        {
+            var folder = ReadString(name, defaultFolder);
+            if (folder.IsNotEmpty())
+            {
+                dialog.InitialDirectory = folder;
+            }
+
+            dialog.FileOk += (sender, e) => WriteString(name, Path.GetDirectoryName(dialog.FileName));
+        }
     }
 
     /// <summary>

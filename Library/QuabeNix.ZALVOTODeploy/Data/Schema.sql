@@ -114,3 +114,10 @@ create table RetryQueueComputers
     Tries integer not null,
     MaxTries integer not null
 );
+
+-- The notifications that a deployment can send when it ends (the console's notification definitions).
+create table DetailReportDefinitions
+(
+    DetailReportDefinitionId integer primary key,
+    Name text not null collate nocase
+);

@@ -20,5 +20,14 @@ namespace QuabeNix.Application
                 return application?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? application?.MainWindow;
             }
         }
+
+        /// <summary>
+        /// The program's WPF application, as the windows that look for one another reach it.
+        /// </summary>
+        [CanBeNull]
+        public static System.Windows.Application Current
+        {
+            get { return System.Windows.Application.Current; }
+        }
     }
 }

@@ -50,6 +50,15 @@ namespace QuabeNix.Data
         {
             return new JObject(_values.Select(pair => new JProperty(pair.Key, pair.Value)));
         }
+
+        /// <summary>
+        /// The first value added under the key, or null.
+        /// </summary>
+        [CanBeNull]
+        public string this[[NotNull] string key]
+        {
+            get { return _values.FirstOrDefault(pair => pair.Key == key).Value; }
+        }
     }
 
     public abstract class TransferFormat
@@ -77,6 +86,21 @@ namespace QuabeNix.Data
             {
                 return transfer.ToJson().ToString(Formatting.Indented);
             }
+        }
+
+        /// <summary>
+        /// The map that an element written as XML holds: its name and the text of each of its child elements.
+        /// </summary>
+        [NotNull]
+        public TransferMap Parse([NotNull] XElement element)
+        {
+            var map = new TransferMap(element.Name.LocalName);
+            foreach (var child in element.Elements())
+            {
+                map.Add(child.Name.LocalName, child.Value, false);
+            }
+
+            return map;
         }
     }
 }

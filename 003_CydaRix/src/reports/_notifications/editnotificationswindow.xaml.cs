@@ -98,7 +98,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
 		private void GoToPanel_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
 		{
-			Preferences.PreferencesWindow.Open<MailServerSettingsViewModel>();
+			QuabeNix.Preferences.PreferencesWindow.Open<MailServerSettingsViewModel>();
 		}
 
 		private void Import_CanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)

@@ -1,5 +1,4 @@
 using QuabeNix.Commands;
-using QuabeNix.Runner.Windows.AppMenu;
 using DevExpress.Xpf.Editors;
 using System.Collections;
 using System.Windows;

@@ -1,0 +1,75 @@
+namespace QuabeNix.ZALVOTODeploy.Net
+{
+    using System.Linq;
+    using QuabeNix.Containers;
+    using QuabeNix.Reports;
+    using QuabeNix.ZALVOTODeploy.RBAC;
+    using QuabeNix.ZALVOTODeploy.Reports;
+
+    /// <summary>
+    /// The deployment notifications that the console lists, for the notifications window and for the deployments
+    /// that pick one; the list follows the definitions the console saves.
+    /// </summary>
+    public sealed class MailNotificationSettingsViewModel
+    {
+        private static MailNotificationSettingsViewModel _current;
+
+        private MailNotificationSettingsViewModel()
+        {
+            Refresh();
+            DetailReportDefinition.Saved.Subscribe(Refresh);
+        }
+
+        /// <summary>
+        /// The console's list, read from the database when first asked for.
+        /// </summary>
+        [NotNull]
+        public static MailNotificationSettingsViewModel Current
+        {
+            get { return _current ?? (_current = new MailNotificationSettingsViewModel()); }
+        }
+
+        [NotNull]
+        public NotifyCollection<DeploymentDetailReportNotificationDefinitionViewModel> NotificationDefinitions { get; } = new NotifyCollection<DeploymentDetailReportNotificationDefinitionViewModel>();
+
+        [NotNull]
+        public ReportsPermissionTracker PermissionTracker { get; } = new ReportsPermissionTracker();
+
+        /// <summary>
+        /// Gives the definition a name that no other definition has (ignoring case), numbering it if need be.
+        /// </summary>
+        public void MakeNameUnique([NotNull] DetailReportDefinition definition)
+        {
+            var names = DetailReportDefinition.OpenAll().Where(item => item.Id != definition.Id).Select(item => item.Name).ToList();
+            var name = definition.Name;
+            for (var number = 2; names.Any(item => item.EqualsIgnoreCase(name)); number++)
+            {
+                name = "{0} ({1})".FormatWith(definition.Name, number);
+            }
+
+            definition.Name = name;
+        }
+
+        /// <summary>
+        /// Reads the definitions again, keeping the view-models of those still there.
+        /// </summary>
+        public void Refresh()
+        {
+            var models = DetailReportDefinition.OpenAll();
+            NotificationDefinitions.Where(item => models.All(model => model.Id != item.Id)).ToList().ForEach(NotificationDefinitions.Remove);
+            foreach (var model in models)
+            {
+                var existing = NotificationDefinitions.FirstOrDefault(item => item.Id == model.Id);
+                if (existing == null)
+                {
+                    NotificationDefinitions.Add(new DeploymentDetailReportNotificationDefinitionViewModel(model));
+                }
+                else
+                {
+                    existing.Model.Name = model.Name;
+                    existing.Name = model.Name;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System;
+    using System.Globalization;
+
+    public static class EntityIdExtensions
+    {
+        /// <summary>
+        /// The id that the text (as an id's ToString wrote it) names; null for empty or other text.
+        /// </summary>
+        [CanBeNull]
+        public static T AsRowId<T>([CanBeNull] this string value)
+            where T : EntityId
+        {
+            int number;
+            if (!int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+            {
+                return null;
+            }
+
+            return (T)Activator.CreateInstance(typeof(T), number);
+        }
+    }
+}

@@ -1,0 +1,95 @@
+namespace QuabeNix.Reports
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Data;
+    using QuabeNix.ZALVOTODeploy;
+
+    public sealed class DetailReportDefinitionId : EntityId
+    {
+        public DetailReportDefinitionId(int value)
+            : base(value)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A notification that a deployment can send when it ends: the console lists, imports and exports them, and a
+    /// deployment names the one it sends by its id.
+    /// </summary>
+    public sealed class DetailReportDefinition : ITransferable
+    {
+        private const string TransferName = "ReportDefinition";
+
+        private DetailReportDefinition([NotNull] string name)
+        {
+            Name = name;
+        }
+
+        /// <summary>
+        /// Published after a definition was saved.
+        /// </summary>
+        [NotNull]
+        public static NotifyPublisher Saved { get; } = new NotifyPublisher();
+
+        /// <summary>
+        /// The definition's row; null until it is first saved.
+        /// </summary>
+        [CanBeNull]
+        public DetailReportDefinitionId Id { get; private set; }
+
+        [NotNull]
+        public string Name { get; set; }
+
+        [NotNull]
+        public static List<DetailReportDefinition> OpenAll()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select DetailReportDefinitionId, Name from DetailReportDefinitions order by DetailReportDefinitionId")
+                    .Select(row => new DetailReportDefinition(row.Get<string>("Name") ?? string.Empty) { Id = new DetailReportDefinitionId(row.Get<int>("DetailReportDefinitionId")) })
+                    .ToList();
+            }
+        }
+
+        /// <summary>
+        /// A new, unsaved definition from what Export wrote; null if the map is not a report definition.
+        /// </summary>
+        [CanBeNull]
+        public static DetailReportDefinition Import([CanBeNull] TransferMap transfer)
+        {
+            if (transfer == null || !transfer.Name.Equals(TransferName, StringComparison.Ordinal))
+            {
+                return null;
+            }
+
+            return new DetailReportDefinition(transfer["Name"] ?? string.Empty);
+        }
+
+        public void Save()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                if (Id == null)
+                {
+                    database.Execute("insert into DetailReportDefinitions (Name) values (@0)", Name);
+                    Id = new DetailReportDefinitionId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
+                }
+                else
+                {
+                    database.Execute("update DetailReportDefinitions set Name = @1 where DetailReportDefinitionId = @0", Id, Name);
+                }
+            }
+
+            Saved.Publish();
+        }
+
+        public TransferMap ToTransfer()
+        {
+            var map = new TransferMap(TransferName);
+            map.Add("Name", Name, false);
+            return map;
+        }
+    }
+}

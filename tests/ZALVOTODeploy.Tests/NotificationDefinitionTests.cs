@@ -1,0 +1,43 @@
+using System.Linq;
+using System.Xml.Linq;
+using QuabeNix;
+using QuabeNix.Data;
+using QuabeNix.Reports;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Net;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class NotificationDefinitionTests
+    {
+        [Fact]
+        public void ImportedNotificationsAreSavedUnderDistinctNamesListedForDeploymentsAndExportedAgain()
+        {
+            TestDatabase.Create();
+            var settings = MailNotificationSettingsViewModel.Current;
+            var file = XDocument.Parse("<Export><ReportDefinition><Name>Admins</Name></ReportDefinition><ReportDefinition><Name>admins</Name></ReportDefinition></Export>");
+
+            // As the notifications window imports them.
+            foreach (var element in file.Root.Elements("ReportDefinition"))
+            {
+                var definition = DetailReportDefinition.Import(TransferFormat.Xml.Parse(element));
+                settings.MakeNameUnique(definition);
+                definition.Save();
+            }
+
+            var saved = DetailReportDefinition.OpenAll();
+            Assert.Equal(new[] { "Admins", "admins (2)" }, saved.Select(item => item.Name));
+            Assert.Equal(saved.Select(item => item.Id), settings.NotificationDefinitions.Select(item => item.Id));
+            Assert.Equal(new[] { "Admins", "admins (2)" }, settings.NotificationDefinitions.Select(item => item.Name));
+
+            // As the deployment window remembers the one picked last.
+            Assert.Equal(saved[1].Id, saved[1].Id.AsString().AsRowId<DetailReportDefinitionId>());
+            Assert.Null(string.Empty.AsRowId<DetailReportDefinitionId>());
+
+            var export = Exporter.Export(AppInfo.Entry, saved);
+            Assert.Equal(new[] { "Admins", "admins (2)" }, export.Root.Elements("ReportDefinition").Select(item => item.Element("Name").Value));
+        }
+    }
+}
