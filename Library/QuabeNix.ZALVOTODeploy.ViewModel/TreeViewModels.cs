@@ -43,6 +43,12 @@ namespace QuabeNix.ZALVOTODeploy
         public MainTreeNode Node { get; }
 
         /// <summary>
+        /// The package's definition, as it is now in the database.
+        /// </summary>
+        [NotNull]
+        public PackageDefinitionViewModel Definition => new PackageDefinitionViewModel(Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId)));
+
+        /// <summary>
         /// Whether the package can be deployed: it still exists and has a step that is enabled.
         /// </summary>
         public bool CanDeploy

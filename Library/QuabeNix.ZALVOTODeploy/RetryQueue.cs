@@ -136,3 +136,32 @@ namespace QuabeNix.ZALVOTODeploy
         }
     }
 }
+
+namespace QuabeNix.ZALVOTODeploy
+{
+    /// <summary>
+    /// Whether a package's or deployment's offline computers go to the retry queue, and for how many tries; an
+    /// inherited one takes the preferences' (OfflineSettings).
+    /// </summary>
+    public sealed class RetryQueueSettings
+    {
+        public bool IsInherited { get; set; } = true;
+
+        public bool IsRetryEnabled { get; set; }
+
+        public int RetryMaxTries { get; set; }
+    }
+
+    /// <summary>
+    /// How a package's or deployment's computers are checked for being offline: by ping, and woken by Wake-on-LAN;
+    /// an inherited one takes the preferences' (DeploymentSettings.OfflinePolicy).
+    /// </summary>
+    public sealed class OfflineStatus
+    {
+        public bool IsInherited { get; set; } = true;
+
+        public bool UsePing { get; set; }
+
+        public bool TryWol { get; set; }
+    }
+}

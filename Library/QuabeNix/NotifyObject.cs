@@ -51,6 +51,18 @@ namespace QuabeNix
             _bindings?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Sets a value of the model the object shows, and publishes the property's change, when it changes it.
+        /// </summary>
+        protected void SetModel([NotNull] System.Action set, bool changed, [NotNull] NotifyProperty property)
+        {
+            if (changed)
+            {
+                set();
+                NotifyPropertyChanged(property.Name);
+            }
+        }
+
         protected bool SetField<T>(ref T field, T value, [CallerMemberName] string name = null)
         {
             if (EqualityComparer<T>.Default.Equals(field, value))
@@ -73,6 +85,6 @@ namespace QuabeNix
 
         public static bool HasProperty([NotNull] this PropertyChangedEventArgs e, [NotNull] params string[] names) => names.Any(e.HasProperty);
 
-        public static bool HasProperty([NotNull] this PropertyChangedEventArgs e, [NotNull] NotifyProperty property) => e.HasProperty(property.Name);
+        public static bool HasProperty([NotNull] this PropertyChangedEventArgs e, [NotNull] params NotifyProperty[] properties) => properties.Any(property => e.HasProperty(property.Name));
     }
 }

@@ -99,3 +99,18 @@ namespace QuabeNix.Authentication
         public override string ToString() => UserName;
     }
 }
+
+namespace QuabeNix.Authentication
+{
+    /// <summary>
+    /// The user of the program.
+    /// </summary>
+    public sealed class User
+    {
+        [NotNull]
+        public static User Current { get; } = new User();
+
+        [NotNull]
+        public string ID => System.Environment.UserDomainName + "\\" + System.Environment.UserName;
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -22,6 +23,14 @@ namespace QuabeNix.ZALVOTODeploy.Targets
         /// </summary>
         [CanBeNull]
         public PackageId PackageId { get; set; }
+
+        /// <summary>
+        /// Adds the targets that the window was opened with.
+        /// </summary>
+        public void RetrieveTargetsAsync([NotNull] TargetsArgs targets)
+        {
+            Dispatcher.BeginInvoke(new Action(() => Targets?.AddItems(targets.Targets.Where(target => Targets.All(item => !item.Model.Equals(target.Model))).ToList())));
+        }
 
         [CanBeNull]
         private TargetsViewModel Targets => (Window.GetWindow(this) as ITargetEditorWindow)?.Targets;
@@ -55,6 +64,20 @@ namespace QuabeNix.ZALVOTODeploy.Targets
             TargetsList.SelectedItems.OfType<TargetViewModel>().ToList().ForEach(item => Targets?.Remove(item));
             e.Handled = true;
         }
+    }
+
+    /// <summary>
+    /// The targets that a window that edits targets is opened with.
+    /// </summary>
+    public sealed class TargetsArgs
+    {
+        public TargetsArgs([NotNull] IEnumerable<TargetViewModel> targets)
+        {
+            Targets = targets.ToList();
+        }
+
+        [NotNull]
+        public List<TargetViewModel> Targets { get; }
     }
 
     /// <summary>

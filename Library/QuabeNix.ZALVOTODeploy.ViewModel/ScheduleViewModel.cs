@@ -1,0 +1,20 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    /// <summary>
+    /// A schedule, as the console's windows show it.
+    /// </summary>
+    public sealed class ScheduleViewModel : NotifyObject
+    {
+        /// <summary>
+        /// The events that the console's windows handle for the schedules.
+        /// </summary>
+        public static class CommandHandlers
+        {
+            /// <summary>
+            /// Published when a schedule was made from the deployment window.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<ScheduleViewModel> OnCreateScheduleFinished { get; } = new NotifyPublisher<ScheduleViewModel>();
+        }
+    }
+}
