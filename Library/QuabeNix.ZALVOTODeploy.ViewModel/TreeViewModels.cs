@@ -7,8 +7,11 @@ namespace QuabeNix.ZALVOTODeploy
     using QuabeNix.MainTree;
     using QuabeNix.ZALVOTODeploy.Packages;
 
-    public sealed class PackageViewModel : IMainTreeNodeViewModel
+    public sealed class PackageViewModel : NotifyObject, IMainTreeNodeViewModel
     {
+        [NotNull]
+        public static readonly NotifyProperty CanDeployProperty = new NotifyProperty(nameof(CanDeploy));
+
         private const string PackageIdsFormat = "ZALVOTODeploy.PackageIds";
 
         internal PackageViewModel([NotNull] PackageId id, [NotNull] string path)

@@ -35,7 +35,17 @@ namespace QuabeNix.ZALVOTODeploy
         public string PackagePath { get; internal set; }
 
         [CanBeNull]
-        public ScheduleId ScheduleId { get; internal set; }
+        public ScheduleId ScheduleId { get; set; }
+
+        /// <summary>
+        /// The ZALVOTO Inventory scan profile that scans the computers after the deployment, if any.
+        /// </summary>
+        public int? InventoryScanProfileId { get; set; }
+
+        /// <summary>
+        /// When the deployment was put ahead of the other queued ones.
+        /// </summary>
+        public DateTime? Prioritized { get; internal set; }
 
         /// <summary>
         /// The credentials' user name; empty for the default credentials.
@@ -43,7 +53,7 @@ namespace QuabeNix.ZALVOTODeploy
         [CanBeNull]
         public string UserName { get; set; }
 
-        public bool? RunAsLocalSystem { get; internal set; }
+        public bool? RunAsLocalSystem { get; set; }
 
         public DeploymentStatus Status { get; internal set; }
 
@@ -142,7 +152,7 @@ namespace QuabeNix.ZALVOTODeploy
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                return database.Query("select DeploymentId from Deployments where " + column + " = @0 order by DeploymentId", value).Select(row => new DeploymentId(row.Get<int>("DeploymentId"))).ToList();
+                return database.Query("select DeploymentId from Deployments where " + column + " = @0 order by Prioritized is null, Prioritized, DeploymentId", value).Select(row => new DeploymentId(row.Get<int>("DeploymentId"))).ToList();
             }
         }
     }
@@ -284,6 +294,7 @@ namespace QuabeNix.ZALVOTODeploy
                         Created = row.Get<DateTime>("Created"),
                         Started = row.Get<DateTime?>("Started"),
                         Finished = row.Get<DateTime?>("Finished"),
+                        Prioritized = row.Get<DateTime?>("Prioritized"),
                     };
                 deployment.Computers.AddRange(database.Query("select * from DeploymentComputers where DeploymentId = @0 order by DeploymentComputerId", id).Select(item => new DeploymentComputer
                     {
@@ -333,6 +344,20 @@ namespace QuabeNix.ZALVOTODeploy
                 database.Execute(
                     "update DeploymentComputers set Stage = 'Finished', Error = @1, Ended = @2, Started = coalesce(Started, @2) where DeploymentComputerId = @0 and Stage != 'Finished'",
                     computer.RowId, Error.Create(new AbortedException()), DateTime.Now);
+            }
+        }
+    }
+
+    namespace Packages
+    {
+        /// <summary>
+        /// A deployment's package no longer exists.
+        /// </summary>
+        public sealed class PackageMissingException : Exception
+        {
+            public PackageMissingException([NotNull] string packagePath)
+                : base("The package does not exist anymore: " + packagePath)
+            {
             }
         }
     }

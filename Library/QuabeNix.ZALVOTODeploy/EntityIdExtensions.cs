@@ -10,8 +10,13 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [CanBeNull]
         public static T AsRowId<T>([CanBeNull] this string value)
-            where T : EntityId
+            where T : class
         {
+            if (typeof(T).GetConstructor(new[] { typeof(string) }) != null)
+            {
+                return value.IsEmpty() ? null : (T)Activator.CreateInstance(typeof(T), value);
+            }
+
             int number;
             if (!int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
             {

@@ -35,6 +35,17 @@ namespace QuabeNix
             values.ToList().ForEach(items.Add);
         }
 
+        /// <summary>
+        /// Adds the value when the condition holds.
+        /// </summary>
+        public static void AddIf<T>([NotNull] this ICollection<T> items, [NotNull] Func<bool> condition, T value)
+        {
+            if (condition())
+            {
+                items.Add(value);
+            }
+        }
+
         public static void RemoveItems<T>([NotNull] this ICollection<T> items, [NotNull] IEnumerable<T> values)
         {
             values.ToList().ForEach(value => items.Remove(value));

@@ -36,6 +36,11 @@ namespace QuabeNix
             }
         }
 
+        public void WriteObject([NotNull] string name, [CanBeNull] object value, [CanBeNull] object defaultValue)
+        {
+            WriteString(name, value?.ToString(), defaultValue?.ToString());
+        }
+
         public bool ReadBoolean([NotNull] string name, bool defaultValue)
         {
             return bool.TryParse(ReadString(name, null), out var value) ? value : defaultValue;

@@ -8,6 +8,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     using QuabeNix.Containers;
     using QuabeNix.Data;
     using QuabeNix.RBAC;
+    using QuabeNix.Reports;
+    using QuabeNix.Runner;
+    using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
     using QuabeNix.ZALVOTODeploy.Packages;
 
     /// <summary>
@@ -125,6 +128,61 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// </summary>
         [CanBeNull]
         public CredentialsViewModel Credentials => CredentialsViewModel.Get(CredentialsId);
+
+        [CanBeNull]
+        public ScheduleId ScheduleId
+        {
+            get => Model.ScheduleId;
+            set => Model.ScheduleId = value;
+        }
+
+        /// <summary>
+        /// The account the steps run as; none means the package's setting.
+        /// </summary>
+        public RunAsUser? RunAs
+        {
+            get => Model.RunAsLocalSystem == null ? (RunAsUser?)null : Model.RunAsLocalSystem.Value ? RunAsUser.LocalSystem : RunAsUser.DeployUser;
+            set => Model.RunAsLocalSystem = value == null ? (bool?)null : value == RunAsUser.LocalSystem;
+        }
+
+        // The deployment window's other options. The service takes them from the package and the preferences, so a
+        // deployment keeps them only while the window shows it.
+        public AppliedCopyMode CopyMode { get; set; }
+
+        [CanBeNull]
+        public DetailReportDefinitionId SendNotify { get; set; }
+
+        public bool? ScanAfterDeployment { get; set; }
+
+        [CanBeNull]
+        public InventoryScanProfileViewModel InventoryScanProfile
+        {
+            get => InventoryScanProfileViewModel.Get(Model.InventoryScanProfileId);
+            set => Model.InventoryScanProfileId = value?.Id;
+        }
+
+        public bool UseZALVOTOInventoryUser { get; set; }
+
+        [NotNull]
+        public RetryQueueSettingsViewModel RetryQueueSettings { get; } = new RetryQueueSettingsViewModel(new RetryQueueSettings());
+
+        [NotNull]
+        public OfflineStatusViewModel OfflineStatus { get; } = new OfflineStatusViewModel(new OfflineStatus());
+
+        /// <summary>
+        /// The retry queue settings that the deployment inherits, its package's.
+        /// </summary>
+        [CanBeNull]
+        public RetryQueueSettingsViewModel InheritedRetryQueueSettings => ActualPackage == null ? null : new RetryQueueSettingsViewModel(ActualPackage.Definition.ActualRetryQueueSettings);
+
+        [CanBeNull]
+        public OfflineStatusViewModel InheritedOfflineStatus => ActualPackage == null ? null : new OfflineStatusViewModel(ActualPackage.Definition.ActualOfflineStatus);
+
+        /// <summary>
+        /// What the deployment's links do, such as going to its package's page.
+        /// </summary>
+        [NotNull]
+        public DeploymentCommandSet Commands => new DeploymentCommandSet(this);
 
         /// <summary>
         /// Whether this is a new deployment that has a target to save it for.
@@ -261,6 +319,11 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// </summary>
         public void Save()
         {
+            if (Package.Open(Model.PackageId) == null)
+            {
+                throw new PackageMissingException(Model.PackagePath);
+            }
+
             Model.Save();
             AllDeployments.Add(this);
             NotifyAllPropertiesChanged();
@@ -304,7 +367,27 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             /// </summary>
             [NotNull]
             public static NotifyPublisher<DeploymentViewModel> OnPromptToStart { get; } = new NotifyPublisher<DeploymentViewModel>();
+
+            /// <summary>
+            /// Published to show the page of a deployment's package.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<DeploymentViewModel> OnGotoPage { get; } = new NotifyPublisher<DeploymentViewModel>();
         }
+    }
+
+    /// <summary>
+    /// The commands of a deployment's links.
+    /// </summary>
+    public sealed class DeploymentCommandSet
+    {
+        public DeploymentCommandSet([NotNull] DeploymentViewModel deployment)
+        {
+            GotoPage = new ViewModelCommand(() => DeploymentViewModel.CommandHandlers.OnGotoPage.Publish(deployment));
+        }
+
+        [NotNull]
+        public ViewModelCommand GotoPage { get; }
     }
 
     /// <summary>

@@ -5,16 +5,30 @@ namespace QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory
     using System.Threading.Tasks;
 
     /// <summary>
+    /// The installation of a sibling product that the console works with, ZALVOTO Inventory.
+    /// </summary>
+    public abstract class ZALVOTOSiblingInstallationViewModel
+    {
+        [NotNull]
+        public static ZALVOTOSiblingInstallationViewModel BaseCurrent => ZALVOTOInventoryInstallationViewModel.Current;
+
+        /// <summary>
+        /// Whether the sibling is installed in a mode that the console can work with.
+        /// </summary>
+        public abstract bool IsCompatibleMode { get; }
+    }
+
+    /// <summary>
     /// The ZALVOTO Inventory installation as the console's commands see it.
     /// </summary>
-    public sealed class ZALVOTOInventoryInstallationViewModel
+    public sealed class ZALVOTOInventoryInstallationViewModel : ZALVOTOSiblingInstallationViewModel
     {
         [NotNull]
         public static ZALVOTOInventoryInstallationViewModel Current { get; } = new ZALVOTOInventoryInstallationViewModel();
 
         public bool IsInstalled => ZALVOTOInventoryInstallation.Current.IsInstalled;
 
-        public bool IsCompatibleMode => ZALVOTOInventoryInstallation.Current.IsCompatibleMode;
+        public override bool IsCompatibleMode => ZALVOTOInventoryInstallation.Current.IsCompatibleMode;
 
         /// <summary>
         /// The folder of Inventory's icons, its install folder.

@@ -68,6 +68,7 @@ create table Deployments
     RunAsLocalSystem integer,
     Status text not null,
     Created text not null,
+    Prioritized text,
     Started text,
     Finished text
 );

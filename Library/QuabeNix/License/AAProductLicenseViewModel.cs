@@ -9,5 +9,10 @@ namespace QuabeNix.License
         {
             get { return !ProductLicense.Current.IsFreeMode; }
         }
+
+        public bool IsEnterpriseMode
+        {
+            get { return ProductLicense.Current.Mode == LicenseMode.Enterprise; }
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace QuabeNix.License
     {
         Free,
         Pro,
+        Enterprise,
     }
 
     /// <summary>
