@@ -19,6 +19,13 @@ namespace QuabeNix.Controls
     }
 
     /// <summary>
+    /// The programs' button.
+    /// </summary>
+    public class AAButton : Button
+    {
+    }
+
+    /// <summary>
     /// Names the view-model whose page in the main window this control is.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]

@@ -16,6 +16,9 @@ namespace QuabeNix.Authentication
         }
 
         [NotNull]
+        public CredentialsId Id => new CredentialsId(_model.UserName);
+
+        [NotNull]
         public string UserName => _model.UserName;
 
         [NotNull]
@@ -36,5 +39,17 @@ namespace QuabeNix.Authentication
             [NotNull]
             public static CredentialsViewModel Current => new CredentialsViewModel(Credentials.OpenDefault());
         }
+    }
+
+    /// <summary>
+    /// Reads the stored credentials.
+    /// </summary>
+    public sealed class CredentialsClient
+    {
+        [NotNull]
+        public static CredentialsClient Current { get; } = new CredentialsClient();
+
+        [CanBeNull]
+        public CredentialsViewModel OpenByName([CanBeNull] string userName) => userName.IsEmpty() ? null : CredentialsViewModel.Get(new CredentialsId(userName));
     }
 }

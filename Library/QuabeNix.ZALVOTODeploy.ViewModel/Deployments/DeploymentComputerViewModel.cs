@@ -47,10 +47,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         public bool IsQueued => Model.Stage == "Queued";
 
         /// <summary>
-        /// When the computer was put ahead of the others in the queue; never, since deployments are run in order.
+        /// When the computer's deployment was put ahead of the other queued ones.
         /// </summary>
-        [CanBeNull]
-        public DateTime? Prioritized => null;
+        public DateTime? Prioritized => Deployment.Model.Prioritized;
 
         /// <summary>
         /// How far the computer got, or the error it ended with.
@@ -193,6 +192,17 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     {
         [NotNull]
         public static DeploymentComputerClient Current { get; } = new DeploymentComputerClient();
+
+        /// <summary>
+        /// Puts the queued deployments ahead of the other queued ones.
+        /// </summary>
+        public void Prioritize([NotNull] HashSet<DeploymentId> ids)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                ids.ForEach(id => database.Execute("update Deployments set Prioritized = @1 where DeploymentId = @0 and Status = 'Queued'", id, DateTime.Now));
+            }
+        }
 
         [NotNull]
         public List<DeploymentComputer> OpenAllForDeployment([CanBeNull] DeploymentId id)

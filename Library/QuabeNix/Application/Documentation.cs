@@ -25,6 +25,14 @@ namespace QuabeNix.Application
         }
 
         /// <summary>
+        /// Opens a help topic at one of its sections.
+        /// </summary>
+        public static void ShowTopic([NotNull] string topic, [NotNull] string section)
+        {
+            Process.Start(HelpUrl + topic + ".htm#" + section);
+        }
+
+        /// <summary>
         /// Opens a help topic of the product.
         /// </summary>
         public static void ShowTopic([NotNull] Help.HelpTopic topic)
