@@ -102,6 +102,18 @@ namespace QuabeNix.ZALVOTODeploy
         public FolderViewModelNode Node { get; }
 
         MainTreeNode IMainTreeNodeViewModel.Node => Node;
+
+        /// <summary>
+        /// The console user whose private folder this is; the console's folders are shared, so none.
+        /// </summary>
+        [CanBeNull]
+        public ConsoleUsersInfoId ConsoleUsersInfoId => null;
+
+        /// <summary>
+        /// The nodes of the folder's packages and subfolders.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<MainTreeNode> PackagesAndFolders => Node.Children;
     }
 
     public sealed class FolderId

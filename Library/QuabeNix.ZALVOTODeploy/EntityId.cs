@@ -74,4 +74,15 @@ namespace QuabeNix.ZALVOTODeploy
         {
         }
     }
+
+    /// <summary>
+    /// A user of the console, the owner of private folders.
+    /// </summary>
+    public sealed class ConsoleUsersInfoId : EntityId
+    {
+        public ConsoleUsersInfoId(int value)
+            : base(value)
+        {
+        }
+    }
 }

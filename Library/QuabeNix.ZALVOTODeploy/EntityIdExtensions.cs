@@ -20,5 +20,13 @@ namespace QuabeNix.ZALVOTODeploy
 
             return (T)Activator.CreateInstance(typeof(T), number);
         }
+
+        /// <summary>
+        /// Whether there is no id, as for a row that names none.
+        /// </summary>
+        public static bool IsNull([CanBeNull] this EntityId id)
+        {
+            return ReferenceEquals(id, null);
+        }
     }
 }

@@ -66,5 +66,14 @@ namespace QuabeNix
             items.Clear();
             list.ForEach(items.Add);
         }
+
+        /// <summary>
+        /// The value under the key, or the default when the dictionary has none.
+        /// </summary>
+        [CanBeNull]
+        public static TValue GetValue<TKey, TValue>([NotNull] this IDictionary<TKey, TValue> dictionary, [NotNull] TKey key)
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
+        }
     }
 }

@@ -52,9 +52,10 @@ namespace QuabeNix
             return _key.GetValue(name) as string[] ?? new string[0];
         }
 
-        public void WriteStrings([NotNull] string name, [NotNull] IEnumerable<string> values)
+        public bool WriteStrings([NotNull] string name, [NotNull] IEnumerable<string> values)
         {
             _key.SetValue(name, values.ToArray(), RegistryValueKind.MultiString);
+            return true;
         }
 
         protected bool IsEmpty => _key.ValueCount == 0;
@@ -79,6 +80,20 @@ namespace QuabeNix
         protected virtual string GetSecureKey()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Deletes the value; false when there was none.
+        /// </summary>
+        public bool DeleteValue([NotNull] string name)
+        {
+            if (_key.GetValue(name) == null)
+            {
+                return false;
+            }
+
+            _key.DeleteValue(name, false);
+            return true;
         }
     }
 }

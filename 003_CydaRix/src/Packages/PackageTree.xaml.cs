@@ -1,7 +1,6 @@
 using QuabeNix.Containers;
 using QuabeNix.Controls;
 using QuabeNix.DevEx;
-using QuabeNix.DisplaySettings;
 using QuabeNix.General;
 using QuabeNix.MainTree;
 using QuabeNix.ZALVOTODeploy.Library;

@@ -8,6 +8,7 @@ namespace QuabeNix.MainTree
     using System.Windows.Data;
     using System.Windows.Input;
     using System.Windows.Media;
+    using DevExpress.Xpf.Grid;
     using QuabeNix.Controls;
 
     /// <summary>
@@ -129,9 +130,13 @@ namespace QuabeNix.MainTree
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
             base.OnSelectedItemChanged(e);
-            if (!Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
+            if (!IsMultiselect || !Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
             {
                 _selectedNodes.Clear();
+            }
+            else if (e.OldValue is MainTreeNode oldNode)
+            {
+                AddSelectedNode(oldNode);
             }
 
             SelectionChanged?.Invoke(this, EventArgs.Empty);
@@ -187,6 +192,101 @@ namespace QuabeNix.MainTree
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Whether Ctrl+click adds nodes to the selection.
+        /// </summary>
+        public bool IsMultiselect { get; set; } = true;
+
+        /// <summary>
+        /// Whether nodes show the warning icons of their view-models; this tree's nodes have none.
+        /// </summary>
+        public bool ShowWarningIcons { get; set; } = true;
+
+        /// <summary>
+        /// Chooses the child nodes that the tree shows of each node, in place of the node's own children.
+        /// </summary>
+        [CanBeNull]
+        public IChildNodesSelector ChildNodesSelector
+        {
+            get => _childNodesSelector;
+            set
+            {
+                _childNodesSelector = value;
+                var template = new HierarchicalDataTemplate
+                    {
+                        ItemsSource = value == null ? new Binding(nameof(MainTreeNode.Children)) : new Binding { Converter = new ChildNodesConverter(value) },
+                    };
+                template.VisualTree = new FrameworkElementFactory(typeof(TextBlock));
+                template.VisualTree.SetBinding(TextBlock.TextProperty, new Binding(nameof(MainTreeNode.Name)));
+                ItemTemplate = template;
+            }
+        }
+
+        [CanBeNull]
+        private IChildNodesSelector _childNodesSelector;
+
+        /// <summary>
+        /// Selects the first node that matches; false when none does.
+        /// </summary>
+        public bool SelectFirstNodeWhere([NotNull] Func<MainTreeNode, bool> predicate)
+        {
+            var node = AllNodes.FirstOrDefault(predicate);
+            if (node == null)
+            {
+                return false;
+            }
+
+            SelectedNode = node;
+            return true;
+        }
+
+        public void ScrollToSelectedNode()
+        {
+            var node = SelectedNode;
+            if (node != null)
+            {
+                FindContainer(this, node)?.BringIntoView();
+            }
+        }
+
+        [CanBeNull]
+        private static TreeViewItem FindContainer([NotNull] ItemsControl parent, [NotNull] MainTreeNode node)
+        {
+            foreach (var item in parent.Items)
+            {
+                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+                {
+                    if (ReferenceEquals(item, node))
+                    {
+                        return container;
+                    }
+
+                    var found = FindContainer(container, node);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        private sealed class ChildNodesConverter : IValueConverter
+        {
+            [NotNull]
+            private readonly IChildNodesSelector _selector;
+
+            public ChildNodesConverter([NotNull] IChildNodesSelector selector)
+            {
+                _selector = selector;
+            }
+
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => _selector.SelectChildren(value);
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => throw new NotSupportedException();
         }
     }
 

@@ -135,5 +135,32 @@ namespace QuabeNix.Containers
 
             base.InsertItem(index, item);
         }
+
+        /// <summary>
+        /// Adds the items, each at its place; returns how many were added.
+        /// </summary>
+        public int AddItems([NotNull] IEnumerable<T> items)
+        {
+            var count = 0;
+            foreach (var item in new List<T>(items))
+            {
+                Add(item);
+                count++;
+            }
+
+            return count;
+        }
+
+        public SortedNotifyList()
+        {
+        }
+
+        /// <summary>
+        /// A list of the items, in their order.
+        /// </summary>
+        public SortedNotifyList([NotNull] IEnumerable<T> items)
+        {
+            AddItems(items);
+        }
     }
 }
