@@ -1,5 +1,7 @@
 namespace QuabeNix.ZALVOTODeploy.Packages
 {
+    using System.Linq;
+    using QuabeNix.Containers;
     using QuabeNix.Runner;
     using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
 
@@ -66,5 +68,34 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 IsRetryEnabled = OfflineSettings.Current.IsRetryEnabled.Value,
                 RetryMaxTries = OfflineSettings.Current.RetryMaxTries.Value,
             };
+
+        [CanBeNull]
+        private NotifyList<PackageStepViewModel> _steps;
+
+        /// <summary>
+        /// The definition's steps, in their order, as the package editor edits them.
+        /// </summary>
+        [NotNull]
+        public NotifyList<PackageStepViewModel> Steps
+        {
+            get
+            {
+                if (_steps == null)
+                {
+                    _steps = new NotifyList<PackageStepViewModel>();
+                    _steps.AddItems(_model.Steps.Select(step => new PackageStepViewModel(step)));
+                }
+
+                return _steps;
+            }
+        }
+
+        /// <summary>
+        /// Writes the steps as they are now, where the service reads them.
+        /// </summary>
+        public void Save()
+        {
+            _model.Save(Steps.Select(step => step.ToModel()));
+        }
     }
 }

@@ -71,5 +71,41 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 return database.Query("select RunAsLocalSystem from PackageDefinitions where PackageDefinitionId = @0", packageDefinitionId).Select(row => row.Get<bool?>("RunAsLocalSystem")).FirstOrDefault();
             }
         }
+
+        /// <summary>
+        /// Writes the definition's steps, numbered in their order, to PackageSteps, where the service reads them when it
+        /// runs a deployment of the definition.
+        /// </summary>
+        public void Save([NotNull] IEnumerable<PackageStep> steps)
+        {
+            var list = steps.ToList();
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            using (var transaction = database.BeginTransaction())
+            {
+                database.Execute("delete from PackageSteps where PackageDefinitionId = @0", PackageDefinitionId);
+                for (var i = 0; i < list.Count; i++)
+                {
+                    var step = list[i];
+                    var columns = new List<KeyValuePair<string, object>>
+                        {
+                            new KeyValuePair<string, object>("PackageDefinitionId", PackageDefinitionId),
+                            new KeyValuePair<string, object>("StepNumber", i + 1),
+                            new KeyValuePair<string, object>("Type", step.Type),
+                            new KeyValuePair<string, object>("Title", step.Title),
+                            new KeyValuePair<string, object>("IsEnabled", step.IsEnabled),
+                            new KeyValuePair<string, object>("ErrorMode", step.ErrorMode),
+                        };
+                    columns.AddRange(step.GetTypeColumns());
+                    database.Execute(
+                        "insert into PackageSteps ({0}) values ({1})".FormatWith(string.Join(", ", columns.Select(column => column.Key)), string.Join(", ", columns.Select((column, index) => "@" + index))),
+                        columns.Select(column => column.Value).ToArray());
+                }
+
+                transaction.Commit();
+            }
+
+            Steps.Clear();
+            Steps.AddRange(list);
+        }
     }
 }

@@ -40,6 +40,35 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                     SuccessCodes = row.Get<string>("SuccessCodes") ?? "0",
                 };
         }
+
+        /// <summary>
+        /// The step's type, as the Type column of PackageSteps names it.
+        /// </summary>
+        [NotNull]
+        public abstract string Type { get; }
+
+        /// <summary>
+        /// A new install step, as the package editor makes one.
+        /// </summary>
+        [NotNull]
+        public static InstallStep NewInstallStep([NotNull] string title, bool isEnabled, StepErrorMode errorMode, [NotNull] string installFile, [NotNull] string parameters, [NotNull] string successCodes)
+        {
+            return new InstallStep
+                {
+                    Title = title,
+                    IsEnabled = isEnabled,
+                    ErrorMode = errorMode,
+                    InstallFile = installFile,
+                    Parameters = parameters,
+                    SuccessCodes = successCodes,
+                };
+        }
+
+        /// <summary>
+        /// The columns of the step's PackageSteps row that are its type's own.
+        /// </summary>
+        [NotNull]
+        internal abstract IEnumerable<KeyValuePair<string, object>> GetTypeColumns();
     }
 
     /// <summary>
@@ -62,6 +91,15 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public override IRunnerStep GetRunnerStep()
         {
             return new InstallRunnerStep(this);
+        }
+
+        public override string Type => "Install";
+
+        internal override IEnumerable<KeyValuePair<string, object>> GetTypeColumns()
+        {
+            yield return new KeyValuePair<string, object>("InstallFile", InstallFile);
+            yield return new KeyValuePair<string, object>("Parameters", Parameters);
+            yield return new KeyValuePair<string, object>("SuccessCodes", SuccessCodes);
         }
     }
 }

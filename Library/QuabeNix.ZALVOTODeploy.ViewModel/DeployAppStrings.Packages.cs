@@ -1,0 +1,17 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    public static partial class DeployAppStrings
+    {
+        public static string Auto_Download_Description_Post_Steps => "Steps that run after the package's own steps.";
+
+        public static string Auto_Download_Description_Pre_Steps => "Steps that run before the package's own steps.";
+
+        public static string Auto_Download_Label_Post_Steps => "Post-Steps";
+
+        public static string Auto_Download_Label_Pre_Steps => "Pre-Steps";
+
+        public static string Save_Package_Changes_Prompt => "Save the changes to {0}?";
+
+        public static string Steps_Header => "Steps";
+    }
+}
