@@ -5,6 +5,14 @@ namespace QuabeNix.ZALVOTODeploy
     /// </summary>
     public sealed class ScheduleViewModel : NotifyObject
     {
+        public ScheduleViewModel([CanBeNull] ScheduleId id)
+        {
+            Id = id;
+        }
+
+        [CanBeNull]
+        public ScheduleId Id { get; }
+
         /// <summary>
         /// The events that the console's windows handle for the schedules.
         /// </summary>

@@ -57,6 +57,17 @@ namespace QuabeNix.ZALVOTODeploy
 
         public DeploymentStatus Status { get; internal set; }
 
+        public bool IsRunning => Status != DeploymentStatus.Finished;
+
+        /// <summary>
+        /// The computer whose console started the deployment, and its user; none for the service's own.
+        /// </summary>
+        [CanBeNull]
+        public string DeployConsole { get; set; }
+
+        [CanBeNull]
+        public string DeployConsoleUser { get; set; }
+
         public DateTime Created { get; internal set; }
 
         public DateTime? Started { get; internal set; }
@@ -136,8 +147,8 @@ namespace QuabeNix.ZALVOTODeploy
                 Created = DateTime.Now;
                 Status = DeploymentStatus.Queued;
                 database.Execute(
-                    "insert into Deployments (PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created) values (@0, @1, @2, @3, @4, @5, @6, @7)",
-                    PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created);
+                    "insert into Deployments (PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created, DeployConsole, DeployConsoleUser) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9)",
+                    PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created, DeployConsole, DeployConsoleUser);
                 Id = new DeploymentId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
                 foreach (var target in Targets)
                 {
@@ -295,6 +306,8 @@ namespace QuabeNix.ZALVOTODeploy
                         Started = row.Get<DateTime?>("Started"),
                         Finished = row.Get<DateTime?>("Finished"),
                         Prioritized = row.Get<DateTime?>("Prioritized"),
+                        DeployConsole = row.Get<string>("DeployConsole"),
+                        DeployConsoleUser = row.Get<string>("DeployConsoleUser"),
                     };
                 deployment.Computers.AddRange(database.Query("select * from DeploymentComputers where DeploymentId = @0 order by DeploymentComputerId", id).Select(item => new DeploymentComputer
                     {

@@ -32,7 +32,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// A new deployment of the package to the computers.
         /// </summary>
         public DeploymentViewModel([NotNull] PackageViewModel package, [CanBeNull] List<string> computers, [CanBeNull] CredentialsId credentialsId)
-            : this(Deployment.Create(Assert.NotNull(Package.Open(package.Id.Value))), new DeploymentComputerCounts())
+            : this(Deployment.Create(Assert.NotNull(Packages.Package.Open(package.Id.Value))), new DeploymentComputerCounts())
         {
             Model.Targets.AddRange((computers ?? new List<string>()).Select(name => new TargetPackageComputer(name)));
             CredentialsId = credentialsId;
@@ -42,7 +42,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// A new deployment of a deployment's package, with its credentials, to the computers.
         /// </summary>
         public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] List<string> computers)
-            : this(Deployment.Create(Assert.NotNull(Package.Open(deployment.PackageId.Value))), new DeploymentComputerCounts())
+            : this(Deployment.Create(Assert.NotNull(Packages.Package.Open(deployment.PackageId.Value))), new DeploymentComputerCounts())
         {
             Model.Targets.AddRange(computers.Select(name => new TargetPackageComputer(name)));
             CredentialsId = deployment.CredentialsId;
@@ -86,6 +86,26 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
         public DateTime? Finished => Model.Finished;
 
+        /// <summary>
+        /// When the deployment last changed.
+        /// </summary>
+        public DateTime Modified => Finished ?? Started ?? Created;
+
+        /// <summary>
+        /// The computer whose console started the deployment, empty for the service's.
+        /// </summary>
+        [NotNull]
+        public string DeployConsole => Model.DeployConsole ?? string.Empty;
+
+        [NotNull]
+        public string DeployConsoleUserDisplay => Model.DeployConsoleUser ?? string.Empty;
+
+        /// <summary>
+        /// The deployment's schedule; its Id is null for a deployment that no schedule started.
+        /// </summary>
+        [NotNull]
+        public ScheduleViewModel Schedule => new ScheduleViewModel(Model.ScheduleId);
+
         [NotNull]
         public PackageId PackageId => new PackageId(Model.PackageId);
 
@@ -94,6 +114,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// </summary>
         [CanBeNull]
         public PackageViewModel ActualPackage => PackageViewModel.Get(PackageId);
+
+        [CanBeNull]
+        public PackageViewModel Package => ActualPackage;
 
         [NotNull]
         public string PackageName => Model.PackagePath.Substring(Model.PackagePath.LastIndexOf('\\') + 1);
@@ -319,11 +342,13 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// </summary>
         public void Save()
         {
-            if (Package.Open(Model.PackageId) == null)
+            if (Packages.Package.Open(Model.PackageId) == null)
             {
                 throw new PackageMissingException(Model.PackagePath);
             }
 
+            Model.DeployConsole = Environment.MachineName;
+            Model.DeployConsoleUser = User.Current.ID;
             Model.Save();
             AllDeployments.Add(this);
             NotifyAllPropertiesChanged();

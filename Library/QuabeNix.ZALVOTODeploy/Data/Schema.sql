@@ -66,6 +66,8 @@ create table Deployments
     ScheduleId integer,
     UserName text,
     RunAsLocalSystem integer,
+    DeployConsole text,
+    DeployConsoleUser text,
     Status text not null,
     Created text not null,
     Prioritized text,

@@ -1,5 +1,6 @@
 namespace QuabeNix.ZALVOTODeploy.Packages
 {
+    using System;
     using System.Collections.Generic;
     using System.Linq;
     using QuabeNix.Data;
@@ -61,6 +62,20 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                     };
                 definition.Steps.AddRange(database.Query("select * from PackageSteps where PackageDefinitionId = @0 order by StepNumber", packageDefinitionId).Select(PackageStep.Create));
                 return definition;
+            }
+        }
+
+        /// <summary>
+        /// The step of the definition that a deployment's step results number, as 2 or 2.1 (a nested package's step
+        /// starts at its first number).
+        /// </summary>
+        [CanBeNull]
+        public static PackageStepId GetStepId(int packageDefinitionId, [NotNull] string number)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                var rowId = database.ExecuteScalar("select rowid from PackageSteps where PackageDefinitionId = @0 and StepNumber = @1", packageDefinitionId, number.Split('.')[0]);
+                return rowId == null ? null : new PackageStepId(Convert.ToInt32(rowId));
             }
         }
 

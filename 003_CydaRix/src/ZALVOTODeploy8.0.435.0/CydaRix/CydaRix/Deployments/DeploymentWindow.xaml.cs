@@ -10,6 +10,7 @@ using QuabeNix.Analytics;
 using QuabeNix.Authentication;
 using QuabeNix.Containers;
 using QuabeNix.Controls;
+using QuabeNix.Diagnostics;
 using QuabeNix.Converters;
 using QuabeNix.DevEx;
 using QuabeNix.General;
