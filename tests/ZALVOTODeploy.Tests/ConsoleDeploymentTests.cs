@@ -100,6 +100,30 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheHistoryPagesTheFinishedDeploymentsNewestFirstAsTheFilterNarrowsThem()
+        {
+            var package = CreatePackage();
+            for (var i = 0; i < 3; i++)
+            {
+                new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
+            }
+
+            Execute("update Deployments set Status = 'Finished' where DeploymentId < 3");
+            var history = new DeploymentHistoryPagingViewModel();
+            var page = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 1 };
+            var filtered = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 10, Filter = new DeploymentHistoryFilter { PackageNameLike = "Other" } };
+
+            history.FetchPageCommand.Execute(page);
+            var total = history.TotalCount;
+            history.FetchPageCommand.Execute(filtered);
+
+            Assert.Equal(2, total);
+            Assert.Equal(2, ((DeploymentViewModel)page.Result.Single()).Id.Value);
+            Assert.Empty(filtered.Result);
+            Assert.Equal(Environment.MachineName, DeploymentViewModel.AllDeployments.First().DeployConsole);
+        }
+
+        [Fact]
         public void TheHistoryFilterTranslatesTheGridsColumnFilters()
         {
             var status = new InOperator { LeftOperand = new OperandProperty { PropertyName = "RowData.Row.Status" } };
