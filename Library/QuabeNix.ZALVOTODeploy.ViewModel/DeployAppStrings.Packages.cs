@@ -10,6 +10,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Auto_Download_Label_Pre_Steps => "Pre-Steps";
 
+        public static string Caption_Scan_With_Profile => "Scan with {0}";
+
+        public static string Package_Editor_Properties => "Properties";
+
         public static string Save_Package_Changes_Prompt => "Save the changes to {0}?";
 
         public static string Steps_Header => "Steps";

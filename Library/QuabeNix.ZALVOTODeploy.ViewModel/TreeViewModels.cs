@@ -4,7 +4,9 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Linq;
     using System.Windows;
     using QuabeNix.Containers;
+    using QuabeNix.Data;
     using QuabeNix.MainTree;
+    using QuabeNix.RBAC;
     using QuabeNix.ZALVOTODeploy.Packages;
 
     public sealed class PackageViewModel : NotifyObject, IMainTreeNodeViewModel
@@ -46,10 +48,10 @@ namespace QuabeNix.ZALVOTODeploy
         public MainTreeNode Node { get; }
 
         /// <summary>
-        /// The package's definition, as it is now in the database.
+        /// The package's definition, as it was read from the database and then edited; RejectChanges reads it again.
         /// </summary>
         [NotNull]
-        public PackageDefinitionViewModel Definition => new PackageDefinitionViewModel(Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId)));
+        public PackageDefinitionViewModel Definition => _definition ?? (_definition = new PackageDefinitionViewModel(Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId))));
 
         /// <summary>
         /// Whether the package can be deployed: it still exists and has a step that is enabled.
@@ -79,6 +81,75 @@ namespace QuabeNix.ZALVOTODeploy
         {
             dataObject.SetData(PackageIdsFormat, string.Join(",", packages.Select(package => package.Id)));
         }
+
+        [NotNull]
+        public static readonly NotifyProperty IsAutoDownloadProperty = new NotifyProperty(nameof(IsAutoDownload));
+
+        [CanBeNull]
+        private PackageDefinitionViewModel _definition;
+
+        [CanBeNull]
+        private string _savedSteps;
+
+        /// <summary>
+        /// Whether the package library downloads the package; the library's auto-download packages are the package
+        /// library's area, so none is.
+        /// </summary>
+        public bool IsAutoDownload => false;
+
+        /// <summary>
+        /// Whether the package has no row yet; a package view-model is made from its row.
+        /// </summary>
+        public bool IsNew => false;
+
+        [NotNull]
+        public RBACManager RBACManager => RBACManager.Current;
+
+        /// <summary>
+        /// The definition's steps, as the package editor edits them.
+        /// </summary>
+        [NotNull]
+        public NotifyList<PackageStepViewModel> Steps => Definition.Steps;
+
+        /// <summary>
+        /// Whether the steps differ from those last read, saved or accepted.
+        /// </summary>
+        public bool IsChanged => _definition != null && GetSteps() != (_savedSteps ?? (_savedSteps = GetSavedSteps()));
+
+        public bool CanSave => IsChanged && RBACManager.HasPermissionToModify;
+
+        /// <summary>
+        /// Writes the definition's steps, where the service reads them.
+        /// </summary>
+        public void Save()
+        {
+            Definition.Save();
+            AcceptChanges();
+        }
+
+        /// <summary>
+        /// Takes the steps as they are now as the unchanged ones.
+        /// </summary>
+        public void AcceptChanges()
+        {
+            _savedSteps = GetSteps();
+        }
+
+        /// <summary>
+        /// Drops the edits: the definition is read again from the database.
+        /// </summary>
+        public void RejectChanges()
+        {
+            _definition = null;
+            _savedSteps = null;
+            NotifyAllPropertiesChanged();
+        }
+
+        [NotNull]
+        private string GetSteps() => string.Join("\n", Definition.Steps.Select(step => step.Model.ToTransfer().ToJson()));
+
+        [NotNull]
+        private string GetSavedSteps() => string.Join("\n", Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId)).Steps.Select(step => step.ToTransfer().ToJson()));
     }
 
     /// <summary>

@@ -85,4 +85,15 @@ namespace QuabeNix.ZALVOTODeploy
         {
         }
     }
+
+    /// <summary>
+    /// A package of the package library.
+    /// </summary>
+    public sealed class LibraryPackageId : EntityId
+    {
+        public LibraryPackageId(int value)
+            : base(value)
+        {
+        }
+    }
 }

@@ -86,5 +86,21 @@ namespace QuabeNix
         {
             return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
         }
+
+        /// <summary>
+        /// Moves the item at oldIndex to newIndex, as an observable collection's Move does.
+        /// </summary>
+        public static void Move<T>([NotNull] this IList<T> items, int oldIndex, int newIndex)
+        {
+            if (items is System.Collections.ObjectModel.ObservableCollection<T> collection)
+            {
+                collection.Move(oldIndex, newIndex);
+                return;
+            }
+
+            var item = items[oldIndex];
+            items.RemoveAt(oldIndex);
+            items.Insert(newIndex, item);
+        }
     }
 }

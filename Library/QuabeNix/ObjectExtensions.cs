@@ -39,6 +39,33 @@ namespace QuabeNix
         {
             return new Reflector(value);
         }
+
+        /// <summary>
+        /// A new object of the type, made by its parameterless constructor.
+        /// </summary>
+        [NotNull]
+        public static T Instantiate<T>([NotNull] this Type type)
+        {
+            return (T)Activator.CreateInstance(type, true);
+        }
+
+        /// <summary>
+        /// Returns the value, or throws when it is null.
+        /// </summary>
+        [NotNull]
+        public static T NotNull<T>([CanBeNull] this T value)
+            where T : class
+        {
+            return Assert.NotNull(value);
+        }
+
+        /// <summary>
+        /// The value, or the nearer end of the range when it is outside it.
+        /// </summary>
+        public static int MakeInRange(this int value, int minimum, int maximum)
+        {
+            return Math.Max(minimum, Math.Min(maximum, value));
+        }
     }
 
     public sealed class Reflector

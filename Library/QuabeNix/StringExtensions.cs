@@ -74,5 +74,10 @@ namespace QuabeNix
                 Marshal.ZeroFreeGlobalAllocUnicode(pointer);
             }
         }
+
+        public static bool ContainsIgnoreCase([CanBeNull] this string value, [NotNull] string part)
+        {
+            return value != null && value.IndexOf(part, StringComparison.CurrentCultureIgnoreCase) >= 0;
+        }
     }
 }

@@ -9,6 +9,10 @@ namespace QuabeNix.Controls
     /// </summary>
     public class AAUserControl : UserControl
     {
+        protected T GetValue<T>([NotNull] DependencyProperty property)
+        {
+            return (T)GetValue(property);
+        }
     }
 
     /// <summary>

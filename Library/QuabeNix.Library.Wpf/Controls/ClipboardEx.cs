@@ -23,5 +23,22 @@ namespace QuabeNix.Controls
         {
             return data.GetData(DataFormats.FileDrop) as string[] ?? new string[0];
         }
+
+        /// <summary>
+        /// Whether the clipboard holds data of the format.
+        /// </summary>
+        public static bool HasData([NotNull] string format)
+        {
+            return Clipboard.ContainsData(format);
+        }
+
+        /// <summary>
+        /// The clipboard's data of the format, or null.
+        /// </summary>
+        [CanBeNull]
+        public static object GetData([NotNull] string format)
+        {
+            return Clipboard.GetData(format);
+        }
     }
 }

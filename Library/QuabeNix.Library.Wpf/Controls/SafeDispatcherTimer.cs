@@ -50,5 +50,14 @@ namespace QuabeNix.Controls
         public void Start() => _timer.Start();
 
         public void Stop() => _timer.Stop();
+
+        /// <summary>
+        /// Starts the interval again, as a tick that several changes delay.
+        /// </summary>
+        public void Restart()
+        {
+            _timer.Stop();
+            _timer.Start();
+        }
     }
 }

@@ -48,6 +48,17 @@ namespace QuabeNix.Controls
 
             dialog.FileOk += (sender, e) => WriteString(name, Path.GetDirectoryName(dialog.FileName));
         }
+
+        public int ReadInt([NotNull] string name, int defaultValue)
+        {
+            int value;
+            return int.TryParse(ReadString(name, null), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        public void WriteInt([NotNull] string name, int value)
+        {
+            WriteString(name, value.ToString(CultureInfo.InvariantCulture));
+        }
     }
 
     /// <summary>

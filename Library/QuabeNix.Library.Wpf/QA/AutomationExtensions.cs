@@ -12,5 +12,13 @@ namespace QuabeNix.QA
         {
             UIElementAutomationPeer.FromElement(element)?.ResetChildrenCache();
         }
+
+        /// <summary>
+        /// Resets the element's automation peer once the UI thread has laid out what changed.
+        /// </summary>
+        public static void BeginResetAutomationPeer([NotNull] this UIElement element)
+        {
+            element.Dispatcher.BeginInvoke(new System.Action(element.ResetAutomationPeer));
+        }
     }
 }

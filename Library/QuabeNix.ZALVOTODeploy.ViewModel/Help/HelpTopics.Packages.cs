@@ -6,5 +6,14 @@ namespace QuabeNix.ZALVOTODeploy.Help
     {
         [NotNull]
         public static HelpTopic Deploy_Once_SelectPackageWindow { get; } = new HelpTopic("Deploy_Once_SelectPackageWindow.htm");
+
+        [NotNull]
+        public static HelpTopic Package_Properties { get; } = new HelpTopic("Package_Properties.htm");
+
+        [NotNull]
+        public static HelpTopic Package_Properties_PropDetails { get; } = new HelpTopic("Package_Properties_PropDetails.htm");
+
+        [NotNull]
+        public static HelpTopic Package_Step_Properties { get; } = new HelpTopic("Package_Step_Properties.htm");
     }
 }

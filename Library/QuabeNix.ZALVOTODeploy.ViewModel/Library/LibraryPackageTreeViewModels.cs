@@ -20,6 +20,13 @@ namespace QuabeNix.ZALVOTODeploy.Library
 
         [NotNull]
         public MainTreeNode Node { get; }
+
+        /// <summary>
+        /// The library package of the id; the library's packages are the package library's area, which gives none an
+        /// id yet.
+        /// </summary>
+        [CanBeNull]
+        public static LibraryPackageViewModel Get([CanBeNull] LibraryPackageId id) => null;
     }
 
     public sealed class LibraryPackageViewModelNode : MainTreeNode

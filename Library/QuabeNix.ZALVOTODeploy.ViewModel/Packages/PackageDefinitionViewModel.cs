@@ -1,5 +1,6 @@
 namespace QuabeNix.ZALVOTODeploy.Packages
 {
+    using System;
     using System.Linq;
     using QuabeNix.Containers;
     using QuabeNix.Runner;
@@ -83,7 +84,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 if (_steps == null)
                 {
                     _steps = new NotifyList<PackageStepViewModel>();
-                    _steps.AddItems(_model.Steps.Select(step => new PackageStepViewModel(step)));
+                    _steps.AddItems(_model.Steps.Select(step => new PackageStepViewModel(this, step)));
                 }
 
                 return _steps;
@@ -97,5 +98,33 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         {
             _model.Save(Steps.Select(step => step.ToModel()));
         }
+
+        [NotNull]
+        public PackageDefinitionCommands Commands { get; } = new PackageDefinitionCommands();
+
+        /// <summary>
+        /// Adds a new step of the type after the step (at the end without one), once initialize has set it up.
+        /// </summary>
+        [NotNull]
+        public PackageStepViewModel NewStep([NotNull] StepTypeInfo typeInfo, [CanBeNull] PackageStepViewModel after, [CanBeNull] Action<PackageStepViewModel> initialize)
+        {
+            var step = typeInfo.CreateViewModel(this);
+            initialize?.Invoke(step);
+            var index = after == null ? -1 : Steps.IndexOf(after);
+            Steps.Insert(index < 0 ? Steps.Count : index + 1, step);
+            return step;
+        }
+    }
+
+    /// <summary>
+    /// What a package definition asks of the windows that show it.
+    /// </summary>
+    public sealed class PackageDefinitionCommands
+    {
+        /// <summary>
+        /// Asks the package editor to select the step.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher<PackageStepViewModel> SelectItemEvent { get; } = new NotifyPublisher<PackageStepViewModel>();
     }
 }

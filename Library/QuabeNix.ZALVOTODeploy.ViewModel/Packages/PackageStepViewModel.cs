@@ -33,6 +33,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             _installFile = install.InstallFile;
             _parameters = install.Parameters;
             SuccessCodes = install.SuccessCodes;
+            _isPreStep = model.IsPreStep;
+            _isPostStep = model.IsPostStep;
         }
 
         [NotNull]
@@ -72,5 +74,88 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         /// </summary>
         [NotNull]
         public PackageStep ToModel() => PackageStep.NewInstallStep(Title, IsEnabled, ErrorMode, InstallFile, Parameters, SuccessCodes);
+
+        [NotNull]
+        public static readonly NotifyProperty IsPreStepProperty = new NotifyProperty(nameof(IsPreStep));
+
+        [NotNull]
+        public static readonly NotifyProperty IsPostStepProperty = new NotifyProperty(nameof(IsPostStep));
+
+        private bool _isPreStep;
+        private bool _isPostStep;
+
+        public PackageStepViewModel([NotNull] PackageDefinitionViewModel definition, [NotNull] PackageStep model)
+            : this(model)
+        {
+            Definition = definition;
+        }
+
+        /// <summary>
+        /// The definition the step belongs to.
+        /// </summary>
+        [CanBeNull]
+        public PackageDefinitionViewModel Definition { get; }
+
+        /// <summary>
+        /// The step's number in its definition, from 1; 0 while it is in none.
+        /// </summary>
+        public int Sequence => Definition == null ? 0 : Definition.Steps.IndexOf(this) + 1;
+
+        /// <summary>
+        /// The step by its number in the definition (PackageSteps' StepNumber), as a deployment starts at it.
+        /// </summary>
+        [CanBeNull]
+        public PackageStepId Id => Sequence == 0 ? null : new PackageStepId(Sequence);
+
+        public bool IsPreStep
+        {
+            get => _isPreStep;
+            set => SetField(ref _isPreStep, value);
+        }
+
+        public bool IsPostStep
+        {
+            get => _isPostStep;
+            set => SetField(ref _isPostStep, value);
+        }
+
+        public PackageStepSectionType StepSectionType => IsPreStep ? PackageStepSectionType.Pre : IsPostStep ? PackageStepSectionType.Post : PackageStepSectionType.Main;
+
+        /// <summary>
+        /// Whether an auto-download package may hold the step; an install step it may.
+        /// </summary>
+        public bool IsAutoDownloadCompatible => true;
+
+        /// <summary>
+        /// The step as it is now, its section included.
+        /// </summary>
+        [NotNull]
+        public PackageStep Model
+        {
+            get
+            {
+                var model = ToModel();
+                model.IsPreStep = IsPreStep;
+                model.IsPostStep = IsPostStep;
+                return model;
+            }
+        }
+
+        [NotNull]
+        public static PackageStepViewModel Create([NotNull] PackageDefinitionViewModel definition, [NotNull] PackageStep step)
+        {
+            return new PackageStepViewModel(definition, step);
+        }
+    }
+
+    /// <summary>
+    /// The part of a package's steps that a step is in: an auto-download package's steps before its own, its own, or
+    /// after them.
+    /// </summary>
+    public enum PackageStepSectionType
+    {
+        Main,
+        Pre,
+        Post,
     }
 }

@@ -2,6 +2,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using QuabeNix.Data;
     using QuabeNix.Remote.Agent;
     using QuabeNix.ZALVOTODeploy.Integration;
@@ -69,6 +70,50 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         /// </summary>
         [NotNull]
         internal abstract IEnumerable<KeyValuePair<string, object>> GetTypeColumns();
+
+        /// <summary>
+        /// Whether the step runs before an auto-download package's own steps.
+        /// </summary>
+        public bool IsPreStep { get; set; }
+
+        /// <summary>
+        /// Whether the step runs after an auto-download package's own steps.
+        /// </summary>
+        public bool IsPostStep { get; set; }
+
+        /// <summary>
+        /// The step as it is copied and exported: its PackageSteps columns and its section.
+        /// </summary>
+        [NotNull]
+        public TransferMap ToTransfer()
+        {
+            var map = new TransferMap("Step");
+            map.Add("Type", Type, false);
+            map.Add("Title", Title, false);
+            map.Add("IsEnabled", IsEnabled.ToString(), false);
+            map.Add("ErrorMode", ErrorMode.ToString(), false);
+            map.Add("IsPreStep", IsPreStep.ToString(), false);
+            map.Add("IsPostStep", IsPostStep.ToString(), false);
+            foreach (var column in GetTypeColumns())
+            {
+                map.Add(column.Key, column.Value.AsString(), false);
+            }
+
+            return map;
+        }
+
+        /// <summary>
+        /// The step that ToTransfer wrote.
+        /// </summary>
+        [NotNull]
+        public static PackageStep Import([NotNull] TransferMap transfer)
+        {
+            var row = transfer.Pairs.ToDictionary(pair => pair.Key, pair => (object)pair.Value);
+            var step = Create(row);
+            step.IsPreStep = row.Get<bool>("IsPreStep");
+            step.IsPostStep = row.Get<bool>("IsPostStep");
+            return step;
+        }
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 namespace QuabeNix.Application
 {
     using System.Diagnostics;
+    using System.Windows;
 
     /// <summary>
     /// The product's help: its pages on the web documentation site, opened in the browser.
@@ -46,6 +47,23 @@ namespace QuabeNix.Application
         public static void OpenRedirect([NotNull] string name, [CanBeNull] string query = null)
         {
             Process.Start(RedirectUrl + name + (query.IsEmpty() ? string.Empty : "?" + query));
+        }
+
+        /// <summary>
+        /// The help topic of the element: the HelpTopic that it, or the nearest element holding it, provides.
+        /// </summary>
+        [CanBeNull]
+        public static Help.HelpTopic GetHelpTopic([NotNull] UIElement element)
+        {
+            for (DependencyObject item = element; item != null; item = LogicalTreeHelper.GetParent(item) ?? (item as FrameworkElement)?.TemplatedParent)
+            {
+                if (item.GetType().GetProperty("HelpTopic")?.GetValue(item) is Help.HelpTopic topic)
+                {
+                    return topic;
+                }
+            }
+
+            return null;
         }
     }
 }

@@ -123,7 +123,7 @@ namespace QuabeNix.Containers
     /// <summary>
     /// An observable collection that keeps its items in their natural order wherever they are added.
     /// </summary>
-    public class SortedNotifyList<T> : ObservableCollection<T>
+    public class SortedNotifyList<T> : ObservableCollection<T>, INotifyListView<T>, ISynchronizableList<T>
     {
         protected override void InsertItem(int index, T item)
         {
@@ -162,5 +162,10 @@ namespace QuabeNix.Containers
         {
             AddItems(items);
         }
+
+        /// <summary>
+        /// The list's items as WPF's bindings show them.
+        /// </summary>
+        public IEnumerable<T> SynchronizedView => this;
     }
 }

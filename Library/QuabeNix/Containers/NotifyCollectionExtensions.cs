@@ -53,5 +53,49 @@ namespace QuabeNix.Containers
 
             view.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
         }
+
+        /// <summary>
+        /// Has the handler hear the property changes of every item of the list, those added later included.
+        /// </summary>
+        public static void BindPropertyChanged<T>([NotNull] this INotifyList<T> list, [NotNull] EventHandler<PropertyChangedEventArgs> handler)
+            where T : NotifyObject
+        {
+            EventHandler<NotifyListChangedEventArgs<T>> changed = (sender, e) =>
+            {
+                e.OldItems.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
+                e.NewItems.ForEach(item => item.PropertyChanged.Subscribe(handler));
+            };
+            lock (Bindings)
+            {
+                Bindings[Tuple.Create((object)list, handler)] = changed;
+            }
+
+            list.Changed.Subscribe(changed);
+            list.ForEach(item => item.PropertyChanged.Subscribe(handler));
+        }
+
+        /// <summary>
+        /// Ends what BindPropertyChanged began.
+        /// </summary>
+        public static void UnbindPropertyChangedTo<T>([NotNull] this INotifyList<T> list, [NotNull] EventHandler<PropertyChangedEventArgs> handler)
+            where T : NotifyObject
+        {
+            Delegate changed;
+            lock (Bindings)
+            {
+                var key = Tuple.Create((object)list, handler);
+                if (Bindings.TryGetValue(key, out changed))
+                {
+                    Bindings.Remove(key);
+                }
+            }
+
+            if (changed != null)
+            {
+                list.Changed.Unsubscribe((EventHandler<NotifyListChangedEventArgs<T>>)changed);
+            }
+
+            list.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
+        }
     }
 }

@@ -59,6 +59,12 @@ namespace QuabeNix.Data
         {
             get { return _values.FirstOrDefault(pair => pair.Key == key).Value; }
         }
+
+        /// <summary>
+        /// The keys and values, in the order they were added.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<KeyValuePair<string, string>> Pairs => _values;
     }
 
     public abstract class TransferFormat
@@ -72,11 +78,29 @@ namespace QuabeNix.Data
         [NotNull]
         public abstract string ToString([NotNull] Transfer transfer);
 
+        /// <summary>
+        /// The map that text written in this format holds, or null when the text is not such a map.
+        /// </summary>
+        [CanBeNull]
+        public abstract TransferMap ParseOrDefault([CanBeNull] string text);
+
         private sealed class XmlTransferFormat : TransferFormat
         {
             public override string ToString(Transfer transfer)
             {
                 return transfer.ToXml().ToString();
+            }
+
+            public override TransferMap ParseOrDefault(string text)
+            {
+                try
+                {
+                    return Parse(XElement.Parse(text));
+                }
+                catch (System.Xml.XmlException)
+                {
+                    return null;
+                }
             }
         }
 
@@ -85,6 +109,27 @@ namespace QuabeNix.Data
             public override string ToString(Transfer transfer)
             {
                 return transfer.ToJson().ToString(Formatting.Indented);
+            }
+
+            public override TransferMap ParseOrDefault(string text)
+            {
+                JObject json;
+                try
+                {
+                    json = JObject.Parse(text);
+                }
+                catch (JsonException)
+                {
+                    return null;
+                }
+
+                var map = new TransferMap(string.Empty);
+                foreach (var property in json.Properties())
+                {
+                    map.Add(property.Name, property.Value.Type == JTokenType.Null ? null : property.Value.ToString(), false);
+                }
+
+                return map;
             }
         }
 
@@ -101,6 +146,18 @@ namespace QuabeNix.Data
             }
 
             return map;
+        }
+    }
+
+    public static class TransferExtensions
+    {
+        /// <summary>
+        /// The transfer written as JSON text.
+        /// </summary>
+        [NotNull]
+        public static string ToJson([NotNull] this Transfer transfer)
+        {
+            return TransferFormat.Json.ToString(transfer);
         }
     }
 }

@@ -15,6 +15,12 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
     /// </summary>
     internal sealed class InventoryScanProfilePicker : ComboBox
     {
+
+        /// <summary>
+        /// What the picker calls the default profile of ZALVOTO Inventory.
+        /// </summary>
+        [NotNull]
+        public const string DefaultProfileText = "Default profile";
         private bool _isRefreshing;
 
         public InventoryScanProfilePicker()

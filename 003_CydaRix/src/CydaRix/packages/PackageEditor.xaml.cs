@@ -32,7 +32,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
 
         private static readonly string _stepClipboardName = typeof(PackageStepViewModel).FullName;
 
-        private readonly QuabeNix.SafeDispatcherTimer _delayedStepsRefreshTimer = new QuabeNix.SafeDispatcherTimer();
+        private readonly SafeDispatcherTimer _delayedStepsRefreshTimer = new SafeDispatcherTimer();
         [NotNull] private readonly NotifyCollection<object> _selectedNodes = new NotifyCollection<object>();
         [NotNull] private readonly NotifyCollection<object> _selectedSteps = new NotifyCollection<object>();
         private readonly object _stepsLock = new object();

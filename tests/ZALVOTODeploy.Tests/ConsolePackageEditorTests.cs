@@ -1,0 +1,49 @@
+using System.Linq;
+using QuabeNix;
+using QuabeNix.Containers;
+using QuabeNix.Data;
+using QuabeNix.Remote.Agent;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Packages;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class ConsolePackageEditorTests
+    {
+        [Fact]
+        public void TheEditorsStepRowsFollowTheStepsAndMoveOnlyIntoASection()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 1, 'Install', 'Install 7-Zip', 'C:\Packages\7z.msi')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, '7-Zip', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(1));
+            var steps = new NotifyList<PackageStepViewModel>();
+            var section = new PackageEditorTreeSectionNode(steps, "Steps", PackageStepSectionType.Main);
+            steps.AddItems(package.Steps);
+
+            // Copied and pasted as the editor does: the step's JSON transfer (the extension, which the tests' access to internals would hide), read back into a new step.
+            var copy = PackageStep.Import(TransferFormat.Json.ParseOrDefault(TransferExtensions.ToJson(package.Steps[0].Model.ToTransfer())));
+            package.Steps.Insert(0, PackageStepViewModel.Create(package.Definition, copy));
+            steps.Insert(0, package.Steps[0]);
+
+            Assert.Equal(new[] { "1. Install 7-Zip", "2. Install 7-Zip" }, section.Children.Select(node => node.Title));
+            Assert.Equal(new PackageStepId(2), section.Children[1].ViewModel.Id);
+            Assert.Equal(@"C:\Packages\7z.msi", ((InstallStep)section.Children[0].ViewModel.Model).InstallFile);
+            Assert.True(section.Children[0].CanMoveTo(section));
+            Assert.False(section.Children[0].CanMoveTo(section.Children[1]));
+            Assert.True(package.IsChanged);
+
+            package.Save();
+            Assert.False(package.IsChanged);
+            Assert.Equal(2, PackageDefinition.Open(7).Steps.Count);
+        }
+    }
+}
