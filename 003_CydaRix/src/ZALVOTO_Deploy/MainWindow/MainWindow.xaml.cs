@@ -4,8 +4,13 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
 using QuabeNix.Controls;
+using QuabeNix.License;
 using QuabeNix.MainTree;
+using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.Packages;
 
 namespace QuabeNix.ZALVOTODeploy
 {
@@ -45,6 +50,68 @@ namespace QuabeNix.ZALVOTODeploy
 
             Show();
             Activate();
+        }
+
+        /// <summary>
+        /// Opens the deployment window on the package selected in the tree, or on none to choose them there.
+        /// </summary>
+        private void StartDeployment_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var package = (Tree.SelectedItem as PackageViewModelNode)?.ViewModel;
+            DeploymentWindow.Open(package == null ? new List<DeploymentViewModel>() : new List<DeploymentViewModel> { new DeploymentViewModel(package, null, null) }, false);
+        }
+
+        private void PrioritizeDeployment_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = ProductLicenseViewModel.Current.IsEnterpriseMode && GetSelectedDeployments(e.OriginalSource).Any(item => item.Status == DeploymentStatus.Queued);
+        }
+
+        /// <summary>
+        /// Puts the selected queued deployments ahead of the others (Enterprise).
+        /// </summary>
+        private void PrioritizeDeployment_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            DeploymentComputerClient.Current.Prioritize(new HashSet<DeploymentId>(GetSelectedDeployments(e.OriginalSource).Where(item => item.Status == DeploymentStatus.Queued).Select(item => item.Id)));
+        }
+
+        private void ResumeFailedStep_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = ProductLicenseViewModel.Current.IsNotFreeMode && GetSelectedDeployments(e.OriginalSource).Count(item => item.IsFinished && item.IsFailed && item.ActualPackage != null) == 1;
+        }
+
+        /// <summary>
+        /// Opens the deployment window on a new deployment to the failed computers of the selected deployment, each
+        /// starting at the step it failed at (Pro).
+        /// </summary>
+        private void ResumeFailedStep_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var deployment = GetSelectedDeployments(e.OriginalSource).Single(item => item.IsFinished && item.IsFailed);
+            var failed = DeploymentComputerClient.Current.OpenAllForDeployment(deployment.Id).Where(item => item.IsFailed).ToList();
+            var resume = new DeploymentViewModel(deployment, failed);
+            foreach (var target in resume.Targets.OfType<TargetPackageComputerViewModel>())
+            {
+                var step = failed.First(item => item.Name.EqualsIgnoreCase(target.Name)).Steps.LastOrDefault(item => !item.Error.IsEmpty);
+                target.SetPackage(deployment.PackageId, step == null ? null : PackageDefinition.GetStepId(deployment.Model.PackageDefinitionId, step.Number), null);
+            }
+
+            DeploymentWindow.Open(resume, true);
+        }
+
+        /// <summary>
+        /// The deployments selected in the deployment list that holds the command's source.
+        /// </summary>
+        [NotNull]
+        private static IEnumerable<DeploymentViewModel> GetSelectedDeployments([CanBeNull] object source)
+        {
+            for (var element = source as DependencyObject; element != null; element = VisualTreeHelper.GetParent(element))
+            {
+                if (element is DeploymentList list)
+                {
+                    return list.SelectedDeployments;
+                }
+            }
+
+            return Enumerable.Empty<DeploymentViewModel>();
         }
 
         private void Tree_SelectionChanged(object sender, EventArgs e)
