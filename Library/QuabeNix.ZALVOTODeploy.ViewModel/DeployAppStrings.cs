@@ -29,6 +29,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Warning_Multiple_Deployments_Not_Deleted_Retry_Queue => "{0} deployments were not deleted because the retry queue still needs them.";
 
+        public static string _0_is_required_to_start_from_a_step => "ZALVOTO Deploy Pro is required to start from a step";
+
+        public static string Start_Deployment_From => "Start Deployment From";
+
         public static string Status_Canceling_Please_Wait => "Canceling, please wait...";
 
         public static string Prompt_Move_Node_Has_Private_Children => "This move makes private items public and public items private. Move anyway?";

@@ -51,7 +51,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// The package's definition, as it was read from the database and then edited; RejectChanges reads it again.
         /// </summary>
         [NotNull]
-        public PackageDefinitionViewModel Definition => _definition ?? (_definition = new PackageDefinitionViewModel(Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId))));
+        public PackageDefinitionViewModel Definition => _definition ?? (_definition = new PackageDefinitionViewModel(Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId))) { Package = this });
 
         /// <summary>
         /// Whether the package can be deployed: it still exists and has a step that is enabled.

@@ -65,7 +65,7 @@ namespace QuabeNix.ZALVOTODeploy
     }
 
     /// <summary>
-    /// A step of a package definition, by its row.
+    /// A step of a package definition, by its number (PackageSteps' StepNumber).
     /// </summary>
     public sealed class PackageStepId : EntityId
     {

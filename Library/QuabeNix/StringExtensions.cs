@@ -8,6 +8,15 @@ namespace QuabeNix
     public static class StringExtensions
     {
         [ContractAnnotation("null => true")]
+        /// <summary>
+        /// The text cut to the length, its end replaced by the ellipsis, when it is longer.
+        /// </summary>
+        [NotNull]
+        public static string Truncate([NotNull] this string value, int length, [NotNull] string ellipsis)
+        {
+            return value.Length <= length ? value : value.Substring(0, Math.Max(0, length - ellipsis.Length)) + ellipsis;
+        }
+
         public static bool IsEmpty([CanBeNull] this string value)
         {
             return string.IsNullOrEmpty(value);

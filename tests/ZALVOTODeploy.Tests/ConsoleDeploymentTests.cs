@@ -6,6 +6,7 @@ using DevExpress.Data.Filtering;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.Packages;
 using Xunit;
 
 namespace ZALVOTODeploy.Tests
@@ -31,6 +32,24 @@ namespace ZALVOTODeploy.Tests
             DeploymentViewModel.Refresh();
             Assert.True(deployment.IsFinished);
             Assert.Equal(2, deployment.ComputerCounts.Failed);
+        }
+
+        [Fact]
+        public void ATargetStartedAtAChosenStepRecordsThatStep()
+        {
+            var package = CreatePackage();
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1", "pc2" }, null);
+            var first = (TargetPackageComputerViewModel)deployment.Targets.First();
+            var args = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(package.Id, PackageDefinition.GetStepId(7, "1.2"), null);
+
+            Assert.True(TargetPackageComputerViewModel.CanSetStartingTargets(args));
+            first.SetPackage(args.PackageId, args.PackageStepId, args.Parents);
+            deployment.Save();
+
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                Assert.Equal(new object[] { 1L, null }, database.Query("select StartStep from DeploymentComputers order by Name").Select(row => row["StartStep"]));
+            }
         }
 
         [Fact]

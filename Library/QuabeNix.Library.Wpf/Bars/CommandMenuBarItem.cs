@@ -44,4 +44,17 @@ namespace QuabeNix.Bars
             }
         }
     }
+
+    /// <summary>
+    /// A menu of the menu bar or a context menu, under a text.
+    /// </summary>
+    public class MenuBarMenu : MenuItem
+    {
+        [CanBeNull]
+        public string Text
+        {
+            get => Header as string;
+            set => Header = value;
+        }
+    }
 }

@@ -23,6 +23,13 @@ namespace QuabeNix.Controls
     }
 
     /// <summary>
+    /// The programs' context menu.
+    /// </summary>
+    public class AAContextMenu : ContextMenu
+    {
+    }
+
+    /// <summary>
     /// The programs' button.
     /// </summary>
     public class AAButton : Button

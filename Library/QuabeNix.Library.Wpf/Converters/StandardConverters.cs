@@ -22,6 +22,12 @@ namespace QuabeNix.Converters
         [NotNull]
         public static IValueConverter NullToBooleanConverter { get; } = new EqualsConverter(null);
 
+        /// <summary>
+        /// The opposite of a boolean.
+        /// </summary>
+        [NotNull]
+        public static IValueConverter InvertBoolConverter { get; } = new EqualsConverter(false);
+
         private sealed class AnyTrue : IMultiValueConverter
         {
             public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) => values.OfType<bool>().Any(value => value);

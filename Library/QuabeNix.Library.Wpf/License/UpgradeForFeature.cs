@@ -20,6 +20,13 @@ namespace QuabeNix.License
         public static readonly DependencyProperty IconAlignmentProperty =
             DependencyProperty.Register(nameof(IconAlignment), typeof(Dock), typeof(UpgradeForFeature), new FrameworkPropertyMetadata(Dock.Left));
 
+        /// <summary>
+        /// Whether the lock shows, when a binding decides it rather than the licence.
+        /// </summary>
+        [NotNull]
+        public static readonly DependencyProperty CustomShowLockProperty = DependencyProperty.Register("CustomShowLock", typeof(bool?), typeof(UpgradeForFeature),
+            new FrameworkPropertyMetadata(null, OnLicenseTextChanged));
+
         [NotNull]
         private static readonly DependencyProperty ShowsLockProperty =
             DependencyProperty.Register("ShowsLock", typeof(bool), typeof(UpgradeForFeature), new FrameworkPropertyMetadata(false));
@@ -76,7 +83,7 @@ namespace QuabeNix.License
         private void ShowLicense()
         {
             var isFree = ProductLicense.Current.IsFreeMode;
-            SetValue(ShowsLockProperty, isFree);
+            SetValue(ShowsLockProperty, (bool?)GetValue(CustomShowLockProperty) ?? isFree);
             ToolTip = isFree ? LicenseText : null;
         }
     }

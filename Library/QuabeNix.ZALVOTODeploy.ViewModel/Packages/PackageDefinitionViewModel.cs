@@ -32,6 +32,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             _model = model;
         }
 
+        /// <summary>
+        /// The package whose definition this is.
+        /// </summary>
+        [CanBeNull]
+        public PackageViewModel Package { get; internal set; }
+
         public CopyMode ActualCopyMode => _model.EffectiveCopyMode;
 
         public RunAsUser? ActualRunAs => PackageDefinition.GetRunAsLocalSystem(_model.PackageDefinitionId) == true ? RunAsUser.LocalSystem : RunAsUser.DeployUser;

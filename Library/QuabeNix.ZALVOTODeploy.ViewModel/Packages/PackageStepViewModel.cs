@@ -5,7 +5,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     /// <summary>
     /// A step of a package definition as the package editor edits it; the definition's Save writes it.
     /// </summary>
-    public sealed class PackageStepViewModel : NotifyObject
+    public class PackageStepViewModel : NotifyObject
     {
         [NotNull]
         public static readonly NotifyProperty TitleProperty = new NotifyProperty(nameof(Title));
@@ -95,6 +95,15 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         /// </summary>
         [CanBeNull]
         public PackageDefinitionViewModel Definition { get; }
+
+        [CanBeNull]
+        public PackageViewModel Package => Definition?.Package;
+
+        /// <summary>
+        /// The step as menus show it: its number and its title.
+        /// </summary>
+        [NotNull]
+        public string GetSequenceDisplay(bool withTitle) => withTitle ? Sequence + ". " + Title : Sequence.ToString();
 
         /// <summary>
         /// The step's number in its definition, from 1; 0 while it is in none.

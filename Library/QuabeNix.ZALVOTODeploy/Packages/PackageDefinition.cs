@@ -74,8 +74,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                var rowId = database.ExecuteScalar("select rowid from PackageSteps where PackageDefinitionId = @0 and StepNumber = @1", packageDefinitionId, number.Split('.')[0]);
-                return rowId == null ? null : new PackageStepId(Convert.ToInt32(rowId));
+                var stepNumber = database.ExecuteScalar("select StepNumber from PackageSteps where PackageDefinitionId = @0 and StepNumber = @1", packageDefinitionId, number.Split('.')[0]);
+                return stepNumber == null ? null : new PackageStepId(Convert.ToInt32(stepNumber));
             }
         }
 

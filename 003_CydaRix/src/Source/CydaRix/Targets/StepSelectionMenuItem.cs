@@ -5,8 +5,8 @@ using System.Windows.Data;
 using QuabeNix.Bars;
 using QuabeNix.Controls;
 using QuabeNix.License;
-using Resources = QuabeNix.ZALVOTODeploy.Resources.QuabeNix.ZALVOTODeploy.DeployAppStrings;
-using QuabeNix.ZALVOTODeploy.DevEx;
+using Resources = QuabeNix.ZALVOTODeploy.DeployAppStrings;
+using QuabeNix.DevEx;
 using QuabeNix.ZALVOTODeploy.Packages;
 
 #endregion
@@ -22,7 +22,7 @@ namespace QuabeNix.ZALVOTODeploy.Targets
             base.CommandParameter = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(item.Package?.Id, item.Id, parents);
             var upgrade = new UpgradeForFeature
             {
-                LicenseText = Resources._0_is_required_to_start_from_a_step,
+                LicenseText = DeployAppStrings._0_is_required_to_start_from_a_step,
                 IconAlignment = System.Windows.Controls.Dock.Right,
                 Content = base.Caption
             };

@@ -5,7 +5,7 @@ using System.Windows.Data;
 using QuabeNix.ZALVOTODeploy.Packages;
 using System.Windows;
 using System.Collections.Generic;
-using Resources = QuabeNix.ZALVOTODeploy.Resources.QuabeNix.ZALVOTODeploy.DeployAppStrings;
+using Resources = QuabeNix.ZALVOTODeploy.DeployAppStrings;
 
 #endregion
 
@@ -20,7 +20,7 @@ namespace QuabeNix.ZALVOTODeploy.Targets
 
         public StepSelectionSubMenu()
         {
-            Text = Resources.Start_Deployment_From;
+            Text = DeployAppStrings.Start_Deployment_From;
         }
 
         public StepSelectionSubMenu(NestedPackageStepViewModel nested, List<KeyValuePair<PackageId, PackageStepId>> parents)

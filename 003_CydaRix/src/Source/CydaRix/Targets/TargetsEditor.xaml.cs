@@ -9,7 +9,8 @@ namespace QuabeNix.ZALVOTODeploy.Targets
 {
     /// <summary>
     /// The targets of the window it is in: computer names typed into the box are added by ConsoleCommands.AddItem
-    /// (several at once when separated by commas, semicolons or spaces), and the selected ones are deleted.
+    /// (several at once when separated by commas, semicolons or spaces), the selected ones are deleted, and the
+    /// list's menu starts them at a step of the package.
     /// </summary>
     internal sealed partial class TargetsEditor
     {
@@ -19,10 +20,15 @@ namespace QuabeNix.ZALVOTODeploy.Targets
         }
 
         /// <summary>
-        /// The package whose steps the targets can start at, when the window deploys one package.
+        /// The package whose steps the targets can start at, when the window deploys one package: the target list's
+        /// menu offers them.
         /// </summary>
         [CanBeNull]
-        public PackageId PackageId { get; set; }
+        public PackageId PackageId
+        {
+            get => StepMenu.PackageId;
+            set => StepMenu.PackageId = value;
+        }
 
         /// <summary>
         /// Adds the targets that the window was opened with.
