@@ -2,6 +2,7 @@ namespace QuabeNix.DevEx
 {
     using System.Collections;
     using System.Collections.Generic;
+    using System.ComponentModel;
     using System.Linq;
     using QuabeNix.Containers;
 
@@ -16,7 +17,7 @@ namespace QuabeNix.DevEx
     /// <summary>
     /// The rows of one type that a grid has selected; Changed publishes each change of the selection.
     /// </summary>
-    public class TableGridSelectedObjects<T> : ITableGridSelectedObjects, IEnumerable<T>
+    public class TableGridSelectedObjects<T> : ITableGridSelectedObjects, IEnumerable<T>, INotifyPropertyChanged
     {
         [NotNull]
         private readonly List<T> _items = new List<T>();
@@ -24,7 +25,15 @@ namespace QuabeNix.DevEx
         [NotNull]
         public NotifyEvent<NotifyListChangedEventArgs<T>> Changed { get; } = new NotifyEvent<NotifyListChangedEventArgs<T>>();
 
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public int Count => _items.Count;
+
+        /// <summary>
+        /// The selected row when one is selected, as a sidebar shows it.
+        /// </summary>
+        [CanBeNull]
+        public T Single => _items.Count == 1 ? _items[0] : default(T);
 
         public void Reset(IEnumerable rows)
         {
@@ -39,6 +48,7 @@ namespace QuabeNix.DevEx
             _items.Clear();
             _items.AddRange(items);
             Changed.Publish(this, new NotifyListChangedEventArgs<T>(newItems, oldItems));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Single)));
         }
 
         public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
