@@ -123,6 +123,12 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             }
         }
 
+        /// <summary>
+        /// The thread of the view that made the collection, where its changes are made.
+        /// </summary>
+        [CanBeNull]
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
+
         private DeploymentComputerViewModelCollection([NotNull] List<DeploymentViewModel> deployments)
         {
             _deployments = deployments;
@@ -161,17 +167,28 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                 return;
             }
 
+            if (_context != null && SynchronizationContext.Current != _context)
+            {
+                _context.Post(state => Apply(models.Select(item => Tuple.Create(item.deployment, item.model)).ToList(), loadCompleted), null);
+                return;
+            }
+
+            Apply(models.Select(item => Tuple.Create(item.deployment, item.model)).ToList(), loadCompleted);
+        }
+
+        private void Apply([NotNull] List<Tuple<DeploymentViewModel, DeploymentComputer>> models, [CanBeNull] Action loadCompleted)
+        {
             lock (_computers)
             {
                 foreach (var item in models)
                 {
-                    if (_computers.TryGetValue(item.model.RowId, out var computer))
+                    if (_computers.TryGetValue(item.Item2.RowId, out var computer))
                     {
-                        computer.Update(item.model);
+                        computer.Update(item.Item2);
                     }
                     else
                     {
-                        _computers.Add(item.model.RowId, new DeploymentComputerViewModel(item.deployment, item.model));
+                        _computers.Add(item.Item2.RowId, new DeploymentComputerViewModel(item.Item1, item.Item2));
                     }
                 }
 
