@@ -16,18 +16,7 @@ namespace QuabeNix.Containers
         public static void BindPropertyChanged<T>([NotNull] this INotifyCollectionView<T> view, [NotNull] EventHandler<PropertyChangedEventArgs> handler)
             where T : NotifyObject
         {
-            EventHandler<NotifyCollectionChangedEventArgs<T>> changed = (sender, e) =>
-            {
-                e.OldItems.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
-                e.NewItems.ForEach(item => item.PropertyChanged.Subscribe(handler));
-            };
-            lock (Bindings)
-            {
-                Bindings[Tuple.Create((object)view, handler)] = changed;
-            }
-
-            view.Changed.Subscribe(changed);
-            view.ForEach(item => item.PropertyChanged.Subscribe(handler));
+            Bind(view, view, handler, view.Changed.Subscribe);
         }
 
         /// <summary>
@@ -36,22 +25,7 @@ namespace QuabeNix.Containers
         public static void UnbindPropertyChangedTo<T>([NotNull] this INotifyCollectionView<T> view, [NotNull] EventHandler<PropertyChangedEventArgs> handler)
             where T : NotifyObject
         {
-            Delegate changed;
-            lock (Bindings)
-            {
-                var key = Tuple.Create((object)view, handler);
-                if (Bindings.TryGetValue(key, out changed))
-                {
-                    Bindings.Remove(key);
-                }
-            }
-
-            if (changed != null)
-            {
-                view.Changed.Unsubscribe((EventHandler<NotifyCollectionChangedEventArgs<T>>)changed);
-            }
-
-            view.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
+            Unbind(view, view, handler, view.Changed.Unsubscribe);
         }
 
         /// <summary>
@@ -60,18 +34,7 @@ namespace QuabeNix.Containers
         public static void BindPropertyChanged<T>([NotNull] this INotifyList<T> list, [NotNull] EventHandler<PropertyChangedEventArgs> handler)
             where T : NotifyObject
         {
-            EventHandler<NotifyListChangedEventArgs<T>> changed = (sender, e) =>
-            {
-                e.OldItems.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
-                e.NewItems.ForEach(item => item.PropertyChanged.Subscribe(handler));
-            };
-            lock (Bindings)
-            {
-                Bindings[Tuple.Create((object)list, handler)] = changed;
-            }
-
-            list.Changed.Subscribe(changed);
-            list.ForEach(item => item.PropertyChanged.Subscribe(handler));
+            Bind(list, list, handler, changed => list.Changed.Subscribe(new EventHandler<NotifyListChangedEventArgs<T>>(changed)));
         }
 
         /// <summary>
@@ -80,10 +43,33 @@ namespace QuabeNix.Containers
         public static void UnbindPropertyChangedTo<T>([NotNull] this INotifyList<T> list, [NotNull] EventHandler<PropertyChangedEventArgs> handler)
             where T : NotifyObject
         {
+            Unbind(list, list, handler, changed => list.Changed.Unsubscribe(new EventHandler<NotifyListChangedEventArgs<T>>(changed)));
+        }
+
+        private static void Bind<T>([NotNull] object source, [NotNull] IEnumerable<T> items, [NotNull] EventHandler<PropertyChangedEventArgs> handler, [NotNull] Action<EventHandler<NotifyCollectionChangedEventArgs<T>>> subscribe)
+            where T : NotifyObject
+        {
+            EventHandler<NotifyCollectionChangedEventArgs<T>> changed = (sender, e) =>
+            {
+                e.OldItems.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
+                e.NewItems.ForEach(item => item.PropertyChanged.Subscribe(handler));
+            };
+            lock (Bindings)
+            {
+                Bindings[Tuple.Create(source, handler)] = changed;
+            }
+
+            subscribe(changed);
+            items.ForEach(item => item.PropertyChanged.Subscribe(handler));
+        }
+
+        private static void Unbind<T>([NotNull] object source, [NotNull] IEnumerable<T> items, [NotNull] EventHandler<PropertyChangedEventArgs> handler, [NotNull] Action<EventHandler<NotifyCollectionChangedEventArgs<T>>> unsubscribe)
+            where T : NotifyObject
+        {
             Delegate changed;
             lock (Bindings)
             {
-                var key = Tuple.Create((object)list, handler);
+                var key = Tuple.Create(source, handler);
                 if (Bindings.TryGetValue(key, out changed))
                 {
                     Bindings.Remove(key);
@@ -92,10 +78,10 @@ namespace QuabeNix.Containers
 
             if (changed != null)
             {
-                list.Changed.Unsubscribe((EventHandler<NotifyListChangedEventArgs<T>>)changed);
+                unsubscribe((EventHandler<NotifyCollectionChangedEventArgs<T>>)changed);
             }
 
-            list.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
+            items.ForEach(item => item.PropertyChanged.Unsubscribe(handler));
         }
     }
 }
