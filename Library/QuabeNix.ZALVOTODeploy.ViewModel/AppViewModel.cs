@@ -80,6 +80,7 @@ namespace QuabeNix.ZALVOTODeploy
             FolderViewModel.RootFolders.ResetWith(rootFolders);
             PackageViewModel.AllPackages.ResetWith(allPackages);
             DeploymentViewModel.Refresh();
+            ScheduleViewModel.Refresh();
             Loaded = true;
             Loading.Publish();
         }

@@ -3,7 +3,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// A schedule, as the console's windows show it.
     /// </summary>
-    public sealed class ScheduleViewModel : NotifyObject
+    public sealed partial class ScheduleViewModel : NotifyObject
     {
         public ScheduleViewModel([CanBeNull] ScheduleId id)
         {
@@ -11,7 +11,7 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         [CanBeNull]
-        public ScheduleId Id { get; }
+        public ScheduleId Id { get; private set; }
 
         /// <summary>
         /// The events that the console's windows handle for the schedules.

@@ -46,7 +46,7 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public static IEnumerable<Schedule> OpenAll()
         {
-            return Open(string.Empty);
+            return Open("where IsEnabled = 1");
         }
 
         public static void SetLastError([NotNull] ScheduleId scheduleId, [NotNull] Error error)
@@ -76,6 +76,88 @@ namespace QuabeNix.ZALVOTODeploy
             return Start.AddTicks(((from - Start).Ticks + interval.Ticks - 1) / interval.Ticks * interval.Ticks);
         }
 
+        /// <summary>
+        /// All the schedules, the disabled ones too, as the console lists them.
+        /// </summary>
+        [NotNull]
+        public static IEnumerable<Schedule> OpenAllForConsole()
+        {
+            return Open(string.Empty);
+        }
+
+        [NotNull]
+        public string Name { get; set; } = string.Empty;
+
+        public bool IsEnabled { get; set; } = true;
+
+        /// <summary>
+        /// The packages attached, in order; the service deploys the first (PackageId).
+        /// </summary>
+        [NotNull]
+        public List<int> PackageIds { get; } = new List<int>();
+
+        /// <summary>
+        /// A new schedule, not yet saved: it starts now and runs once.
+        /// </summary>
+        [NotNull]
+        public static Schedule Create()
+        {
+            return new Schedule { ScheduleId = null, Start = DateTime.Now };
+        }
+
+        public void SetTrigger(DateTime start, int? interval)
+        {
+            Start = start;
+            Interval = interval;
+        }
+
+        /// <summary>
+        /// Writes the Schedules row with its computers and packages, a new one when it has no id yet.
+        /// </summary>
+        public void Save()
+        {
+            var isNew = ScheduleId == null;
+            PackageId = PackageIds.FirstOrDefault();
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                if (isNew)
+                {
+                    database.Execute("insert into Schedules (PackageId, Start, Interval, Name, IsEnabled) values (@0, @1, @2, @3, @4)", PackageId, Start, Interval, Name, IsEnabled);
+                    ScheduleId = new ScheduleId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
+                }
+                else
+                {
+                    database.Execute("update Schedules set PackageId = @1, Start = @2, Interval = @3, Name = @4, IsEnabled = @5 where ScheduleId = @0", ScheduleId, PackageId, Start, Interval, Name, IsEnabled);
+                }
+
+                database.Execute("delete from ScheduleComputers where ScheduleId = @0", ScheduleId);
+                foreach (var computer in Computers)
+                {
+                    database.Execute("insert into ScheduleComputers (ScheduleId, Name) values (@0, @1)", ScheduleId, computer.Name);
+                }
+
+                database.Execute("delete from SchedulePackages where ScheduleId = @0", ScheduleId);
+                for (var i = 0; i < PackageIds.Count; i++)
+                {
+                    database.Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, @1, @2)", ScheduleId, PackageIds[i], i);
+                }
+            }
+
+            (isNew ? ScheduleInserted : ScheduleUpdated).Publish(ScheduleId);
+        }
+
+        public static void Delete([NotNull] ScheduleId scheduleId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("delete from ScheduleComputers where ScheduleId = @0", scheduleId);
+                database.Execute("delete from SchedulePackages where ScheduleId = @0", scheduleId);
+                database.Execute("delete from Schedules where ScheduleId = @0", scheduleId);
+            }
+
+            ScheduleDeleted.Publish(scheduleId);
+        }
+
         private static List<Schedule> Open(string where, params object[] args)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
@@ -86,11 +168,15 @@ namespace QuabeNix.ZALVOTODeploy
                         PackageId = row.Get<int>("PackageId"),
                         Start = row.Get<DateTime>("Start"),
                         Interval = row.Get<int?>("Interval"),
+                        Name = row.Get<string>("Name") ?? string.Empty,
+                        IsEnabled = row.Get<bool>("IsEnabled"),
                     }).ToList();
                 foreach (var schedule in schedules)
                 {
                     schedule.Computers.AddRange(database.Query("select Name from ScheduleComputers where ScheduleId = @0", schedule.ScheduleId)
                         .Select(row => new ScheduleComputer(schedule.ScheduleId, row.Get<string>("Name"))));
+                    schedule.PackageIds.AddRange(database.Query("select PackageId from SchedulePackages where ScheduleId = @0 order by Position", schedule.ScheduleId)
+                        .Select(row => row.Get<int>("PackageId")));
                 }
 
                 return schedules;

@@ -48,7 +48,17 @@ create table Schedules
     PackageId integer not null,
     Start text not null,
     Interval integer,
-    LastError text
+    LastError text,
+    Name text,
+    IsEnabled integer not null default 1
+);
+
+-- The packages attached to a schedule; Schedules.PackageId is the first of them (0 for none), the one the service deploys.
+create table SchedulePackages
+(
+    ScheduleId integer not null,
+    PackageId integer not null,
+    Position integer not null
 );
 
 create table ScheduleComputers

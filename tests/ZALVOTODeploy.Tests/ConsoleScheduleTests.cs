@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using QuabeNix.Data;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Deployments;
+using Xunit;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class ConsoleScheduleTests
+    {
+        [Fact]
+        public void TheListReadsEverySchedulesAndEnableIsSavedForTheService()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            ScheduleViewModel.AllSchedules.ResetWith(new ScheduleViewModel[0]);
+            ScheduleViewModel.Refresh();
+            var listed = ScheduleViewModel.AllSchedules.Single();
+
+            listed.SetEnabled(false);
+
+            Assert.Equal(schedule.Id, listed.Id);
+            Assert.Equal("Nightly", listed.Name);
+            Assert.Empty(Schedule.OpenAll());
+            Assert.False(Schedule.OpenAllForConsole().Single().IsEnabled);
+        }
+
+        [Fact]
+        public void ASavedScheduleIsTheOneTheServiceStartsAndOneWithoutTargetsIsRefused()
+        {
+            var empty = ScheduleViewModel.NewSchedule();
+            var schedule = SaveSchedule(Packages().Take(1), "pc1", "pc2");
+            var thread = new StartScheduledDeployments();
+
+            Assert.False(empty.CanSave);
+            Assert.Throws<InvalidOperationException>(() => empty.AcceptChanges());
+            typeof(StartScheduledDeployments).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(thread, null);
+            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+            var deployment = Deployment.Create(Schedule.OpenAll().Single());
+            deployment.Save();
+            var saved = Deployment.Open(deployment.Id);
+            Assert.Equal(schedule.Id, saved.ScheduleId);
+            Assert.Equal(new[] { "pc1", "pc2" }, saved.Computers.Select(item => item.Name));
+        }
+
+        [Fact]
+        public void PackagesAreAttachedAndDetached()
+        {
+            var packages = Packages();
+            var schedule = SaveSchedule(packages.Take(1), "pc1");
+
+            schedule.AttachPackages(packages);
+            Assert.Equal(new[] { schedule }, ScheduleViewModel.GetForPackage(packages[1]));
+            schedule.DetachPackages(packages.Take(1));
+            ScheduleViewModel.Refresh();
+
+            Assert.Equal(new[] { packages[1] }, ScheduleViewModel.Get(schedule.Id).Packages);
+            Assert.Empty(ScheduleViewModel.GetForPackage(packages[0]));
+            Assert.Equal(packages[1].Id.Value, Schedule.Open(schedule.Id).PackageId);
+        }
+
+        [Fact]
+        public void DeployOnceQueuesTheSchedulesPackagesToItsTargets()
+        {
+            var schedule = SaveSchedule(Packages(), "pc1", "pc2");
+
+            var deployments = schedule.CreateDeployOnceDeployments();
+            deployments.ForEach(item => item.Save());
+
+            Assert.Equal(2, Deployment.GetIdsByStatus(DeploymentStatus.Queued).Count());
+            Assert.All(deployments, item => Assert.Equal(new[] { "pc1", "pc2" }, Deployment.Open(item.Id).Computers.Select(computer => computer.Name)));
+        }
+
+        private static ScheduleViewModel SaveSchedule(IEnumerable<PackageViewModel> packages, params string[] targets)
+        {
+            var schedule = ScheduleViewModel.NewSchedule();
+            schedule.Name = "Nightly";
+            schedule.Start = DateTime.Now.AddDays(1);
+            schedule.Interval = 60;
+            schedule.Targets.AddRange(targets);
+            schedule.AttachPackages(packages);
+            schedule.AcceptChanges();
+            return schedule;
+        }
+
+        private static List<PackageViewModel> Packages()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Tools\Package B', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            return PackageViewModel.AllPackages.ToList();
+        }
+    }
+}
