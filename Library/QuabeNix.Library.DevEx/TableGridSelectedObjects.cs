@@ -48,11 +48,21 @@ namespace QuabeNix.DevEx
             _items.Clear();
             _items.AddRange(items);
             Changed.Publish(this, new NotifyListChangedEventArgs<T>(newItems, oldItems));
+            if (LogSelectionChanged)
+            {
+                Diagnostics.Log.Current.Debug("{0}: {1} selected", GetType().Name, _items.Count);
+            }
+
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Single)));
         }
 
         public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>
+        /// Whether each change of the selection goes to the log.
+        /// </summary>
+        public bool LogSelectionChanged { get; set; }
     }
 }

@@ -2,6 +2,18 @@ namespace QuabeNix.ZALVOTODeploy
 {
     public static partial class DeployAppStrings
     {
+        public static string License_Required_for_Schedules => "Schedules require ZALVOTO Deploy Pro.";
+
+        public static string Menu_Attach_Packages => "Attach Packages";
+
+        public static string Menu_Attach_Schedule => "Attach Schedule";
+
+        public static string Menu_Detach_Schedule => "Detach Schedule";
+
+        public static string Menu_Edit_Schedule => "Edit Schedule";
+
+        public static string Menu_New_Schedule => "New Schedule";
+
         public static string Warning_Add_Targets => "Add at least one target.";
     }
 }

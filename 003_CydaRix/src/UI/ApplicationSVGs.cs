@@ -16,5 +16,8 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public static ImageSource RetryFailed { get; } = Icon(Brushes.Firebrick, "M8,1 L12,4 L8,7 V5 A3.5,3.5 0 1 0 11.5,8.5 H13.5 A5.5,5.5 0 1 1 8,3 Z");
+
+        [NotNull]
+        public static ImageSource AttachPackage { get; } = Icon(Brushes.ForestGreen, "M2,2 H10 V10 H2 Z M11,11 H13 V13 H15 V15 H13 H11 Z");
     }
 }

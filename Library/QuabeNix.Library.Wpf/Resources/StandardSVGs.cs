@@ -14,6 +14,18 @@ namespace QuabeNix.Resources
         [NotNull]
         public static ImageSource Stop { get; } = Icon(Brushes.Firebrick, "M3,3 H13 V13 H3 Z");
 
+        [NotNull]
+        public static ImageSource Schedule { get; } = Icon(Brushes.SteelBlue, "M8,1 A7,7 0 1 1 7.99,1 Z M7,4 V9 H11 V7.5 H8.5 V4 Z");
+
+        [NotNull]
+        public static ImageSource ScheduleEdit { get; } = Icon(Brushes.SteelBlue, "M7,1 A6,6 0 1 1 6.99,1 Z M11,15 L15,11 L13.5,9.5 L9.5,13.5 Z");
+
+        [NotNull]
+        public static ImageSource AttachSchedule { get; } = Icon(Brushes.ForestGreen, "M6,1 A5,5 0 1 1 5.99,1 Z M11,11 H13 V13 H15 V15 H13 H11 Z");
+
+        [NotNull]
+        public static ImageSource DetachSchedule { get; } = Icon(Brushes.Firebrick, "M6,1 A5,5 0 1 1 5.99,1 Z M10,13 H16 V15 H10 Z");
+
         /// <summary>
         /// An icon of one shape in one colour, on the 16 by 16 square.
         /// </summary>

@@ -20,5 +20,8 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
 
     [NotNull] public static readonly RoutedUICommand StartSchedule =
       GeneralCommands.NewCommand(typeof(ScheduleCommands), nameof(StartSchedule), null, true);
+
+    [NotNull] public static readonly RoutedUICommand DeployOnce =
+      GeneralCommands.NewCommand(typeof(ScheduleCommands), nameof(DeployOnce), null, true);
   }
 }

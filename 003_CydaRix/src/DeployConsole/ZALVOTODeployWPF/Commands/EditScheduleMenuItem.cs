@@ -8,7 +8,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	public sealed class EditScheduleMenuItem : CommandMenuBarItem
 	{
 		public EditScheduleMenuItem()
-			: base(ApplicationCommands.Open, DeployAppStrings.Menu_Edit_Schedule, Resources.ScheduleEdit)
+			: base(ApplicationCommands.Open, DeployAppStrings.Menu_Edit_Schedule, QuabeNix.Resources.StandardSVGs.ScheduleEdit)
 		{
 		}
 	}
