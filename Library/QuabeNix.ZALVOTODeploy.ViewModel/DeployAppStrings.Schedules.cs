@@ -2,6 +2,10 @@ namespace QuabeNix.ZALVOTODeploy
 {
     public static partial class DeployAppStrings
     {
+        public static string Column_ID => "ID";
+
+        public static string Column_Targets => "Targets";
+
         public static string License_Required_for_Schedules => "Schedules require ZALVOTO Deploy Pro.";
 
         public static string Menu_Attach_Packages => "Attach Packages";
@@ -10,7 +14,11 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Menu_Detach_Schedule => "Detach Schedule";
 
+        public static string Menu_Disable_Schedule => "Disable Schedule";
+
         public static string Menu_Edit_Schedule => "Edit Schedule";
+
+        public static string Menu_Enable_Schedule => "Enable Schedule";
 
         public static string Menu_New_Schedule => "New Schedule";
 

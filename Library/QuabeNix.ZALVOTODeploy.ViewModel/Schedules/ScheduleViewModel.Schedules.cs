@@ -15,6 +15,9 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public static readonly NotifyProperty IsEnabledProperty = new NotifyProperty(nameof(IsEnabled));
 
+        [NotNull]
+        public static readonly NotifyProperty IdProperty = new NotifyProperty(nameof(Id));
+
         private Schedule _model;
 
         private ScheduleViewModel([NotNull] Schedule model)
