@@ -1,0 +1,27 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    public static partial class DeployAppStrings
+    {
+        public static string Column_ID => "ID";
+
+        public static string Column_Targets => "Targets";
+
+        public static string License_Required_for_Schedules => "Schedules require ZALVOTO Deploy Pro.";
+
+        public static string Menu_Attach_Packages => "Attach Packages";
+
+        public static string Menu_Attach_Schedule => "Attach Schedule";
+
+        public static string Menu_Detach_Schedule => "Detach Schedule";
+
+        public static string Menu_Disable_Schedule => "Disable Schedule";
+
+        public static string Menu_Edit_Schedule => "Edit Schedule";
+
+        public static string Menu_Enable_Schedule => "Enable Schedule";
+
+        public static string Menu_New_Schedule => "New Schedule";
+
+        public static string Warning_Add_Targets => "Add at least one target.";
+    }
+}
