@@ -7,5 +7,15 @@ namespace QuabeNix.Integration
     /// </summary>
     public class SiblingRequiredControl : ContentControl
     {
+        /// <summary>
+        /// What the control tells when the sibling is missing.
+        /// </summary>
+        [CanBeNull]
+        public string RequiredText { get; set; }
+
+        /// <summary>
+        /// The licence the sibling needs.
+        /// </summary>
+        public License.AALicenseMode RequiredSiblingLicense { get; set; }
     }
 }

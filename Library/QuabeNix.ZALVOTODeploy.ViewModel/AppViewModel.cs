@@ -80,6 +80,7 @@ namespace QuabeNix.ZALVOTODeploy
             FolderViewModel.RootFolders.ResetWith(rootFolders);
             PackageViewModel.AllPackages.ResetWith(allPackages);
             DeploymentViewModel.Refresh();
+            TargetListViewModel.Refresh();
             Loaded = true;
             Loading.Publish();
         }

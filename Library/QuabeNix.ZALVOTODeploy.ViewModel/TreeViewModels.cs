@@ -155,7 +155,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// A folder of the package tree, named by the path that its packages share.
     /// </summary>
-    public sealed class FolderViewModel : IMainTreeNodeViewModel
+    public sealed partial class FolderViewModel : IMainTreeNodeViewModel
     {
         internal FolderViewModel([NotNull] string path)
         {
@@ -210,7 +210,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// A named list of target computers. The target lists are the targets issue's; until then there are none.
     /// </summary>
-    public sealed class TargetListViewModel : IMainTreeNodeViewModel
+    public sealed partial class TargetListViewModel : IMainTreeNodeViewModel
     {
         private TargetListViewModel()
         {
@@ -221,7 +221,7 @@ namespace QuabeNix.ZALVOTODeploy
         public static NotifyCollection<TargetListViewModel> RootTargetLists { get; } = new NotifyCollection<TargetListViewModel>();
 
         [NotNull]
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
         [NotNull]
         public MainTreeNode Node { get; }

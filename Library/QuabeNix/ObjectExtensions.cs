@@ -66,6 +66,11 @@ namespace QuabeNix
         {
             return Math.Max(minimum, Math.Min(maximum, value));
         }
+
+        public static bool IsNotOneOf<T>(this T value, params T[] values)
+        {
+            return !values.Contains(value);
+        }
     }
 
     public sealed class Reflector

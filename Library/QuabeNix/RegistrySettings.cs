@@ -100,5 +100,17 @@ namespace QuabeNix
             _key.DeleteValue(name, false);
             return true;
         }
+
+        [NotNull]
+        public string ReadString([NotNull] string name)
+        {
+            return ReadString(name, string.Empty);
+        }
+
+        [NotNull]
+        public IEnumerable<string> GetValueNames()
+        {
+            return _key.GetValueNames();
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using QuabeNix.Bars;
+using QuabeNix.Controls;
 using QuabeNix.ZALVOTODeploy.Targets;
 
 namespace QuabeNix.ZALVOTODeploy.Commands;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using QuabeNix.Bars;
-using QuabeNix.Embedded;
 using QuabeNix.ZALVOTODeploy.Targets;
 using QuabeNix.Resources;
 

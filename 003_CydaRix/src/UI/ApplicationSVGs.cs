@@ -16,5 +16,11 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public static ImageSource RetryFailed { get; } = Icon(Brushes.Firebrick, "M8,1 L12,4 L8,7 V5 A3.5,3.5 0 1 0 11.5,8.5 H13.5 A5.5,5.5 0 1 1 8,3 Z");
+
+        [NotNull]
+        public static ImageSource TargetList { get; } = Icon(Brushes.SteelBlue, "M2,2 H14 V4 H2 Z M2,7 H14 V9 H2 Z M2,12 H14 V14 H2 Z");
+
+        [NotNull]
+        public static ImageSource Spiceworks { get; } = Icon(Brushes.DarkOrange, "M8,1 A7,7 0 1 0 8.1,1 Z");
     }
 }

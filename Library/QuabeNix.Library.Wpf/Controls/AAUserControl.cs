@@ -20,6 +20,13 @@ namespace QuabeNix.Controls
     /// </summary>
     public class AAWindow : Window
     {
+        /// <summary>
+        /// Closes a dialog with its result.
+        /// </summary>
+        public void Close(bool dialogResult)
+        {
+            DialogResult = dialogResult;
+        }
     }
 
     /// <summary>

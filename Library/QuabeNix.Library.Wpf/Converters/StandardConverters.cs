@@ -34,6 +34,19 @@ namespace QuabeNix.Converters
 
             public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) => throw new NotSupportedException();
         }
+
+        /// <summary>
+        /// True when the number is not zero.
+        /// </summary>
+        [NotNull]
+        public static IValueConverter IntegerToBooleanConverter { get; } = new IntegerToBoolean();
+
+        private sealed class IntegerToBoolean : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value is int number && number != 0;
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        }
     }
 
     /// <summary>

@@ -27,5 +27,20 @@ namespace QuabeNix.Resources
             image.Freeze();
             return image;
         }
+
+        [NotNull]
+        public static ImageSource ActiveDirectory { get; } = Icon(Brushes.SteelBlue, "M2,2 H14 V6 H2 Z M2,10 H14 V14 H2 Z M7,6 H9 V10 H7 Z");
+
+        [NotNull]
+        public static ImageSource ZALVOTOInventory { get; } = Icon(Brushes.SeaGreen, "M2,3 H14 V6 H2 Z M2,7 H14 V10 H2 Z M2,11 H14 V14 H2 Z");
+
+        [NotNull]
+        public static ImageSource Display { get; } = Icon(Brushes.DimGray, "M1,2 H15 V11 H9 V13 H11 V14 H5 V13 H7 V11 H1 Z");
+
+        [NotNull]
+        public static ImageSource File { get; } = Icon(Brushes.Gray, "M3,1 H10 L13,4 V15 H3 Z");
+
+        [NotNull]
+        public static ImageSource CollectionFolder { get; } = Icon(Brushes.Goldenrod, "M1,3 H6 L8,5 H15 V14 H1 Z");
     }
 }

@@ -124,3 +124,17 @@ create table DetailReportDefinitions
     DetailReportDefinitionId integer primary key,
     Name text not null collate nocase
 );
+
+-- Named lists of target computers that deployments and schedules import or link to.
+create table TargetLists
+(
+    TargetListId integer primary key,
+    Name text not null collate nocase,
+    Description text
+);
+
+create table TargetListComputers
+(
+    TargetListId integer not null,
+    Name text not null collate nocase
+);

@@ -65,5 +65,16 @@ namespace QuabeNix.Application
 
             return null;
         }
+
+        /// <summary>
+        /// The help topic that a window or control opens.
+        /// </summary>
+        [NotNull]
+        public static readonly DependencyProperty HelpTopicProperty = DependencyProperty.RegisterAttached("HelpTopic", typeof(Help.HelpTopic), typeof(Documentation));
+
+        public static void SetHelpTopic([NotNull] DependencyObject element, [CanBeNull] Help.HelpTopic topic)
+        {
+            element.SetValue(HelpTopicProperty, topic);
+        }
     }
 }

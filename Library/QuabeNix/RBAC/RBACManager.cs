@@ -25,5 +25,9 @@ namespace QuabeNix.RBAC
         public void LogDeploymentAborted() => Log.Current.Info("Deployment aborted");
 
         public void LogDeploymentDeleted() => Log.Current.Info("Deployment deleted");
+
+        public bool SaveTargetListBlocked(bool isNew) => !HasPermissionToModify;
+
+        public void LogTargetListSaved(bool isNew) => Log.Current.Info(isNew ? "Target list created" : "Target list saved");
     }
 }

@@ -97,6 +97,13 @@ namespace QuabeNix.ZALVOTODeploy
             DeploymentWindow.Open(resume, true);
         }
 
+        // Targets: target lists.
+
+        private void NewTargetList_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Targets.TargetListWindow.Open(new TargetListViewModel(null));
+        }
+
         /// <summary>
         /// The deployments selected in the deployment list that holds the command's source.
         /// </summary>

@@ -6,7 +6,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	internal sealed class AddLinkActiveDirectoryMenuItem : CommandMenuBarItem
 	{
 		public AddLinkActiveDirectoryMenuItem()
-			: base(ConsoleCommands.AddLinkActiveDirectory, DeployAppStrings.Menu_Active_Directory_Container, Resources.CollectionFolder)
+			: base(ConsoleCommands.AddLinkActiveDirectory, DeployAppStrings.Menu_Active_Directory_Container, QuabeNix.Resources.StandardSVGs.CollectionFolder)
 		{
 		}
 	}

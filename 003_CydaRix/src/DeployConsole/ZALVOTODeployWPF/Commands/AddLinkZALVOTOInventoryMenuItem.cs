@@ -9,7 +9,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	internal sealed class AddLinkZALVOTOInventoryMenuItem : CommandMenuBarItem
 	{
 		public AddLinkZALVOTOInventoryMenuItem()
-			: base(ConsoleCommands.AddLinkZALVOTOInventory, DeployAppStrings.Menu_ZALVOTO_Inventory_Collection, Resources.ZALVOTOInventory)
+			: base(ConsoleCommands.AddLinkZALVOTOInventory, DeployAppStrings.Menu_ZALVOTO_Inventory_Collection, QuabeNix.Resources.StandardSVGs.ZALVOTOInventory)
 		{
 			Header = new SiblingRequiredControl
 			{

@@ -5,7 +5,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	internal sealed class ImportActiveDirectoryMenuItem : CommandMenuBarItem
 	{
 		public ImportActiveDirectoryMenuItem()
-					 : base(ConsoleCommands.ImportActiveDirectory, DeployAppStrings.Computers_Header, Resources.Display)
+					 : base(ConsoleCommands.ImportActiveDirectory, DeployAppStrings.Computers_Header, QuabeNix.Resources.StandardSVGs.Display)
 		{
 		}
 	}

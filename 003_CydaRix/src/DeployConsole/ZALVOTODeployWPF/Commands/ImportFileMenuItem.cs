@@ -6,7 +6,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	internal sealed class ImportFileMenuItem : CommandMenuBarItem
 	{
 		public ImportFileMenuItem()
-			: base(ConsoleCommands.ImportFile, DeployAppStrings.Menu_Text_File, Resources.File)
+			: base(ConsoleCommands.ImportFile, DeployAppStrings.Menu_Text_File, QuabeNix.Resources.StandardSVGs.File)
 		{
 		}
 	}

@@ -9,7 +9,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	internal sealed class ImportZALVOTOInventoryMenuItem : CommandMenuBarItem
 	{
 		public ImportZALVOTOInventoryMenuItem()
-			: base(ConsoleCommands.ImportZALVOTOInventory, DeployAppStrings.Computers_Header, Resources.Display)
+			: base(ConsoleCommands.ImportZALVOTOInventory, DeployAppStrings.Computers_Header, QuabeNix.Resources.StandardSVGs.Display)
 		{
 			Header = new SiblingRequiredControl
 			{

@@ -6,7 +6,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 	internal sealed class ImportSpiceworksMenuItem : CommandMenuBarItem
 	{
 		public ImportSpiceworksMenuItem()
-			: base(ConsoleCommands.ImportSpiceworks, DeployAppStrings.Computers_Header, Resources.Display)
+			: base(ConsoleCommands.ImportSpiceworks, DeployAppStrings.Computers_Header, QuabeNix.Resources.StandardSVGs.Display)
 		{
 		}
 	}

@@ -15,7 +15,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 			ZALVOTODeploy.Integration.ZALVOTOInventory.ZALVOTOInventoryIntegration.Initialize();
 		}
 		public OpenInInventoryMenuItem()
-			: base(ConsoleCommands.OpenInInventory, DeployAppStrings.Menu_Open_in_ZALVOTO_Inventory, Resources.ZALVOTOInventory)
+			: base(ConsoleCommands.OpenInInventory, DeployAppStrings.Menu_Open_in_ZALVOTO_Inventory, QuabeNix.Resources.StandardSVGs.ZALVOTOInventory)
 		{
 			Header = new SiblingRequiredControl
 			{

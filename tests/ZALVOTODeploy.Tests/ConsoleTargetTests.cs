@@ -1,0 +1,54 @@
+using System.IO;
+using System.Linq;
+using QuabeNix.Data;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Deployments;
+using Xunit;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class ConsoleTargetTests
+    {
+        [Fact]
+        public void ASavedTargetListIsImportedIntoADeploymentsTargets()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var list = new TargetListViewModel(null) { Name = "Office", Description = "The office's computers" };
+            list.Targets.AddComputers(new[] { "pc1", "pc2" });
+            Assert.True(list.IsChanged);
+            list.Clone().AcceptChanges();
+            var saved = Assert.Single(TargetListViewModel.RootTargetLists);
+            Assert.Equal("The office's computers", saved.Description);
+            Assert.False(saved.IsChanged);
+
+            var targets = new TargetsViewModel();
+            targets.AddComputers(new[] { "PC2" });
+            TargetListViewModel.Get(saved.TargetListId).ImportInto(targets);
+            var deployment = new DeploymentViewModel(PackageViewModel.AllPackages.Single(), targets.Select(item => item.Name).ToList(), null);
+            deployment.Save();
+            Assert.Equal(new[] { "PC2", "pc1" }, Deployment.Open(deployment.Id).Computers.Select(item => item.Name));
+        }
+
+        [Fact]
+        public void AFileImportReadsOneNameALineAndReportsAnEmptyOrMissingFile()
+        {
+            var folder = TestFolder.Create();
+            var file = Path.Combine(folder, "computers.txt");
+            File.WriteAllText(file, "pc1\r\n\r\n  pc2  \npc1\n");
+            var targets = new TargetsViewModel();
+            TargetFile.Import(file, targets);
+            Assert.Equal(new[] { "pc1", "pc2" }, targets.Select(item => item.Name));
+
+            File.WriteAllText(file, "\n \n");
+            Assert.Throws<InvalidDataException>(() => TargetFile.Import(file, targets));
+            Assert.Throws<FileNotFoundException>(() => TargetFile.Import(Path.Combine(folder, "none.txt"), targets));
+        }
+    }
+}
