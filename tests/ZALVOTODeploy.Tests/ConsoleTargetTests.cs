@@ -50,5 +50,13 @@ namespace ZALVOTODeploy.Tests
             Assert.Throws<InvalidDataException>(() => TargetFile.Import(file, targets));
             Assert.Throws<FileNotFoundException>(() => TargetFile.Import(Path.Combine(folder, "none.txt"), targets));
         }
+
+        [Fact]
+        public void ActiveDirectoryWithNoDomainEndsInTheDirectorysException()
+        {
+            var targets = new TargetsViewModel();
+            Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.Import(null, targets));
+            Assert.Empty(targets);
+        }
     }
 }

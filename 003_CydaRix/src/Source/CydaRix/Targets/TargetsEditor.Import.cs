@@ -72,5 +72,22 @@ namespace QuabeNix.ZALVOTODeploy.Targets
                 Prompt.Warning(exception);
             }
         }
+
+        private void ImportActiveDirectory_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            try
+            {
+                var targets = Targets;
+                if (targets != null)
+                {
+                    ActiveDirectoryTargets.Import(e.Parameter as string, targets);
+                }
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
     }
 }
