@@ -81,6 +81,7 @@ namespace QuabeNix.ZALVOTODeploy
             PackageViewModel.AllPackages.ResetWith(allPackages);
             DeploymentViewModel.Refresh();
             ScheduleViewModel.Refresh();
+            TargetListViewModel.Refresh();
             Loaded = true;
             Loading.Publish();
         }

@@ -19,5 +19,11 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public static ImageSource AttachPackage { get; } = Icon(Brushes.ForestGreen, "M2,2 H10 V10 H2 Z M11,11 H13 V13 H15 V15 H13 H11 Z");
+
+        [NotNull]
+        public static ImageSource TargetList { get; } = Icon(Brushes.SteelBlue, "M2,2 H14 V4 H2 Z M2,7 H14 V9 H2 Z M2,12 H14 V14 H2 Z");
+
+        [NotNull]
+        public static ImageSource Spiceworks { get; } = Icon(Brushes.DarkOrange, "M8,1 A7,7 0 1 0 8.1,1 Z");
     }
 }
