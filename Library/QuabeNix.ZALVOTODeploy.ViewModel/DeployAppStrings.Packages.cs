@@ -17,5 +17,15 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Save_Package_Changes_Prompt => "Save the changes to {0}?";
 
         public static string Steps_Header => "Steps";
+
+        public static string Package_Step_Title_Install => "Install";
+
+        public static string Menu_New_Step => "New Step";
+
+        public static string Menu_New_Package => "New Package";
+
+        public static string Menu_New_Folder => "New Folder";
+
+        public static string Add_Steps_License_Required => "This step needs a licence.";
     }
 }

@@ -16,5 +16,11 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public static ImageSource RetryFailed { get; } = Icon(Brushes.Firebrick, "M8,1 L12,4 L8,7 V5 A3.5,3.5 0 1 0 11.5,8.5 H13.5 A5.5,5.5 0 1 1 8,3 Z");
+
+        [NotNull]
+        public static ImageSource Package { get; } = Icon(Brushes.Peru, "M2,4 L8,1 L14,4 V12 L8,15 L2,12 Z");
+
+        [NotNull]
+        public static ImageSource PackageSteps { get; } = Icon(Brushes.Peru, "M2,2 H14 V5 H2 Z M2,6.5 H14 V9.5 H2 Z M2,11 H14 V14 H2 Z");
     }
 }

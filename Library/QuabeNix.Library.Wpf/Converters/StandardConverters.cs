@@ -28,6 +28,12 @@ namespace QuabeNix.Converters
         [NotNull]
         public static IValueConverter InvertBoolConverter { get; } = new EqualsConverter(false);
 
+        /// <summary>
+        /// The resource that the application holds under the key.
+        /// </summary>
+        [NotNull]
+        public static IValueConverter ResourceKeyLookupConverter { get; } = new IconKeyToImageSourceConverter();
+
         private sealed class AnyTrue : IMultiValueConverter
         {
             public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) => values.OfType<bool>().Any(value => value);

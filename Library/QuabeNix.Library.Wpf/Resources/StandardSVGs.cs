@@ -14,6 +14,9 @@ namespace QuabeNix.Resources
         [NotNull]
         public static ImageSource Stop { get; } = Icon(Brushes.Firebrick, "M3,3 H13 V13 H3 Z");
 
+        [NotNull]
+        public static ImageSource Folder { get; } = Icon(Brushes.Goldenrod, "M1,3 H6 L8,5 H15 V13 H1 Z");
+
         /// <summary>
         /// An icon of one shape in one colour, on the 16 by 16 square.
         /// </summary>

@@ -4,6 +4,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
+    using QuabeNix.License;
     using QuabeNix.ZALVOTODeploy.Packages;
 
     /// <summary>
@@ -14,6 +15,7 @@ namespace QuabeNix.ZALVOTODeploy
         Discovery,
         Messaging,
         OSSettings,
+        Installation,
     }
 
     /// <summary>
@@ -70,9 +72,15 @@ namespace QuabeNix.ZALVOTODeploy
                 ?? throw new InvalidOperationException("No step type for " + step.GetType().Name);
         }
 
+        /// <summary>
+        /// The licence that the step type needs; none unless a type says so.
+        /// </summary>
+        public virtual AALicenseMode RequiredLicense => AALicenseMode.None;
+
         [NotNull]
         private static IEnumerable<StepTypeInfo> Find()
         {
+            // The attribute first: where WPF can't be loaded (Mono), a WPF type of the console fails any other test.
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(item => !item.IsDynamic))
             {
                 Type[] types;
@@ -85,7 +93,7 @@ namespace QuabeNix.ZALVOTODeploy
                     types = exception.Types.Where(type => type != null).ToArray();
                 }
 
-                foreach (var type in types.Where(type => !type.IsAbstract && typeof(StepTypeInfo).IsAssignableFrom(type) && type.IsDefined(typeof(StepTypeInfoAttribute), false)))
+                foreach (var type in types.Where(type => type.IsDefined(typeof(StepTypeInfoAttribute), false) && !type.IsAbstract && typeof(StepTypeInfo).IsAssignableFrom(type)))
                 {
                     yield return type.Instantiate<StepTypeInfo>();
                 }

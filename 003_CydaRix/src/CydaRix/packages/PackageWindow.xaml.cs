@@ -111,5 +111,20 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
             Package.RejectChanges();
         }
+
+        private void NewPackageStep_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = e.Parameter is StepTypeInfo && Package.RBACManager.HasPermissionToModify;
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Adds a step of the menu's or the add-steps panel's type after the selected step.
+        /// </summary>
+        private void NewPackageStep_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            Editor.NewItem((StepTypeInfo)e.Parameter);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using QuabeNix.Bars;
+using QuabeNix.Controls;
 
 namespace QuabeNix.ZALVOTODeploy.Commands
 {

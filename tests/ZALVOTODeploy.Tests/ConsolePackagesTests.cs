@@ -1,0 +1,41 @@
+using System.Linq;
+using System.Reflection;
+using QuabeNix.Data;
+using QuabeNix.Remote.Agent;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Packages;
+using Xunit;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class ConsolePackagesTests
+    {
+        [Fact]
+        public void AnInstallStepAddedInTheEditorIsOneTheServicesRunnerRuns()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, '7-Zip', 7)");
+            }
+
+            // The console's assembly holds the [StepTypeInfo] types, as the editor's menus and add-steps panel list them.
+            Assembly.Load("ZALVOTODeployConsole");
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(1));
+            var install = Assert.Single(StepTypeInfo.All, info => info.Caption == "Install");
+            Assert.Equal("InstallStepEditor", install.EditorType.Name);
+
+            // As PackageEditor.NewItem adds the type that ConsoleCommands.NewPackageStep names.
+            var step = package.Definition.NewStep(install, null, null);
+            Assert.Same(install, StepTypeInfo.GetForViewModel(step));
+            step.InstallFile = @"C:\Packages\7z.msi";
+            package.Save();
+
+            var runnerStep = (IRunnerStepRemote)Assert.Single(PackageDefinition.Open(7).Steps).GetRunnerStep();
+            Assert.Equal("Install", runnerStep.Title);
+            Assert.Equal(@"msiexec.exe /i ""7z.msi"" /qn /norestart", runnerStep.CommandLine);
+        }
+    }
+}
