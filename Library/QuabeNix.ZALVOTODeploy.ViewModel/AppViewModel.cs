@@ -5,6 +5,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Linq;
     using QuabeNix.Data;
     using QuabeNix.ZALVOTODeploy.Deployments;
+    using QuabeNix.ZALVOTODeploy.Packages;
 
     /// <summary>
     /// The console's data as a whole: it loads the packages and their folders from the database.
@@ -74,10 +75,16 @@ namespace QuabeNix.ZALVOTODeploy
                         parent.Node.AddChild(package.Node);
                     }
                 }
+
+                foreach (var path in PackageFolder.GetPaths())
+                {
+                    AddFolder(path, folders, rootFolders);
+                }
             }
 
             PackageViewModel.RootPackages.ResetWith(rootPackages);
             FolderViewModel.RootFolders.ResetWith(rootFolders);
+            FolderViewModel.AllFolders.ResetWith(folders.Values);
             PackageViewModel.AllPackages.ResetWith(allPackages);
             DeploymentViewModel.Refresh();
             Loaded = true;
@@ -88,6 +95,79 @@ namespace QuabeNix.ZALVOTODeploy
         {
             Unloading.Publish();
             Loaded = false;
+        }
+
+        /// <summary>
+        /// Writes a new package in the folder (at the top without one) and reads the tree again; returns the package.
+        /// </summary>
+        [NotNull]
+        public PackageViewModel NewPackage([CanBeNull] FolderViewModel folder)
+        {
+            var id = Package.New(GetNewPath(folder, DeployAppStrings.Menu_New_Package));
+            Load();
+            return Assert.NotNull(PackageViewModel.Get(new PackageId(id)));
+        }
+
+        /// <summary>
+        /// Writes a new folder in the folder (at the top without one) and reads the tree again; returns the folder.
+        /// </summary>
+        [NotNull]
+        public FolderViewModel NewFolder([CanBeNull] FolderViewModel parent)
+        {
+            var path = GetNewPath(parent, DeployAppStrings.Menu_New_Folder);
+            PackageFolder.New(path);
+            Load();
+            return Assert.NotNull(FolderViewModel.Get(new FolderId(path)));
+        }
+
+        /// <summary>
+        /// Moves the package into the folder (to the top without one), as a drop on the tree does.
+        /// </summary>
+        [NotNull]
+        public PackageViewModel MovePackage([NotNull] PackageViewModel package, [CanBeNull] FolderViewModel folder)
+        {
+            Package.Move(package.Id.Value, folder == null ? package.Name : folder.Id.Path + "\\" + package.Name);
+            Load();
+            return Assert.NotNull(PackageViewModel.Get(package.Id));
+        }
+
+        /// <summary>
+        /// The path of a new item in the folder: the name, or the name with the first number that no item there has.
+        /// </summary>
+        [NotNull]
+        private static string GetNewPath([CanBeNull] FolderViewModel folder, [NotNull] string name)
+        {
+            var prefix = folder == null ? string.Empty : folder.Id.Path + "\\";
+            var taken = new HashSet<string>(PackageViewModel.AllPackages.Select(item => item.Path).Concat(FolderViewModel.AllFolders.Select(item => item.Id.Path)), StringComparer.OrdinalIgnoreCase);
+            var path = prefix + name;
+            for (var number = 2; taken.Contains(path); number++)
+            {
+                path = prefix + name + " (" + number + ")";
+            }
+
+            return path;
+        }
+
+        [NotNull]
+        private static FolderViewModel AddFolder([NotNull] string path, [NotNull] Dictionary<string, FolderViewModel> folders, [NotNull] List<FolderViewModel> rootFolders)
+        {
+            if (folders.TryGetValue(path, out var folder))
+            {
+                return folder;
+            }
+
+            folders.Add(path, folder = new FolderViewModel(path));
+            var index = path.LastIndexOf('\\');
+            if (index < 0)
+            {
+                rootFolders.Add(folder);
+            }
+            else
+            {
+                AddFolder(path.Substring(0, index), folders, rootFolders).Node.AddChild(folder.Node);
+            }
+
+            return folder;
         }
     }
 }

@@ -188,6 +188,15 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [NotNull]
         public IEnumerable<MainTreeNode> PackagesAndFolders => Node.Children;
+
+        /// <summary>
+        /// Every folder, at the top and in folders.
+        /// </summary>
+        [NotNull]
+        public static NotifyCollection<FolderViewModel> AllFolders { get; } = new NotifyCollection<FolderViewModel>();
+
+        [CanBeNull]
+        public static FolderViewModel Get([CanBeNull] FolderId id) => AllFolders.FirstOrDefault(folder => folder.Id.Equals(id));
     }
 
     public sealed class FolderId

@@ -25,7 +25,7 @@ namespace ZALVOTODeploy.Tests
             AppViewModel.Current.Load();
             var package = PackageViewModel.Get(new PackageId(1));
             var install = Assert.Single(StepTypeInfo.All, info => info.Caption == "Install");
-            Assert.Equal("InstallStepEditor", install.EditorType.Name);
+            Assert.Equal("InstallStepTypeInfo", install.GetType().Name);
 
             // As PackageEditor.NewItem adds the type that ConsoleCommands.NewPackageStep names.
             var step = package.Definition.NewStep(install, null, null);
@@ -36,6 +36,29 @@ namespace ZALVOTODeploy.Tests
             var runnerStep = (IRunnerStepRemote)Assert.Single(PackageDefinition.Open(7).Steps).GetRunnerStep();
             Assert.Equal("Install", runnerStep.Title);
             Assert.Equal(@"msiexec.exe /i ""7z.msi"" /qn /norestart", runnerStep.CommandLine);
+        }
+
+        [Fact]
+        public void ANewFolderAndANewPackageAreWrittenAndAPackageMovesIntoTheFolder()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+
+            // As the main window's NewFolder and NewPackage handlers do, with nothing selected.
+            var folder = AppViewModel.Current.NewFolder(null);
+            var package = AppViewModel.Current.NewPackage(null);
+            Assert.Equal("New Folder", Assert.Single(FolderViewModel.RootFolders).Name);
+            Assert.Equal("New Package", Assert.Single(PackageViewModel.RootPackages).Path);
+            Assert.Empty(package.Steps);
+
+            package = AppViewModel.Current.MovePackage(package, FolderViewModel.Get(folder.Id));
+            Assert.Equal(@"New Folder\New Package", Package.Open(package.Id.Value).Path);
+            Assert.Empty(PackageViewModel.RootPackages);
+
+            // The folder selected: the new package goes in it, under a name that no item there has.
+            var second = AppViewModel.Current.NewPackage(FolderViewModel.Get(folder.Id));
+            Assert.Equal(@"New Folder\New Package (2)", second.Path);
+            Assert.Equal(new[] { "New Package", "New Package (2)" }, FolderViewModel.RootFolders.Single().PackagesAndFolders.Select(node => node.Name));
         }
     }
 }

@@ -20,6 +20,11 @@ create table Packages
     RunAsLocalSystem integer
 );
 
+create table Folders
+(
+    Path text primary key collate nocase
+);
+
 create table PackageDefinitions
 (
     PackageDefinitionId integer primary key,

@@ -39,5 +39,33 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 return database.Query("select RunAsLocalSystem from Packages where PackageId = @0", packageId).Select(row => row.Get<bool?>("RunAsLocalSystem")).FirstOrDefault();
             }
         }
+
+        /// <summary>
+        /// Writes a new package at the path, with a definition of its own that has no steps yet; returns its id.
+        /// </summary>
+        public static int New([NotNull] string path)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            using (var transaction = database.BeginTransaction())
+            {
+                database.Execute("insert into PackageDefinitions default values");
+                var definitionId = System.Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()"));
+                database.Execute("insert into Packages (Path, PackageDefinitionId) values (@0, @1)", path, definitionId);
+                var packageId = System.Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()"));
+                transaction.Commit();
+                return packageId;
+            }
+        }
+
+        /// <summary>
+        /// Gives the package a new place and name in the package tree.
+        /// </summary>
+        public static void Move(int packageId, [NotNull] string path)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("update Packages set Path = @1 where PackageId = @0", packageId, path);
+            }
+        }
     }
 }

@@ -148,5 +148,49 @@ namespace QuabeNix.ZALVOTODeploy
                 Tree.SaveSettings(settings);
             }
         }
+
+        #region Packages and folders
+
+        private void NewPackageOrFolder_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify;
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Writes a new package in the selected folder (or the selected package's), selects it and opens its editor.
+        /// </summary>
+        private void NewPackage_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            try
+            {
+                var package = AppViewModel.Current.NewPackage(Tree.CurrentFolder);
+                GotoNode(package.Node);
+                PackageWindow.Open(package);
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
+        /// <summary>
+        /// Writes a new folder in the selected folder (or the selected package's) and selects it.
+        /// </summary>
+        private void NewFolder_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            try
+            {
+                GotoNode(AppViewModel.Current.NewFolder(Tree.CurrentFolder).Node);
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
+        #endregion
     }
 }
