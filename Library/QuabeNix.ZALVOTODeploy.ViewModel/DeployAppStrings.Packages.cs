@@ -27,5 +27,7 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Menu_New_Folder => "New Folder";
 
         public static string Add_Steps_License_Required => "This step needs a licence.";
+
+        public static string Install_Step_File_Required => "Step {0} needs an install file.";
     }
 }

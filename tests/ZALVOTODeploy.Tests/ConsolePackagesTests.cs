@@ -60,5 +60,23 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(@"New Folder\New Package (2)", second.Path);
             Assert.Equal(new[] { "New Package", "New Package (2)" }, FolderViewModel.RootFolders.Single().PackagesAndFolders.Select(node => node.Name));
         }
+
+        [Fact]
+        public void AStepWithoutItsInstallFileIsRefused()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            var package = AppViewModel.Current.NewPackage(null);
+            Assembly.Load("ZALVOTODeployConsole");
+            var step = package.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "Install"), null, null);
+            Assert.Equal("Step 1. Install needs an install file.", step.Error);
+
+            // PackageWindow's Save shows the refusal as a warning; nothing is written.
+            Assert.Throws<System.InvalidOperationException>(() => package.Save());
+            Assert.Empty(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+            step.InstallFile = @"C:\Packages\7z.msi";
+            package.Save();
+            Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+        }
     }
 }

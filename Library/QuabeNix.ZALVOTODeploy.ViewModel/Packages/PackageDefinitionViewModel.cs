@@ -98,10 +98,16 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         }
 
         /// <summary>
-        /// Writes the steps as they are now, where the service reads them.
+        /// Writes the steps as they are now, where the service reads them; a step that lacks a required field is refused.
         /// </summary>
         public void Save()
         {
+            var error = Steps.Select(step => step.Error).FirstOrDefault(item => item != null);
+            if (error != null)
+            {
+                throw new InvalidOperationException(error);
+            }
+
             _model.Save(Steps.Select(step => step.ToModel()));
         }
 

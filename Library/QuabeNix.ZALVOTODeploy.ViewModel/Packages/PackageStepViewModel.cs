@@ -150,6 +150,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             }
         }
 
+        /// <summary>
+        /// What the step lacks before it can be saved: an install step's file; null when it lacks nothing.
+        /// </summary>
+        [CanBeNull]
+        public string Error => InstallFile.IsEmpty() ? DeployAppStrings.Install_Step_File_Required.FormatWith(GetSequenceDisplay(true)) : null;
+
         [NotNull]
         public static PackageStepViewModel Create([NotNull] PackageDefinitionViewModel definition, [NotNull] PackageStep step)
         {
