@@ -25,5 +25,11 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         public static ImageSource Spiceworks { get; } = Icon(Brushes.DarkOrange, "M8,1 A7,7 0 1 0 8.1,1 Z");
+
+        [NotNull]
+        public static ImageSource Package { get; } = Icon(Brushes.Peru, "M2,4 L8,1 L14,4 V12 L8,15 L2,12 Z");
+
+        [NotNull]
+        public static ImageSource PackageSteps { get; } = Icon(Brushes.Peru, "M2,2 H14 V5 H2 Z M2,6.5 H14 V9.5 H2 Z M2,11 H14 V14 H2 Z");
     }
 }

@@ -26,6 +26,9 @@ namespace QuabeNix.Resources
         [NotNull]
         public static ImageSource DetachSchedule { get; } = Icon(Brushes.Firebrick, "M6,1 A5,5 0 1 1 5.99,1 Z M10,13 H16 V15 H10 Z");
 
+        [NotNull]
+        public static ImageSource Folder { get; } = Icon(Brushes.Goldenrod, "M1,3 H6 L8,5 H15 V13 H1 Z");
+
         /// <summary>
         /// An icon of one shape in one colour, on the 16 by 16 square.
         /// </summary>

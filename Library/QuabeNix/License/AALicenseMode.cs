@@ -1,7 +1,7 @@
 namespace QuabeNix.License
 {
     /// <summary>
-    /// The licence mode that a sibling product needs.
+    /// The licence that a feature or a sibling product needs, as menus mark it.
     /// </summary>
     public enum AALicenseMode
     {
