@@ -45,8 +45,24 @@ namespace QuabeNix.Preferences
                 {
                     Owner = System.Windows.Application.Current?.MainWindow,
                     Content = panel == null ? null : Activator.CreateInstance(panel, true),
+                    DataContext = CurrentOf(typeof(TSettings)),
                 };
             window.ShowDialog();
+        }
+
+        /// <summary>
+        /// The settings view-model that the panel edits: its static Current, else a new one.
+        /// </summary>
+        [CanBeNull]
+        public static object CurrentOf([NotNull] Type settingsType)
+        {
+            var current = settingsType.GetProperty("Current", BindingFlags.Public | BindingFlags.Static);
+            if (current != null)
+            {
+                return current.GetValue(null);
+            }
+
+            return settingsType.GetConstructor(Type.EmptyTypes) == null ? null : Activator.CreateInstance(settingsType);
         }
     }
 }

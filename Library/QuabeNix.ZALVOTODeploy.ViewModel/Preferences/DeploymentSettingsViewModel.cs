@@ -23,5 +23,41 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
 
         [CanBeNull]
         public InventoryScanProfileViewModel InventoryScanProfile => null;
+
+        /// <summary>
+        /// Minutes a step may run when its package sets no timeout (Deployment.DefaultTimeout).
+        /// </summary>
+        public int DefaultTimeout
+        {
+            get { return DeploymentSettings.Current.DefaultTimeout.Value; }
+            set { DeploymentSettings.Current.DefaultTimeout.Value = value; NotifyPropertyChanged(nameof(DefaultTimeout)); }
+        }
+
+        public DeploymentOfflinePolicy OfflinePolicy
+        {
+            get { return DeploymentSettings.Current.OfflinePolicy.Value; }
+            set { DeploymentSettings.Current.OfflinePolicy.Value = value; NotifyPropertyChanged(nameof(OfflinePolicy)); }
+        }
+
+        /// <summary>
+        /// Whether the service deploys again to the computers found offline (Offline.RetryEnabled).
+        /// </summary>
+        public bool IsRetryEnabled
+        {
+            get { return OfflineSettings.Current.IsRetryEnabled.Value; }
+            set { OfflineSettings.Current.IsRetryEnabled.Value = value; NotifyPropertyChanged(nameof(IsRetryEnabled)); }
+        }
+
+        public int RetryMaxTries
+        {
+            get { return OfflineSettings.Current.RetryMaxTries.Value; }
+            set { OfflineSettings.Current.RetryMaxTries.Value = value; NotifyPropertyChanged(nameof(RetryMaxTries)); }
+        }
+
+        public System.TimeSpan RetryInterval
+        {
+            get { return OfflineSettings.Current.RetryInterval; }
+            set { OfflineSettings.Current.RetryIntervalMinutes.Value = (int)value.TotalMinutes; NotifyPropertyChanged(nameof(RetryInterval)); }
+        }
     }
 }

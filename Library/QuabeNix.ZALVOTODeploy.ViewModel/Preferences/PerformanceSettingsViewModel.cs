@@ -22,5 +22,20 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
         {
             get { return DeploymentSettings.Current.DefaultCopyMode.Value; }
         }
+
+        /// <summary>
+        /// The share of the network a file copy to a target may take, in percent (Performance.BandwidthLimitPercent).
+        /// </summary>
+        public int BandwidthLimitPercent
+        {
+            get { return PerformanceSettings.Current.BandwidthLimitPercent.Value; }
+            set { PerformanceSettings.Current.BandwidthLimitPercent.Value = value; NotifyPropertyChanged(nameof(BandwidthLimitPercent)); }
+        }
+
+        public int DefaultTimeout
+        {
+            get { return DeploymentSettings.Current.DefaultTimeout.Value; }
+            set { DeploymentSettings.Current.DefaultTimeout.Value = value; NotifyPropertyChanged(nameof(DefaultTimeout)); }
+        }
     }
 }

@@ -74,5 +74,40 @@ namespace QuabeNix.ZALVOTODeploy
         {
             get { return _sender.Value; }
         }
+
+        public void SetSendDeploymentNotificationMode(SendDeploymentNotificationMode value)
+        {
+            _mode.Value = value;
+        }
+
+        public void SetHost([CanBeNull] string value)
+        {
+            _host.Value = value;
+        }
+
+        public void SetEnableSSL(bool value)
+        {
+            _enableSsl.Value = value;
+        }
+
+        public void SetUser([CanBeNull] string value)
+        {
+            _user.Value = value;
+        }
+
+        public void SetPassword([CanBeNull] string value)
+        {
+            _password.Value = value;
+        }
+
+        public void SetNotifyAddresses([CanBeNull] string value)
+        {
+            _notifyAddresses.Value = value;
+        }
+
+        public void SetSender([CanBeNull] string value)
+        {
+            _sender.Value = value;
+        }
     }
 }

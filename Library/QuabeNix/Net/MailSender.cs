@@ -33,5 +33,20 @@ namespace QuabeNix.Net
                 client.Send(message);
             }
         }
+
+        public static void SendText([NotNull] string from, [NotNull] string to, [NotNull] string subject, [NotNull] string text)
+        {
+            var parts = (Host ?? string.Empty).Split(':');
+            using (var client = new SmtpClient(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 25) { EnableSsl = EnableSSL })
+            using (var message = new MailMessage(from, to, subject, text))
+            {
+                if (UserName.IsNotEmpty())
+                {
+                    client.Credentials = new NetworkCredential(UserName, Password);
+                }
+
+                client.Send(message);
+            }
+        }
     }
 }

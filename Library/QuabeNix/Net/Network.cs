@@ -124,5 +124,20 @@ namespace QuabeNix.Net
             var mask = IPAddress.Parse(subnet).GetAddressBytes();
             Wake(macAddress, new IPAddress(bytes.Select((item, i) => (byte)(item | ~mask[i])).ToArray()));
         }
+
+        /// <summary>
+        /// Whether the text is one mail address (name@host).
+        /// </summary>
+        public static bool IsEmailAddress([CanBeNull] string text)
+        {
+            try
+            {
+                return text.IsNotEmpty() && new System.Net.Mail.MailAddress(text).Address == text.Trim();
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -4,7 +4,7 @@ using System.Windows;
 namespace QuabeNix.ZALVOTODeploy.Preferences
 {
     using QuabeNix.Preferences;
-    using static QuabeNix.Prompt;
+    using static QuabeNix.Controls.Prompt;
     using ZALVOTODeploy;
 
     [PreferencesPanel( typeof( PerformanceSettingsViewModel ) )]

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using QuabeNix.Controls;
 using QuabeNix.Net;
-using QuabeNix.ZALVOTODeploy.Tasks;
 using QuabeNix.Preferences;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Validation;
@@ -17,6 +16,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences {
     /// <summary>
     /// Contains UI that allows the user to configure the mail server.
     /// </summary>
+    [PreferencesPanel(typeof(MailServerSettingsViewModel))]
     internal sealed partial class MailServerPreferencesControl : UserControl {
         /// <summary>
         /// Initializes a new instance of the <see cref="MailServerPreferencesControl"/> class.

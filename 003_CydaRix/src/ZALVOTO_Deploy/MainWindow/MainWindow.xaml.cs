@@ -28,6 +28,7 @@ namespace QuabeNix.ZALVOTODeploy
         public MainWindow()
         {
             InitializeComponent();
+            FillOptionsMenu();
         }
 
         [CanBeNull]
@@ -153,6 +154,28 @@ namespace QuabeNix.ZALVOTODeploy
             using (var settings = this.Settings())
             {
                 Tree.SaveSettings(settings);
+            }
+        }
+
+        // Preferences: the Options menu, one item of each OptionMenuItem class, by group and sort order.
+
+        private void FillOptionsMenu()
+        {
+            var items = typeof(QuabeNix.Resources.OptionsMenu.OptionMenuItem).GetProgramSubclasses()
+                .Where(type => !type.IsAbstract)
+                .Select(type => (QuabeNix.Resources.OptionsMenu.OptionMenuItem)Activator.CreateInstance(type, true))
+                .OrderBy(item => item.Group)
+                .ThenBy(item => item.SortOrder);
+            QuabeNix.Resources.OptionsMenu.OptionsGroupIds? group = null;
+            foreach (var item in items)
+            {
+                if (group != null && group != item.Group)
+                {
+                    OptionsMenu.Items.Add(new System.Windows.Controls.Separator());
+                }
+
+                group = item.Group;
+                OptionsMenu.Items.Add(item);
             }
         }
     }
