@@ -4,7 +4,10 @@ using System.Threading;
 using QuabeNix;
 using QuabeNix.Net;
 using QuabeNix.ZALVOTODeploy;
+using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy.Preferences;
+using QuabeNix.Reports;
+using System.Xml.Linq;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -61,6 +64,17 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(40, PerformanceSettings.Current.BandwidthLimitPercent.Value);
             Assert.Equal("/srv/repository", RepositorySettings.Current.Path.Value);
             Assert.True(RepositorySettings.Current.IsTesting.Value);
+        }
+
+        [Fact]
+        public void AReportDefinitionWithAnEmptyNameIsRefused()
+        {
+            TestDatabase.Create();
+            var definition = DetailReportDefinition.Import(TransferFormat.Xml.Parse(XElement.Parse("<ReportDefinition><Name></Name></ReportDefinition>")));
+
+            Assert.Throws<ArgumentException>(() => { definition.Save(); });
+            Assert.Empty(DetailReportDefinition.OpenAll());
+            Assert.DoesNotContain(QuabeNix.ZALVOTODeploy.Net.MailNotificationSettingsViewModel.Current.NotificationDefinitions, item => item.Name.IsEmpty());
         }
     }
 }
