@@ -69,11 +69,6 @@ namespace QuabeNix.Reports
 
         public void Save()
         {
-            if (Name.IsEmpty())
-            {
-                throw new ArgumentException("The name cannot be empty.");
-            }
-
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             {
                 if (Id == null)
