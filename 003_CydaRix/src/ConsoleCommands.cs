@@ -170,4 +170,8 @@ internal sealed class ConsoleCommands
     [NotNull]
     public static readonly RoutedUICommand MigratePackagesToConnect =
         NewCommand( typeof( ConsoleCommands ), nameof( MigratePackagesToConnect ), null, supportsAutomationEventRaisedObserver: true );
+
+    [NotNull]
+    public static readonly RoutedUICommand DownloadLibraryPackage =
+        NewCommand( typeof( ConsoleCommands ), nameof( DownloadLibraryPackage ), null, supportsAutomationEventRaisedObserver: true );
 }

@@ -149,7 +149,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
 
 namespace QuabeNix.ZALVOTODeploy.Library
 {
-    public sealed class PackageLibraryViewModel : SystemItemViewModel
+    public sealed partial class PackageLibraryViewModel : SystemItemViewModel
     {
         private PackageLibraryViewModel()
             : base("Package Library", -1)

@@ -97,3 +97,17 @@ namespace QuabeNix.ZALVOTODeploy
         }
     }
 }
+
+namespace QuabeNix.ZALVOTODeploy
+{
+    /// <summary>
+    /// A version of a package of the package library.
+    /// </summary>
+    public sealed class LibraryPackageVersionId : EntityId
+    {
+        public LibraryPackageVersionId(int value)
+            : base(value)
+        {
+        }
+    }
+}

@@ -57,5 +57,8 @@ namespace QuabeNix.Resources
 
         [NotNull]
         public static ImageSource CollectionFolder { get; } = Icon(Brushes.Goldenrod, "M1,3 H6 L8,5 H15 V14 H1 Z");
+
+        [NotNull]
+        public static ImageSource Download { get; } = Icon(Brushes.SteelBlue, "M7,1 H9 V9 L12,6 L13,7 L8,12 L3,7 L4,6 L7,9 Z M2,13 H14 V15 H2 Z");
     }
 }

@@ -7,7 +7,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
     /// A package of the package library, as a package tree shows it. The library's packages, categories and vendors
     /// are the package library's area; the package trees only show them.
     /// </summary>
-    public sealed class LibraryPackageViewModel : IMainTreeNodeViewModel
+    public sealed partial class LibraryPackageViewModel : IMainTreeNodeViewModel
     {
         internal LibraryPackageViewModel([NotNull] string name)
         {
@@ -20,13 +20,6 @@ namespace QuabeNix.ZALVOTODeploy.Library
 
         [NotNull]
         public MainTreeNode Node { get; }
-
-        /// <summary>
-        /// The library package of the id; the library's packages are the package library's area, which gives none an
-        /// id yet.
-        /// </summary>
-        [CanBeNull]
-        public static LibraryPackageViewModel Get([CanBeNull] LibraryPackageId id) => null;
     }
 
     public sealed class LibraryPackageViewModelNode : MainTreeNode

@@ -153,3 +153,11 @@ create table TargetListComputers
     TargetListId integer not null,
     Name text not null collate nocase
 );
+
+-- The packages downloaded from the package library: the library package and version each was made from.
+create table LibraryPackages
+(
+    PackageId integer primary key,
+    LibraryPackageId integer not null,
+    LibraryPackageVersionId integer not null
+);

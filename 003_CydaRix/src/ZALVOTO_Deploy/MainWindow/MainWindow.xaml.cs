@@ -199,5 +199,76 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         #endregion
+
+        #region Package library
+
+        [CanBeNull]
+        private PackageViewModel GetCommandPackage([CanBeNull] object parameter) => parameter as PackageViewModel ?? Tree.SelectedItem?.Content as PackageViewModel;
+
+        private void Redownload_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify && Library.PackageLibraryViewModel.CanRedownload(GetCommandPackage(e.Parameter));
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Replaces the package downloaded from the library with the library's latest version.
+        /// </summary>
+        private void Redownload_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            try
+            {
+                GotoNode(Library.PackageLibraryViewModel.Current.Redownload(Assert.NotNull(GetCommandPackage(e.Parameter))).Node);
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
+        private void DownloadLibraryPackage_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify && GetLibraryVersions(e.Parameter).Any();
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Downloads the checked library packages' latest versions (or the versions given) into the console's packages;
+        /// a version above the subscription level is refused with the code's own level check.
+        /// </summary>
+        private void DownloadLibraryPackage_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            foreach (var version in GetLibraryVersions(e.Parameter))
+            {
+                try
+                {
+                    GotoNode(Library.PackageLibraryViewModel.StartImport(version).Node);
+                }
+                catch (Exception exception)
+                {
+                    Prompt.Warning(exception);
+                }
+            }
+        }
+
+        [NotNull]
+        private static IEnumerable<Library.LibraryPackageVersionViewModel> GetLibraryVersions([CanBeNull] object parameter)
+        {
+            switch (parameter)
+            {
+                case Library.LibraryPackageVersionViewModel version:
+                    return new[] { version };
+                case Library.LibraryPackageViewModel package when package.LatestVersion != null:
+                    return new[] { package.LatestVersion };
+                case IEnumerable<Library.LibraryPackageViewModel> packages:
+                    return packages.Where(package => package.LatestVersion != null).Select(package => package.LatestVersion).ToList();
+                default:
+                    return Enumerable.Empty<Library.LibraryPackageVersionViewModel>();
+            }
+        }
+
+        #endregion
     }
 }

@@ -1,0 +1,21 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    public static partial class DeployAppStrings
+    {
+        public static string Package_Library_Not_Configured => "No package library is set (PackageLibrary.CatalogUrl).";
+
+        public static string Package_Library_Bad_Answer_Format => "The package library at {0} sent no {1}.";
+
+        public static string Package_Library_Level_Required_Format => "{0} needs the {1} subscription.";
+
+        public static string Package_Library_No_Update_Format => "{0} is not a package of the library.";
+
+        public static string Auto_Download_Header => "Auto-Download";
+
+        public static string Standard_Package_Header => "Standard Package";
+
+        public static string Menu_Package_Library => "Package Library";
+
+        public static string ResetPackageMenuItem_ResetPackageMenuItem_Reset => "Reset";
+    }
+}

@@ -1,0 +1,98 @@
+namespace QuabeNix.ZALVOTODeploy.Library
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.Containers;
+    using QuabeNix.Subscription;
+
+    public sealed partial class LibraryPackageViewModel
+    {
+        internal LibraryPackageViewModel([NotNull] LibraryPackage model)
+            : this(model.Name)
+        {
+            Model = model;
+            Versions.ResetWith(model.Versions.Select(version => new LibraryPackageVersionViewModel(this, version)));
+        }
+
+        /// <summary>
+        /// The catalog's package; null for a bare node of a package tree.
+        /// </summary>
+        [CanBeNull]
+        public LibraryPackage Model { get; }
+
+        [CanBeNull]
+        public LibraryPackageId Id => Model?.Id;
+
+        public SubscriptionLevel Level => Model?.Level ?? SubscriptionLevel.Free;
+
+        [NotNull]
+        public string Vendor => Model?.Vendor ?? string.Empty;
+
+        [NotNull]
+        public string Category => Model?.Category ?? string.Empty;
+
+        [NotNull]
+        public string Url => Model?.Url ?? string.Empty;
+
+        /// <summary>
+        /// The versions, oldest first, as the sidebar's versions section lists them.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<LibraryPackageVersionViewModel> Versions { get; } = new NotifyCollection<LibraryPackageVersionViewModel>();
+
+        [CanBeNull]
+        public LibraryPackageVersionViewModel LatestVersion => Versions.LastOrDefault();
+
+        /// <summary>
+        /// The console's packages downloaded from this library package.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<PackageViewModel> DownloadedPackages => LibraryPackageLink.ReadAll().Where(link => link.LibraryPackageId == Id).Select(link => PackageViewModel.Get(new PackageId(link.PackageId))).Where(package => package != null).ToList();
+
+        /// <summary>
+        /// Whether a downloaded package holds a version older than the latest.
+        /// </summary>
+        public bool HasUpdate => LatestVersion != null && LibraryPackageLink.ReadAll().Any(link => link.LibraryPackageId == Id && link.LibraryPackageVersionId != LatestVersion.Id && PackageViewModel.Get(new PackageId(link.PackageId)) != null);
+
+        /// <summary>
+        /// The catalog's package of the id, as the last PackageLibraryViewModel.Update read it.
+        /// </summary>
+        [CanBeNull]
+        public static LibraryPackageViewModel Get([CanBeNull] LibraryPackageId id) => id == null ? null : PackageLibraryViewModel.Current.Packages.FirstOrDefault(package => package.Id == id);
+    }
+
+    /// <summary>
+    /// A version of a library package, as the sidebar's versions section shows it.
+    /// </summary>
+    public sealed class LibraryPackageVersionViewModel
+    {
+        internal LibraryPackageVersionViewModel([NotNull] LibraryPackageViewModel package, [NotNull] LibraryPackageVersion model)
+        {
+            Package = package;
+            Model = model;
+        }
+
+        [NotNull]
+        public LibraryPackageViewModel Package { get; }
+
+        [NotNull]
+        public LibraryPackageVersion Model { get; }
+
+        [NotNull]
+        public LibraryPackageVersionId Id => Model.Id;
+
+        [NotNull]
+        public string Version => Model.Version;
+
+        public DateTime? Released => Model.Released;
+
+        [NotNull]
+        public string Description => Model.Description;
+
+        /// <summary>
+        /// Whether the subscription allows downloading the version: its package's level is at most the actual level.
+        /// </summary>
+        public bool CanImport => Package.Level <= SubscriptionViewModel.Current.ActualLevel;
+    }
+}

@@ -1,0 +1,122 @@
+namespace QuabeNix.ZALVOTODeploy.Library
+{
+    using System;
+    using System.Linq;
+    using QuabeNix.Containers;
+    using QuabeNix.Subscription;
+    using QuabeNix.ZALVOTODeploy.Packages;
+
+    public sealed partial class PackageLibraryViewModel
+    {
+        /// <summary>
+        /// The catalog's packages: the Packages tab.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<LibraryPackageViewModel> Packages { get; } = new NotifyCollection<LibraryPackageViewModel>();
+
+        /// <summary>
+        /// The packages of which a downloaded package has an older version: the Updates tab.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<LibraryPackageViewModel> UpdatedPackages { get; } = new NotifyCollection<LibraryPackageViewModel>();
+
+        public int UpdatedPackageCount => UpdatedPackages.Count;
+
+        public bool HasUpdatedPackage => UpdatedPackages.Count > 0;
+
+        [NotNull]
+        public PackageLibraryCommands Commands { get; } = new PackageLibraryCommands();
+
+        /// <summary>
+        /// Reads the catalog through the subscription service and fills the Packages and Updates tabs.
+        /// </summary>
+        public void Update()
+        {
+            PackageLibraryClient.Current.Update(SubscriptionClient.Current.GetXmlEitherServiceOrConsole("PackageLibrary"));
+            Packages.ResetWith(PackageLibraryClient.Current.Packages.Select(package => new LibraryPackageViewModel(package)));
+            RefreshUpdates();
+        }
+
+        public void RefreshUpdates()
+        {
+            UpdatedPackages.ResetWith(Packages.Where(package => package.HasUpdate).ToList());
+        }
+
+        /// <summary>
+        /// Downloads the version into a new package of the console's packages, at the top of the tree; refuses a
+        /// version above the subscription level.
+        /// </summary>
+        [NotNull]
+        public static PackageViewModel StartImport([NotNull] LibraryPackageVersionViewModel version)
+        {
+            CheckLevel(version);
+            var path = version.Package.Name;
+            for (var i = 2; PackageViewModel.AllPackages.Any(package => package.Path.EqualsIgnoreCase(path)); i++)
+            {
+                path = "{0} ({1})".FormatWith(version.Package.Name, i);
+            }
+
+            var packageId = Package.New(path);
+            return Import(version, packageId);
+        }
+
+        /// <summary>
+        /// Replaces the steps of the package that was downloaded from the library with the latest version's
+        /// (ConsoleCommands.Redownload).
+        /// </summary>
+        [NotNull]
+        public PackageViewModel Redownload([NotNull] PackageViewModel package)
+        {
+            var link = LibraryPackageLink.ReadAll().FirstOrDefault(item => item.PackageId == package.Id.Value);
+            var latest = LibraryPackageViewModel.Get(link?.LibraryPackageId)?.LatestVersion
+                ?? throw new InvalidOperationException(DeployAppStrings.Package_Library_No_Update_Format.FormatWith(package.Name));
+            CheckLevel(latest);
+            return Import(latest, package.Id.Value);
+        }
+
+        public static bool CanRedownload([CanBeNull] PackageViewModel package)
+        {
+            return package != null && LibraryPackageLink.ReadAll().Any(link => link.PackageId == package.Id.Value && LibraryPackageViewModel.Get(link.LibraryPackageId) != null);
+        }
+
+        private static void CheckLevel([NotNull] LibraryPackageVersionViewModel version)
+        {
+            if (!version.CanImport)
+            {
+                throw new InvalidOperationException(DeployAppStrings.Package_Library_Level_Required_Format.FormatWith(version.Package.Name, version.Package.Level));
+            }
+        }
+
+        [NotNull]
+        private static PackageViewModel Import([NotNull] LibraryPackageVersionViewModel version, int packageId)
+        {
+            var steps = LibraryPackageVersion.ReadSteps(PackageLibraryClient.Current.DownloadPackageFile(version.Model));
+            Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(packageId)).PackageDefinitionId)).Save(steps);
+            LibraryPackageLink.Write(packageId, version.Model);
+            AppViewModel.Current.Load();
+            Current.RefreshUpdates();
+            return Assert.NotNull(PackageViewModel.Get(new PackageId(packageId)));
+        }
+    }
+
+    /// <summary>
+    /// The package library's navigation: the library page subscribes to these.
+    /// </summary>
+    public sealed class PackageLibraryCommands
+    {
+        [NotNull]
+        public NotifyPublisher OnGotoPackageLibraryPage { get; } = new NotifyPublisher();
+
+        [NotNull]
+        public NotifyPublisher OnGotoPackageLibraryUpdatesPage { get; } = new NotifyPublisher();
+
+        [NotNull]
+        public NotifyPublisher<LibraryPackageViewModel> OnGotoPackageLibraryPageAndSelectPackage { get; } = new NotifyPublisher<LibraryPackageViewModel>();
+
+        public void GotoPackageLibraryPage() => OnGotoPackageLibraryPage.Publish();
+
+        public void GotoPackageLibraryUpdatesPage() => OnGotoPackageLibraryUpdatesPage.Publish();
+
+        public void GotoPackageLibraryPageAndSelectPackage([NotNull] LibraryPackageViewModel package) => OnGotoPackageLibraryPageAndSelectPackage.Publish(package);
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using QuabeNix.Remote.Agent;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.Library;
+using QuabeNix.ZALVOTODeploy.Packages;
+using Xunit;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class ConsoleLibraryTests
+    {
+        [Fact]
+        public void TheLibraryPageShowsTheCatalogsPackagesAndVersionsAndItsNavigationIsPublished()
+        {
+            var library = OpenLibrary();
+            Assert.Equal(new[] { "7-Zip", "Notepad++", "Visual C++ Redistributable" }, library.Packages.Select(package => package.Name));
+            var sevenZip = LibraryPackageViewModel.Get(new LibraryPackageId(1));
+            Assert.Equal(new[] { "22.01", "23.01" }, sevenZip.Versions.Select(version => version.Version));
+            Assert.Equal("23.01", sevenZip.LatestVersion.Version);
+            Assert.Equal("Igor Pavlov", sevenZip.Vendor);
+            Assert.Empty(library.UpdatedPackages);
+
+            LibraryPackageViewModel selected = null;
+            library.Commands.OnGotoPackageLibraryPageAndSelectPackage.Published += package => selected = package;
+            library.Commands.GotoPackageLibraryPageAndSelectPackage(sevenZip);
+            Assert.Same(sevenZip, selected);
+        }
+
+        [Fact]
+        public void ADownloadedPackageIsWrittenWithItsStepsAndQueuedByADeployment()
+        {
+            OpenLibrary();
+            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(2)).LatestVersion);
+            Assert.Same(package, Assert.Single(PackageViewModel.RootPackages));
+            Assert.Equal("Notepad++", package.Path);
+            var step = (IRunnerStepRemote)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps).GetRunnerStep();
+            Assert.Equal("Install Notepad++ 8.6.2", step.Title);
+
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid" }, null);
+            deployment.Save();
+            Assert.Equal(DeploymentStatus.Queued, deployment.Status);
+        }
+
+        [Fact]
+        public void APackageAboveTheSubscriptionLevelIsRefusedInFreeMode()
+        {
+            OpenLibrary();
+            var redistributable = LibraryPackageViewModel.Get(new LibraryPackageId(3)).LatestVersion;
+            Assert.False(redistributable.CanImport);
+            var error = Assert.Throws<InvalidOperationException>(() => PackageLibraryViewModel.StartImport(redistributable));
+            Assert.Equal("Visual C++ Redistributable needs the Basic subscription.", error.Message);
+            Assert.Empty(PackageViewModel.AllPackages);
+        }
+
+        [Fact]
+        public void AnOlderDownloadedVersionShowsAsAnUpdateAndRedownloadTakesTheLatest()
+        {
+            var library = OpenLibrary();
+            var sevenZip = LibraryPackageViewModel.Get(new LibraryPackageId(1));
+            var package = PackageLibraryViewModel.StartImport(sevenZip.Versions.First());
+            Assert.Same(sevenZip, Assert.Single(library.UpdatedPackages));
+            Assert.True(PackageLibraryViewModel.CanRedownload(package));
+
+            package = library.Redownload(package);
+            Assert.Empty(library.UpdatedPackages);
+            var step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+            Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
+            Assert.Single(PackageViewModel.AllPackages);
+        }
+
+        private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            PackageLibrarySettings.Current.CatalogUrl.Value = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "PackageLibrary", "Catalog.xml"));
+            PackageLibraryViewModel.Current.Update();
+            return PackageLibraryViewModel.Current;
+        }
+    }
+}
