@@ -10,6 +10,7 @@ namespace QuabeNix.DevEx
     using System.Windows.Data;
     using DevExpress.Xpf.Data;
     using DevExpress.Xpf.Grid;
+    using QuabeNix.Containers;
     using QuabeNix.General;
 
     /// <summary>
@@ -28,6 +29,7 @@ namespace QuabeNix.DevEx
         public TableGrid()
         {
             IsReadOnly = true;
+            CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
         }
 
         [CanBeNull]
@@ -149,6 +151,20 @@ namespace QuabeNix.DevEx
 
     public class TableGridColumn : GridColumn
     {
+        /// <summary>
+        /// Sorts the column's rows when its SortMode is Custom.
+        /// </summary>
+        [NotNull]
+        public NotifyEvent<CustomColumnSortEventArgs> CustomColumnSort { get; } = new NotifyEvent<CustomColumnSortEventArgs>();
+
+        public bool Visible { get; set; } = true;
+
+        /// <summary>
+        /// A binding of the row's property at the path.
+        /// </summary>
+        [NotNull]
+        protected Binding BindingHelper([NotNull] string path) => new Binding(path);
+
         /// <summary>
         /// Fills the column's filter list; a column that fills it sets e.Handled.
         /// </summary>

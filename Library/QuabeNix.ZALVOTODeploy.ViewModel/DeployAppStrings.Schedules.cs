@@ -23,5 +23,21 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Menu_New_Schedule => "New Schedule";
 
         public static string Warning_Add_Targets => "Add at least one target.";
+
+        public static string Column_Enabled => "Enabled";
+
+        public static string Column_Last_Error => "Last Error";
+
+        public static string Column_Last_Run => "Last Run";
+
+        public static string Column_Name => "Name";
+
+        public static string Column_Next_Run => "Next Run";
+
+        public static string Column_Ping_Before_Deployment => "Ping First";
+
+        public static string Column_Trigger => "Trigger";
+
+        public static string Column_Wake_On_LAN => "Wake on LAN";
     }
 }

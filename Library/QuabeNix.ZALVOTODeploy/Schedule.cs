@@ -91,6 +91,12 @@ namespace QuabeNix.ZALVOTODeploy
         public bool IsEnabled { get; set; } = true;
 
         /// <summary>
+        /// The error of the service's last start of the schedule, none when it started.
+        /// </summary>
+        [CanBeNull]
+        public string LastError { get; private set; }
+
+        /// <summary>
         /// The packages attached, in order; the service deploys the first (PackageId).
         /// </summary>
         [NotNull]
@@ -170,6 +176,7 @@ namespace QuabeNix.ZALVOTODeploy
                         Interval = row.Get<int?>("Interval"),
                         Name = row.Get<string>("Name") ?? string.Empty,
                         IsEnabled = row.Get<bool>("IsEnabled"),
+                        LastError = row.Get<string>("LastError"),
                     }).ToList();
                 foreach (var schedule in schedules)
                 {

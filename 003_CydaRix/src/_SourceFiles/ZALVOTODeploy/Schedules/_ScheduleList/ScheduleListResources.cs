@@ -52,7 +52,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
 
         static ScheduleListResources()
         {
-            var uri = new Uri( "pack://application:,,,/CydaRix;component/Schedules/_ScheduleList/ScheduleListResources.xaml", UriKind.RelativeOrAbsolute );
+            var uri = new Uri( "pack://application:,,,/ZALVOTODeployConsole;component/Schedules/_ScheduleList/ScheduleListResources.xaml", UriKind.RelativeOrAbsolute );
             var resources = new ResourceDictionary { Source = uri };
 
             _schedulePackageDetailsGridColumnCellTemplate = (DataTemplate)resources[ "SchedulePackageDetailsGridColumnCellTemplate" ];

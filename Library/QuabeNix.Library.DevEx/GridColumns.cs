@@ -1,0 +1,16 @@
+namespace QuabeNix.DevEx
+{
+    /// <summary>
+    /// A column of text.
+    /// </summary>
+    public class GridColumnText : TableGridColumn
+    {
+    }
+
+    /// <summary>
+    /// A column of check marks.
+    /// </summary>
+    public class GridColumnBoolean : TableGridColumn
+    {
+    }
+}

@@ -1,0 +1,54 @@
+namespace QuabeNix.ZALVOTODeploy
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using QuabeNix.ScheduleTriggers;
+    using QuabeNix.ZALVOTODeploy.Deployments;
+
+    /// <summary>
+    /// What the schedule list's columns show of a schedule.
+    /// </summary>
+    public sealed partial class ScheduleViewModel
+    {
+        [NotNull]
+        public static readonly NotifyProperty NameProperty = new NotifyProperty(nameof(Name));
+
+        [NotNull]
+        public static readonly NotifyProperty DisplayTextProperty = new NotifyProperty(nameof(DisplayText));
+
+        [NotNull]
+        public static readonly NotifyProperty NextRunElapsedDisplayProperty = new NotifyProperty(nameof(NextRunElapsedDisplay));
+
+        [NotNull]
+        public static readonly NotifyProperty LastRunElapsedDisplayProperty = new NotifyProperty(nameof(LastRunElapsedDisplay));
+
+        [NotNull]
+        public static readonly NotifyProperty LastErrorProperty = new NotifyProperty(nameof(LastError));
+
+        [NotNull]
+        public List<ScheduleTriggerViewModel> ScheduleTriggers => new List<ScheduleTriggerViewModel> { new ScheduleTriggerViewModel(Start, Interval) };
+
+        /// <summary>
+        /// The triggers, as the trigger column shows them.
+        /// </summary>
+        [NotNull]
+        public string DisplayText => string.Join(", ", ScheduleTriggers.Select(item => item.Summary));
+
+        [NotNull]
+        public string NextRunElapsedDisplay => NextRun == DateTime.MaxValue ? string.Empty : NextRunElapsed.ToStringElapsed();
+
+        /// <summary>
+        /// When the schedule's last deployment was made; DateTime.MinValue before the first.
+        /// </summary>
+        public DateTime LastRun => DeploymentViewModel.AllDeployments.Where(item => Id != null && item.Schedule.Id == Id).Select(item => item.Created).DefaultIfEmpty(DateTime.MinValue).Max();
+
+        public TimeSpan LastRunElapsed => LastRun == DateTime.MinValue ? TimeSpan.MaxValue : LastRun.Elapsed();
+
+        [NotNull]
+        public string LastRunElapsedDisplay => LastRun == DateTime.MinValue ? string.Empty : LastRunElapsed.ToStringElapsed();
+
+        [CanBeNull]
+        public string LastError => Model.LastError;
+    }
+}
