@@ -8,9 +8,11 @@ namespace QuabeNix.DevEx
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
+    using System.Windows.Input;
     using DevExpress.Xpf.Data;
     using DevExpress.Xpf.Grid;
     using QuabeNix.Containers;
+    using QuabeNix.Controls;
     using QuabeNix.General;
 
     /// <summary>
@@ -30,7 +32,13 @@ namespace QuabeNix.DevEx
         {
             IsReadOnly = true;
             CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && ((DataGrid)this).SelectedItems.Count > 0));
         }
+
+        /// <summary>
+        /// Asks for the selected rows' data when they are copied.
+        /// </summary>
+        public event EventHandler<CopyToDataObjectArgs> CopyToDataObject;
 
         [CanBeNull]
         public ITableGridSelectedObjects SelectedObjects
@@ -100,6 +108,13 @@ namespace QuabeNix.DevEx
 
         private void FilterBox_TextChanged(object sender, TextChangedEventArgs e) => ApplyTextFilter(FilterBox?.Text);
 
+        private void CopySelection()
+        {
+            var dataObject = new DataObject();
+            CopyToDataObject?.Invoke(this, new CopyToDataObjectArgs(dataObject));
+            Clipboard.SetDataObject(dataObject);
+        }
+
         private void UpdateSelectedObjects()
         {
             var selected = ((DataGrid)this).SelectedItems.Cast<object>().ToList();
@@ -123,6 +138,15 @@ namespace QuabeNix.DevEx
         public bool SuppressFilterPanel { get; set; }
 
         public void SelectRows([NotNull] IEnumerable rows) => Grid.SelectRows(rows);
+
+        /// <summary>
+        /// Selects the row alone.
+        /// </summary>
+        public void SelectOneRow([CanBeNull] object row)
+        {
+            Grid.UnselectAll();
+            SelectRowObject(row);
+        }
 
         public void SelectRowObject([CanBeNull] object row)
         {

@@ -1,5 +1,6 @@
 namespace QuabeNix.DevEx
 {
+    using System;
     using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -64,5 +65,25 @@ namespace QuabeNix.DevEx
         /// Whether each change of the selection goes to the log.
         /// </summary>
         public bool LogSelectionChanged { get; set; }
+
+        /// <summary>
+        /// The first selected row, none when none is selected.
+        /// </summary>
+        [CanBeNull]
+        public T First => _items.FirstOrDefault();
+
+        /// <summary>
+        /// Calls the handler for each property change of a selected row, of the rows selected from now on too.
+        /// </summary>
+        public void BindPropertyChanged([NotNull] EventHandler<PropertyChangedEventArgs> handler)
+        {
+            PropertyChangedEventHandler forward = (sender, e) => handler(sender, e);
+            _items.OfType<INotifyPropertyChanged>().ForEach(item => item.PropertyChanged += forward);
+            Changed.Subscribe((sender, e) =>
+            {
+                e.OldItems.OfType<INotifyPropertyChanged>().ForEach(item => item.PropertyChanged -= forward);
+                e.NewItems.OfType<INotifyPropertyChanged>().ForEach(item => item.PropertyChanged += forward);
+            });
+        }
     }
 }

@@ -39,5 +39,11 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Column_Trigger => "Trigger";
 
         public static string Column_Wake_On_LAN => "Wake on LAN";
+
+        public static string File_Browser_Type_Schedule_Definition => "Schedule Definition";
+
+        public static string Output_Title_Schedule_ID => "Schedule {0}";
+
+        public static string Output_Title_Schedules => "Schedules";
     }
 }

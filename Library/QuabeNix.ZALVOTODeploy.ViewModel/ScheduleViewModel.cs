@@ -23,6 +23,14 @@ namespace QuabeNix.ZALVOTODeploy
             /// </summary>
             [NotNull]
             public static NotifyPublisher<ScheduleViewModel> OnCreateScheduleFinished { get; } = new NotifyPublisher<ScheduleViewModel>();
+
+            /// <summary>
+            /// Published to open a schedule in its window.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<OpenScheduleEventArgs> OnOpenForEdit { get; } = new NotifyPublisher<OpenScheduleEventArgs>();
+
+            public static void OnOpenForEditPublish([NotNull] OpenScheduleEventArgs args) => OnOpenForEdit.Publish(args);
         }
     }
 }

@@ -5,7 +5,8 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// The id of a database row of one kind; ids of different kinds are never equal.
     /// </summary>
-    public abstract class EntityId
+    [System.ComponentModel.TypeConverter(typeof(EntityIdConverter))]
+    public abstract class EntityId : System.IComparable
     {
         protected EntityId(int value)
         {
@@ -37,6 +38,37 @@ namespace QuabeNix.ZALVOTODeploy
         public override string ToString()
         {
             return Value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Orders ids by value, as the rows were made.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            return obj is EntityId other ? Value.CompareTo(other.Value) : 1;
+        }
+    }
+
+    /// <summary>
+    /// Reads an id from its number, as the QA host sets a command's id.
+    /// </summary>
+    public sealed class EntityIdConverter : System.ComponentModel.TypeConverter
+    {
+        private readonly System.Type _type;
+
+        public EntityIdConverter(System.Type type)
+        {
+            _type = type;
+        }
+
+        public override bool CanConvertFrom(System.ComponentModel.ITypeDescriptorContext context, System.Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(System.ComponentModel.ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            return value is string text ? System.Activator.CreateInstance(_type, int.Parse(text, CultureInfo.InvariantCulture)) : base.ConvertFrom(context, culture, value);
         }
     }
 

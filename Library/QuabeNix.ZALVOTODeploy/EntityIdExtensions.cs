@@ -33,5 +33,10 @@ namespace QuabeNix.ZALVOTODeploy
         {
             return ReferenceEquals(id, null);
         }
+
+        public static int AsInt([NotNull] this EntityId id)
+        {
+            return id.Value;
+        }
     }
 }

@@ -73,6 +73,23 @@ namespace ZALVOTODeploy.Tests
             Assert.All(deployments, item => Assert.Equal(new[] { "pc1", "pc2" }, Deployment.Open(item.Id).Computers.Select(computer => computer.Name)));
         }
 
+        [Fact]
+        public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            DeploymentViewModel.AllDeployments.ResetWith(new DeploymentViewModel[0]);
+            var started = System.Threading.Tasks.Task.Run(() =>
+            {
+                System.Threading.Thread.Sleep(300);
+                Deployment.Create(Schedule.Open(schedule.Id)).Save();
+                DeploymentViewModel.Refresh();
+            });
+
+            Assert.Equal("null", QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("WaitScheduleCommand Id=" + schedule.Id));
+            started.Wait();
+            Assert.Equal(schedule, DeploymentViewModel.AllDeployments.Single().Schedule);
+        }
+
         private static ScheduleViewModel SaveSchedule(IEnumerable<PackageViewModel> packages, params string[] targets)
         {
             var schedule = ScheduleViewModel.NewSchedule();

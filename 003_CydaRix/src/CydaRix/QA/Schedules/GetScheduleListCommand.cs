@@ -3,6 +3,7 @@ using System.Dynamic;
 using System.Linq;
 using System.Threading;
 using QuabeNix.ZALVOTODeploy.Schedules;
+using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.QA;
 
 namespace QuabeNix.ZALVOTODeploy.QA.Schedules {
