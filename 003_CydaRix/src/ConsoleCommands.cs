@@ -170,4 +170,11 @@ internal sealed class ConsoleCommands
     [NotNull]
     public static readonly RoutedUICommand MigratePackagesToConnect =
         NewCommand( typeof( ConsoleCommands ), nameof( MigratePackagesToConnect ), null, supportsAutomationEventRaisedObserver: true );
+
+    [NotNull]
+    public static readonly RoutedUICommand NewSchedule = Schedules.ScheduleCommands.NewSchedule;
+
+    [NotNull]
+    public static readonly RoutedUICommand EnableItem =
+        NewCommand( typeof( ConsoleCommands ), nameof( EnableItem ), null, supportsAutomationEventRaisedObserver: true );
 }

@@ -45,5 +45,21 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Output_Title_Schedule_ID => "Schedule {0}";
 
         public static string Output_Title_Schedules => "Schedules";
+
+        public static string Detach_Schedule_Multiple => "Detach {0} Schedules";
+
+        public static string Detach_Schedule_Single => "Detach Schedule";
+
+        public static string Prompt_Delete_Multiple_Schedules => "Delete the {0} schedules?";
+
+        public static string Prompt_Delete_Single_Schedule => "Delete schedule {0}?";
+
+        public static string Schedule_Detach_Status_Multiple_Schedules_Multiple_Packages => "Detach the {0} schedules from their {1} packages, or delete the schedules?";
+
+        public static string Schedule_Detach_Status_Multiple_Schedules_Single_Package => "Detach the {0} schedules from {1}, or delete the schedules?";
+
+        public static string Schedule_Detach_Status_Single_Schedule_Multiple_Packages => "Detach schedule {0} from its {1} packages, or delete the schedule?";
+
+        public static string Schedule_Detach_Status_Single_Schedule_Single_Package => "Detach schedule {0} from {1}, or delete the schedule?";
     }
 }

@@ -1,5 +1,8 @@
 namespace QuabeNix.ZALVOTODeploy
 {
+    using System.Collections.Generic;
+    using System.Linq;
+
     /// <summary>
     /// A schedule, as the console's windows show it.
     /// </summary>
@@ -31,6 +34,66 @@ namespace QuabeNix.ZALVOTODeploy
             public static NotifyPublisher<OpenScheduleEventArgs> OnOpenForEdit { get; } = new NotifyPublisher<OpenScheduleEventArgs>();
 
             public static void OnOpenForEditPublish([NotNull] OpenScheduleEventArgs args) => OnOpenForEdit.Publish(args);
+
+            /// <summary>
+            /// Published to let the user choose schedules (SelectScheduleWindow), which it adds to Schedules.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<PromptForSchedulesEventArgs> OnPromptForSchedules { get; } = new NotifyPublisher<PromptForSchedulesEventArgs>();
+
+            /// <summary>
+            /// Published to ask whether to detach the schedules from their packages or delete them.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<PromptDeleteOrDetachSchedulesArgs> OnPromptDeleteOrDetachSchedules { get; } = new NotifyPublisher<PromptDeleteOrDetachSchedulesArgs>();
+
+            /// <summary>
+            /// Published to ask whether to delete the schedules.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<PromptAllowSchedulesArgs> OnPromptDeleteSchedules { get; } = new NotifyPublisher<PromptAllowSchedulesArgs>();
+
+            public sealed class PromptForSchedulesEventArgs
+            {
+                public PromptForSchedulesEventArgs([NotNull] List<ScheduleViewModel> alreadyAttached)
+                {
+                    AlreadyAttached = alreadyAttached;
+                }
+
+                [NotNull]
+                public List<ScheduleViewModel> AlreadyAttached { get; }
+
+                [NotNull]
+                public List<ScheduleViewModel> Schedules { get; } = new List<ScheduleViewModel>();
+            }
+
+            public sealed class PromptDeleteOrDetachSchedulesArgs
+            {
+                public PromptDeleteOrDetachSchedulesArgs([NotNull] IEnumerable<ScheduleViewModel> schedules)
+                {
+                    Schedules = schedules.ToList();
+                }
+
+                [NotNull]
+                public List<ScheduleViewModel> Schedules { get; }
+
+                public bool AllowDelete { get; set; }
+
+                public bool AllowDetach { get; set; }
+            }
+
+            public sealed class PromptAllowSchedulesArgs
+            {
+                public PromptAllowSchedulesArgs([NotNull] IEnumerable<ScheduleViewModel> schedules)
+                {
+                    Schedules = schedules.ToList();
+                }
+
+                [NotNull]
+                public List<ScheduleViewModel> Schedules { get; }
+
+                public bool Allow { get; set; }
+            }
         }
     }
 }

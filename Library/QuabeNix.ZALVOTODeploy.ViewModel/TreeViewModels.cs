@@ -150,6 +150,12 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         private string GetSavedSteps() => string.Join("\n", Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId)).Steps.Select(step => step.ToTransfer().ToJson()));
+
+        /// <summary>
+        /// The package as the package choosers and the schedule prompts show it.
+        /// </summary>
+        [NotNull]
+        public PackageDetailsPackageViewModel PackageDetailsViewModel => new PackageDetailsPackageViewModel(this);
     }
 
     /// <summary>

@@ -30,5 +30,14 @@ namespace QuabeNix
             var forms = format.Split('|');
             return forms[0].Plural(forms[forms.Length - 1], count);
         }
+
+        /// <summary>
+        /// The singular text when count is 1, else the plural format filled with the count.
+        /// </summary>
+        [NotNull]
+        public static string ToString(this int count, [NotNull] string singular, [NotNull] string pluralFormat)
+        {
+            return singular.Plural(pluralFormat, count);
+        }
     }
 }

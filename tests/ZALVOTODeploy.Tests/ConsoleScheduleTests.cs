@@ -74,6 +74,30 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void SchedulesChosenInThePromptAreAttachedAndTheDetachPromptDetachesThem()
+        {
+            var packages = Packages();
+            var schedule = SaveSchedule(packages.Take(1), "pc1");
+            void Choose(ScheduleViewModel.CommandHandlers.PromptForSchedulesEventArgs e) => e.Schedules.AddRange(ScheduleViewModel.AllSchedules.Except(e.AlreadyAttached));
+            void Detach(ScheduleViewModel.CommandHandlers.PromptDeleteOrDetachSchedulesArgs e) => e.AllowDetach = true;
+            ScheduleViewModel.CommandHandlers.OnPromptForSchedules.Published += Choose;
+            ScheduleViewModel.CommandHandlers.OnPromptDeleteOrDetachSchedules.Published += Detach;
+            try
+            {
+                Assert.Empty(ScheduleViewModel.PromptAttachSchedules(packages.Take(1).ToList()));
+                Assert.Equal(new[] { schedule }, ScheduleViewModel.PromptAttachSchedules(packages.Skip(1).ToList()));
+                ScheduleViewModel.PromptDetachSchedules(packages[0], new[] { schedule });
+            }
+            finally
+            {
+                ScheduleViewModel.CommandHandlers.OnPromptForSchedules.Published -= Choose;
+                ScheduleViewModel.CommandHandlers.OnPromptDeleteOrDetachSchedules.Published -= Detach;
+            }
+
+            Assert.Equal(new[] { packages[1].Id.Value }, Schedule.Open(schedule.Id).PackageIds);
+        }
+
+        [Fact]
         public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");
@@ -81,8 +105,7 @@ namespace ZALVOTODeploy.Tests
             var started = System.Threading.Tasks.Task.Run(() =>
             {
                 System.Threading.Thread.Sleep(300);
-                Deployment.Create(Schedule.Open(schedule.Id)).Save();
-                DeploymentViewModel.Refresh();
+                schedule.StartNow();
             });
 
             Assert.Equal("null", QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("WaitScheduleCommand Id=" + schedule.Id));

@@ -35,6 +35,15 @@ namespace QuabeNix.Bars
             set { SetValue(CaptionProperty, value); }
         }
 
+        /// <summary>
+        /// The caption, as the toolbar's items name it.
+        /// </summary>
+        public string Text
+        {
+            get => Caption;
+            set => Caption = value;
+        }
+
         protected override void OnHeaderChanged(object oldHeader, object newHeader)
         {
             base.OnHeaderChanged(oldHeader, newHeader);
@@ -42,6 +51,18 @@ namespace QuabeNix.Bars
             {
                 header.DataContext = this;
             }
+        }
+    }
+
+    /// <summary>
+    /// A menu or toolbar item with a check mark that runs a command.
+    /// </summary>
+    public class CommandCheckMenuBarItem : CommandMenuBarItem
+    {
+        public CommandCheckMenuBarItem([NotNull] ICommand command, [NotNull] string caption)
+            : base(command, caption)
+        {
+            IsCheckable = true;
         }
     }
 

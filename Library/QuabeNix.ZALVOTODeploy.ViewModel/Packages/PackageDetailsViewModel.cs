@@ -53,6 +53,9 @@ namespace QuabeNix.ZALVOTODeploy
         public PackageViewModel Package { get; }
 
         public override MainTreeNode Node => Package.Node;
+
+        [NotNull]
+        public string Name => Package.Name;
     }
 
     /// <summary>

@@ -14,5 +14,19 @@ namespace QuabeNix.License
         {
             get { return ProductLicense.Current.Mode == LicenseMode.Enterprise; }
         }
+
+        public bool IsProMode
+        {
+            get { return ProductLicense.Current.IsProMode; }
+        }
+
+        /// <summary>
+        /// Published when the stored licence changes.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher LicenseChanged
+        {
+            get { return ProductLicense.Current.LicenseChanged; }
+        }
     }
 }

@@ -7,6 +7,7 @@ using QuabeNix.Application;
 using QuabeNix.Controls;
 using QuabeNix.Diagnostics;
 using QuabeNix.ZALVOTODeploy.RBAC;
+using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.RBAC;
 
 namespace QuabeNix.ZALVOTODeploy.Schedules

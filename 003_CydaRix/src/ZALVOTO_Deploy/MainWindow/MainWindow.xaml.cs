@@ -104,6 +104,131 @@ namespace QuabeNix.ZALVOTODeploy
             Targets.TargetListWindow.Open(new TargetListViewModel(null));
         }
 
+        // Schedules: new, attach, detach, start, and enable.
+
+        private void ProSchedule_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = ProductLicenseViewModel.Current.IsProMode;
+        }
+
+        private void NewSchedule_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ScheduleViewModel.CommandHandlers.OnOpenForEditPublish(new ScheduleViewModel.OpenScheduleEventArgs(ScheduleViewModel.NewSchedule()));
+        }
+
+        private void AttachSchedule_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = ProductLicenseViewModel.Current.IsProMode && Tree.SelectedItem is PackageViewModelNode;
+        }
+
+        /// <summary>
+        /// Attaches the package selected in the tree to the schedules that the user chooses (Pro).
+        /// </summary>
+        private void AttachSchedule_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ScheduleViewModel.PromptAttachSchedules(new[] { ((PackageViewModelNode)Tree.SelectedItem).ViewModel });
+        }
+
+        private void SelectedSchedule_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = GetSelectedSchedules(e.OriginalSource).Count() == 1;
+        }
+
+        /// <summary>
+        /// Attaches the packages that the user chooses to the selected schedule.
+        /// </summary>
+        private void AttachPackages_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var schedule = GetSelectedSchedules(e.OriginalSource).Single();
+            var args = new PromptForPackageDetailsEventArgs(Help.HelpTopics.Deploy_Once_SelectPackageWindow);
+            args.InitialSelectionLocal.AddItems(schedule.Packages.Select(item => item.Id));
+            if (PackageDetailsViewModel.CommandHandlers.PromptForPackages(args))
+            {
+                schedule.AttachPackages(args.Selection.OfType<PackageDetailsPackageViewModel>().Select(item => item.Package));
+            }
+        }
+
+        private void DetachSchedule_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Tree.SelectedItem is PackageViewModelNode && GetSelectedSchedules(e.OriginalSource).Any();
+        }
+
+        /// <summary>
+        /// Detaches the selected schedules from the package selected in the tree, or deletes them, as the user chooses.
+        /// </summary>
+        private void DetachSchedule_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ScheduleViewModel.PromptDetachSchedules(((PackageViewModelNode)Tree.SelectedItem).ViewModel, GetSelectedSchedules(e.OriginalSource).ToList());
+        }
+
+        private void StartSchedule_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = ProductLicenseViewModel.Current.IsProMode && GetSelectedSchedules(e.OriginalSource).Count() == 1;
+        }
+
+        /// <summary>
+        /// Queues the selected schedule's deployment now (Pro).
+        /// </summary>
+        private void StartSchedule_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            GetSelectedSchedules(e.OriginalSource).Single().StartNow();
+        }
+
+        /// <summary>
+        /// Opens the selected schedule at its triggers.
+        /// </summary>
+        private void AddSchedule_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            GetSelectedSchedules(e.OriginalSource).Single().Commands.AddSchedule.Execute();
+        }
+
+        /// <summary>
+        /// Enables the selected schedule, or disables it when it is enabled.
+        /// </summary>
+        private void EnableItem_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var schedule = GetSelectedSchedules(e.OriginalSource).Single();
+            schedule.SetEnabled(!schedule.IsEnabled);
+        }
+
+        /// <summary>
+        /// The schedules selected in the schedule list that holds the command's source, else in the page's list.
+        /// </summary>
+        [NotNull]
+        private IEnumerable<ScheduleViewModel> GetSelectedSchedules([CanBeNull] object source)
+        {
+            for (var element = source as DependencyObject; element != null; element = VisualTreeHelper.GetParent(element))
+            {
+                if (element is Schedules.ScheduleList list)
+                {
+                    return list.SelectedSchedules;
+                }
+            }
+
+            return FindDescendant<Schedules.ScheduleList>(CurrentPage)?.SelectedSchedules ?? Enumerable.Empty<ScheduleViewModel>();
+        }
+
+        [CanBeNull]
+        private static T FindDescendant<T>([CanBeNull] DependencyObject element)
+            where T : DependencyObject
+        {
+            if (element == null || element is T)
+            {
+                return element as T;
+            }
+
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+            {
+                var found = FindDescendant<T>(VisualTreeHelper.GetChild(element, i));
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
         /// <summary>
         /// The deployments selected in the deployment list that holds the command's source.
         /// </summary>

@@ -1,8 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
-using QuabeNix.ViewModelExtensions;
-using QuabeNix.ZALVOTODeploy.ViewModel;
+using QuabeNix.Controls;
 using QuabeNix.ZALVOTODeploy;
 namespace QuabeNix.ZALVOTODeploy.Schedules {
     internal static class SchedulePrompts {
