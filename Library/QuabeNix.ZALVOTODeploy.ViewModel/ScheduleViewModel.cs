@@ -6,7 +6,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// A schedule, as the console's windows show it.
     /// </summary>
-    public sealed partial class ScheduleViewModel : NotifyObject
+    public sealed partial class ScheduleViewModel : EditableViewModel<Schedule>
     {
         public ScheduleViewModel([CanBeNull] ScheduleId id)
         {
@@ -34,6 +34,12 @@ namespace QuabeNix.ZALVOTODeploy
             public static NotifyPublisher<OpenScheduleEventArgs> OnOpenForEdit { get; } = new NotifyPublisher<OpenScheduleEventArgs>();
 
             public static void OnOpenForEditPublish([NotNull] OpenScheduleEventArgs args) => OnOpenForEdit.Publish(args);
+
+            /// <summary>
+            /// Published to have the open schedule windows put the schedules they edit in for the requested ids.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<Dictionary<ScheduleId, ScheduleViewModel>> RequestClonedSchedules { get; } = new NotifyPublisher<Dictionary<ScheduleId, ScheduleViewModel>>();
 
             /// <summary>
             /// Published to let the user choose schedules (SelectScheduleWindow), which it adds to Schedules.

@@ -51,6 +51,22 @@ namespace QuabeNix
             WriteString(name, value.ToString(), defaultValue?.ToString());
         }
 
+        /// <summary>
+        /// The value under the name, as WriteObject wrote it; the default when there is none or it does not parse.
+        /// </summary>
+        public T Read<T>([NotNull] string name, T defaultValue)
+        {
+            var text = ReadString(name, null);
+            try
+            {
+                return text == null ? defaultValue : (T)Convert.ChangeType(text, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (FormatException)
+            {
+                return defaultValue;
+            }
+        }
+
         [NotNull]
         public IEnumerable<string> ReadStrings([NotNull] string name)
         {

@@ -10,6 +10,8 @@ namespace QuabeNix.Analytics
     public enum AnalyticEventName
     {
         DeploymentStarted,
+        ScheduleCreated,
+        ScheduleEdited,
     }
 
     public sealed class AnalyticsSettings

@@ -98,6 +98,23 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheWindowEditsACopyWhoseSaveWritesTheRowAndItsComputersAndUpdatesTheList()
+        {
+            var listed = SaveSchedule(Packages().Take(1), "pc1");
+            var copy = listed.Clone();
+
+            copy.Name = "Weekly";
+            copy.TargetsEditorTargets.AddComputers(new[] { "pc2" });
+            Assert.True(copy.IsChanged);
+            Assert.Equal("Nightly", listed.Name);
+            copy.AcceptChanges();
+
+            Assert.False(copy.IsChanged);
+            Assert.Equal("Weekly", listed.Name);
+            Assert.Equal(new[] { "pc1", "pc2" }, Schedule.Open(listed.Id).Computers.Select(item => item.Name));
+        }
+
+        [Fact]
         public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");

@@ -125,6 +125,12 @@ namespace QuabeNix.ZALVOTODeploy
                 AllSchedules.Add(this);
                 CommandHandlers.OnCreateScheduleFinished.Publish(this);
             }
+            else if (Get(Id) is ScheduleViewModel listed && !ReferenceEquals(listed, this))
+            {
+                listed.Reload(Schedule.Open(Id) ?? Model);
+            }
+
+            _saved = State;
 
             NotifyAllPropertiesChanged();
         }

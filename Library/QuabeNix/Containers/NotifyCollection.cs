@@ -26,6 +26,18 @@ namespace QuabeNix.Containers
         public bool HasNewItem => NewItems.Count > 0;
 
         public bool HasOldItem => OldItems.Count > 0;
+
+        /// <summary>
+        /// What the change did: added items, removed them, or both.
+        /// </summary>
+        public NotifyCollectionChange Change => HasOldItem ? (HasNewItem ? NotifyCollectionChange.Replace : NotifyCollectionChange.Remove) : NotifyCollectionChange.Add;
+    }
+
+    public enum NotifyCollectionChange
+    {
+        Add,
+        Remove,
+        Replace,
     }
 
     public sealed class NotifyListChangedEventArgs<T> : NotifyCollectionChangedEventArgs<T>

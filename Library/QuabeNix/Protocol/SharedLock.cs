@@ -7,6 +7,7 @@ namespace QuabeNix.Protocol
         NotLocked,
         Locked,
         BeingReleased,
+        LockHeldByOther,
     }
 
     /// <summary>

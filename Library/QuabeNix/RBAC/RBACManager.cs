@@ -29,5 +29,9 @@ namespace QuabeNix.RBAC
         public bool SaveTargetListBlocked(bool isNew) => !HasPermissionToModify;
 
         public void LogTargetListSaved(bool isNew) => Log.Current.Info(isNew ? "Target list created" : "Target list saved");
+
+        public bool SaveScheduleBlocked(bool isNew) => !HasPermissionToModify;
+
+        public void LogScheduleSaved(bool isNew) => Log.Current.Info(isNew ? "Schedule created" : "Schedule saved");
     }
 }

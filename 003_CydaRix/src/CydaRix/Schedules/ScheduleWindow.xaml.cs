@@ -8,6 +8,8 @@ using QuabeNix.Controls;
 using QuabeNix.ZALVOTODeploy.Help;
 using QuabeNix.ZALVOTODeploy.Targets;
 using QuabeNix.Protocol;
+using QuabeNix.Analytics;
+using QuabeNix.Authentication;
 using DevExpress.Xpf.Core;
 
 namespace QuabeNix.ZALVOTODeploy.Schedules {
