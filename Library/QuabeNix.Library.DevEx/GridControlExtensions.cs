@@ -13,16 +13,5 @@ namespace QuabeNix.DevEx
         {
             return grid.Items;
         }
-
-        /// <summary>
-        /// Adds the rows to a grid's selected items.
-        /// </summary>
-        public static void AddItems([NotNull] this IList items, [NotNull] IEnumerable values)
-        {
-            foreach (var value in values)
-            {
-                items.Add(value);
-            }
-        }
     }
 }

@@ -72,6 +72,11 @@ namespace QuabeNix.DevEx
             Items.Filter = text.IsEmpty() ? null : new Predicate<object>(row => Columns.Any(column => GetText(column, row).ContainsOrdinalIgnoreCase(text)));
         }
 
+        /// <summary>
+        /// The row's place among the rows shown, -1 for one not shown.
+        /// </summary>
+        public int GetRowHandleByRowObject([CanBeNull] object row) => row == null ? -1 : Items.IndexOf(row);
+
         public void SelectRows([NotNull] params object[] rows) => SelectRows((IEnumerable)rows);
 
         public void SelectRows([NotNull] IEnumerable rows)

@@ -61,5 +61,11 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Schedule_Detach_Status_Single_Schedule_Multiple_Packages => "Detach schedule {0} from its {1} packages, or delete the schedule?";
 
         public static string Schedule_Detach_Status_Single_Schedule_Single_Package => "Detach schedule {0} from {1}, or delete the schedule?";
+
+        public static string Report_Schedule_Name => "Schedule {0}";
+
+        public static string Report_Schedules_Name => "{0} Schedules";
+
+        public static string Report_Target_Type_Computer => "Computer";
     }
 }

@@ -42,6 +42,18 @@ namespace QuabeNix.ZALVOTODeploy
             public static NotifyPublisher<Dictionary<ScheduleId, ScheduleViewModel>> RequestClonedSchedules { get; } = new NotifyPublisher<Dictionary<ScheduleId, ScheduleViewModel>>();
 
             /// <summary>
+            /// Published with the copies that duplicating schedules made.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<IEnumerable<ScheduleViewModel>> OnDuplicateSchedulesFinished { get; } = new NotifyPublisher<IEnumerable<ScheduleViewModel>>();
+
+            /// <summary>
+            /// Published with the schedules that a paste from the clipboard made.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<IEnumerable<ScheduleViewModel>> PasteFromClipboardFinished { get; } = new NotifyPublisher<IEnumerable<ScheduleViewModel>>();
+
+            /// <summary>
             /// Published to let the user choose schedules (SelectScheduleWindow), which it adds to Schedules.
             /// </summary>
             [NotNull]

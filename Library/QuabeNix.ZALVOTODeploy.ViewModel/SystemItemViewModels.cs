@@ -144,6 +144,18 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
 
         [NotNull]
         public static AllSchedulesViewModel Current { get; } = new AllSchedulesViewModel();
+
+        /// <summary>
+        /// Published to show the schedules selected on the Schedules page.
+        /// </summary>
+        [NotNull]
+        public static NotifyPublisher<System.Collections.Generic.IEnumerable<ScheduleViewModel>> OnSelectSchedules { get; } = new NotifyPublisher<System.Collections.Generic.IEnumerable<ScheduleViewModel>>();
+
+        /// <summary>
+        /// Every schedule, as the page lists them.
+        /// </summary>
+        [NotNull]
+        public QuabeNix.Containers.NotifyCollection<ScheduleViewModel> Schedules => ScheduleViewModel.AllSchedules;
     }
 }
 

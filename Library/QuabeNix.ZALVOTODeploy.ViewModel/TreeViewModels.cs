@@ -156,6 +156,32 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [NotNull]
         public PackageDetailsPackageViewModel PackageDetailsViewModel => new PackageDetailsPackageViewModel(this);
+
+        /// <summary>
+        /// A view-model of the package as it is saved now, outside the console's lists.
+        /// </summary>
+        public PackageViewModel([NotNull] Package model)
+            : this(new PackageId(model.PackageId), model.Path)
+        {
+        }
+
+        /// <summary>
+        /// The saved package.
+        /// </summary>
+        [NotNull]
+        public Package Model => Assert.NotNull(Package.Open(Id.Value));
+
+        /// <summary>
+        /// Published with the schedules that the package was attached to.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher<IEnumerable<ScheduleViewModel>> OnAttachSchedulesFinished { get; } = new NotifyPublisher<IEnumerable<ScheduleViewModel>>();
+
+        /// <summary>
+        /// The schedules the package is attached to, as the package page lists them.
+        /// </summary>
+        [NotNull]
+        public List<ScheduleViewModel> Schedules => ScheduleViewModel.GetForPackage(this);
     }
 
     /// <summary>

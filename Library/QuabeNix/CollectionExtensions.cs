@@ -36,6 +36,17 @@ namespace QuabeNix
         }
 
         /// <summary>
+        /// Adds the values to a list of objects, such as a grid's selected items.
+        /// </summary>
+        public static void AddItems([NotNull] this IList items, [NotNull] IEnumerable values)
+        {
+            foreach (var value in values.Cast<object>().ToList())
+            {
+                items.Add(value);
+            }
+        }
+
+        /// <summary>
         /// Adds the value when the condition holds.
         /// </summary>
         public static void AddIf<T>([NotNull] this ICollection<T> items, [NotNull] Func<bool> condition, T value)

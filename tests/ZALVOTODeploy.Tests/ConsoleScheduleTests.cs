@@ -115,6 +115,25 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void ThePageListsEverySchedulesAndItsPrintSourceBuildsTheSchedulesReport()
+        {
+            var schedule = SaveSchedule(Packages(), "pc1", "pc2");
+            var source = new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSourceViewModel(
+                new PrintProvider(),
+                new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSource(() => new QuabeNix.ZALVOTODeploy.Reports.SchedulesXtraReport(new[] { schedule }), new[] { schedule.Model }));
+
+            source.Print(null);
+
+            Assert.Contains(schedule, QuabeNix.ZALVOTODeploy.Schedules.AllSchedulesViewModel.Current.Schedules);
+            Assert.Equal("Schedule " + schedule.Id, source.Name);
+            var row = ((System.Data.DataSet)source.Report.DataSource).Tables["Schedules"].Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("Nightly", row["Name"]);
+            Assert.Equal(new[] { "Package A", "Package B" }, row.GetChildRows("Packages").Select(item => item["Name"]));
+            Assert.Equal(new[] { "pc1", "pc2" }, row.GetChildRows("Targets").Select(item => item["Name"]));
+            source.Dispose();
+        }
+
+        [Fact]
         public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");
@@ -128,6 +147,17 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("null", QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("WaitScheduleCommand Id=" + schedule.Id));
             started.Wait();
             Assert.Equal(schedule, DeploymentViewModel.AllDeployments.Single().Schedule);
+        }
+
+        private sealed class PrintProvider : QuabeNix.Output.IPrintSourceProviderBase
+        {
+            public bool CanPrint => true;
+
+            public IEnumerable<QuabeNix.Output.IPrintSource> PrintSources => Enumerable.Empty<QuabeNix.Output.IPrintSource>();
+
+            public void InvalidatePrintSource()
+            {
+            }
         }
 
         private static ScheduleViewModel SaveSchedule(IEnumerable<PackageViewModel> packages, params string[] targets)

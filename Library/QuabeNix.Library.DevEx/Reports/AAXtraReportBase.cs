@@ -89,5 +89,36 @@ namespace QuabeNix.Reports.DevEx
 
         [NotNull]
         protected readonly Parameter headerTextParameter = new Parameter { Name = "headerTextParameter", Description = "Header", Visible = false };
+
+        /// <summary>
+        /// Published when the report's data has been loaded.
+        /// </summary>
+        [NotNull]
+        protected readonly QuabeNix.Containers.NotifyEvent<EventArgs> _isLoadedChanged = new QuabeNix.Containers.NotifyEvent<EventArgs>();
+
+        [NotNull]
+        public QuabeNix.Containers.NotifyEvent<EventArgs> IsLoadedChanged => _isLoadedChanged;
+
+        /// <summary>
+        /// Whether the report's data is loaded, so that its document can be made.
+        /// </summary>
+        public virtual bool IsLoaded => true;
+
+        /// <summary>
+        /// Called once as the report is disposed of.
+        /// </summary>
+        protected virtual void OnDisposing()
+        {
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed)
+            {
+                OnDisposing();
+            }
+
+            base.Dispose(disposing);
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace QuabeNix.Controls
     /// A timer of the UI thread whose tick handlers' errors are logged instead of ending the program; one that ticks
     /// once stops after its first tick.
     /// </summary>
-    public sealed class SafeDispatcherTimer
+    public sealed class SafeDispatcherTimer : IDisposable
     {
         [NotNull]
         private readonly DispatcherTimer _timer = new DispatcherTimer();
@@ -59,5 +59,10 @@ namespace QuabeNix.Controls
             _timer.Stop();
             _timer.Start();
         }
+
+        /// <summary>
+        /// Stops the timer for good.
+        /// </summary>
+        public void Dispose() => Stop();
     }
 }

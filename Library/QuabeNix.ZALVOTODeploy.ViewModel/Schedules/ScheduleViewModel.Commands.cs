@@ -5,6 +5,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Linq;
     using System.Windows;
     using System.Windows.Input;
+    using QuabeNix.Controls;
     using QuabeNix.Data;
     using QuabeNix.ScheduleTriggers;
 
@@ -83,7 +84,14 @@ namespace QuabeNix.ZALVOTODeploy
         {
             OpenForEdit = new ScheduleOpenCommand(schedule, ScheduleViewModel.ScheduleSelectedTabTypes.Default);
             AddSchedule = new ScheduleOpenCommand(schedule, ScheduleViewModel.ScheduleSelectedTabTypes.Triggers);
+            CreateDeployment = new RelayCommand<PackageViewModel>(package => Deployments.DeploymentViewModel.CommandHandlers.OnPromptToStart.Publish(new Deployments.DeploymentViewModel(package, schedule.Targets.ToList(), null)));
         }
+
+        /// <summary>
+        /// Deploy once: shows a new deployment of the package to the schedule's targets in the deployment window.
+        /// </summary>
+        [NotNull]
+        public RelayCommand<PackageViewModel> CreateDeployment { get; }
 
         [NotNull]
         public ScheduleOpenCommand OpenForEdit { get; }

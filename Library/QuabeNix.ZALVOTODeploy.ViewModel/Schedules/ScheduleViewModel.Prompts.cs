@@ -20,6 +20,11 @@ namespace QuabeNix.ZALVOTODeploy
             CommandHandlers.OnPromptForSchedules.Publish(args);
             var chosen = args.Schedules.Except(alreadyAttached).ToList();
             chosen.ForEach(item => item.AttachPackages(packages));
+            if (chosen.Count > 0)
+            {
+                packages.ForEach(item => item.OnAttachSchedulesFinished.Publish(chosen));
+            }
+
             return chosen;
         }
 

@@ -32,6 +32,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             }
         }
 
+        /// <summary>
+        /// The package as it is saved now; this one when it is no longer saved.
+        /// </summary>
+        [NotNull]
+        public Package OpenPackage() => Open(PackageId) ?? this;
+
         public static bool? GetRunAsLocalSystem(int packageId)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))

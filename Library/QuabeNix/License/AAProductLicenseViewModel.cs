@@ -15,6 +15,11 @@ namespace QuabeNix.License
             get { return ProductLicense.Current.Mode == LicenseMode.Enterprise; }
         }
 
+        public bool IsNotEnterpriseMode
+        {
+            get { return !IsEnterpriseMode; }
+        }
+
         public bool IsProMode
         {
             get { return ProductLicense.Current.IsProMode; }

@@ -8,4 +8,19 @@ namespace QuabeNix.Output
     public class ReportDataSet : DataSet
     {
     }
+
+    /// <summary>
+    /// Tells that a report's data set has loaded its data.
+    /// </summary>
+    public sealed class LoadingCompletedEventArgs : System.EventArgs
+    {
+    }
+
+    /// <summary>
+    /// A report that takes the settings of a print definition.
+    /// </summary>
+    public interface IPrintSourceDefinitionUser
+    {
+        void UseDefinition([CanBeNull] IPrintSourceDefinition definition);
+    }
 }

@@ -8,7 +8,6 @@ using QuabeNix.Controls;
 using QuabeNix.General;
 using QuabeNix.Output;
 using QuabeNix.ZALVOTODeploy.Deployments;
-using QuabeNix.ZALVOTODeploy.ViewModel;
 
 namespace QuabeNix.ZALVOTODeploy.Schedules
 {
@@ -105,10 +104,10 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
           if (schedule.Packages.All(pkg => pkg.CanDeploy)) {
 
             DeploymentWindow.Open(packages.Select(item => item != null
-                ? new DeploymentViewModel(item, null, null)
+                ? new DeploymentViewModel(item, schedule.Targets.ToList(), null)
                 : null)
               .Where(item => item != null)
-              .ToList());
+              .ToList(), false);
           }
         }
       }

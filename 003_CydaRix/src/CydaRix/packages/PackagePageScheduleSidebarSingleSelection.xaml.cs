@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using QuabeNix.Controls;
-using QuabeNix.Controls.Mvvm.Theme;
-using QuabeNix.ZALVOTODeploy.Scheduling;
 
 namespace QuabeNix.ZALVOTODeploy.Packages
 {

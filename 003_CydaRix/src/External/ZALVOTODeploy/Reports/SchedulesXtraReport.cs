@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using QuabeNix.Controls;
 using QuabeNix.Output;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.Reports.DevEx;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq.Expressions;
 using System.Collections.ObjectModel;
-using QuabeNix.EntityFramework;
 using QuabeNix.ZALVOTODeploy.Reports;
 using QuabeNix.Controls;
 using QuabeNix.General;
