@@ -174,4 +174,11 @@ internal sealed class ConsoleCommands
     [NotNull]
     public static readonly RoutedUICommand DownloadLibraryPackage =
         NewCommand( typeof( ConsoleCommands ), nameof( DownloadLibraryPackage ), null, supportsAutomationEventRaisedObserver: true );
+
+    [NotNull]
+    public static readonly RoutedUICommand NewSchedule = Schedules.ScheduleCommands.NewSchedule;
+
+    [NotNull]
+    public static readonly RoutedUICommand EnableItem =
+        NewCommand( typeof( ConsoleCommands ), nameof( EnableItem ), null, supportsAutomationEventRaisedObserver: true );
 }

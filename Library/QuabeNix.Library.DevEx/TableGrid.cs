@@ -8,8 +8,11 @@ namespace QuabeNix.DevEx
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
+    using System.Windows.Input;
     using DevExpress.Xpf.Data;
     using DevExpress.Xpf.Grid;
+    using QuabeNix.Containers;
+    using QuabeNix.Controls;
     using QuabeNix.General;
 
     /// <summary>
@@ -28,7 +31,14 @@ namespace QuabeNix.DevEx
         public TableGrid()
         {
             IsReadOnly = true;
+            CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && ((DataGrid)this).SelectedItems.Count > 0));
         }
+
+        /// <summary>
+        /// Asks for the selected rows' data when they are copied.
+        /// </summary>
+        public event EventHandler<CopyToDataObjectArgs> CopyToDataObject;
 
         [CanBeNull]
         public ITableGridSelectedObjects SelectedObjects
@@ -61,6 +71,11 @@ namespace QuabeNix.DevEx
         {
             Items.Filter = text.IsEmpty() ? null : new Predicate<object>(row => Columns.Any(column => GetText(column, row).ContainsOrdinalIgnoreCase(text)));
         }
+
+        /// <summary>
+        /// The row's place among the rows shown, -1 for one not shown.
+        /// </summary>
+        public int GetRowHandleByRowObject([CanBeNull] object row) => row == null ? -1 : Items.IndexOf(row);
 
         public void SelectRows([NotNull] params object[] rows) => SelectRows((IEnumerable)rows);
 
@@ -98,6 +113,13 @@ namespace QuabeNix.DevEx
 
         private void FilterBox_TextChanged(object sender, TextChangedEventArgs e) => ApplyTextFilter(FilterBox?.Text);
 
+        private void CopySelection()
+        {
+            var dataObject = new DataObject();
+            CopyToDataObject?.Invoke(this, new CopyToDataObjectArgs(dataObject));
+            Clipboard.SetDataObject(dataObject);
+        }
+
         private void UpdateSelectedObjects()
         {
             var selected = ((DataGrid)this).SelectedItems.Cast<object>().ToList();
@@ -121,6 +143,15 @@ namespace QuabeNix.DevEx
         public bool SuppressFilterPanel { get; set; }
 
         public void SelectRows([NotNull] IEnumerable rows) => Grid.SelectRows(rows);
+
+        /// <summary>
+        /// Selects the row alone.
+        /// </summary>
+        public void SelectOneRow([CanBeNull] object row)
+        {
+            Grid.UnselectAll();
+            SelectRowObject(row);
+        }
 
         public void SelectRowObject([CanBeNull] object row)
         {
@@ -149,6 +180,20 @@ namespace QuabeNix.DevEx
 
     public class TableGridColumn : GridColumn
     {
+        /// <summary>
+        /// Sorts the column's rows when its SortMode is Custom.
+        /// </summary>
+        [NotNull]
+        public NotifyEvent<CustomColumnSortEventArgs> CustomColumnSort { get; } = new NotifyEvent<CustomColumnSortEventArgs>();
+
+        public bool Visible { get; set; } = true;
+
+        /// <summary>
+        /// A binding of the row's property at the path.
+        /// </summary>
+        [NotNull]
+        protected Binding BindingHelper([NotNull] string path) => new Binding(path);
+
         /// <summary>
         /// Fills the column's filter list; a column that fills it sets e.Handled.
         /// </summary>

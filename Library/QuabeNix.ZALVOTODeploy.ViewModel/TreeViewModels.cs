@@ -150,6 +150,38 @@ namespace QuabeNix.ZALVOTODeploy
 
         [NotNull]
         private string GetSavedSteps() => string.Join("\n", Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(Id.Value)).PackageDefinitionId)).Steps.Select(step => step.ToTransfer().ToJson()));
+
+        /// <summary>
+        /// The package as the package choosers and the schedule prompts show it.
+        /// </summary>
+        [NotNull]
+        public PackageDetailsPackageViewModel PackageDetailsViewModel => new PackageDetailsPackageViewModel(this);
+
+        /// <summary>
+        /// A view-model of the package as it is saved now, outside the console's lists.
+        /// </summary>
+        public PackageViewModel([NotNull] Package model)
+            : this(new PackageId(model.PackageId), model.Path)
+        {
+        }
+
+        /// <summary>
+        /// The saved package.
+        /// </summary>
+        [NotNull]
+        public Package Model => Assert.NotNull(Package.Open(Id.Value));
+
+        /// <summary>
+        /// Published with the schedules that the package was attached to.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher<IEnumerable<ScheduleViewModel>> OnAttachSchedulesFinished { get; } = new NotifyPublisher<IEnumerable<ScheduleViewModel>>();
+
+        /// <summary>
+        /// The schedules the package is attached to, as the package page lists them.
+        /// </summary>
+        [NotNull]
+        public List<ScheduleViewModel> Schedules => ScheduleViewModel.GetForPackage(this);
     }
 
     /// <summary>

@@ -73,6 +73,93 @@ namespace ZALVOTODeploy.Tests
             Assert.All(deployments, item => Assert.Equal(new[] { "pc1", "pc2" }, Deployment.Open(item.Id).Computers.Select(computer => computer.Name)));
         }
 
+        [Fact]
+        public void SchedulesChosenInThePromptAreAttachedAndTheDetachPromptDetachesThem()
+        {
+            var packages = Packages();
+            var schedule = SaveSchedule(packages.Take(1), "pc1");
+            void Choose(ScheduleViewModel.CommandHandlers.PromptForSchedulesEventArgs e) => e.Schedules.AddRange(ScheduleViewModel.AllSchedules.Except(e.AlreadyAttached));
+            void Detach(ScheduleViewModel.CommandHandlers.PromptDeleteOrDetachSchedulesArgs e) => e.AllowDetach = true;
+            ScheduleViewModel.CommandHandlers.OnPromptForSchedules.Published += Choose;
+            ScheduleViewModel.CommandHandlers.OnPromptDeleteOrDetachSchedules.Published += Detach;
+            try
+            {
+                Assert.Empty(ScheduleViewModel.PromptAttachSchedules(packages.Take(1).ToList()));
+                Assert.Equal(new[] { schedule }, ScheduleViewModel.PromptAttachSchedules(packages.Skip(1).ToList()));
+                ScheduleViewModel.PromptDetachSchedules(packages[0], new[] { schedule });
+            }
+            finally
+            {
+                ScheduleViewModel.CommandHandlers.OnPromptForSchedules.Published -= Choose;
+                ScheduleViewModel.CommandHandlers.OnPromptDeleteOrDetachSchedules.Published -= Detach;
+            }
+
+            Assert.Equal(new[] { packages[1].Id.Value }, Schedule.Open(schedule.Id).PackageIds);
+        }
+
+        [Fact]
+        public void TheWindowEditsACopyWhoseSaveWritesTheRowAndItsComputersAndUpdatesTheList()
+        {
+            var listed = SaveSchedule(Packages().Take(1), "pc1");
+            var copy = listed.Clone();
+
+            copy.Name = "Weekly";
+            copy.TargetsEditorTargets.AddComputers(new[] { "pc2" });
+            Assert.True(copy.IsChanged);
+            Assert.Equal("Nightly", listed.Name);
+            copy.AcceptChanges();
+
+            Assert.False(copy.IsChanged);
+            Assert.Equal("Weekly", listed.Name);
+            Assert.Equal(new[] { "pc1", "pc2" }, Schedule.Open(listed.Id).Computers.Select(item => item.Name));
+        }
+
+        [Fact]
+        public void ThePageListsEverySchedulesAndItsPrintSourceBuildsTheSchedulesReport()
+        {
+            var schedule = SaveSchedule(Packages(), "pc1", "pc2");
+            var source = new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSourceViewModel(
+                new PrintProvider(),
+                new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSource(() => new QuabeNix.ZALVOTODeploy.Reports.SchedulesXtraReport(new[] { schedule }), new[] { schedule.Model }));
+
+            source.Print(null);
+
+            Assert.Contains(schedule, QuabeNix.ZALVOTODeploy.Schedules.AllSchedulesViewModel.Current.Schedules);
+            Assert.Equal("Schedule " + schedule.Id, source.Name);
+            var row = ((System.Data.DataSet)source.Report.DataSource).Tables["Schedules"].Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("Nightly", row["Name"]);
+            Assert.Equal(new[] { "Package A", "Package B" }, row.GetChildRows("Packages").Select(item => item["Name"]));
+            Assert.Equal(new[] { "pc1", "pc2" }, row.GetChildRows("Targets").Select(item => item["Name"]));
+            source.Dispose();
+        }
+
+        [Fact]
+        public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            DeploymentViewModel.AllDeployments.ResetWith(new DeploymentViewModel[0]);
+            var started = System.Threading.Tasks.Task.Run(() =>
+            {
+                System.Threading.Thread.Sleep(300);
+                schedule.StartNow();
+            });
+
+            Assert.Equal("null", QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("WaitScheduleCommand Id=" + schedule.Id));
+            started.Wait();
+            Assert.Equal(schedule, DeploymentViewModel.AllDeployments.Single().Schedule);
+        }
+
+        private sealed class PrintProvider : QuabeNix.Output.IPrintSourceProviderBase
+        {
+            public bool CanPrint => true;
+
+            public IEnumerable<QuabeNix.Output.IPrintSource> PrintSources => Enumerable.Empty<QuabeNix.Output.IPrintSource>();
+
+            public void InvalidatePrintSource()
+            {
+            }
+        }
+
         private static ScheduleViewModel SaveSchedule(IEnumerable<PackageViewModel> packages, params string[] targets)
         {
             var schedule = ScheduleViewModel.NewSchedule();

@@ -14,5 +14,24 @@ namespace QuabeNix.License
         {
             get { return ProductLicense.Current.Mode == LicenseMode.Enterprise; }
         }
+
+        public bool IsNotEnterpriseMode
+        {
+            get { return !IsEnterpriseMode; }
+        }
+
+        public bool IsProMode
+        {
+            get { return ProductLicense.Current.IsProMode; }
+        }
+
+        /// <summary>
+        /// Published when the stored licence changes.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher LicenseChanged
+        {
+            get { return ProductLicense.Current.LicenseChanged; }
+        }
     }
 }
