@@ -9,5 +9,13 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Preferences_Menu => "Preferences...";
 
         public static string Error_Name_Cannot_Be_Empty => "The name cannot be empty.";
+
+        public static string Default_report_Profile_Name => "New Notification";
+
+        public static string Menu_Deployment_Report => "Deployment Report";
+
+        public static string Menu_Schedule_Report => "Schedule Report";
+
+        public static string Notifications_Menu => "Notifications...";
     }
 }

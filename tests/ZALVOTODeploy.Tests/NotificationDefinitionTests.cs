@@ -39,5 +39,20 @@ namespace ZALVOTODeploy.Tests
             var export = Exporter.Export(AppInfo.Entry, saved);
             Assert.Equal(new[] { "Admins", "admins (2)" }, export.Root.Elements("ReportDefinition").Select(item => item.Element("Name").Value));
         }
+    
+        [Fact]
+        public void TheNewMenuAndTheAddNotificationCommandsSaveANotificationUnderADistinctName()
+        {
+            TestDatabase.Create();
+            var settings = MailNotificationSettingsViewModel.Current;
+
+            // As the notifications window's AddDeploymentNotification, AddScheduleNotification and New menu handlers do.
+            var first = settings.AddNotification(DeployAppStrings.Menu_Deployment_Report);
+            var second = settings.AddNotification(DeployAppStrings.Menu_Deployment_Report);
+            var schedule = settings.AddNotification(DeployAppStrings.Menu_Schedule_Report);
+
+            Assert.Equal(new[] { "Deployment Report", "Deployment Report (2)", "Schedule Report" }, DetailReportDefinition.OpenAll().Select(item => item.Name));
+            Assert.Equal(new[] { first, second, schedule }, settings.NotificationDefinitions);
+        }
     }
 }

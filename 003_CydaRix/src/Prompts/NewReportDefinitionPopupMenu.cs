@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using QuabeNix.Bars;
-using QuabeNix.ZALVOTODeploy.Bindings;
+using QuabeNix.Controls;
 using QuabeNix.ZALVOTODeploy.Commands;
 
 namespace QuabeNix.ZALVOTODeploy.Preferences

@@ -71,5 +71,18 @@ namespace QuabeNix.ZALVOTODeploy.Net
                 }
             }
         }
+
+        /// <summary>
+        /// Adds a notification named after its kind (a deployment or a schedule report), under a name no other has,
+        /// as the notifications window's New menu and the Add*Notification commands do.
+        /// </summary>
+        [NotNull]
+        public DeploymentDetailReportNotificationDefinitionViewModel AddNotification([NotNull] string name)
+        {
+            var definition = DetailReportDefinition.Create(name);
+            MakeNameUnique(definition);
+            definition.Save();
+            return NotificationDefinitions.First(item => item.Id == definition.Id);
+        }
     }
 }

@@ -91,5 +91,14 @@ namespace QuabeNix.Reports
             map.Add("Name", Name, false);
             return map;
         }
+
+        /// <summary>
+        /// A new, unsaved definition of that name.
+        /// </summary>
+        [NotNull]
+        public static DetailReportDefinition Create([NotNull] string name)
+        {
+            return new DetailReportDefinition(name);
+        }
     }
 }

@@ -418,5 +418,21 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         #endregion
+
+        #region Notifications
+
+        private void OpenNotifications_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                Reports.EditNotificationsWindow.Open();
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
+        #endregion
     }
 }
