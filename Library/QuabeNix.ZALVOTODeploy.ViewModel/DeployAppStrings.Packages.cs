@@ -29,5 +29,15 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Add_Steps_License_Required => "This step needs a licence.";
 
         public static string Install_Step_File_Required => "Step {0} needs an install file.";
+
+        public static string Fle_Browse_Type_Package_Definition => "Package Definition";
+
+        public static string Dialog_Title_Export => "Export";
+
+        public static string License_Required_for_Package_No_Steps_Executed => "Free mode runs only a package's first Install step; this package has none, so no step is run.";
+
+        public static string License_Required_for_Package_Only_One_Step_Executed => "Free mode runs only the first Install step of this package.";
+
+        public static string Report_Package_Name => "Package {0}";
     }
 }

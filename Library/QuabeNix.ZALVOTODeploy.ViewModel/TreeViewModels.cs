@@ -45,7 +45,9 @@ namespace QuabeNix.ZALVOTODeploy
         public string Name => Path.Substring(Path.LastIndexOf('\\') + 1);
 
         [NotNull]
-        public MainTreeNode Node { get; }
+        public PackageViewModelNode Node { get; }
+
+        MainTreeNode IMainTreeNodeViewModel.Node => Node;
 
         /// <summary>
         /// The package's definition, as it was read from the database and then edited; RejectChanges reads it again.
@@ -182,6 +184,70 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [NotNull]
         public List<ScheduleViewModel> Schedules => ScheduleViewModel.GetForPackage(this);
+
+        /// <summary>
+        /// Published with the schedules that duplicating a package's schedules made, for the package page to show.
+        /// </summary>
+        [NotNull]
+        public static NotifyPublisher<IEnumerable<ScheduleViewModel>> OnDuplicateSchedulesFinished { get; } = new NotifyPublisher<IEnumerable<ScheduleViewModel>>();
+
+        /// <summary>
+        /// The package's deployments that are queued or running, as the package page's Active tab lists them.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<Deployments.DeploymentViewModel> ActiveDeployments => UpdatePackageDeployments(ref _activeDeployments, false);
+
+        /// <summary>
+        /// The package's finished deployments, as the package page's Finished tab lists them.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<Deployments.DeploymentViewModel> FinishedDeployments => UpdatePackageDeployments(ref _finishedDeployments, true);
+
+        [CanBeNull]
+        private NotifyCollection<Deployments.DeploymentViewModel> _activeDeployments;
+
+        [CanBeNull]
+        private NotifyCollection<Deployments.DeploymentViewModel> _finishedDeployments;
+
+        [NotNull]
+        private NotifyCollection<Deployments.DeploymentViewModel> UpdatePackageDeployments([CanBeNull] ref NotifyCollection<Deployments.DeploymentViewModel> field, bool finished)
+        {
+            if (field == null)
+            {
+                var list = field = new NotifyCollection<Deployments.DeploymentViewModel>();
+                void Update()
+                {
+                    var items = Deployments.DeploymentViewModel.AllDeployments.Where(item => item.PackageId == Id && item.IsFinished == finished).ToList();
+                    if (!items.SequenceEqual(list))
+                    {
+                        list.ResetWith(items);
+                    }
+                }
+
+                Deployments.DeploymentViewModel.AllDeployments.Changed.Subscribe((sender, e) => Update());
+                Deployments.DeploymentViewModel.AllDeployments.BindPropertyChanged((sender, e) => Update());
+                Update();
+            }
+
+            return field;
+        }
+
+        /// <summary>
+        /// The package as it is exported: its name and, one entry each, its steps as JSON.
+        /// </summary>
+        [NotNull]
+        public TransferMap ToTransfer()
+        {
+            var map = new TransferMap("Package");
+            map.Add("Name", Name, false);
+            var number = 0;
+            foreach (var step in Definition.Steps)
+            {
+                map.Add("Step" + ++number, step.Model.ToTransfer().ToJson(), false);
+            }
+
+            return map;
+        }
     }
 
     /// <summary>
@@ -285,7 +351,7 @@ namespace QuabeNix.ZALVOTODeploy
         public IEnumerable<MainTreeNode> GetPrivateNodeReferences() => Enumerable.Empty<MainTreeNode>();
     }
 
-    public sealed class PackageViewModelNode : MainWindowDuplicatableTreeNode
+    public sealed class PackageViewModelNode : MainWindowDuplicatableTreeNode, IExportable
     {
         public PackageViewModelNode([NotNull] PackageViewModel viewModel)
             : base(viewModel)
@@ -299,6 +365,8 @@ namespace QuabeNix.ZALVOTODeploy
         public override string Name => ViewModel.Name;
 
         public override string NodeKey => "Package:" + ViewModel.Id;
+
+        public TransferMap ToTransfer() => ViewModel.ToTransfer();
     }
 
     public sealed class FolderViewModelNode : MainWindowDuplicatableTreeNode

@@ -22,6 +22,14 @@ namespace QuabeNix.Output
         public string Extension { get; }
 
         public override string ToString() => "{0} (*.{1})|*.{1}".FormatWith(Description, Extension);
+
+        /// <summary>
+        /// A file type of the first of the extensions, given with or without their dot.
+        /// </summary>
+        public DialogFileType([NotNull] string description, [NotNull] string[] extensions)
+            : this(description, extensions[0].TrimStart('.'))
+        {
+        }
     }
 
     public sealed class GetExportFileTypesEventArgs : EventArgs

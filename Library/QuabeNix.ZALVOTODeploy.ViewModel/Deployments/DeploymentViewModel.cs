@@ -398,6 +398,12 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             /// </summary>
             [NotNull]
             public static NotifyPublisher<DeploymentViewModel> OnGotoPage { get; } = new NotifyPublisher<DeploymentViewModel>();
+
+            /// <summary>
+            /// Published to show the schedule of a deployment on its package's page.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<DeploymentViewModel> OnGotoSchedulePage { get; } = new NotifyPublisher<DeploymentViewModel>();
         }
     }
 

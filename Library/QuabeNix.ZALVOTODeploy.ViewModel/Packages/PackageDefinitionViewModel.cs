@@ -126,6 +126,15 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             Steps.Insert(index < 0 ? Steps.Count : index + 1, step);
             return step;
         }
+
+        [NotNull]
+        public static readonly NotifyProperty FirstInstallProperty = new NotifyProperty(nameof(FirstInstall));
+
+        /// <summary>
+        /// The definition's first Install step, the one step that free mode runs; null when it has none.
+        /// </summary>
+        [CanBeNull]
+        public PackageStepViewModel FirstInstall => Steps.FirstOrDefault(step => step.Model is InstallStep);
     }
 
     /// <summary>

@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using AppInfo = QuabeNix.AppInfo;
+using QuabeNix.Data;
+using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.Reports;
+using Xunit;
+
+namespace ZALVOTODeploy.Tests
+{
+    public class ConsolePackagePageTests
+    {
+        [Fact]
+        public void ThePackagePageListsThePackagesDeploymentsAndExportsThePackage()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId) values (8)");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (8, 1, 'Install', 'Install B', '/packages/b.msi', '0')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 8)");
+            }
+
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(3));
+            var other = PackageViewModel.Get(new PackageId(4));
+
+            // The Active and Finished tabs' DeploymentLists bind to the package's deployments.
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid" }, null);
+            deployment.Save();
+            DeploymentViewModel.Refresh();
+            Assert.Equal(new[] { deployment.Id }, package.ActiveDeployments.Select(item => item.Id));
+            Assert.Empty(package.FinishedDeployments);
+            Assert.Empty(other.ActiveDeployments);
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("update Deployments set Status = 'Finished'");
+            }
+
+            DeploymentViewModel.Refresh();
+            Assert.Empty(package.ActiveDeployments);
+            Assert.Equal(new[] { deployment.Id }, package.FinishedDeployments.Select(item => item.Id));
+
+            // Free mode: the license text names the package's first Install step.
+            Assert.Equal("Install A", package.Definition.FirstInstall.Title);
+
+            // Print: the report's data set holds the package and its steps.
+            var report = new PackagesReportDataSet(new[] { package });
+            Assert.Equal("Package A", report.Tables["Packages"].Rows[0]["Name"]);
+            Assert.Equal("Install A", report.Tables["Steps"].Rows[0]["Title"]);
+
+            // Export (ApplicationCommands.SaveAs), as PackagePage.OnExportFile writes the file.
+            var file = Path.Combine(Path.GetTempPath(), "PackagePageExport.xml");
+            Exporter.Export(AppInfo.Executing, new IExportable[] { package.Node }).Save(file);
+            var element = XDocument.Load(file).Root.Element("Package");
+            Assert.Equal("Package A", element.Element("Name").Value);
+            Assert.Equal("Install", TransferFormat.Json.ParseOrDefault(element.Element("Step1").Value)["Type"]);
+            File.Delete(file);
+        }
+    }
+}
