@@ -85,5 +85,17 @@ namespace QuabeNix.DevEx
                 e.NewItems.OfType<INotifyPropertyChanged>().ForEach(item => item.PropertyChanged += forward);
             });
         }
+
+        public TableGridSelectedObjects()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the selection given.
+        /// </summary>
+        public TableGridSelectedObjects([NotNull] IEnumerable<T> items)
+        {
+            _items.AddRange(items);
+        }
     }
 }

@@ -17,5 +17,17 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Menu_Package_Library => "Package Library";
 
         public static string ResetPackageMenuItem_ResetPackageMenuItem_Reset => "Reset";
+
+        public static string Updated_Package_Count_Format => "{0} downloaded package has an update|{0} downloaded packages have updates";
+
+        public static string Package_Library_Header => "Package Library";
+
+        public static string Package_Library_Download => "Download";
+
+        public static string Package_Import_Not_Found_Format => "Not found in the library: {0}";
+
+        public static string Package_Import_Basic_Required_Format => "Need the Basic subscription: {0}";
+
+        public static string Package_Import_Technician_Required_Format => "Need the Technician subscription: {0}";
     }
 }

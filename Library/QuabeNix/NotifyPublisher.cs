@@ -54,4 +54,27 @@ namespace QuabeNix
             Published?.Invoke(value);
         }
     }
+
+    /// <summary>
+    /// The side of a published event of two values that others subscribe to.
+    /// </summary>
+    public interface INotifySubscriber<out T1, out T2>
+    {
+        void Subscribe([NotNull] Action<T1, T2> handler);
+    }
+
+    public class NotifyPublisher<T1, T2> : INotifySubscriber<T1, T2>
+    {
+        public event Action<T1, T2> Published;
+
+        public void Subscribe([NotNull] Action<T1, T2> handler)
+        {
+            Published += handler;
+        }
+
+        public void Publish(T1 value1, T2 value2)
+        {
+            Published?.Invoke(value1, value2);
+        }
+    }
 }

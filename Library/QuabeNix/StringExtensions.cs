@@ -88,5 +88,25 @@ namespace QuabeNix
         {
             return value != null && value.IndexOf(part, StringComparison.CurrentCultureIgnoreCase) >= 0;
         }
+
+        /// <summary>
+        /// The text before the first occurrence of the part; all of it when the part is not in it.
+        /// </summary>
+        [NotNull]
+        public static string SubstringBefore([NotNull] this string value, [NotNull] string part)
+        {
+            var index = value.IndexOf(part, StringComparison.Ordinal);
+            return index < 0 ? value : value.Substring(0, index);
+        }
+
+        /// <summary>
+        /// The text after the first occurrence of the part; none when the part is not in it.
+        /// </summary>
+        [NotNull]
+        public static string SubstringAfter([NotNull] this string value, [NotNull] string part)
+        {
+            var index = value.IndexOf(part, StringComparison.Ordinal);
+            return index < 0 ? string.Empty : value.Substring(index + part.Length);
+        }
     }
 }

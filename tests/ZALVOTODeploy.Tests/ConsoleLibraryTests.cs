@@ -81,5 +81,19 @@ namespace ZALVOTODeploy.Tests
             PackageLibraryViewModel.Current.Update();
             return PackageLibraryViewModel.Current;
         }
+
+        [Fact]
+        public void TheLibraryPageReadsTheCatalogOrSaysWhyNot()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            PackageLibraryViewModel.Current.Packages.ResetWith(new LibraryPackageViewModel[0]);
+            Assert.Equal("No package library is set (PackageLibrary.CatalogUrl).", PackageLibraryViewModel.Current.TryUpdate());
+            Assert.Empty(PackageLibraryViewModel.Current.Packages);
+
+            var library = OpenLibrary();
+            Assert.Null(library.TryUpdate());
+            Assert.Equal(3, library.Packages.Count);
+        }
     }
 }

@@ -44,5 +44,25 @@ namespace QuabeNix.Controls
         {
             return new UISettings(element.GetType());
         }
+
+        /// <summary>
+        /// The first element of the type among the element's visual descendants, none when it holds none.
+        /// </summary>
+        [CanBeNull]
+        public static T FindChild<T>([NotNull] this DependencyObject element)
+            where T : DependencyObject
+        {
+            for (var i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(element); i++)
+            {
+                var child = System.Windows.Media.VisualTreeHelper.GetChild(element, i);
+                var found = child as T ?? child.FindChild<T>();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
     }
 }

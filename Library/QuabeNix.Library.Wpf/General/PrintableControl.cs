@@ -42,6 +42,11 @@ namespace QuabeNix.General
             /// Rows are printed from their view-models.
             /// </summary>
             ViewModel = 4,
+
+            /// <summary>
+            /// Columns too wide for the page are wrapped onto further pages.
+            /// </summary>
+            WrapColumns = 8,
         }
 
         /// <summary>

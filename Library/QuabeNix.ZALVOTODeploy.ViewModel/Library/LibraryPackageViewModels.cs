@@ -6,13 +6,19 @@ namespace QuabeNix.ZALVOTODeploy.Library
     using QuabeNix.Containers;
     using QuabeNix.Subscription;
 
-    public sealed partial class LibraryPackageViewModel
+    public sealed partial class LibraryPackageViewModel : NotifyObject
     {
+        [NotNull]
+        public static readonly NotifyProperty LatestVersionProperty = new NotifyProperty(nameof(LatestVersion));
+
         internal LibraryPackageViewModel([NotNull] LibraryPackage model)
             : this(model.Name)
         {
             Model = model;
-            Versions.ResetWith(model.Versions.Select(version => new LibraryPackageVersionViewModel(this, version)));
+            foreach (var version in model.Versions)
+            {
+                Versions.Add(new LibraryPackageVersionViewModel(this, version));
+            }
         }
 
         /// <summary>
@@ -39,7 +45,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
         /// The versions, oldest first, as the sidebar's versions section lists them.
         /// </summary>
         [NotNull]
-        public NotifyCollection<LibraryPackageVersionViewModel> Versions { get; } = new NotifyCollection<LibraryPackageVersionViewModel>();
+        public NotifyList<LibraryPackageVersionViewModel> Versions { get; } = new NotifyList<LibraryPackageVersionViewModel>();
 
         [CanBeNull]
         public LibraryPackageVersionViewModel LatestVersion => Versions.LastOrDefault();
@@ -65,8 +71,11 @@ namespace QuabeNix.ZALVOTODeploy.Library
     /// <summary>
     /// A version of a library package, as the sidebar's versions section shows it.
     /// </summary>
-    public sealed class LibraryPackageVersionViewModel
+    public sealed class LibraryPackageVersionViewModel : NotifyObject
     {
+        [NotNull]
+        public static readonly NotifyProperty DescriptionProperty = new NotifyProperty(nameof(Description));
+
         internal LibraryPackageVersionViewModel([NotNull] LibraryPackageViewModel package, [NotNull] LibraryPackageVersion model)
         {
             Package = package;

@@ -97,6 +97,25 @@ namespace QuabeNix.ZALVOTODeploy.Library
             Current.RefreshUpdates();
             return Assert.NotNull(PackageViewModel.Get(new PackageId(packageId)));
         }
+
+        /// <summary>
+        /// Reads the catalog as the library page shows it: null when read, else why not (no library set, or none
+        /// reached), the tabs keeping what they held.
+        /// </summary>
+        [CanBeNull]
+        public string TryUpdate()
+        {
+            try
+            {
+                Update();
+                return null;
+            }
+            catch (Exception exception)
+            {
+                QuabeNix.Diagnostics.Log.Current.Warning(exception);
+                return exception.Message;
+            }
+        }
     }
 
     /// <summary>

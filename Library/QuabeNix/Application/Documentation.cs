@@ -76,5 +76,13 @@ namespace QuabeNix.Application
         {
             element.SetValue(HelpTopicProperty, topic);
         }
+
+        /// <summary>
+        /// Opens a web page in the browser, as a link of a package's details gives it.
+        /// </summary>
+        public static void OpenUrl([NotNull] string url)
+        {
+            Process.Start(url);
+        }
     }
 }

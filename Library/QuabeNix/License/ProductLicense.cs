@@ -75,6 +75,20 @@ namespace QuabeNix.License
 
             return LicenseMode.Free;
         }
+
+        /// <summary>
+        /// The name of the licence a feature needs, as a link to it shows it ("Pro licence"); only the mode's name when short.
+        /// </summary>
+        [NotNull]
+        public static string GetRequiredLicenseDisplayText(AALicenseMode licenseMode, bool isShort)
+        {
+            if (licenseMode == AALicenseMode.None)
+            {
+                return string.Empty;
+            }
+
+            return isShort ? licenseMode.ToString() : licenseMode + " licence";
+        }
     }
 
     public class ProModeRequiredException : Exception

@@ -382,23 +382,14 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Downloads the checked library packages' latest versions (or the versions given) into the console's packages;
-        /// a version above the subscription level is refused with the code's own level check.
+        /// Downloads the checked library packages' latest versions (or the versions given) into the console's packages
+        /// through the library page, which reports the versions above the subscription level in
+        /// PackageImportResultWindow instead of downloading them.
         /// </summary>
         private void DownloadLibraryPackage_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             e.Handled = true;
-            foreach (var version in GetLibraryVersions(e.Parameter))
-            {
-                try
-                {
-                    GotoNode(Library.PackageLibraryViewModel.StartImport(version).Node);
-                }
-                catch (Exception exception)
-                {
-                    Prompt.Warning(exception);
-                }
-            }
+            Library.LibraryPage.ShowImportedLibraryPackages(GetLibraryVersions(e.Parameter).Select(version => (object)version.Model).ToList());
         }
 
         [NotNull]

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Effects;
+using System.Windows.Media.Effects;
 using System.Windows.Media.Animation;
 using QuabeNix.Controls;
 using QuabeNix.ZALVOTODeploy.Packages;
