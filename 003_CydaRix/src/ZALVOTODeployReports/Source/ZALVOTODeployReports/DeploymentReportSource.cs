@@ -10,7 +10,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// The deployments report of some deployments: it builds the report when asked, so that the report reads the
     /// deployments as they are then.
     /// </summary>
-    public sealed class DeploymentReportSource
+    public sealed class DeploymentReportSource : IReportSource
     {
         public DeploymentReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<Deployment> deployments)
         {

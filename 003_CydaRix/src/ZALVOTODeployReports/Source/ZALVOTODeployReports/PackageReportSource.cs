@@ -8,7 +8,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// <summary>
     /// The report of a package: it builds the report when asked, so that the report reads the package as it is then.
     /// </summary>
-    public sealed class PackageReportSource
+    public sealed class PackageReportSource : IReportSource
     {
         public PackageReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] Package package)
         {

@@ -1,67 +1,15 @@
 namespace QuabeNix.ZALVOTODeploy.Reports
 {
-    using System;
     using QuabeNix.Output;
-    using QuabeNix.Reports.DevEx;
 
     /// <summary>
-    /// The package report that the package page offers to print. Printing builds the report and hands it to DevExpress,
-    /// which makes its document; the report is kept until the next print or until this is disposed of.
+    /// The package report that the package page offers to print.
     /// </summary>
-    public sealed class PackageReportSourceViewModel : IPrintSource, IDisposable
+    public sealed class PackageReportSourceViewModel : ReportSourceViewModel<PackageReportSource>
     {
         public PackageReportSourceViewModel([NotNull] IPrintSourceProviderBase provider, [NotNull] PackageReportSource source)
+            : base(provider, source)
         {
-            Provider = provider;
-            Source = source;
         }
-
-        /// <summary>
-        /// The page whose package the report is of.
-        /// </summary>
-        [NotNull]
-        public IPrintSourceProviderBase Provider { get; }
-
-        [NotNull]
-        public PackageReportSource Source { get; }
-
-        public string Name => Source.Name;
-
-        /// <summary>
-        /// The report the last print built, none before the first or once disposed of.
-        /// </summary>
-        [CanBeNull]
-        public AAXtraReportBase Report { get; private set; }
-
-        /// <summary>
-        /// Builds the report and its document, unless this is disposed of or the page has nothing to print.
-        /// </summary>
-        public void Print(IPrintSourceDefinition definition)
-        {
-            lock (_lock)
-            {
-                if (_isDisposed || !Provider.CanPrint)
-                {
-                    return;
-                }
-
-                Report?.Dispose();
-                Report = Source.CreateReport(definition);
-                Report.CreateDocument(false);
-            }
-        }
-
-        public void Dispose()
-        {
-            lock (_lock)
-            {
-                _isDisposed = true;
-                Report?.Dispose();
-                Report = null;
-            }
-        }
-
-        private readonly object _lock = new object();
-        private bool _isDisposed;
     }
 }

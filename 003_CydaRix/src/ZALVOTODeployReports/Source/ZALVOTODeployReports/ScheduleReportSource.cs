@@ -10,7 +10,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// The schedules report of some schedules: it builds the report when asked, so that the report reads the
     /// schedules as they are then.
     /// </summary>
-    public sealed class ScheduleReportSource
+    public sealed class ScheduleReportSource : IReportSource
     {
         public ScheduleReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<Schedule> schedules)
         {

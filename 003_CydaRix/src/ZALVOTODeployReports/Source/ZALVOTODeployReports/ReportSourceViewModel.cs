@@ -1,0 +1,80 @@
+namespace QuabeNix.ZALVOTODeploy.Reports
+{
+    using System;
+    using QuabeNix.Output;
+    using QuabeNix.Reports.DevEx;
+
+    /// <summary>
+    /// A report that builds itself when asked, so that it reads its items as they are then.
+    /// </summary>
+    public interface IReportSource
+    {
+        [NotNull]
+        string Name { get; }
+
+        [NotNull]
+        AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition);
+    }
+
+    /// <summary>
+    /// A report that a list or page offers to print. Printing builds the report and hands it to DevExpress,
+    /// which makes its document; the report is kept until the next print or until this is disposed of.
+    /// </summary>
+    public abstract class ReportSourceViewModel<TSource> : IPrintSource, IDisposable
+        where TSource : IReportSource
+    {
+        protected ReportSourceViewModel([NotNull] IPrintSourceProviderBase provider, [NotNull] TSource source)
+        {
+            Provider = provider;
+            Source = source;
+        }
+
+        /// <summary>
+        /// The list or page whose items the report is of.
+        /// </summary>
+        [NotNull]
+        public IPrintSourceProviderBase Provider { get; }
+
+        [NotNull]
+        public TSource Source { get; }
+
+        public string Name => Source.Name;
+
+        /// <summary>
+        /// The report the last print built, none before the first or once disposed of.
+        /// </summary>
+        [CanBeNull]
+        public AAXtraReportBase Report { get; private set; }
+
+        /// <summary>
+        /// Builds the report and its document, unless this is disposed of or the provider has nothing to print.
+        /// </summary>
+        public void Print(IPrintSourceDefinition definition)
+        {
+            lock (_lock)
+            {
+                if (_isDisposed || !Provider.CanPrint)
+                {
+                    return;
+                }
+
+                Report?.Dispose();
+                Report = Source.CreateReport(definition);
+                Report.CreateDocument(false);
+            }
+        }
+
+        public void Dispose()
+        {
+            lock (_lock)
+            {
+                _isDisposed = true;
+                Report?.Dispose();
+                Report = null;
+            }
+        }
+
+        private readonly object _lock = new object();
+        private bool _isDisposed;
+    }
+}
