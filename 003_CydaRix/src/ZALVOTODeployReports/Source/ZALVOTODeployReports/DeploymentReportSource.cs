@@ -10,11 +10,11 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// The deployments report of some deployments: it builds the report when asked, so that the report reads the
     /// deployments as they are then.
     /// </summary>
-    public sealed class DeploymentReportSource : IReportSource
+    public sealed class DeploymentReportSource : ReportSource
     {
         public DeploymentReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<Deployment> deployments)
+            : base(createReport)
         {
-            _createReport = createReport;
             Deployments = deployments.Where(item => item != null).ToList();
         }
 
@@ -25,22 +25,8 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         public IReadOnlyList<Deployment> Deployments { get; }
 
         [NotNull]
-        public string Name => Deployments.Count == 1
+        public override string Name => Deployments.Count == 1
             ? DeployAppStrings.Report_Deployment_Name.FormatWith(Deployments[0].Id)
             : DeployAppStrings.Report_Deployments_Name.FormatWith(Deployments.Count);
-
-        /// <summary>
-        /// A new report, with the settings of the definition or with the defaults when there is none.
-        /// </summary>
-        [NotNull]
-        public AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition)
-        {
-            var report = _createReport();
-            report.UseDefinition(definition);
-            return report;
-        }
-
-        [NotNull]
-        private readonly Func<AAXtraReportBase> _createReport;
     }
 }

@@ -8,11 +8,11 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// <summary>
     /// The report of a package: it builds the report when asked, so that the report reads the package as it is then.
     /// </summary>
-    public sealed class PackageReportSource : IReportSource
+    public sealed class PackageReportSource : ReportSource
     {
         public PackageReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] Package package)
+            : base(createReport)
         {
-            _createReport = createReport;
             Package = package;
         }
 
@@ -20,20 +20,6 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         public Package Package { get; }
 
         [NotNull]
-        public string Name => DeployAppStrings.Report_Package_Name.FormatWith(Package.Path);
-
-        /// <summary>
-        /// A new report, with the settings of the definition or with the defaults when there is none.
-        /// </summary>
-        [NotNull]
-        public AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition)
-        {
-            var report = _createReport();
-            report.UseDefinition(definition);
-            return report;
-        }
-
-        [NotNull]
-        private readonly Func<AAXtraReportBase> _createReport;
+        public override string Name => DeployAppStrings.Report_Package_Name.FormatWith(Package.Path);
     }
 }

@@ -7,13 +7,37 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// <summary>
     /// A report that builds itself when asked, so that it reads its items as they are then.
     /// </summary>
-    public interface IReportSource
+    public abstract class ReportSource
     {
-        [NotNull]
-        string Name { get; }
+        protected ReportSource([NotNull] Func<AAXtraReportBase> createReport)
+        {
+            _createReport = createReport;
+        }
 
         [NotNull]
-        AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition);
+        public abstract string Name { get; }
+
+        /// <summary>
+        /// A new report, with the settings of the definition or with the defaults when there is none.
+        /// </summary>
+        [NotNull]
+        public AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition)
+        {
+            var report = _createReport();
+            if (report is IPrintSourceDefinitionUser user)
+            {
+                user.UseDefinition(definition);
+            }
+            else
+            {
+                report.UseDefinition(definition);
+            }
+
+            return report;
+        }
+
+        [NotNull]
+        private readonly Func<AAXtraReportBase> _createReport;
     }
 
     /// <summary>
@@ -21,7 +45,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// which makes its document; the report is kept until the next print or until this is disposed of.
     /// </summary>
     public abstract class ReportSourceViewModel<TSource> : IPrintSource, IDisposable
-        where TSource : IReportSource
+        where TSource : ReportSource
     {
         protected ReportSourceViewModel([NotNull] IPrintSourceProviderBase provider, [NotNull] TSource source)
         {

@@ -10,11 +10,11 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// The schedules report of some schedules: it builds the report when asked, so that the report reads the
     /// schedules as they are then.
     /// </summary>
-    public sealed class ScheduleReportSource : IReportSource
+    public sealed class ScheduleReportSource : ReportSource
     {
         public ScheduleReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<Schedule> schedules)
+            : base(createReport)
         {
-            _createReport = createReport;
             Schedules = schedules.Where(item => item != null).ToList();
         }
 
@@ -25,30 +25,8 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         public IReadOnlyList<Schedule> Schedules { get; }
 
         [NotNull]
-        public string Name => Schedules.Count == 1
+        public override string Name => Schedules.Count == 1
             ? DeployAppStrings.Report_Schedule_Name.FormatWith(Schedules[0].ScheduleId)
             : DeployAppStrings.Report_Schedules_Name.FormatWith(Schedules.Count);
-
-        /// <summary>
-        /// A new report, with the settings of the definition or with the defaults when there is none.
-        /// </summary>
-        [NotNull]
-        public AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition)
-        {
-            var report = _createReport();
-            if (report is IPrintSourceDefinitionUser user)
-            {
-                user.UseDefinition(definition);
-            }
-            else
-            {
-                report.UseDefinition(definition);
-            }
-
-            return report;
-        }
-
-        [NotNull]
-        private readonly Func<AAXtraReportBase> _createReport;
     }
 }
