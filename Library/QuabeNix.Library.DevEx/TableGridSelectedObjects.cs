@@ -18,7 +18,7 @@ namespace QuabeNix.DevEx
     /// <summary>
     /// The rows of one type that a grid has selected; Changed publishes each change of the selection.
     /// </summary>
-    public class TableGridSelectedObjects<T> : ITableGridSelectedObjects, IEnumerable<T>, INotifyPropertyChanged
+    public class TableGridSelectedObjects<T> : ITableGridSelectedObjects, Controls.IAAListBoxSelectedObjects, IEnumerable<T>, INotifyPropertyChanged
     {
         [NotNull]
         private readonly List<T> _items = new List<T>();

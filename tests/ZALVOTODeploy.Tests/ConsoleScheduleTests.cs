@@ -149,6 +149,24 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(schedule, DeploymentViewModel.AllDeployments.Single().Schedule);
         }
 
+        [Fact]
+        public void TheSidebarsSelectedTriggerIsDisabledAndSavedAndOpensTheScheduleAtIt()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            var selected = new QuabeNix.ScheduleTriggers.ScheduleTriggerViewModelCollection();
+            var opened = new List<ScheduleViewModel.OpenScheduleEventArgs>();
+            ScheduleViewModel.CommandHandlers.OnOpenForEdit.Subscribe(opened.Add);
+
+            ((QuabeNix.Controls.IAAListBoxSelectedObjects)selected).Reset(schedule.ScheduleTriggers);
+            selected.Single().IsEnabled = false;
+            schedule.AcceptChanges();
+            ScheduleViewModel.CommandHandlers.OnOpenForEditPublish(new ScheduleViewModel.OpenScheduleEventArgs(schedule, selected.FirstOrDefault()));
+            ScheduleViewModel.CommandHandlers.OnOpenForEdit.Unsubscribe(opened.Add);
+
+            Assert.False(Schedule.OpenAllForConsole().Single().IsEnabled);
+            Assert.Same(schedule.ScheduleTriggers.Single(), opened.Single().Trigger);
+        }
+
         private sealed class PrintProvider : QuabeNix.Output.IPrintSourceProviderBase
         {
             public bool CanPrint => true;

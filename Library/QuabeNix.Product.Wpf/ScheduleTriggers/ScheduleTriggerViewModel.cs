@@ -21,6 +21,8 @@ namespace QuabeNix.ScheduleTriggers
 
         public int? Interval { get; }
 
+        public bool IsEnabled { get; set; } = true;
+
         [NotNull]
         public string TriggerType => Interval.GetValueOrDefault() > 0 ? "Interval" : "Once";
 

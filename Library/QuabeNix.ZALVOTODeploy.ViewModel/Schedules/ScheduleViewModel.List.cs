@@ -26,8 +26,25 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public static readonly NotifyProperty LastErrorProperty = new NotifyProperty(nameof(LastError));
 
+        private List<ScheduleTriggerViewModel> _scheduleTriggers;
+
+        /// <summary>
+        /// The trigger, enabled as the schedule is; AcceptChanges saves a change of its IsEnabled.
+        /// </summary>
         [NotNull]
-        public List<ScheduleTriggerViewModel> ScheduleTriggers => new List<ScheduleTriggerViewModel> { new ScheduleTriggerViewModel(Start, Interval) };
+        public List<ScheduleTriggerViewModel> ScheduleTriggers
+        {
+            get
+            {
+                var trigger = _scheduleTriggers?[0];
+                if (trigger == null || trigger.StartDateTime != Start || trigger.Interval != Interval)
+                {
+                    _scheduleTriggers = new List<ScheduleTriggerViewModel> { new ScheduleTriggerViewModel(Start, Interval) { IsEnabled = IsEnabled } };
+                }
+
+                return _scheduleTriggers;
+            }
+        }
 
         /// <summary>
         /// The triggers, as the trigger column shows them.

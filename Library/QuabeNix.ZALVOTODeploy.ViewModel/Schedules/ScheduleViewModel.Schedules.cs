@@ -116,6 +116,11 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             var isNew = IsNew;
+            if (_scheduleTriggers != null)
+            {
+                Model.IsEnabled = _scheduleTriggers.Any(item => item.IsEnabled);
+            }
+
             Model.Computers.Clear();
             Model.Computers.AddRange(Targets.Distinct(StringComparer.OrdinalIgnoreCase).Select(name => new ScheduleComputer(Model.ScheduleId ?? new ScheduleId(0), name)));
             Model.Save();
@@ -141,6 +146,7 @@ namespace QuabeNix.ZALVOTODeploy
         public void SetEnabled(bool value)
         {
             Model.IsEnabled = value;
+            _scheduleTriggers = null;
             Model.Save();
             NotifyPropertyChanged(IsEnabledProperty.Name);
         }
@@ -195,6 +201,7 @@ namespace QuabeNix.ZALVOTODeploy
         private ScheduleViewModel Reload([NotNull] Schedule model)
         {
             _model = model;
+            _scheduleTriggers = null;
             Targets.Clear();
             Targets.AddRange(model.Computers.Select(item => item.Name));
             NotifyAllPropertiesChanged();
