@@ -134,6 +134,24 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheSchedulesDeploymentsReportListsItsDeploymentsAndTheirComputers()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            DeploymentViewModel.AllDeployments.ResetWith(new DeploymentViewModel[0]);
+            schedule.StartNow();
+            var source = new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSource(() => null, new[] { schedule.Model });
+
+            var report = source.CreateReport(new QuabeNix.ZALVOTODeploy.Reports.ScheduleDeploymentsDetailReportNotificationDefinitionViewModel());
+
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDeploymentsXtraReport>(report);
+            var row = ((System.Data.DataSet)report.DataSource).Tables["DeployedSchedule"].Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("Nightly", row["Schedule"]);
+            var deployment = row.GetChildRows("ScheduleDeployments").Single();
+            Assert.Equal("Package A", deployment["Package"]);
+            Assert.Equal(new[] { "pc1" }, deployment.GetChildRows("DeploymentComputers").Select(item => item["Name"]));
+        }
+
+        [Fact]
         public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");

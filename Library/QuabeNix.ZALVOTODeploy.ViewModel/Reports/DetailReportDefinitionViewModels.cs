@@ -12,5 +12,6 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// </summary>
     public sealed class ScheduleDeploymentsDetailReportNotificationDefinitionViewModel : DeploymentDetailReportDefinitionViewModelBase
     {
+        public ScheduleDeploymentsDetailReportSummaryOptions ScheduleSummaryOptions { get; set; }
     }
 }

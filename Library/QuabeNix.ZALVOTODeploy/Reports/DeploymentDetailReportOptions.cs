@@ -28,6 +28,21 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         RunTime = 4,
         Error = 8,
         DeployUser = 16,
+
+        All = Started | Finished | RunTime | Error | DeployUser,
+    }
+
+    /// <summary>
+    /// The facts of a schedule that its deployments report shows above its deployments.
+    /// </summary>
+    [Flags]
+    public enum ScheduleDeploymentsDetailReportSummaryOptions
+    {
+        Schedule = 1,
+        SuccessRate = 2,
+        Started = 4,
+        Finished = 8,
+        Elapsed = 16,
     }
 
     /// <summary>
@@ -36,6 +51,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     public enum DeploymentDetailReportComputerSort
     {
         Name,
+        None,
     }
 
     /// <summary>

@@ -30,12 +30,15 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             : DeployAppStrings.Report_Schedules_Name.FormatWith(Schedules.Count);
 
         /// <summary>
-        /// A new report, with the settings of the definition or with the defaults when there is none.
+        /// A new report, with the settings of the definition or with the defaults when there is none; a schedule
+        /// deployments definition makes the deployments report of the one schedule.
         /// </summary>
         [NotNull]
         public AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition)
         {
-            var report = _createReport();
+            var report = definition is ScheduleDeploymentsDetailReportNotificationDefinitionViewModel && Schedules.Count == 1
+                ? CreateDeploymentsReport(Schedules[0])
+                : _createReport();
             if (report is IPrintSourceDefinitionUser user)
             {
                 user.UseDefinition(definition);
@@ -46,6 +49,14 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             }
 
             return report;
+        }
+
+        [NotNull]
+        private static AAXtraReportBase CreateDeploymentsReport([NotNull] Schedule schedule)
+        {
+            var viewModel = ScheduleViewModel.Get(schedule.ScheduleId) ?? new ScheduleViewModel(schedule.ScheduleId);
+            var deployments = Deployments.DeploymentViewModel.AllDeployments.Where(item => item.Schedule?.Id == schedule.ScheduleId);
+            return new ScheduleDeploymentsXtraReport(viewModel, deployments.Select(item => new DeploymentReportModel(item)).ToList());
         }
 
         [NotNull]

@@ -108,7 +108,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
             error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.Started), startedFieldHeader, startedFieldDetail);
             error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.Finished), finishedFieldHeader, finishedFieldDetail);
-            error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.ElapsedTime), runTimeFieldHeader, runTimeFieldDetail);
+            error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.RunTime), runTimeFieldHeader, runTimeFieldDetail);
 
             errorFieldHeader.Visible = errorFieldDetail.Visible = columns.HasFlag(DeploymentDetailReportComputerColumns.Error);
 
