@@ -134,6 +134,24 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheSchedulesDeploymentsReportListsItsDeploymentsAndTheirComputers()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            DeploymentViewModel.AllDeployments.ResetWith(new DeploymentViewModel[0]);
+            schedule.StartNow();
+            var source = new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSource(() => null, new[] { schedule.Model });
+
+            var report = source.CreateReport(new QuabeNix.ZALVOTODeploy.Reports.ScheduleDeploymentsDetailReportNotificationDefinitionViewModel());
+
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDeploymentsXtraReport>(report);
+            var row = ((System.Data.DataSet)report.DataSource).Tables["DeployedSchedule"].Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("Nightly", row["Schedule"]);
+            var deployment = row.GetChildRows("ScheduleDeployments").Single();
+            Assert.Equal("Package A", deployment["Package"]);
+            Assert.Equal(new[] { "pc1" }, deployment.GetChildRows("DeploymentComputers").Select(item => item["Name"]));
+        }
+
+        [Fact]
         public void TheQAWaitScheduleWaitsForTheSchedulesNewDeployment()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");
@@ -147,6 +165,24 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("null", QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("WaitScheduleCommand Id=" + schedule.Id));
             started.Wait();
             Assert.Equal(schedule, DeploymentViewModel.AllDeployments.Single().Schedule);
+        }
+
+        [Fact]
+        public void TheSidebarsSelectedTriggerIsDisabledAndSavedAndOpensTheScheduleAtIt()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            var selected = new QuabeNix.ScheduleTriggers.ScheduleTriggerViewModelCollection();
+            var opened = new List<ScheduleViewModel.OpenScheduleEventArgs>();
+            ScheduleViewModel.CommandHandlers.OnOpenForEdit.Subscribe(opened.Add);
+
+            ((QuabeNix.Controls.IAAListBoxSelectedObjects)selected).Reset(schedule.ScheduleTriggers);
+            selected.Single().IsEnabled = false;
+            schedule.AcceptChanges();
+            ScheduleViewModel.CommandHandlers.OnOpenForEditPublish(new ScheduleViewModel.OpenScheduleEventArgs(schedule, selected.FirstOrDefault()));
+            ScheduleViewModel.CommandHandlers.OnOpenForEdit.Unsubscribe(opened.Add);
+
+            Assert.False(Schedule.OpenAllForConsole().Single().IsEnabled);
+            Assert.Same(schedule.ScheduleTriggers.Single(), opened.Single().Trigger);
         }
 
         private sealed class PrintProvider : QuabeNix.Output.IPrintSourceProviderBase

@@ -23,7 +23,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         [NotNull]
         public AAXtraReportBase CreateReport([CanBeNull] IPrintSourceDefinition definition)
         {
-            var report = _createReport();
+            var report = NewReport(definition);
             if (report is IPrintSourceDefinitionUser user)
             {
                 user.UseDefinition(definition);
@@ -35,6 +35,12 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
             return report;
         }
+
+        /// <summary>
+        /// The report to build for the definition, before its settings are applied.
+        /// </summary>
+        [NotNull]
+        protected virtual AAXtraReportBase NewReport([CanBeNull] IPrintSourceDefinition definition) => _createReport();
 
         [NotNull]
         private readonly Func<AAXtraReportBase> _createReport;

@@ -28,5 +28,23 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         public override string Name => Schedules.Count == 1
             ? DeployAppStrings.Report_Schedule_Name.FormatWith(Schedules[0].ScheduleId)
             : DeployAppStrings.Report_Schedules_Name.FormatWith(Schedules.Count);
+
+        /// <summary>
+        /// A schedule deployments definition makes the deployments report of the one schedule.
+        /// </summary>
+        protected override AAXtraReportBase NewReport(IPrintSourceDefinition definition)
+        {
+            return definition is ScheduleDeploymentsDetailReportNotificationDefinitionViewModel && Schedules.Count == 1
+                ? CreateDeploymentsReport(Schedules[0])
+                : base.NewReport(definition);
+        }
+
+        [NotNull]
+        private static AAXtraReportBase CreateDeploymentsReport([NotNull] Schedule schedule)
+        {
+            var viewModel = ScheduleViewModel.Get(schedule.ScheduleId) ?? new ScheduleViewModel(schedule.ScheduleId);
+            var deployments = Deployments.DeploymentViewModel.AllDeployments.Where(item => item.Schedule?.Id == schedule.ScheduleId);
+            return new ScheduleDeploymentsXtraReport(viewModel, deployments.Select(item => new DeploymentReportModel(item)).ToList());
+        }
     }
 }
