@@ -52,6 +52,14 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheQAAddComputerTargetIsFoundWithItsNameAndLooksForATargetsEditor()
+        {
+            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("AddComputerTargetCommand Name=pc1");
+            Assert.StartsWith("Error: ", answer);
+            Assert.DoesNotContain("Unknown", answer);
+        }
+
+        [Fact]
         public void ActiveDirectoryWithNoDomainEndsInTheDirectorysException()
         {
             var targets = new TargetsViewModel();
