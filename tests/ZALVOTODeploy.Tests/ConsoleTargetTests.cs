@@ -37,6 +37,18 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void ATargetListPrintsItsNameDescriptionAndComputers()
+        {
+            var list = new TargetListViewModel(null) { Name = "Office", Description = "The office's computers" };
+            list.Targets.AddComputers(new[] { "pc1", "pc2" });
+            var report = new QuabeNix.ZALVOTODeploy.Reports.TargetListXtraReport(list);
+            var data = Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.TargetListReportDataSet>(report.DataSource);
+            Assert.Equal("The office's computers", data.Tables["TargetList"].Rows[0]["Description"]);
+            Assert.Equal(new object[] { "pc1", "pc2" }, data.Tables["Targets"].Rows.Cast<System.Data.DataRow>().Select(row => row["Name"]));
+            report.CreateDocument(false);
+        }
+
+        [Fact]
         public void AFileImportReadsOneNameALineAndReportsAnEmptyOrMissingFile()
         {
             var folder = TestFolder.Create();
