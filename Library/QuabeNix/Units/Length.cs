@@ -15,5 +15,7 @@ namespace QuabeNix.Units
         public static explicit operator Length(DeciInch value) => new Length(value);
 
         public static implicit operator DeciInch(Length value) => value.Value;
+
+        public static explicit operator double(Length value) => value.Value.Value;
     }
 }
