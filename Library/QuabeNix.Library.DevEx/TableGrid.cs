@@ -77,6 +77,18 @@ namespace QuabeNix.DevEx
         /// </summary>
         public int GetRowHandleByRowObject([CanBeNull] object row) => row == null ? -1 : Items.IndexOf(row);
 
+        /// <summary>
+        /// The rows shown, in their order.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<object> AllRows => Items.Cast<object>();
+
+        /// <summary>
+        /// The places of the rows shown.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<int> AllRowHandles => Enumerable.Range(0, Items.Count);
+
         public void SelectRows([NotNull] params object[] rows) => SelectRows((IEnumerable)rows);
 
         public void SelectRows([NotNull] IEnumerable rows)

@@ -17,5 +17,7 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Menu_Schedule_Report => "Schedule Report";
 
         public static string Notifications_Menu => "Notifications...";
+
+        public static string Prompt_Delete_Notifications => "Delete the {0} selected notification(s)?";
     }
 }

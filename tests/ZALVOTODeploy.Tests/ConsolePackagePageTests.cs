@@ -60,7 +60,7 @@ namespace ZALVOTODeploy.Tests
             Exporter.Export(AppInfo.Executing, new IExportable[] { package.Node }).Save(file);
             var element = XDocument.Load(file).Root.Element("Package");
             Assert.Equal("Package A", element.Element("Name").Value);
-            Assert.Equal("Install", TransferFormat.Json.ParseOrDefault(element.Element("Step1").Value)["Type"]);
+            Assert.Equal("Install", ((TransferMap)TransferFormat.Json.ParseOrDefault(element.Element("Step1").Value))["Type"]);
             File.Delete(file);
         }
     }

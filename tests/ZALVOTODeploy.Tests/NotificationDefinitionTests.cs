@@ -54,5 +54,48 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(new[] { "Deployment Report", "Deployment Report (2)", "Schedule Report" }, DetailReportDefinition.OpenAll().Select(item => item.Name));
             Assert.Equal(new[] { first, second, schedule }, settings.NotificationDefinitions);
         }
+    
+        [Fact]
+        public void TheNotificationsListCopiesPastesEditsAndDeletesNotifications()
+        {
+            TestDatabase.Create();
+            var settings = MailNotificationSettingsViewModel.Current;
+            var first = settings.AddNotification(DeployAppStrings.Menu_Deployment_Report);
+
+            // As the list copies the selection and pastes it back.
+            var copy = new TransferList();
+            copy.Add(first.Model.ToTransfer());
+            var pasted = (TransferList)TransferFormat.Json.ParseOrDefault(TransferExtensions.ToJson(copy));
+            var notification = DetailReportDefinition.Import((TransferMap)pasted.ListItems.Single());
+            notification.Name = settings.GetDistinctName(notification);
+            notification.Save();
+            Assert.Equal(new[] { "Deployment Report", "Deployment Report (2)" }, settings.NotificationDefinitions.Select(item => item.Name));
+
+            // As the edit window saves a name and the list reopens the definition.
+            var second = settings.NotificationDefinitions.ElementAt(1);
+            second.Name = "Admins";
+            second.Save();
+            second.Name = "unsaved";
+            second.Reopen();
+            Assert.Equal("Admins", second.Name);
+
+            // As the list's Delete does, after the console's prompt.
+            var handlers = QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel.CommandHandlers.OnPromptDelete;
+            System.Action<QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel.CommandHandlers.PromptAllowDefinitionsArgs> allow = args => args.Allow = args.Definitions.Single() == second;
+            handlers.Subscribe(allow);
+            try
+            {
+                var delete = QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel.CommandHandlers.Delete;
+                delete.Execute(new[] { first });
+                delete.Execute(new[] { second });
+            }
+            finally
+            {
+                handlers.Unsubscribe(allow);
+            }
+
+            Assert.Equal(new[] { "Deployment Report" }, DetailReportDefinition.OpenAll().Select(item => item.Name));
+            Assert.Equal(new[] { first }, settings.NotificationDefinitions);
+        }
     }
 }

@@ -9,7 +9,6 @@ using QuabeNix.Containers;
 using QuabeNix.Controls;
 using QuabeNix.Data;
 using QuabeNix.DevEx;
-using QuabeNix.Logging;
 using QuabeNix.Output;
 using QuabeNix.RBAC;
 using QuabeNix.Reports;
@@ -17,7 +16,6 @@ using QuabeNix.ZALVOTODeploy.Commands;
 using QuabeNix.ZALVOTODeploy.Reports;
 using QuabeNix.ZALVOTODeploy.Net;
 using QuabeNix.ZALVOTODeploy.RBAC;
-using QuabeNix.ZALVOTODeploy.ViewModel;
 
 namespace QuabeNix.ZALVOTODeploy.Preferences
 {

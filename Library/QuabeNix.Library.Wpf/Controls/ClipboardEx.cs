@@ -33,6 +33,19 @@ namespace QuabeNix.Controls
         }
 
         /// <summary>
+        /// Whether the clipboard holds data of the format, of that type.
+        /// </summary>
+        public static bool HasData<T>([NotNull] string format)
+        {
+            return HasData(format) && GetData(format) is T;
+        }
+
+        public static void SetDataObject([NotNull] IDataObject data)
+        {
+            Clipboard.SetDataObject(data, true);
+        }
+
+        /// <summary>
         /// The clipboard's data of the format, or null.
         /// </summary>
         [CanBeNull]

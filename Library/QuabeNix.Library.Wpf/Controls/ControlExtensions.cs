@@ -26,6 +26,21 @@ namespace QuabeNix.Controls
             return window.ShowDialog() == true;
         }
 
+        /// <summary>
+        /// The element, or the nearest element above it in the visual tree, of that type.
+        /// </summary>
+        [CanBeNull]
+        public static T GetAncestorOrSelf<T>([CanBeNull] this DependencyObject element)
+            where T : DependencyObject
+        {
+            while (element != null && !(element is T))
+            {
+                element = System.Windows.Media.VisualTreeHelper.GetParent(element);
+            }
+
+            return (T)element;
+        }
+
         public static bool GetIsDesignMode([NotNull] this DependencyObject element)
         {
             return DesignerProperties.GetIsInDesignMode(element);

@@ -30,4 +30,32 @@ namespace QuabeNix.Controls
 
         public void Execute(object parameter) => _execute((T)parameter);
     }
+
+    /// <summary>
+    /// A command that runs an action, when a test allows it.
+    /// </summary>
+    public class RelayCommand : ICommand
+    {
+        [NotNull]
+        private readonly Action _execute;
+
+        [CanBeNull]
+        private readonly Func<bool> _canExecute;
+
+        public RelayCommand([NotNull] Action execute, [CanBeNull] Func<bool> canExecute = null)
+        {
+            _execute = execute;
+            _canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
+        }
+
+        public bool CanExecute(object parameter) => _canExecute?.Invoke() ?? true;
+
+        public void Execute(object parameter) => _execute();
+    }
 }

@@ -36,9 +36,30 @@ namespace QuabeNix.ZALVOTODeploy.Net
         public ReportsPermissionTracker PermissionTracker { get; } = new ReportsPermissionTracker();
 
         /// <summary>
+        /// The notification the list has selected.
+        /// </summary>
+        [CanBeNull]
+        public DetailReportDefinitionViewModel SelectedMailNotificaionSetting { get; set; }
+
+        /// <summary>
+        /// Published with the notifications the list is to select, as a new one.
+        /// </summary>
+        [NotNull]
+        public NotifyEvent<SelectDefinitionsEventArgs> SelectDefinitions { get; } = new NotifyEvent<SelectDefinitionsEventArgs>();
+
+        /// <summary>
         /// Gives the definition a name that no other definition has (ignoring case), numbering it if need be.
         /// </summary>
         public void MakeNameUnique([NotNull] DetailReportDefinition definition)
+        {
+            definition.Name = GetDistinctName(definition);
+        }
+
+        /// <summary>
+        /// The definition's name, numbered if another definition has it (ignoring case).
+        /// </summary>
+        [NotNull]
+        public string GetDistinctName([NotNull] DetailReportDefinition definition)
         {
             var names = DetailReportDefinition.OpenAll().Where(item => item.Id != definition.Id).Select(item => item.Name).ToList();
             var name = definition.Name;
@@ -47,7 +68,7 @@ namespace QuabeNix.ZALVOTODeploy.Net
                 name = "{0} ({1})".FormatWith(definition.Name, number);
             }
 
-            definition.Name = name;
+            return name;
         }
 
         /// <summary>
@@ -82,7 +103,20 @@ namespace QuabeNix.ZALVOTODeploy.Net
             var definition = DetailReportDefinition.Create(name);
             MakeNameUnique(definition);
             definition.Save();
-            return NotificationDefinitions.First(item => item.Id == definition.Id);
+            var added = NotificationDefinitions.First(item => item.Id == definition.Id);
+            SelectDefinitions.Publish(this, new SelectDefinitionsEventArgs(added));
+            return added;
         }
+    }
+
+    public sealed class SelectDefinitionsEventArgs : System.EventArgs
+    {
+        public SelectDefinitionsEventArgs([NotNull] params DetailReportDefinitionViewModel[] selectItems)
+        {
+            SelectItems = selectItems;
+        }
+
+        [NotNull]
+        public DetailReportDefinitionViewModel[] SelectItems { get; }
     }
 }

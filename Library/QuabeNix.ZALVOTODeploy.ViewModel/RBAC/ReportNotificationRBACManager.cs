@@ -12,6 +12,16 @@ namespace QuabeNix.ZALVOTODeploy.RBAC
         /// Records an import of the notification, before it is saved.
         /// </summary>
         public static void QueueLogReportNotificationImported([CanBeNull] string name) => Log.Current.Info("Report notification imported: " + name);
+
+        /// <summary>
+        /// Records a paste of the notification, before it is saved.
+        /// </summary>
+        public static void QueueLogReportNotificationPasted([CanBeNull] string name) => Log.Current.Info("Report notification pasted: " + name);
+
+        /// <summary>
+        /// Records an edit of the notification.
+        /// </summary>
+        public void LogReportNotificationEdited() => Log.Current.Info("Report notification edited");
     }
 
     /// <summary>

@@ -1,14 +1,13 @@
 namespace QuabeNix.ZALVOTODeploy.Reports
 {
     using QuabeNix.Output;
+    using QuabeNix.Reports;
 
     /// <summary>
     /// The settings of a deployment detail report: which facts, computers and columns it shows, and in what order.
     /// </summary>
-    public abstract class DeploymentDetailReportDefinitionViewModelBase : IPrintSourceDefinition
+    public abstract class DeploymentDetailReportDefinitionViewModelBase : DetailReportDefinitionViewModel, IPrintSourceDefinition
     {
-        public string Name { get; set; }
-
         public string HeaderText { get; set; }
 
         public string FooterText { get; set; }

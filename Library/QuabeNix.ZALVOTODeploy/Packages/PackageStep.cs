@@ -103,6 +103,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         }
 
         /// <summary>
+        /// The step that ToTransfer wrote, as a copy read back is.
+        /// </summary>
+        [NotNull]
+        public static PackageStep Import([NotNull] Transfer transfer) => Import((TransferMap)transfer);
+
+        /// <summary>
         /// The step that ToTransfer wrote.
         /// </summary>
         [NotNull]

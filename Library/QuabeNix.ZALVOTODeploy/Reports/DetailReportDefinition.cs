@@ -85,6 +85,24 @@ namespace QuabeNix.Reports
             Saved.Publish();
         }
 
+        /// <summary>
+        /// Removes the saved definition; the lists that follow Saved drop it.
+        /// </summary>
+        public void Delete()
+        {
+            if (Id == null)
+            {
+                return;
+            }
+
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("delete from DetailReportDefinitions where DetailReportDefinitionId = @0", Id);
+            }
+
+            Saved.Publish();
+        }
+
         public TransferMap ToTransfer()
         {
             var map = new TransferMap(TransferName);

@@ -67,6 +67,30 @@ namespace QuabeNix.Data
         public IEnumerable<KeyValuePair<string, string>> Pairs => _values;
     }
 
+    /// <summary>
+    /// Transfers written one after the other, as a copy of several items is; in JSON each map is written under its name.
+    /// </summary>
+    public sealed class TransferList : Transfer
+    {
+        [NotNull]
+        public List<Transfer> ListItems { get; } = new List<Transfer>();
+
+        public void Add([NotNull] Transfer item)
+        {
+            ListItems.Add(item);
+        }
+
+        internal override XElement ToXml()
+        {
+            return new XElement("List", ListItems.Select(item => item.ToXml()));
+        }
+
+        internal override JToken ToJson()
+        {
+            return new JArray(ListItems.Select(item => item is TransferMap map ? new JObject(new JProperty(map.Name, map.ToJson())) : item.ToJson()));
+        }
+    }
+
     public abstract class TransferFormat
     {
         [NotNull]
@@ -79,10 +103,10 @@ namespace QuabeNix.Data
         public abstract string ToString([NotNull] Transfer transfer);
 
         /// <summary>
-        /// The map that text written in this format holds, or null when the text is not such a map.
+        /// The map (or, in JSON, the list of maps) that text written in this format holds, or null when the text holds neither.
         /// </summary>
         [CanBeNull]
-        public abstract TransferMap ParseOrDefault([CanBeNull] string text);
+        public abstract Transfer ParseOrDefault([CanBeNull] string text);
 
         private sealed class XmlTransferFormat : TransferFormat
         {
@@ -91,7 +115,7 @@ namespace QuabeNix.Data
                 return transfer.ToXml().ToString();
             }
 
-            public override TransferMap ParseOrDefault(string text)
+            public override Transfer ParseOrDefault(string text)
             {
                 try
                 {
@@ -111,19 +135,38 @@ namespace QuabeNix.Data
                 return transfer.ToJson().ToString(Formatting.Indented);
             }
 
-            public override TransferMap ParseOrDefault(string text)
+            public override Transfer ParseOrDefault(string text)
             {
-                JObject json;
+                JToken token;
                 try
                 {
-                    json = JObject.Parse(text);
+                    token = JToken.Parse(text);
                 }
                 catch (JsonException)
                 {
                     return null;
                 }
 
-                var map = new TransferMap(string.Empty);
+                return FromToken(token, string.Empty);
+            }
+
+            [CanBeNull]
+            private static Transfer FromToken([NotNull] JToken token, [NotNull] string name)
+            {
+                if (token is JArray array)
+                {
+                    var list = new TransferList();
+                    array.Select(item => item is JObject named && named.Count == 1 && named.First is JProperty { Value: JContainer value } property ? FromToken(value, property.Name) : FromToken(item, string.Empty))
+                        .Where(item => item != null).ForEach(list.Add);
+                    return list;
+                }
+
+                if (!(token is JObject json))
+                {
+                    return null;
+                }
+
+                var map = new TransferMap(name);
                 foreach (var property in json.Properties())
                 {
                     map.Add(property.Name, property.Value.Type == JTokenType.Null ? null : property.Value.ToString(), false);
