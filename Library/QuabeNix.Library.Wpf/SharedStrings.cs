@@ -18,5 +18,11 @@ namespace QuabeNix
         public static string File_Browser_Type_XML_Files => "XML Files (*.xml)";
 
         public static string Dialog_Title_Import => "Import";
+
+        public static string RBAC_ToolBarButton_Text => "Roles";
+
+        public static string RBAC_ToolBarButton_ToolTip => "Roles and permissions";
+
+        public static string Save_Button => "Save";
     }
 }

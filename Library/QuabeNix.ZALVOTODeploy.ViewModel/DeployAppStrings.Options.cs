@@ -9,5 +9,7 @@ namespace QuabeNix.ZALVOTODeploy
         public static string Use_Package_Setting => "(package setting)";
 
         public static string Use_Package_Setting_Varies => "(varies by package)";
+
+        public static string RBAC_Window_Title => "Roles and Permissions";
     }
 }

@@ -30,6 +30,15 @@ namespace QuabeNix
             return new Uri("pack://application:,,,/" + assembly.GetName().Name + ";component" + path, UriKind.Absolute);
         }
 
+        /// <summary>
+        /// The pack URI of a resource that the named assembly holds, such as "RBAC/Window.xaml".
+        /// </summary>
+        [NotNull]
+        public static Uri GetResourceUri([NotNull] string assemblyName, [NotNull] string path)
+        {
+            return new Uri("pack://application:,,,/" + assemblyName + ";component/" + path.TrimStart('/'), UriKind.Absolute);
+        }
+
         private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
         {
             try

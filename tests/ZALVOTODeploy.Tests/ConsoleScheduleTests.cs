@@ -4,7 +4,9 @@ using System.Linq;
 using System.Reflection;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy;
+using QuabeNix.RBAC;
 using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.RBAC;
 using Xunit;
 
 namespace ZALVOTODeploy.Tests
@@ -95,6 +97,19 @@ namespace ZALVOTODeploy.Tests
             }
 
             Assert.Equal(new[] { packages[1].Id.Value }, Schedule.Open(schedule.Id).PackageIds);
+        }
+
+        [Fact]
+        public void AnRBACRoleThatDeniesModifyStopsAScheduleSave()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            var roles = new DeployRBACViewModel();
+            roles.Roles.Add(new RBACRole { Name = "Viewers", Users = Environment.UserName, CanModify = false });
+            roles.Save();
+
+            Assert.Equal("Viewers", new DeployRBACViewModel().Roles.Single().Name);
+            Assert.False(new DeploymentPermissionTracker().HasPermissionToModify);
+            Assert.True(schedule.RBACManager.SaveScheduleBlocked(false));
         }
 
         [Fact]

@@ -425,5 +425,13 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         #endregion
+
+        /// <summary>
+        /// Opens the roles window, whose saved roles decide what users may change.
+        /// </summary>
+        private void ShowRBAC_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            RBAC.DeployRBACWindow.Open();
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace QuabeNix.ZALVOTODeploy.RBAC
                     {
                         new ResourceDictionary
                         {
-                            Source = ReflectionExtensions.GetResourceUri("CydaRix", "RBAC/DeployRBACWindowResourceDictionary.xaml")
+                            Source = ReflectionExtensions.GetResourceUri("ZALVOTODeployConsole", "RBAC/DeployRBACWindowResourceDictionary.xaml")
                         }
                     }
                 }
