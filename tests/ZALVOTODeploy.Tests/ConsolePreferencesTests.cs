@@ -32,6 +32,27 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheServicesNotificationSendsTheDeploymentsResultsWithTheConsolesMailSettings()
+        {
+            TestDatabase.Create();
+            using (var listener = new SmtpListener())
+            {
+                var panel = MailServerSettingsViewModel.Current;
+                panel.Host = listener.Host;
+                panel.Sender = "deploy@example.com";
+                panel.NotifyAddresses = "admin@example.com";
+                var deployment = RunningDeployment.Start(DeployServiceTests.SaveDeployment(DeployServiceTests.CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid")));
+                deployment.Run();
+
+                DeployServiceTests.SendNotificationBehindTheLicenceCheck(deployment);
+
+                var message = DeployServiceTests.WaitFor(() => listener.Messages.SingleOrDefault());
+                Assert.Contains("From: deploy@example.com", message);
+                Assert.Contains("<tr><td>pc1.invalid</td><td>Failed</td>", message);
+            }
+        }
+
+        [Fact]
         public void TheDeploymentPerformanceAndRepositoryPanelsSaveTheSettingsTheServiceReads()
         {
             TestDatabase.Create();

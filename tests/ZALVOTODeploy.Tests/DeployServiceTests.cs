@@ -158,7 +158,7 @@ namespace ZALVOTODeploy.Tests
             }
         }
 
-        private static void SendNotificationBehindTheLicenceCheck(RunningDeployment deployment)
+        internal static void SendNotificationBehindTheLicenceCheck(RunningDeployment deployment)
         {
             var notification = typeof(RunningDeployment).Assembly.GetType("QuabeNix.ZALVOTODeploy.Notification");
             Func<string, object[], object> call = (name, args) => notification.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
@@ -181,7 +181,7 @@ namespace ZALVOTODeploy.Tests
             DatabaseManager.WriteSetting("Mail.NotifyAddresses", "admin@example.com");
         }
 
-        private static Schedule CreateSchedule(DateTime start, int? interval, params string[] computers)
+        internal static Schedule CreateSchedule(DateTime start, int? interval, params string[] computers)
         {
             Execute("insert or ignore into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
             Execute("insert or ignore into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
@@ -196,7 +196,7 @@ namespace ZALVOTODeploy.Tests
             return Schedule.Open(id);
         }
 
-        private static DeploymentId SaveDeployment(Schedule schedule)
+        internal static DeploymentId SaveDeployment(Schedule schedule)
         {
             var deployment = Deployment.Create(schedule);
             deployment.Save();
@@ -234,7 +234,7 @@ namespace ZALVOTODeploy.Tests
             WaitFor(() => condition() ? "done" : null);
         }
 
-        private static T WaitFor<T>(Func<T> value)
+        internal static T WaitFor<T>(Func<T> value)
             where T : class
         {
             var start = DateTime.Now;

@@ -1,6 +1,7 @@
 using System.Windows;
 using QuabeNix.Controls;
 using QuabeNix.Net;
+using QuabeNix.ZALVOTODeploy.Net;
 
 namespace QuabeNix.ZALVOTODeploy.Reports
 {
