@@ -27,6 +27,16 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
+        /// The id of the number.
+        /// </summary>
+        [NotNull]
+        public static T AsRowId<T>(this int value)
+            where T : EntityId
+        {
+            return (T)Activator.CreateInstance(typeof(T), value);
+        }
+
+        /// <summary>
         /// Whether there is no id, as for a row that names none.
         /// </summary>
         public static bool IsNull([CanBeNull] this EntityId id)

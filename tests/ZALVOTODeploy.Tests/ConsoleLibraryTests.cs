@@ -73,6 +73,19 @@ namespace ZALVOTODeploy.Tests
             Assert.Single(PackageViewModel.AllPackages);
         }
 
+        [Fact]
+        public void TheQALibraryPackageCommandsReadTheCatalogThroughTheQAHost()
+        {
+            OpenLibrary();
+            var qa = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current;
+            Assert.Equal("102", qa.Execute("GetLibraryPackageCommand Id=1 LatestVersionId=true"));
+            Assert.Equal("\"23.01\"", qa.Execute("GetLibraryPackageVersionCommand Id=102 VersionNumber=true"));
+            Assert.Equal("Error: Unknown package version: 999", qa.Execute("GetLibraryPackageVersionCommand Id=999"));
+            var list = qa.Execute("GetLibraryPackageListCommand Id=true");
+            Assert.StartsWith("Error: ", list);
+            Assert.DoesNotContain("Unknown", list);
+        }
+
         private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
         {
             TestDatabase.Create();

@@ -30,6 +30,12 @@ namespace QuabeNix.ZALVOTODeploy.Library
         [CanBeNull]
         public LibraryPackageId Id => Model?.Id;
 
+        /// <summary>
+        /// The library package's id, as the QA commands give it.
+        /// </summary>
+        [CanBeNull]
+        public LibraryPackageId PackageId => Id;
+
         public SubscriptionLevel Level => Model?.Level ?? SubscriptionLevel.Free;
 
         [NotNull]
@@ -94,6 +100,9 @@ namespace QuabeNix.ZALVOTODeploy.Library
         [NotNull]
         public string Version => Model.Version;
 
+        [NotNull]
+        public string VersionNumber => Version;
+
         public DateTime? Released => Model.Released;
 
         [NotNull]
@@ -103,5 +112,11 @@ namespace QuabeNix.ZALVOTODeploy.Library
         /// Whether the subscription allows downloading the version: its package's level is at most the actual level.
         /// </summary>
         public bool CanImport => Package.Level <= SubscriptionViewModel.Current.ActualLevel;
+
+        /// <summary>
+        /// The catalog's version of the id, as the last PackageLibraryViewModel.Update read it.
+        /// </summary>
+        [CanBeNull]
+        public static LibraryPackageVersionViewModel Get([CanBeNull] LibraryPackageVersionId id) => id == null ? null : PackageLibraryViewModel.Current.Packages.SelectMany(package => package.Versions).FirstOrDefault(version => version.Id == id);
     }
 }
