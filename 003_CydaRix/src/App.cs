@@ -7,6 +7,7 @@ using QuabeNix.Controls;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.ZALVOTODeploy.QA;
+using QuabeNix.ZALVOTODeploy.StartupWizard;
 
 namespace QuabeNix.ZALVOTODeploy
 {
@@ -53,7 +54,16 @@ namespace QuabeNix.ZALVOTODeploy
                 _refreshDeployments.Tick.Subscribe((sender, args) => RetryQueuePackageViewModel.Refresh());
                 _refreshDeployments.Start();
                 QADeployConsoleApplication.Current.Start();
-                new MainWindow().Show();
+                if (StartupWizardWindow.NeedsToRun)
+                {
+                    // the wizard closes before any other window opens: that must not end the console
+                    ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                    StartupWizardWindow.ShowWindow();
+                    ShutdownMode = ShutdownMode.OnLastWindowClose;
+                }
+
+                base.MainWindow = new MainWindow();
+                base.MainWindow.Show();
             }
             catch (Exception exception)
             {

@@ -181,4 +181,12 @@ internal sealed class ConsoleCommands
     [NotNull]
     public static readonly RoutedUICommand EnableItem =
         NewCommand( typeof( ConsoleCommands ), nameof( EnableItem ), null, supportsAutomationEventRaisedObserver: true );
+
+    [NotNull]
+    public static readonly RoutedUICommand WizardNext =
+        NewCommand( typeof( ConsoleCommands ), nameof( WizardNext ), null, supportsAutomationEventRaisedObserver: true );
+
+    [NotNull]
+    public static readonly RoutedUICommand WizardBack =
+        NewCommand( typeof( ConsoleCommands ), nameof( WizardBack ), null, supportsAutomationEventRaisedObserver: true );
 }

@@ -13,6 +13,15 @@ namespace QuabeNix
         }
 
         /// <summary>
+        /// The date and time in the long date and the short time form of the current culture.
+        /// </summary>
+        [NotNull]
+        public static string ToFullDateString(this DateTime value)
+        {
+            return value.ToLongDateString() + " " + value.ToShortTimeString();
+        }
+
+        /// <summary>
         /// The time span as hours, minutes and seconds, such as 26:04:09; the hours go past a day.
         /// </summary>
         [NotNull]

@@ -33,6 +33,14 @@ namespace QuabeNix
             return value.IsEmpty() ? fallback : value;
         }
 
+        /// <summary>
+        /// True for text that reads as true ("True", "true"); false for anything else.
+        /// </summary>
+        public static bool AsBool([CanBeNull] this string value)
+        {
+            return bool.TryParse(value, out var result) && result;
+        }
+
         public static bool EqualsIgnoreCase([CanBeNull] this string value, [CanBeNull] string other)
         {
             return string.Equals(value, other, StringComparison.CurrentCultureIgnoreCase);

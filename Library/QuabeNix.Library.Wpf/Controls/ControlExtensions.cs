@@ -13,6 +13,16 @@ namespace QuabeNix.Controls
             window.DialogResult = dialogResult;
         }
 
+        public static void Show([NotNull] this UIElement element)
+        {
+            element.Visibility = Visibility.Visible;
+        }
+
+        public static void Hide([NotNull] this UIElement element)
+        {
+            element.Visibility = Visibility.Collapsed;
+        }
+
         /// <summary>
         /// Shows the window as a dialog of the owner; true when it was closed with a true result.
         /// </summary>

@@ -1,5 +1,7 @@
 namespace QuabeNix.Authentication
 {
+    using System.ComponentModel;
+    using System.Net;
     using System.Security;
 
     /// <summary>
@@ -15,14 +17,38 @@ namespace QuabeNix.Authentication
             _model = model;
         }
 
+        public CredentialsViewModel() : this(new Credentials(string.Empty, new SecureString()))
+        {
+        }
+
         [NotNull]
         public CredentialsId Id => new CredentialsId(_model.UserName);
 
         [NotNull]
-        public string UserName => _model.UserName;
+        public string UserName { get => _model.UserName; set => _model.UserName = value; }
 
         [NotNull]
-        public SecureString Password => _model.Password;
+        public SecureString Password { get => _model.Password; set => _model.Password = value; }
+
+        /// <summary>
+        /// Logs the user on to Windows with the password (as a network logon, or an interactive one), and
+        /// throws when Windows refuses them.
+        /// </summary>
+        public void TestCredentials(bool interactive)
+        {
+            var domain = UserName.Contains("\\") ? UserName.Substring(0, UserName.IndexOf('\\')) : ".";
+            if (!Win32.LogonUser(UserName.Substring(UserName.IndexOf('\\') + 1), domain, new NetworkCredential(string.Empty, Password).Password, interactive ? 2 : 3, 0, out var token))
+            {
+                throw new Win32Exception();
+            }
+
+            Win32.CloseHandle(token);
+        }
+
+        /// <summary>
+        /// Stores the credentials.
+        /// </summary>
+        public void AcceptChanges() => _model.Save();
 
         [CanBeNull]
         public static CredentialsViewModel Get([CanBeNull] CredentialsId id)

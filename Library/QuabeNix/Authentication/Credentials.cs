@@ -13,17 +13,17 @@ namespace QuabeNix.Authentication
     /// </summary>
     public sealed class Credentials
     {
-        private Credentials([NotNull] string userName, [NotNull] SecureString password)
+        public Credentials([NotNull] string userName, [NotNull] SecureString password)
         {
             UserName = userName;
             Password = password;
         }
 
         [NotNull]
-        public string UserName { get; }
+        public string UserName { get; set; }
 
         [NotNull]
-        public SecureString Password { get; }
+        public SecureString Password { get; set; }
 
         /// <summary>
         /// The default credentials; without any, the account this program runs as, with no password.
@@ -44,6 +44,18 @@ namespace QuabeNix.Authentication
             {
                 var row = database.Query("select UserName, Password from Credentials where UserName = @0 or (@0 is null and IsDefault = 1)", userName).FirstOrDefault();
                 return row == null ? null : new Credentials(row.Get<string>("UserName"), Decrypt(row.Get<string>("Password")));
+            }
+        }
+
+        /// <summary>
+        /// Stores the credentials under their user name, the password encrypted for this computer.
+        /// </summary>
+        public void Save()
+        {
+            var encrypted = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(new System.Net.NetworkCredential(string.Empty, Password).Password), null, DataProtectionScope.LocalMachine));
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("insert or replace into Credentials (UserName, Password, IsDefault) values (@0, @1, (select count(*) = 0 from Credentials where UserName <> @0 and IsDefault = 1))", UserName, encrypted);
             }
         }
 

@@ -10,6 +10,12 @@ namespace QuabeNix.Net
 
     public static class Network
     {
+        [NotNull]
+        public static string CurrentUserDomainName => Environment.UserDomainName;
+
+        [NotNull]
+        public static string CurrentUserName => Environment.UserName;
+
         /// <summary>
         /// Tells whether the host answers a ping within the timeout.
         /// </summary>
