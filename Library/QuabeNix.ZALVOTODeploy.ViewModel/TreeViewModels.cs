@@ -295,6 +295,12 @@ namespace QuabeNix.ZALVOTODeploy
 
         [CanBeNull]
         public static FolderViewModel Get([CanBeNull] FolderId id) => AllFolders.FirstOrDefault(folder => folder.Id.Equals(id));
+
+        /// <summary>
+        /// The folder at the path, as Folder\Subfolder.
+        /// </summary>
+        [CanBeNull]
+        public static FolderViewModel FindFolder([CanBeNull] string path) => path == null ? null : Get(new FolderId(path));
     }
 
     public sealed class FolderId

@@ -62,6 +62,20 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheQAShowFolderPageFindsTheFolderByItsPath()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            var folder = AppViewModel.Current.NewFolder(null);
+            Assert.Same(folder, FolderViewModel.FindFolder("new folder"));
+
+            // The host finds the command by its name; with no window under Mono it ends in an error.
+            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("ShowFolderPageCommand Folder=New Folder");
+            Assert.StartsWith("Error: ", answer);
+            Assert.DoesNotContain("Unknown", answer);
+        }
+
+        [Fact]
         public void AStepWithoutItsInstallFileIsRefused()
         {
             TestDatabase.Create();

@@ -37,6 +37,11 @@ namespace QuabeNix.QA
             return ViewModelThreads.Invoke(function);
         }
 
+        protected void Invoke<T>([NotNull] Action<T> action, T argument)
+        {
+            Invoke(() => action(argument));
+        }
+
         /// <summary>
         /// The control of the type that comes at the index among the open windows and their contents.
         /// </summary>
