@@ -353,6 +353,21 @@ namespace QuabeNix.ZALVOTODeploy
         [CanBeNull]
         private PackageViewModel GetCommandPackage([CanBeNull] object parameter) => parameter as PackageViewModel ?? Tree.SelectedItem?.Content as PackageViewModel;
 
+        private void OpenPackage_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = GetCommandPackage(e.Parameter) != null;
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Opens the package in the package window.
+        /// </summary>
+        private void OpenPackage_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            PackageWindow.Open(Assert.NotNull(GetCommandPackage(e.Parameter)));
+        }
+
         private void Redownload_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify && Library.PackageLibraryViewModel.CanRedownload(GetCommandPackage(e.Parameter));

@@ -5,7 +5,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
     internal sealed class ShowPackageMenuItem : CommandMenuBarItem
     {
         public ShowPackageMenuItem()
-            : base(ConsoleCommands.ShowPackage, "Show Package", ConsoleIcons.Package32)
+            : base(ConsoleCommands.OpenPackage, "Show Package", ConsoleIcons.Package32)
         {
         }
     }
