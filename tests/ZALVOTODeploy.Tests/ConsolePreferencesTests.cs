@@ -67,5 +67,15 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("/srv/repository", RepositorySettings.Current.Path.Value);
             Assert.True(RepositorySettings.Current.IsTesting.Value);
         }
+
+        [Fact]
+        public void ThePrintingPanelSavesWhetherReportsArePrintedInColor()
+        {
+            TestDatabase.Create();
+            DeployPrintingSettingsViewModel.Current.IsInColor = false;
+
+            Assert.False(new DatabaseSetting<bool>("Printing.IsInColor", true).Value);
+            Assert.False(PrintingSettings.Current.IsInColor);
+        }
     }
 }

@@ -67,6 +67,12 @@ namespace QuabeNix.Reports
             return new DetailReportDefinition(transfer["Name"] ?? string.Empty);
         }
 
+        [CanBeNull]
+        public static DetailReportDefinition Import([CanBeNull] Transfer transfer)
+        {
+            return Import(transfer as TransferMap);
+        }
+
         public void Save()
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
