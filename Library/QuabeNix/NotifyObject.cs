@@ -76,6 +76,16 @@ namespace QuabeNix
         }
     }
 
+    /// <summary>
+    /// The change of a view-model's property, as its subscribers get it.
+    /// </summary>
+    public sealed class ViewModelPropertyChangedEventArgs : PropertyChangedEventArgs
+    {
+        public ViewModelPropertyChangedEventArgs([NotNull] string name) : base(name)
+        {
+        }
+    }
+
     public static class PropertyChangedEventArgsExtensions
     {
         /// <summary>

@@ -7,6 +7,8 @@ using QuabeNix.ZALVOTODeploy;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy.Preferences;
 using QuabeNix.Reports;
+using QuabeNix.Authentication;
+using QuabeNix.Services;
 using System.Xml.Linq;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -66,6 +68,22 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(40, PerformanceSettings.Current.BandwidthLimitPercent.Value);
             Assert.Equal("/srv/repository", RepositorySettings.Current.Path.Value);
             Assert.True(RepositorySettings.Current.IsTesting.Value);
+        }
+
+        [Fact]
+        public void TheServerServicePanelChoosesAmongTheStoredCredentialsAndWithoutAServiceManagerTheAccountChangeFails()
+        {
+            TestDatabase.Create();
+            new CredentialsViewModel { UserName = @"CORP\deploy", Password = Encryption.ToSecureString("s3cret") }.AcceptChanges();
+            new CredentialsViewModel { UserName = @"CORP\backup", Password = Encryption.ToSecureString("other") }.AcceptChanges();
+            Assert.Equal(new[] { @"CORP\backup", @"CORP\deploy" }, CredentialsViewModel.AllCredentials.Select(item => item.UserName));
+
+            var changes = 0;
+            Action<ViewModelPropertyChangedEventArgs> changed = e => changes++;
+            ServerServiceViewModel.Current.PropertyChanged.Subscribe(changed);
+            Assert.ThrowsAny<Exception>(() => ServerServiceViewModel.Current.SetUserName(@"CORP\deploy"));
+            ServerServiceViewModel.Current.PropertyChanged.Unsubscribe(changed);
+            Assert.Equal(0, changes);
         }
     }
 }

@@ -1,6 +1,8 @@
 namespace QuabeNix.Authentication
 {
+    using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Linq;
     using System.Net;
     using System.Security;
 
@@ -49,6 +51,12 @@ namespace QuabeNix.Authentication
         /// Stores the credentials.
         /// </summary>
         public void AcceptChanges() => _model.Save();
+
+        /// <summary>
+        /// All stored credentials, by user name.
+        /// </summary>
+        [NotNull]
+        public static IEnumerable<CredentialsViewModel> AllCredentials => Credentials.OpenAllIds().Select(Get).Where(item => item != null).ToList();
 
         [CanBeNull]
         public static CredentialsViewModel Get([CanBeNull] CredentialsId id)

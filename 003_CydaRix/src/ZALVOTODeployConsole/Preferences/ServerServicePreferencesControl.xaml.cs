@@ -9,9 +9,7 @@ using System.Windows.Input;
 using QuabeNix.Authentication;
 using QuabeNix.Controls;
 using QuabeNix.Diagnostics;
-using QuabeNix.ExtensibilityPoints;
 using QuabeNix.Preferences;
-using QuabeNix.ProgressReporting;
 using QuabeNix.Services;
 using Log = QuabeNix.Diagnostics.Log;
 #endregion
@@ -20,6 +18,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences {
     /// <summary>
     /// Contains UI that allows the user to manage the background service.
     /// </summary>
+    [PreferencesPanel(typeof(ServerServiceViewModel))]
     internal sealed partial class ServerServicePreferencesControl : UserControl {
         /// <summary>
         /// Initializes a new instance of the <see cref="ServerServicePreferencesControl"/> class.
