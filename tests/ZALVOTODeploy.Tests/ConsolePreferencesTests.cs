@@ -7,6 +7,8 @@ using QuabeNix.ZALVOTODeploy;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy.Preferences;
 using QuabeNix.Reports;
+using QuabeNix.Authentication;
+using QuabeNix.Services;
 using System.Xml.Linq;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -76,6 +78,22 @@ namespace ZALVOTODeploy.Tests
 
             Assert.False(new DatabaseSetting<bool>("Printing.IsInColor", true).Value);
             Assert.False(PrintingSettings.Current.IsInColor);
+        }
+
+        [Fact]
+        public void TheServerServicePanelChoosesAmongTheStoredCredentialsAndWithoutAServiceManagerTheAccountChangeFails()
+        {
+            TestDatabase.Create();
+            new CredentialsViewModel { UserName = @"CORP\deploy", Password = Encryption.ToSecureString("s3cret") }.AcceptChanges();
+            new CredentialsViewModel { UserName = @"CORP\backup", Password = Encryption.ToSecureString("other") }.AcceptChanges();
+            Assert.Equal(new[] { @"CORP\backup", @"CORP\deploy" }, CredentialsViewModel.AllCredentials.Select(item => item.UserName));
+
+            var changes = 0;
+            Action<ViewModelPropertyChangedEventArgs> changed = e => changes++;
+            ServerServiceViewModel.Current.PropertyChanged.Subscribe(changed);
+            Assert.ThrowsAny<Exception>(() => ServerServiceViewModel.Current.SetUserName(@"CORP\deploy"));
+            ServerServiceViewModel.Current.PropertyChanged.Unsubscribe(changed);
+            Assert.Equal(0, changes);
         }
     }
 }
