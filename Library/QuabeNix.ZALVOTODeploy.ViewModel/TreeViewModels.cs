@@ -94,10 +94,9 @@ namespace QuabeNix.ZALVOTODeploy
         private string _savedSteps;
 
         /// <summary>
-        /// Whether the package library downloads the package; the library's auto-download packages are the package
-        /// library's area, so none is.
+        /// Whether the package was downloaded from the package library as an auto-download package.
         /// </summary>
-        public bool IsAutoDownload => false;
+        public bool IsAutoDownload => Library.LibraryPackageLink.ReadAll().Any(link => link.PackageId == Id.Value && link.IsAutoDownload);
 
         /// <summary>
         /// Whether the package has no row yet; a package view-model is made from its row.

@@ -86,6 +86,29 @@ namespace ZALVOTODeploy.Tests
             Assert.DoesNotContain("Unknown", list);
         }
 
+        [Fact]
+        public void AnAutoDownloadPackageIsResetToItsVersionAndApprovingTakesTheLatest()
+        {
+            var library = OpenLibrary();
+            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            Assert.True(package.IsAutoDownload);
+            package.Steps.Clear();
+            package.Save();
+            Assert.Empty(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+
+            var reset = PackageDefinitionViewModel.CommandHandlers.RemoveCustomization;
+            Assert.True(reset.CanExecute(package));
+            reset.Execute(package);
+            var step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+            Assert.Equal(@"C:\Packages\Library\7-Zip\22.01\7z2201-x64.msi", step.InstallFile);
+
+            package = library.Redownload(package);
+            step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+            Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
+            Assert.True(package.IsAutoDownload);
+            Assert.False(reset.CanExecute(PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(2)).LatestVersion)));
+        }
+
         private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
         {
             TestDatabase.Create();

@@ -60,5 +60,8 @@ namespace QuabeNix.Resources
 
         [NotNull]
         public static ImageSource Download { get; } = Icon(Brushes.SteelBlue, "M7,1 H9 V9 L12,6 L13,7 L8,12 L3,7 L4,6 L7,9 Z M2,13 H14 V15 H2 Z");
+
+        [NotNull]
+        public static ImageSource ResetSettings { get; } = Icon(Brushes.DarkOrange, "M8,2 A6,6 0 1 1 2,8 H4 A4,4 0 1 0 8,4 V6 L5,3 L8,0 Z");
     }
 }

@@ -47,7 +47,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
         /// version above the subscription level.
         /// </summary>
         [NotNull]
-        public static PackageViewModel StartImport([NotNull] LibraryPackageVersionViewModel version)
+        public static PackageViewModel StartImport([NotNull] LibraryPackageVersionViewModel version, bool isAutoDownload = false)
         {
             CheckLevel(version);
             var path = version.Package.Name;
@@ -57,7 +57,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
             }
 
             var packageId = Package.New(path);
-            return Import(version, packageId);
+            return Import(version, packageId, isAutoDownload);
         }
 
         /// <summary>
@@ -74,6 +74,21 @@ namespace QuabeNix.ZALVOTODeploy.Library
             return Import(latest, package.Id.Value);
         }
 
+        /// <summary>
+        /// Puts the steps of the library version that the auto-download package was downloaded from back in place of
+        /// its customized ones (PackageDefinitionViewModel.CommandHandlers.RemoveCustomization).
+        /// </summary>
+        [NotNull]
+        public PackageViewModel RemoveCustomization([NotNull] PackageViewModel package)
+        {
+            var link = LibraryPackageLink.ReadAll().FirstOrDefault(item => item.PackageId == package.Id.Value && item.IsAutoDownload);
+            var version = LibraryPackageVersionViewModel.Get(link?.LibraryPackageVersionId)
+                ?? throw new InvalidOperationException(DeployAppStrings.Package_Library_No_Update_Format.FormatWith(package.Name));
+            var reset = Import(version, package.Id.Value);
+            package.RejectChanges();
+            return reset;
+        }
+
         public static bool CanRedownload([CanBeNull] PackageViewModel package)
         {
             return package != null && LibraryPackageLink.ReadAll().Any(link => link.PackageId == package.Id.Value && LibraryPackageViewModel.Get(link.LibraryPackageId) != null);
@@ -88,11 +103,11 @@ namespace QuabeNix.ZALVOTODeploy.Library
         }
 
         [NotNull]
-        private static PackageViewModel Import([NotNull] LibraryPackageVersionViewModel version, int packageId)
+        private static PackageViewModel Import([NotNull] LibraryPackageVersionViewModel version, int packageId, bool isAutoDownload = false)
         {
             var steps = LibraryPackageVersion.ReadSteps(PackageLibraryClient.Current.DownloadPackageFile(version.Model));
             Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(packageId)).PackageDefinitionId)).Save(steps);
-            LibraryPackageLink.Write(packageId, version.Model);
+            LibraryPackageLink.Write(packageId, version.Model, isAutoDownload);
             AppViewModel.Current.Load();
             Current.RefreshUpdates();
             return Assert.NotNull(PackageViewModel.Get(new PackageId(packageId)));

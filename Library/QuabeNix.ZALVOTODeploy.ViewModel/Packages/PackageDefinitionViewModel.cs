@@ -135,6 +135,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         /// </summary>
         [CanBeNull]
         public PackageStepViewModel FirstInstall => Steps.FirstOrDefault(step => step.Model is InstallStep);
+
+        public static class CommandHandlers
+        {
+            /// <summary>
+            /// Resets an auto-download package's customized steps to those of its library version (ResetPackageMenuItem).
+            /// </summary>
+            [NotNull]
+            public static QuabeNix.Controls.RelayCommand<PackageViewModel> RemoveCustomization { get; } = new QuabeNix.Controls.RelayCommand<PackageViewModel>(
+                package => Library.PackageLibraryViewModel.Current.RemoveCustomization(package),
+                package => package.IsAutoDownload && QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify);
+        }
     }
 
     /// <summary>

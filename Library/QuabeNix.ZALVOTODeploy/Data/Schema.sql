@@ -159,5 +159,6 @@ create table LibraryPackages
 (
     PackageId integer primary key,
     LibraryPackageId integer not null,
-    LibraryPackageVersionId integer not null
+    LibraryPackageVersionId integer not null,
+    IsAutoDownload integer not null default 0
 );

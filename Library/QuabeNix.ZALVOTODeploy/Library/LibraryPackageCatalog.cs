@@ -129,6 +129,11 @@ namespace QuabeNix.ZALVOTODeploy.Library
         [NotNull]
         public LibraryPackageVersionId LibraryPackageVersionId { get; private set; }
 
+        /// <summary>
+        /// Whether the package was downloaded as an auto-download package, which the library keeps up to date.
+        /// </summary>
+        public bool IsAutoDownload { get; private set; }
+
         [NotNull]
         public static List<LibraryPackageLink> ReadAll()
         {
@@ -139,18 +144,19 @@ namespace QuabeNix.ZALVOTODeploy.Library
                         PackageId = row.Get<int>("PackageId"),
                         LibraryPackageId = new LibraryPackageId(row.Get<int>("LibraryPackageId")),
                         LibraryPackageVersionId = new LibraryPackageVersionId(row.Get<int>("LibraryPackageVersionId")),
+                        IsAutoDownload = row.Get<bool>("IsAutoDownload"),
                     }).ToList();
             }
         }
 
         /// <summary>
-        /// Records that the package holds the steps of the library version.
+        /// Records that the package holds the steps of the library version; an auto-download package stays one.
         /// </summary>
-        public static void Write(int packageId, [NotNull] LibraryPackageVersion version)
+        public static void Write(int packageId, [NotNull] LibraryPackageVersion version, bool isAutoDownload = false)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             {
-                database.Execute("insert or replace into LibraryPackages (PackageId, LibraryPackageId, LibraryPackageVersionId) values (@0, @1, @2)", packageId, version.LibraryPackageId.Value, version.Id.Value);
+                database.Execute("insert or replace into LibraryPackages (PackageId, LibraryPackageId, LibraryPackageVersionId, IsAutoDownload) values (@0, @1, @2, @3 or coalesce((select IsAutoDownload from LibraryPackages where PackageId = @0), 0))", packageId, version.LibraryPackageId.Value, version.Id.Value, isAutoDownload);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Windows.Data;
 using QuabeNix.Bars;
 using QuabeNix.Controls;
 using QuabeNix.Resources;
+using QuabeNix.ZALVOTODeploy.Packages;
 
 namespace QuabeNix.ZALVOTODeploy.Commands
 {

@@ -375,6 +375,15 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
+        /// Approving an auto-download package (ApproveAutoDownloadMenuItem) takes the library's latest version as Redownload does.
+        /// </summary>
+        private void DownloadInstall_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            Redownload_CanExecute(sender, e);
+            e.CanExecute = e.CanExecute && GetCommandPackage(e.Parameter)?.IsAutoDownload == true;
+        }
+
+        /// <summary>
         /// Replaces the package downloaded from the library with the library's latest version.
         /// </summary>
         private void Redownload_Executed(object sender, ExecutedRoutedEventArgs e)
