@@ -3,12 +3,30 @@ using System.Linq;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.Preferences;
 using Xunit;
 
 namespace ZALVOTODeploy.Tests
 {
     public class ConsoleTargetTests
     {
+        [Fact]
+        public void TheExclusionAddedInThePreferencesExcludesTheComputerFromTheServicesDeployments()
+        {
+            TestDatabase.Create();
+            var panel = new TargetFiltersSettingsViewModel();
+            TargetFilterViewModel refreshed = null;
+            panel.RefreshFilters.Subscribe(filter => refreshed = filter);
+            panel.AddFilter.Execute(new TargetFilterViewModel { Filter = "PC1*" });
+
+            Assert.Same(refreshed, Assert.Single(panel.Exclusions));
+            Assert.Equal("PC1*", Assert.Single(new TargetFiltersSettingsViewModel().Exclusions).Filter);
+            Assert.Empty(FilterSettings.Inclusions);
+            var exclusion = Assert.Single(FilterSettings.Exclusions);
+            Assert.True(exclusion.Matches(new System.Net.IPHostEntry { HostName = "pc1.example.com" }));
+            Assert.False(exclusion.Matches(new System.Net.IPHostEntry { HostName = "pc2.example.com" }));
+        }
+
         [Fact]
         public void ASavedTargetListIsImportedIntoADeploymentsTargets()
         {

@@ -1,6 +1,8 @@
 namespace QuabeNix.Controls
 {
     using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
     using System.Windows.Controls;
 
     /// <summary>
@@ -24,5 +26,20 @@ namespace QuabeNix.Controls
             base.OnSelectionChanged(e);
             SelectedObjects?.Reset(SelectedItems);
         }
+    }
+
+    /// <summary>
+    /// The items of one type that an AAListBox has selected.
+    /// </summary>
+    public class AAListBoxSelectedObjects<T> : IAAListBoxSelectedObjects, IEnumerable<T>
+    {
+        [NotNull]
+        private List<T> _items = new List<T>();
+
+        public void Reset(IEnumerable items) => _items = items.OfType<T>().ToList();
+
+        public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -24,6 +24,17 @@ namespace QuabeNix.ZALVOTODeploy
             get { return Open(true); }
         }
 
+        /// <summary>
+        /// Saves a filter: an exclusion, else an inclusion.
+        /// </summary>
+        public static void Add([NotNull] TargetFilter filter, bool isExclusion)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("insert into Filters (Pattern, IsExclusion) values (@0, @1)", filter.Pattern, isExclusion);
+            }
+        }
+
         private static List<TargetFilter> Open(bool isExclusion)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
@@ -42,8 +53,12 @@ namespace QuabeNix.ZALVOTODeploy
 
         public TargetFilter([NotNull] string pattern)
         {
+            Pattern = pattern;
             _regex = new Regex("^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase);
         }
+
+        [NotNull]
+        public string Pattern { get; }
 
         public bool Matches([NotNull] IPHostEntry host)
         {
