@@ -3,6 +3,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Xml.Linq;
     using QuabeNix.Data;
     using QuabeNix.ZALVOTODeploy.Deployments;
     using QuabeNix.ZALVOTODeploy.Packages;
@@ -108,6 +109,27 @@ namespace QuabeNix.ZALVOTODeploy
             var id = Package.New(GetNewPath(folder, DeployAppStrings.Menu_New_Package));
             Load();
             return Assert.NotNull(PackageViewModel.Get(new PackageId(id)));
+        }
+
+        /// <summary>
+        /// Writes, in the folder (at the top without one), a new package of each Package element of the files that
+        /// PackagePage's export writes, with its name and steps, and reads the tree again; returns the packages.
+        /// </summary>
+        [NotNull]
+        public List<PackageViewModel> ImportPackages([NotNull] IEnumerable<string> files, [CanBeNull] FolderViewModel folder)
+        {
+            var ids = new List<PackageId>();
+            foreach (var map in files.SelectMany(file => XDocument.Load(file).Root?.Elements("Package") ?? Enumerable.Empty<XElement>()).Select(TransferFormat.Xml.Parse))
+            {
+                var id = new PackageId(Package.New(GetNewPath(folder, map["Name"] ?? DeployAppStrings.Menu_New_Package)));
+                Load();
+                var package = Assert.NotNull(PackageViewModel.Get(id));
+                package.Steps.AddItems(map.Pairs.Where(pair => pair.Key.StartsWith("Step")).Select(pair => PackageStepViewModel.Create(package.Definition, PackageStep.Import(TransferFormat.Json.ParseOrDefault(pair.Value)))));
+                package.Save();
+                ids.Add(id);
+            }
+
+            return ids.Select(id => Assert.NotNull(PackageViewModel.Get(id))).ToList();
         }
 
         /// <summary>

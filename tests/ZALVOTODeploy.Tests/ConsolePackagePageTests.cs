@@ -63,5 +63,31 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Install", ((TransferMap)TransferFormat.Json.ParseOrDefault(element.Element("Step1").Value))["Type"]);
             File.Delete(file);
         }
+
+        [Fact]
+        public void ExportFollowedByImportGivesTheSamePackageBack()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, Parameters, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '/qn', '0,3010')");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes, IsEnabled) values (7, 2, 'Install', 'Install B', '/packages/b.msi', '0', 0)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(3));
+            var file = Path.Combine(Path.GetTempPath(), "PackageRoundTrip.xml");
+            Exporter.Export(AppInfo.Executing, new IExportable[] { package.Node }).Save(file);
+
+            // GeneralCommands.Import of the file dropped at the top of the tree (MainWindow.Import_Executed).
+            var imported = Assert.Single(AppViewModel.Current.ImportPackages(new[] { file }, null));
+            File.Delete(file);
+            Assert.NotEqual(package.Id, imported.Id);
+            Assert.Equal("Package A", imported.Path);
+            Assert.Equal(package.ToTransfer().ToJson(), imported.ToTransfer().ToJson());
+            Assert.False(imported.IsChanged);
+        }
     }
 }

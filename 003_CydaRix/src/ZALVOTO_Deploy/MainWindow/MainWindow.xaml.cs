@@ -324,6 +324,29 @@ namespace QuabeNix.ZALVOTODeploy
             }
         }
 
+        private void Import_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify && e.Parameter is string[];
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Imports the package files dropped or pasted on the tree into the selected folder (or the selected package's)
+        /// and selects the last package.
+        /// </summary>
+        private void Import_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            try
+            {
+                GotoNode(AppViewModel.Current.ImportPackages((string[])e.Parameter, Tree.CurrentFolder).LastOrDefault()?.Node);
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
         #endregion
 
         // Preferences: the Options menu, one item of each OptionMenuItem class, by group and sort order.
