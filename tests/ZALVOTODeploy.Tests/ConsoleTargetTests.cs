@@ -78,5 +78,21 @@ namespace ZALVOTODeploy.Tests
             Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.Import(null, targets));
             Assert.Empty(targets);
         }
+
+        [Fact]
+        public void ASpiceworksGroupIsReadThroughItsReplacement()
+        {
+            TestDatabase.Create();
+            QuabeNix.Spiceworks.SpiceworksSettings.Current.ServerAddress.Value = StandInFile();
+            QuabeNix.ZALVOTODeploy.Preferences.SpiceworksSettingsViewModel.Current.SyncGroups();
+            var groups = new QuabeNix.Spiceworks.SpiceworksCacheViewModel(new QuabeNix.Spiceworks.SpiceworksCache()).Groups.ToList();
+            Assert.Equal(new[] { "Servers", "Workstations" }, groups.Select(group => group.Name));
+            Assert.Equal(new[] { "DESK-01", "DESK-02" }, groups[1].Computers.Select(computer => computer.Name));
+        }
+
+        private static string StandInFile([System.Runtime.CompilerServices.CallerFilePath] string path = null)
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "Spiceworks", "Spiceworks.xml"));
+        }
     }
 }
