@@ -89,6 +89,12 @@ namespace QuabeNix.DevEx
         [NotNull]
         public IEnumerable<int> AllRowHandles => Enumerable.Range(0, Items.Count);
 
+        /// <summary>
+        /// Whether the mouse event happened over one of the rows.
+        /// </summary>
+        public bool IsMouseOverItem([NotNull] MouseEventArgs e) =>
+            ItemsControl.ContainerFromElement(this, e.OriginalSource as DependencyObject) is DataGridRow;
+
         public void SelectRows([NotNull] params object[] rows) => SelectRows((IEnumerable)rows);
 
         public void SelectRows([NotNull] IEnumerable rows)

@@ -27,6 +27,18 @@ namespace QuabeNix
         public static readonly RoutedUICommand MoveItemLeft = NewCommand(typeof(GeneralCommands), nameof(MoveItemLeft));
 
         /// <summary>
+        /// Shows the error given as the parameter with its details.
+        /// </summary>
+        [NotNull]
+        public static readonly RoutedUICommand ShowDiagnose = NewCommand(typeof(GeneralCommands), nameof(ShowDiagnose));
+
+        /// <summary>
+        /// Reads again what a window shows.
+        /// </summary>
+        [NotNull]
+        public static readonly RoutedUICommand Refresh = NewCommand(typeof(GeneralCommands), nameof(Refresh), new KeyGesture(Key.F5));
+
+        /// <summary>
         /// A routed command whose text is its name and whose gesture, if any, is its only input gesture.
         /// </summary>
         [NotNull]

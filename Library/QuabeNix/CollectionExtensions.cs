@@ -69,6 +69,12 @@ namespace QuabeNix
         }
 
         [NotNull]
+        public static HashSet<TKey> ToHashSet<T, TKey>([NotNull] this IEnumerable<T> items, [NotNull] Func<T, TKey> keySelector)
+        {
+            return new HashSet<TKey>(items.Select(keySelector));
+        }
+
+        [NotNull]
         public static HashSet<TKey> ToHashSet<T, TKey>([NotNull] this IEnumerable<T> items, [NotNull] Func<T, TKey> keySelector, [NotNull] IEqualityComparer<TKey> comparer)
         {
             return new HashSet<TKey>(items.Select(keySelector), comparer);

@@ -80,7 +80,7 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ASpiceworksGroupIsReadThroughItsReplacement()
+        public void ASpiceworksGroupIsReadThroughItsReplacementAndSyncedAlone()
         {
             TestDatabase.Create();
             QuabeNix.Spiceworks.SpiceworksSettings.Current.ServerAddress.Value = StandInFile();
@@ -88,6 +88,11 @@ namespace ZALVOTODeploy.Tests
             var groups = new QuabeNix.Spiceworks.SpiceworksCacheViewModel(new QuabeNix.Spiceworks.SpiceworksCache()).Groups.ToList();
             Assert.Equal(new[] { "Servers", "Workstations" }, groups.Select(group => group.Name));
             Assert.Equal(new[] { "DESK-01", "DESK-02" }, groups[1].Computers.Select(computer => computer.Name));
+
+            var updated = new System.Collections.Generic.List<int>();
+            QuabeNix.Spiceworks.SpiceworksGroupClient.Current.Updated.Subscribe(id => updated.Add(id.Value));
+            QuabeNix.ZALVOTODeploy.Preferences.SpiceworksSettingsViewModel.Current.SyncGroups(groups[1].Model.Id);
+            Assert.Equal(new[] { 2 }, updated);
         }
 
         private static string StandInFile([System.Runtime.CompilerServices.CallerFilePath] string path = null)

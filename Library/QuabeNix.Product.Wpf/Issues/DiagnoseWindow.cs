@@ -11,7 +11,7 @@ namespace QuabeNix.Issues
     /// </summary>
     public static class DiagnoseWindow
     {
-        public static void Show([NotNull] Error error, bool isModal)
+        public static void Show([NotNull] Error error, bool isModal = true)
         {
             var text = string.Join("\n", new[] { error.Message }.Concat(error.Data.Select(item => item.Key + ": " + item.Value)));
             var window = new AAWindow

@@ -5,6 +5,7 @@ namespace QuabeNix.Containers
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Collections.Specialized;
+    using System.Linq;
 
     /// <summary>
     /// The items a change added to a notify list and the ones it removed.
@@ -91,7 +92,43 @@ namespace QuabeNix.Containers
         [NotNull]
         public NotifyEvent<NotifyCollectionChangedEventArgs<T>> Changed { get; } = new NotifyEvent<NotifyCollectionChangedEventArgs<T>>();
 
+        public NotifyCollection()
+        {
+        }
+
+        public NotifyCollection([NotNull] IEnumerable<T> items)
+        {
+            _items.AddRange(items);
+        }
+
         public int Count => _items.Count;
+
+        /// <summary>
+        /// The collection as WPF's bindings show it.
+        /// </summary>
+        [NotNull]
+        public IEnumerable<T> SynchronizedView => this;
+
+        public void Clear() => ResetWith(new T[0]);
+
+        /// <summary>
+        /// Adds the items, publishing one change.
+        /// </summary>
+        public void AddItems([NotNull] IEnumerable<T> items)
+        {
+            var newItems = items.ToArray();
+            _items.AddRange(newItems);
+            Publish(new NotifyCollectionChangedEventArgs<T>(newItems, new T[0]));
+        }
+
+        /// <summary>
+        /// Removes the items, publishing one change.
+        /// </summary>
+        public void RemoveItems([NotNull] IEnumerable<T> items)
+        {
+            var oldItems = items.Where(_items.Remove).ToArray();
+            Publish(new NotifyCollectionChangedEventArgs<T>(new T[0], oldItems));
+        }
 
         public void Add(T item)
         {

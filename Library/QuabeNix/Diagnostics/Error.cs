@@ -55,6 +55,15 @@ namespace QuabeNix.Diagnostics
             return error;
         }
 
+        /// <summary>
+        /// The value as an error: itself, the record of an exception, or an empty error.
+        /// </summary>
+        [NotNull]
+        public static Error AsError([CanBeNull] object value)
+        {
+            return value as Error ?? (value is Exception exception ? Create(exception) : Empty);
+        }
+
         [NotNull]
         public static Error Deserialize([CanBeNull] string text)
         {

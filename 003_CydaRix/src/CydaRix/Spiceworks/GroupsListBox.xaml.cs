@@ -7,7 +7,7 @@ using QuabeNix.Containers;
 using QuabeNix.Controls;
 using QuabeNix.Preferences;
 using QuabeNix.ZALVOTODeploy.Integration;
-using QuabeNix.Product;
+using QuabeNix.Diagnostics;
 using QuabeNix.Spiceworks;
 
 namespace QuabeNix.ZALVOTODeploy.Spiceworks
