@@ -109,6 +109,21 @@ namespace ZALVOTODeploy.Tests
             Assert.False(reset.CanExecute(PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(2)).LatestVersion)));
         }
 
+        [Fact]
+        public void TheDownloadMenuDownloadsTheLatestVersionAsAnAutoDownloadPackage()
+        {
+            OpenLibrary();
+            var download = LibraryPackageViewModel.CommandHandlers.DownloadAsAutoDownload;
+            var packages = new[] { LibraryPackageViewModel.Get(new LibraryPackageId(1)) };
+            Assert.True(download.CanExecute(packages));
+            download.Execute(packages);
+            var package = Assert.Single(PackageViewModel.RootPackages);
+            Assert.Equal("7-Zip", package.Path);
+            Assert.True(package.IsAutoDownload);
+            var step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
+            Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
+        }
+
         private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
         {
             TestDatabase.Create();

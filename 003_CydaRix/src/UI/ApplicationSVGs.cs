@@ -30,6 +30,9 @@ namespace QuabeNix.ZALVOTODeploy
         public static ImageSource Package { get; } = Icon(Brushes.Peru, "M2,4 L8,1 L14,4 V12 L8,15 L2,12 Z");
 
         [NotNull]
+        public static ImageSource AutoDeploy { get; } = Icon(Brushes.ForestGreen, "M2,4 L8,1 L14,4 V12 L8,15 L2,12 Z M6,5 L11,8 L6,11 Z");
+
+        [NotNull]
         public static ImageSource PackageSteps { get; } = Icon(Brushes.Peru, "M2,2 H14 V5 H2 Z M2,6.5 H14 V9.5 H2 Z M2,11 H14 V14 H2 Z");
     }
 }

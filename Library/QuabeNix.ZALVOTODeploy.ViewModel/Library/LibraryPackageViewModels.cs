@@ -72,6 +72,38 @@ namespace QuabeNix.ZALVOTODeploy.Library
         /// </summary>
         [CanBeNull]
         public static LibraryPackageViewModel Get([CanBeNull] LibraryPackageId id) => id == null ? null : PackageLibraryViewModel.Current.Packages.FirstOrDefault(package => package.Id == id);
+
+        /// <summary>
+        /// The downloads of DownloadLibraryPackageMenu, for a library package or a list of them.
+        /// </summary>
+        public static class CommandHandlers
+        {
+            /// <summary>
+            /// Downloads the packages' latest versions as auto-download packages, those within the subscription level.
+            /// </summary>
+            [NotNull]
+            public static QuabeNix.Controls.RelayCommand<object> DownloadAsAutoDownload { get; } = new QuabeNix.Controls.RelayCommand<object>(
+                parameter => LatestVersions(parameter).Where(version => version.CanImport).ToList().ForEach(version => PackageLibraryViewModel.StartImport(version, isAutoDownload: true)),
+                CanDownload);
+
+            /// <summary>
+            /// The standard download: published for the main window's ConsoleCommands.DownloadLibraryPackage handler.
+            /// </summary>
+            [NotNull]
+            public static NotifyPublisher<object> OnDownloadAsStandardPackages { get; } = new NotifyPublisher<object>();
+
+            [NotNull]
+            public static QuabeNix.Controls.RelayCommand<object> DownloadAsStandardPackages { get; } = new QuabeNix.Controls.RelayCommand<object>(OnDownloadAsStandardPackages.Publish, CanDownload);
+
+            private static bool CanDownload([CanBeNull] object parameter) => QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify && LatestVersions(parameter).Any();
+
+            [NotNull]
+            private static List<LibraryPackageVersionViewModel> LatestVersions([CanBeNull] object parameter)
+            {
+                var packages = parameter as IEnumerable<LibraryPackageViewModel> ?? new[] { parameter as LibraryPackageViewModel };
+                return packages.Where(package => package?.LatestVersion != null).Select(package => package.LatestVersion).ToList();
+            }
+        }
     }
 
     /// <summary>

@@ -29,6 +29,7 @@ namespace QuabeNix.ZALVOTODeploy
         {
             InitializeComponent();
             FillOptionsMenu();
+            Library.LibraryPackageViewModel.CommandHandlers.OnDownloadAsStandardPackages.Published += parameter => Library.LibraryPage.ShowImportedLibraryPackages(GetLibraryVersions(parameter).Select(version => (object)version.Model).ToList());
         }
 
         [CanBeNull]
