@@ -124,6 +124,18 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
         }
 
+        [Fact]
+        public void TheCatalogSavedInThePreferencesIsTheOneTheLibraryReads()
+        {
+            var library = OpenLibrary();
+            var catalog = PackageLibrarySettings.Current.CatalogUrl.Value;
+            PackageLibrarySettingsViewModel.Current.CatalogUrl = "";
+            Assert.NotNull(library.TryUpdate());
+            PackageLibrarySettingsViewModel.Current.CatalogUrl = catalog;
+            Assert.Null(library.TryUpdate());
+            Assert.Equal(3, library.Packages.Count);
+        }
+
         private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
         {
             TestDatabase.Create();
