@@ -290,24 +290,7 @@ namespace QuabeNix.MainTree
         }
     }
 
-    public sealed class MainTreeCanDropEventArgs : EventArgs
-    {
-        public MainTreeCanDropEventArgs([NotNull] IDataObject data, [CanBeNull] MainTreeNode node)
-        {
-            Data = data;
-            Node = node;
-        }
-
-        [NotNull]
-        public IDataObject Data { get; }
-
-        [CanBeNull]
-        public MainTreeNode Node { get; }
-
-        public bool CanDrop { get; set; }
-    }
-
-    public sealed class MainTreeDropEventArgs : EventArgs
+    public class MainTreeDropEventArgs : EventArgs
     {
         public MainTreeDropEventArgs([NotNull] IDataObject data, [CanBeNull] MainTreeNode node)
         {
@@ -320,6 +303,16 @@ namespace QuabeNix.MainTree
 
         [CanBeNull]
         public MainTreeNode Node { get; }
+    }
+
+    public sealed class MainTreeCanDropEventArgs : MainTreeDropEventArgs
+    {
+        public MainTreeCanDropEventArgs([NotNull] IDataObject data, [CanBeNull] MainTreeNode node)
+            : base(data, node)
+        {
+        }
+
+        public bool CanDrop { get; set; }
     }
 
     public sealed class MainTreePreviewNodeMoveArgs : EventArgs
