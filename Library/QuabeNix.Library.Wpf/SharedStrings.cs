@@ -24,5 +24,13 @@ namespace QuabeNix
         public static string RBAC_ToolBarButton_ToolTip => "Roles and permissions";
 
         public static string Save_Button => "Save";
+
+        public static string Menu_Cut => "Cut";
+
+        public static string Menu_Copy => "Copy";
+
+        public static string Menu_Paste => "Paste";
+
+        public static string Filter_Value_All => "(All)";
     }
 }

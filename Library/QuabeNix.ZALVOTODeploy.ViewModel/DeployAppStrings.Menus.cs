@@ -10,6 +10,8 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Menu_Abort => "Abort";
 
+        public static string Menu_Migrate_Packages_To_Connect => "Migrate Packages to Connect";
+
         public static string Menu_Open_Deployment_Status => "Open Deployment Status";
 
         public static string Menu_Redeploy_To_Failed_Computers => "Redeploy to Failed Computers";

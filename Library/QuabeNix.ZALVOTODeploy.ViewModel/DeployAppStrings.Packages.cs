@@ -16,6 +16,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Save_Package_Changes_Prompt => "Save the changes to {0}?";
 
+        public static string Error_Package_Name_Required => "A package needs a name.";
+
+        public static string Run_As_User_Use_Package_Nested => "(nested package setting)";
+
         public static string Steps_Header => "Steps";
 
         public static string Package_Step_Title_Install => "Install";

@@ -29,6 +29,12 @@ namespace QuabeNix.Converters
         public static IValueConverter InvertBoolConverter { get; } = new EqualsConverter(false);
 
         /// <summary>
+        /// Visible when true, else collapsed.
+        /// </summary>
+        [NotNull]
+        public static IValueConverter BooleanToVisibilityConverter { get; } = new System.Windows.Controls.BooleanToVisibilityConverter();
+
+        /// <summary>
         /// The resource that the application holds under the key.
         /// </summary>
         [NotNull]

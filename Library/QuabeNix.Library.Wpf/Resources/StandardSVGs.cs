@@ -56,6 +56,18 @@ namespace QuabeNix.Resources
         public static ImageSource File { get; } = Icon(Brushes.Gray, "M3,1 H10 L13,4 V15 H3 Z");
 
         [NotNull]
+        public static ImageSource Cut { get; } = Icon(Brushes.DimGray, "M4,1 L8,8 L12,1 H13 L9,9.5 A3,3 0 1 1 8,8.5 A3,3 0 1 1 7,9.5 L3,1 Z");
+
+        [NotNull]
+        public static ImageSource Copy { get; } = Icon(Brushes.DimGray, "M2,1 H10 V4 H14 V15 H6 V12 H2 Z M7,5 V14 H13 V5 Z");
+
+        [NotNull]
+        public static ImageSource Paste { get; } = Icon(Brushes.SaddleBrown, "M3,2 H6 V1 H10 V2 H13 V15 H3 Z M6,6 V13 H12 V6 Z");
+
+        [NotNull]
+        public static ImageSource ConnectLogo { get; } = Icon(Brushes.DodgerBlue, "M8,1 A7,7 0 1 1 7.99,1 Z M5,7 H11 V9 H5 Z");
+
+        [NotNull]
         public static ImageSource CollectionFolder { get; } = Icon(Brushes.Goldenrod, "M1,3 H6 L8,5 H15 V14 H1 Z");
 
         [NotNull]

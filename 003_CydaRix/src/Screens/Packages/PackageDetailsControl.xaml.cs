@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using QuabeNix.Application;
+using QuabeNix.Controls;
 using QuabeNix.Resources;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
