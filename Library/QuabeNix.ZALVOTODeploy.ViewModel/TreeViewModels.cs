@@ -98,6 +98,11 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public bool IsAutoDownload => Library.LibraryPackageLink.ReadAll().Any(link => link.PackageId == Id.Value && link.IsAutoDownload);
 
+        internal void NotifyIsAutoDownloadChanged() => NotifyPropertyChanged(IsAutoDownloadProperty.Name);
+
+        [NotNull]
+        public QuabeNix.Protocol.SharedLock SharedLock { get; } = new QuabeNix.Protocol.SharedLock();
+
         /// <summary>
         /// Whether the package has no row yet; a package view-model is made from its row.
         /// </summary>

@@ -110,6 +110,35 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void AnAutoDownloadPackageIsConvertedToAStandardOneWhenThePromptIsAnsweredOk()
+        {
+            var library = OpenLibrary();
+            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            var convert = PackageDefinitionViewModel.CommandHandlers.ConvertToStandard;
+            Assert.True(convert.CanExecute(package));
+
+            // StandardPackageConvertWindow answers the prompt: Cancel, then OK.
+            bool? answer = false;
+            Action<object, PackageDefinitionViewModel.CommandHandlers.PromptPackageConversionArgs> prompt = (sender, e) => e.Result = answer;
+            PackageDefinitionViewModel.CommandHandlers.PromptPackageConversion.Published += prompt;
+            try
+            {
+                convert.Execute(package);
+                Assert.True(package.IsAutoDownload);
+                answer = true;
+                convert.Execute(package);
+            }
+            finally
+            {
+                PackageDefinitionViewModel.CommandHandlers.PromptPackageConversion.Published -= prompt;
+            }
+
+            Assert.False(package.IsAutoDownload);
+            Assert.False(convert.CanExecute(package));
+            Assert.False(library.Redownload(package).IsAutoDownload);
+        }
+
+        [Fact]
         public void TheDownloadMenuDownloadsTheLatestVersionAsAnAutoDownloadPackage()
         {
             OpenLibrary();

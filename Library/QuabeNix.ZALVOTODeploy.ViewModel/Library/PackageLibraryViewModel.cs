@@ -89,6 +89,16 @@ namespace QuabeNix.ZALVOTODeploy.Library
             return reset;
         }
 
+        /// <summary>
+        /// Makes the auto-download package a standard one, which the library no longer updates
+        /// (PackageDefinitionViewModel.CommandHandlers.ConvertToStandard).
+        /// </summary>
+        public void ConvertToStandard([NotNull] PackageViewModel package)
+        {
+            LibraryPackageLink.MakeStandard(package.Id.Value);
+            package.NotifyIsAutoDownloadChanged();
+        }
+
         public static bool CanRedownload([CanBeNull] PackageViewModel package)
         {
             return package != null && LibraryPackageLink.ReadAll().Any(link => link.PackageId == package.Id.Value && LibraryPackageViewModel.Get(link.LibraryPackageId) != null);

@@ -145,6 +145,38 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             public static QuabeNix.Controls.RelayCommand<PackageViewModel> RemoveCustomization { get; } = new QuabeNix.Controls.RelayCommand<PackageViewModel>(
                 package => Library.PackageLibraryViewModel.Current.RemoveCustomization(package),
                 package => package.IsAutoDownload && QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify);
+
+            /// <summary>
+            /// Makes an auto-download package a standard one, once PromptPackageConversion (StandardPackageConvertWindow) is answered OK.
+            /// </summary>
+            [NotNull]
+            public static QuabeNix.Controls.RelayCommand<PackageViewModel> ConvertToStandard { get; } = new QuabeNix.Controls.RelayCommand<PackageViewModel>(
+                package =>
+                {
+                    var args = new PromptPackageConversionArgs(package);
+                    PromptPackageConversion.Publish(null, args);
+                    if (args.Result == true)
+                    {
+                        Library.PackageLibraryViewModel.Current.ConvertToStandard(package);
+                    }
+                },
+                package => package.IsAutoDownload && QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify);
+
+            [NotNull]
+            public static NotifyPublisher<object, PromptPackageConversionArgs> PromptPackageConversion { get; } = new NotifyPublisher<object, PromptPackageConversionArgs>();
+
+            public sealed class PromptPackageConversionArgs
+            {
+                public PromptPackageConversionArgs([NotNull] PackageViewModel package)
+                {
+                    Package = package;
+                }
+
+                [NotNull]
+                public PackageViewModel Package { get; }
+
+                public bool? Result { get; set; }
+            }
         }
     }
 

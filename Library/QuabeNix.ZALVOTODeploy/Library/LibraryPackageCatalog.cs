@@ -150,6 +150,17 @@ namespace QuabeNix.ZALVOTODeploy.Library
         }
 
         /// <summary>
+        /// Makes the auto-download package a standard one.
+        /// </summary>
+        public static void MakeStandard(int packageId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("update LibraryPackages set IsAutoDownload = 0 where PackageId = @0", packageId);
+            }
+        }
+
+        /// <summary>
         /// Records that the package holds the steps of the library version; an auto-download package stays one.
         /// </summary>
         public static void Write(int packageId, [NotNull] LibraryPackageVersion version, bool isAutoDownload = false)

@@ -8,6 +8,7 @@ namespace QuabeNix.Protocol
         Locked,
         BeingReleased,
         LockHeldByOther,
+        ReadOnly,
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Input;
 using QuabeNix.Application;
 using QuabeNix.Controls;
-using QuabeNix.ZALVOTODeploy.PackageDefinitionViewModel.CommandHandlers;
+using static QuabeNix.ZALVOTODeploy.Packages.PackageDefinitionViewModel.CommandHandlers;
 using QuabeNix.Protocol;
 
 namespace QuabeNix.ZALVOTODeploy.Packages
