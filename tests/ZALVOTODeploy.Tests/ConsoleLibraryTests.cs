@@ -136,6 +136,17 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(3, library.Packages.Count);
         }
 
+        [Fact]
+        public void TheLibraryMenuItemGoesToTheTreesLibraryNodeAndItsToolTipCountsTheUpdates()
+        {
+            var library = OpenLibrary();
+            Assert.Contains(library.Node, AllSystemItemsViewModel.Current.RootSystemItems.Select(item => item.Node));
+            PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First());
+
+            Assert.True(library.HasUpdatedPackage);
+            Assert.Equal("1 downloaded package has an update", QuabeNix.Formatting.Plural(DeployAppStrings.Updated_Package_Count_Format, library.UpdatedPackageCount));
+        }
+
         private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
         {
             TestDatabase.Create();

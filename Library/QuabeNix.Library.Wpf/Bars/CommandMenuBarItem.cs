@@ -23,8 +23,16 @@ namespace QuabeNix.Bars
         }
 
         public CommandMenuBarItem([NotNull] ICommand command, [NotNull] string caption)
+            : this(caption)
         {
             Command = command;
+        }
+
+        /// <summary>
+        /// An item whose command is set where it is placed.
+        /// </summary>
+        public CommandMenuBarItem([NotNull] string caption)
+        {
             Caption = caption;
             SetBinding(HeaderProperty, new Binding(CaptionProperty.Name) { Source = this });
         }

@@ -47,6 +47,19 @@ namespace QuabeNix.Converters
         [NotNull]
         public static IValueConverter IntegerToBooleanConverter { get; } = new IntegerToBoolean();
 
+        /// <summary>
+        /// The number in the plural format that the parameter gives (StringExtensions.Plural).
+        /// </summary>
+        [NotNull]
+        public static IValueConverter IntegerToPluralConverter { get; } = new IntegerToPlural();
+
+        private sealed class IntegerToPlural : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value is int number && parameter is string format ? format.Plural(number) : null;
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        }
+
         private sealed class IntegerToBoolean : IValueConverter
         {
             public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value is int number && number != 0;

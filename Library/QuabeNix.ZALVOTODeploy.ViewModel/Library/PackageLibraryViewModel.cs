@@ -20,7 +20,19 @@ namespace QuabeNix.ZALVOTODeploy.Library
         [NotNull]
         public NotifyCollection<LibraryPackageViewModel> UpdatedPackages { get; } = new NotifyCollection<LibraryPackageViewModel>();
 
+        [NotNull]
+        public static readonly NotifyProperty UpdatedPackageCountProperty = new NotifyProperty(nameof(UpdatedPackageCount));
+
+        [NotNull]
+        public static readonly NotifyProperty IconProperty = new NotifyProperty(nameof(Icon));
+
         public int UpdatedPackageCount => UpdatedPackages.Count;
+
+        /// <summary>
+        /// The library's icon in the menus: the download mark while downloaded packages have updates.
+        /// </summary>
+        [CanBeNull]
+        public System.Windows.Media.ImageSource Icon => HasUpdatedPackage ? QuabeNix.Resources.StandardSVGs.Download : null;
 
         public bool HasUpdatedPackage => UpdatedPackages.Count > 0;
 

@@ -41,6 +41,14 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
+        /// Selects the node that a menu item names, such as the Package Library's (PackageLibraryMenuItem).
+        /// </summary>
+        private void GoToPage_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            GotoNode(e.Parameter as MainTreeNode);
+        }
+
+        /// <summary>
         /// Brings the window to the front, restored if it was minimized.
         /// </summary>
         public void FullyActivate()

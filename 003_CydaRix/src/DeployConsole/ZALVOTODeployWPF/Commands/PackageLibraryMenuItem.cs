@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Data;
 using QuabeNix.Bars;
-using QuabeNix.Client;
-using QuabeNix.DataBinding;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Library;
 using QuabeNix.Converters;
