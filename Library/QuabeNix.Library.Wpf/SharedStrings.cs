@@ -13,6 +13,8 @@ namespace QuabeNix
 
         public static string Status_Items_Selected => "{0} selected";
 
+        public static string Display_Items_Selected => "{0} of {1} selected";
+
         public static string File_Browser_Type_All_Files => "All Files";
 
         public static string File_Browser_Type_XML_Files => "XML Files (*.xml)";

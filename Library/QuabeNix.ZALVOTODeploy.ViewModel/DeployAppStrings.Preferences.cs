@@ -6,6 +6,8 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Repository_Header => "Repository";
 
+        public static string Menu_Exclude_Directory => "Exclude Folder";
+
         public static string Preferences_Menu => "Preferences...";
 
         public static string Error_Name_Cannot_Be_Empty => "The name cannot be empty.";

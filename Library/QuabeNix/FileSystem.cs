@@ -20,6 +20,26 @@ namespace QuabeNix
             return trimmed.Substring(trimmed.LastIndexOfAny(new[] { '\\', '/' }) + 1);
         }
 
+        /// <summary>
+        /// The folder part of a path; none when the path is not one.
+        /// </summary>
+        [CanBeNull]
+        public static string TryGetDirectoryName([CanBeNull] this string path)
+        {
+            try
+            {
+                return Path.GetDirectoryName(path);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+        }
+
+        public static bool SafeFileExists([CanBeNull] this string path) => File.Exists(path);
+
+        public static bool SafeDirectoryExists([CanBeNull] this string path) => Directory.Exists(path);
+
         public static bool TryDeleteFile([CanBeNull] string path)
         {
             try

@@ -116,5 +116,20 @@ namespace QuabeNix
             var index = value.IndexOf(part, StringComparison.Ordinal);
             return index < 0 ? string.Empty : value.Substring(index + part.Length);
         }
+
+        [NotNull]
+        public static string SurroundWithQuotes([CanBeNull] this string value) => "\"" + value + "\"";
+
+        /// <summary>
+        /// The indexes at which the part occurs in the text.
+        /// </summary>
+        [NotNull]
+        public static IEnumerable<int> AllIndexesOf([NotNull] this string value, [NotNull] string part)
+        {
+            for (var index = value.IndexOf(part, StringComparison.Ordinal); index >= 0; index = value.IndexOf(part, index + 1, StringComparison.Ordinal))
+            {
+                yield return index;
+            }
+        }
     }
 }

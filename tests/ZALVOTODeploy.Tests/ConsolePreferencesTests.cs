@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using QuabeNix;
@@ -68,6 +69,30 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(40, PerformanceSettings.Current.BandwidthLimitPercent.Value);
             Assert.Equal("/srv/repository", RepositorySettings.Current.Path.Value);
             Assert.True(RepositorySettings.Current.IsTesting.Value);
+        }
+
+        [Fact]
+        public void TheRepositoryPanelListsTheFilesNoStepRefersToAndExcludesAFolderOfThem()
+        {
+            TestDatabase.Create();
+            var repository = TestFolder.Create();
+            Directory.CreateDirectory(Path.Combine(repository, "old"));
+            File.WriteAllText(Path.Combine(repository, "a.msi"), "a");
+            File.WriteAllText(Path.Combine(repository, "b.msi"), "b");
+            File.WriteAllText(Path.Combine(repository, "old", "c.msi"), "c");
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, InstallFile) values (1, 1, 'Install', @0)", Path.Combine(repository, "a.msi"));
+            }
+
+            var panel = RepositorySettingsViewModel.Current;
+            panel.Path = repository;
+            Assert.Equal(new[] { @"\b.msi", @"\old\c.msi" }, panel.UnusedFiles.Select(file => file.DirectoryFileName).OrderBy(file => file));
+
+            panel.ExcludeFolder.Execute(@"\old\");
+            Assert.Equal(new[] { @"\old\" }, panel.ExclusionList.Select(exclusion => exclusion.Path));
+            Assert.Equal(new[] { @"\b.msi" }, panel.UnusedFiles.Select(file => file.DirectoryFileName));
+            Assert.Equal(@"\old\", RepositorySettings.Current.Exclusions.Value);
         }
 
         [Fact]

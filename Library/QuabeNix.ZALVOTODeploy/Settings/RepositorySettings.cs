@@ -1,7 +1,9 @@
 namespace QuabeNix.ZALVOTODeploy
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
     using QuabeNix.Data;
 
     /// <summary>
@@ -38,6 +40,39 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [NotNull]
         public StringDatabaseSetting TestError { get; } = DatabaseManager.CreateStringSetting("Repository.TestError", string.Empty);
+
+        /// <summary>
+        /// The repository's folders (as "\folder\") whose files are not listed as unused, one a line.
+        /// </summary>
+        [NotNull]
+        public StringDatabaseSetting Exclusions { get; } = DatabaseManager.CreateStringSetting("Repository.Exclusions", string.Empty);
+
+        /// <summary>
+        /// The files under the repository that no package step refers to and no exclusion holds, as "\folder\file".
+        /// </summary>
+        [NotNull]
+        public List<string> GetUnusedFiles()
+        {
+            var root = ExpandedPath.TrimEnd('\\', '/');
+            if (!Directory.Exists(root))
+            {
+                return new List<string>();
+            }
+
+            HashSet<string> used;
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                used = new HashSet<string>(database.Query("select InstallFile from PackageSteps where InstallFile is not null")
+                    .Select(row => Environment.ExpandEnvironmentVariables(row.Get<string>("InstallFile"))), StringComparer.OrdinalIgnoreCase);
+            }
+
+            var exclusions = Exclusions.Value.AsString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            return Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories)
+                .Where(file => !used.Contains(file))
+                .Select(file => file.Substring(root.Length).Replace('/', '\\'))
+                .Where(file => !exclusions.Any(folder => file.StartsWith(folder, StringComparison.OrdinalIgnoreCase)))
+                .ToList();
+        }
 
         public void StartTesting(bool isTesting)
         {

@@ -4,9 +4,6 @@ using System.Windows;
 using QuabeNix.Bars;
 using QuabeNix.Containers;
 using QuabeNix.Reports;
-using QuabeNix.ZALVOTODeploy.Bindings;
-using QuabeNix.ZALVOTODeploy.Resources;
-using QuabeNix.ZALVOTODeploy.Services;
 
 namespace QuabeNix.ZALVOTODeploy.Preferences
 {

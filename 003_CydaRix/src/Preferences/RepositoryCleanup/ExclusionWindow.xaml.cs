@@ -8,13 +8,9 @@ using DevExpress.Xpf.Grid;
 using QuabeNix.Controls;
 using QuabeNix.Data;
 using QuabeNix.DevEx;
-using QuabeNix.DynamicProperties;
 using QuabeNix.General;
 using QuabeNix.License;
-using QuabeNix.ZALVOTODeploy.Bindings;
 using QuabeNix.ZALVOTODeploy.RBAC;
-using QuabeNix.ZALVOTODeploy.Services;
-using QuabeNix.ZALVOTODeploy.ViewModel;
 using QuabeNix.RBAC;
 
 namespace QuabeNix.ZALVOTODeploy.Preferences

@@ -16,5 +16,16 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
 
         [UsedImplicitly]
         public string Title => DeployAppStrings.Repository_Header;
+
+        /// <summary>
+        /// The unused files selected in the list, whose folders the Exclude Folder menu offers.
+        /// </summary>
+        [NotNull]
+        public UnusedFilesCollection SelectedUnusedFiles { get; } = new UnusedFilesCollection();
+
+        private void Exclusions_OnClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ExclusionWindow.Open();
+        }
     }
 }
