@@ -7,5 +7,17 @@ namespace QuabeNix.DevEx
     /// </summary>
     public class TextEditor : TextEdit
     {
+        /// <summary>
+        /// Puts the text at the caret, in place of the selection.
+        /// </summary>
+        public void InsertText([NotNull] string text, bool focus)
+        {
+            SelectedText = text;
+            CaretIndex = SelectionStart + text.Length;
+            if (focus)
+            {
+                Focus();
+            }
+        }
     }
 }

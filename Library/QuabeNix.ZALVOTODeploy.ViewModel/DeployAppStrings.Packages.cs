@@ -30,6 +30,24 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Install_Step_File_Required => "Step {0} needs an install file.";
 
+        public static string Message_Step_Message_Required => "Step {0} needs a message.";
+
+        public static string PowerShell_Step_Script_Required => "Step {0} needs a script.";
+
+        public static string File_Copy_Step_Files_Required => "Step {0} needs the files to copy and their destination.";
+
+        public static string Package_Step_Title_File_Copy => "File Copy";
+
+        public static string Package_Step_Title_Logoff => "Logoff";
+
+        public static string Package_Step_Title_Message => "Message";
+
+        public static string Package_Step_Title_Powershell => "PowerShell";
+
+        public static string Package_Step_Title_Scan => "Scan";
+
+        public static string File_Browse_Type_Powershell_Script_Files => "PowerShell Scripts";
+
         public static string Fle_Browse_Type_Package_Definition => "Package Definition";
 
         public static string Dialog_Title_Export => "Export";

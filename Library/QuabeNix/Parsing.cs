@@ -41,7 +41,7 @@ namespace QuabeNix
         }
 
         [NotNull]
-        public static IEnumerable<string> SplitLines([CanBeNull] this string text, bool trimLines)
+        public static IEnumerable<string> SplitLines([CanBeNull] this string text, bool trimLines = false)
         {
             var lines = Regex.Split(text ?? string.Empty, "\r\n|\r|\n");
             return trimLines ? lines.Select(line => line.Trim()) : lines;

@@ -1,7 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using QuabeNix.Data;
 using QuabeNix.Remote.Agent;
 using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.ZALVOTODeploy.Packages;
 using Xunit;
 
@@ -22,7 +26,7 @@ namespace ZALVOTODeploy.Tests
 
             AppViewModel.Current.Load();
             var definition = PackageViewModel.Get(new PackageId(1)).Definition;
-            var step = Assert.Single(definition.Steps);
+            var step = (InstallStepViewModel)Assert.Single(definition.Steps);
             step.InstallFile = @"C:\Packages\7z2401.msi";
             step.Parameters = "INSTALLDIR=C:\\7z";
             definition.Steps.Add(new PackageStepViewModel(PackageStep.NewInstallStep("Run setup", false, StepErrorMode.StopProcess, @"C:\Packages\setup.exe", "/S", "0,3010")));
@@ -35,6 +39,53 @@ namespace ZALVOTODeploy.Tests
             Assert.True(steps[0].IsEnabled);
             Assert.Equal(@"""setup.exe"" /S", steps[1].CommandLine);
             Assert.False(steps[1].IsEnabled);
+        }
+
+        [Fact]
+        public void APowerShellAndAMessageStepSavedInTheConsoleAreHandedToTheServicesRunner()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            Assembly.Load("ZALVOTODeployConsole");
+            var package = AppViewModel.Current.NewPackage(null);
+
+            // As the NewPackageStep menus add the types; the editor's own validation refuses a step without its required field.
+            var powerShell = (PowerShellStepViewModel)package.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "PowerShell"), null, null);
+            var message = (MessageStepViewModel)package.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "Message"), powerShell, null);
+            Assert.Equal("Step 1. PowerShell needs a script.", powerShell.Error);
+            Assert.Throws<System.InvalidOperationException>(() => package.Save());
+            powerShell.Script = "Get-Service | Out-File services.txt";
+            powerShell.Files = @"C:\Packages\helper.psm1";
+            message.Message = "Office is updated.\nPlease restart.";
+            package.Save();
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid" }, null);
+            deployment.Save();
+            Assert.Equal(DeploymentStatus.Queued, deployment.Status);
+
+            // As the service's RunningDeployment reads the queued deployment's definition and hands its steps to the runner.
+            var steps = PackageDefinition.Open(Deployment.Open(deployment.Id).PackageDefinitionId).Steps.Select(item => item.GetRunnerStep()).Cast<IRunnerStepRemote>().ToList();
+            Assert.Equal(new[] { "PowerShell", "Message" }, steps.Select(item => item.Title));
+            Assert.Equal(@"powershell.exe -NoProfile -NonInteractive -ExecutionPolicy Bypass -File ""Script.ps1""", steps[0].CommandLine);
+            Assert.Equal("msg.exe * Office is updated. Please restart.", steps[1].CommandLine);
+            var copy = new RecordingFileCopy();
+            steps[0].PrepareCopy(copy);
+            Assert.Equal(new[] { "Script.ps1", "helper.psm1" }, copy.Files.Values);
+            Assert.Equal("Get-Service | Out-File services.txt", File.ReadAllText(copy.Files.Keys.First()));
+        }
+
+        private sealed class RecordingFileCopy : IFileCopy
+        {
+            public Dictionary<string, string> Files { get; } = new Dictionary<string, string>();
+
+            public bool AllowPullCopy { get; set; }
+
+            public void AddDirectoryToExec(string sourceDirectory)
+            {
+            }
+
+            public void AddFileToExec(string source, bool cleanup = false) => AddFileToExec(source, null, cleanup);
+
+            public void AddFileToExec(string source, string target, bool cleanup = false) => Files[source] = target ?? Path.GetFileName(source.Replace('\\', '/'));
         }
     }
 }

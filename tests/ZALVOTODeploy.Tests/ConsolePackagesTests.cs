@@ -28,7 +28,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("InstallStepTypeInfo", install.GetType().Name);
 
             // As PackageEditor.NewItem adds the type that ConsoleCommands.NewPackageStep names.
-            var step = package.Definition.NewStep(install, null, null);
+            var step = (InstallStepViewModel)package.Definition.NewStep(install, null, null);
             Assert.Same(install, StepTypeInfo.GetForViewModel(step));
             step.InstallFile = @"C:\Packages\7z.msi";
             package.Save();
@@ -82,7 +82,7 @@ namespace ZALVOTODeploy.Tests
             AppViewModel.Current.Load();
             var package = AppViewModel.Current.NewPackage(null);
             Assembly.Load("ZALVOTODeployConsole");
-            var step = package.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "Install"), null, null);
+            var step = (InstallStepViewModel)package.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "Install"), null, null);
             Assert.Equal("Step 1. Install needs an install file.", step.Error);
 
             // PackageWindow's Save shows the refusal as a warning; nothing is written.

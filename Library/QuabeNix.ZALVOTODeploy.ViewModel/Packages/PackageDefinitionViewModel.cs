@@ -90,7 +90,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 if (_steps == null)
                 {
                     _steps = new NotifyList<PackageStepViewModel>();
-                    _steps.AddItems(_model.Steps.Select(step => new PackageStepViewModel(this, step)));
+                    _steps.AddItems(_model.Steps.Select(step => PackageStepViewModel.Create(this, step)));
                 }
 
                 return _steps;
@@ -121,6 +121,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public PackageStepViewModel NewStep([NotNull] StepTypeInfo typeInfo, [CanBeNull] PackageStepViewModel after, [CanBeNull] Action<PackageStepViewModel> initialize)
         {
             var step = typeInfo.CreateViewModel(this);
+            if (step.Title.IsEmpty())
+            {
+                step.Title = typeInfo.Caption;
+            }
+
             initialize?.Invoke(step);
             var index = after == null ? -1 : Steps.IndexOf(after);
             Steps.Insert(index < 0 ? Steps.Count : index + 1, step);

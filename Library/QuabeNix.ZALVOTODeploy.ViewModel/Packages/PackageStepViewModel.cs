@@ -3,7 +3,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     using QuabeNix.Remote.Agent;
 
     /// <summary>
-    /// A step of a package definition as the package editor edits it; the definition's Save writes it.
+    /// A step of a package definition as the package editor edits it; the definition's Save writes it. Each step
+    /// type's view-model derives from it.
     /// </summary>
     public class PackageStepViewModel : NotifyObject
     {
@@ -14,25 +15,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public static readonly NotifyProperty IsEnabledProperty = new NotifyProperty(nameof(IsEnabled));
 
         [NotNull]
-        public static readonly NotifyProperty InstallFileProperty = new NotifyProperty(nameof(InstallFile));
-
-        [NotNull]
-        public static readonly NotifyProperty ParametersProperty = new NotifyProperty(nameof(Parameters));
+        private readonly PackageStep _model;
 
         private string _title;
         private bool _isEnabled;
-        private string _installFile;
-        private string _parameters;
 
         public PackageStepViewModel([NotNull] PackageStep model)
         {
-            var install = (InstallStep)model;
+            _model = model;
             _title = model.Title;
             _isEnabled = model.IsEnabled;
             ErrorMode = model.ErrorMode;
-            _installFile = install.InstallFile;
-            _parameters = install.Parameters;
-            SuccessCodes = install.SuccessCodes;
             _isPreStep = model.IsPreStep;
             _isPostStep = model.IsPostStep;
         }
@@ -52,28 +45,25 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         public StepErrorMode ErrorMode { get; }
 
-        [NotNull]
-        public string InstallFile
-        {
-            get => _installFile;
-            set => SetField(ref _installFile, value);
-        }
-
-        [NotNull]
-        public string Parameters
-        {
-            get => _parameters;
-            set => SetField(ref _parameters, value);
-        }
-
-        [NotNull]
-        public string SuccessCodes { get; }
-
         /// <summary>
         /// The step as the definition stores it.
         /// </summary>
         [NotNull]
-        public PackageStep ToModel() => PackageStep.NewInstallStep(Title, IsEnabled, ErrorMode, InstallFile, Parameters, SuccessCodes);
+        public PackageStep ToModel()
+        {
+            var model = NewModel();
+            model.Title = Title;
+            model.IsEnabled = IsEnabled;
+            model.ErrorMode = ErrorMode;
+            return model;
+        }
+
+        /// <summary>
+        /// A new step of the type with the type's own fields as they are now; a type that edits none of them copies
+        /// the step as it was read.
+        /// </summary>
+        [NotNull]
+        protected virtual PackageStep NewModel() => PackageStep.Import(_model.ToTransfer());
 
         [NotNull]
         public static readonly NotifyProperty IsPreStepProperty = new NotifyProperty(nameof(IsPreStep));
@@ -151,15 +141,34 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         }
 
         /// <summary>
-        /// What the step lacks before it can be saved: an install step's file; null when it lacks nothing.
+        /// What the step lacks before it can be saved; null when it lacks nothing.
         /// </summary>
         [CanBeNull]
-        public string Error => InstallFile.IsEmpty() ? DeployAppStrings.Install_Step_File_Required.FormatWith(GetSequenceDisplay(true)) : null;
+        public virtual string Error => null;
 
+        /// <summary>
+        /// The view-model of the step's type.
+        /// </summary>
         [NotNull]
         public static PackageStepViewModel Create([NotNull] PackageDefinitionViewModel definition, [NotNull] PackageStep step)
         {
-            return new PackageStepViewModel(definition, step);
+            switch (step)
+            {
+                case InstallStep install:
+                    return new InstallStepViewModel(definition, install);
+                case MessageStep message:
+                    return new MessageStepViewModel(definition, message);
+                case PowerShellStep powerShell:
+                    return new PowerShellStepViewModel(definition, powerShell);
+                case FileCopyStep fileCopy:
+                    return new FileCopyStepViewModel(definition, fileCopy);
+                case LogoffStep logoff:
+                    return new LogoffStepViewModel(definition, logoff);
+                case ScanStep scan:
+                    return new ScanStepViewModel(definition, scan);
+                default:
+                    return new PackageStepViewModel(definition, step);
+            }
         }
     }
 

@@ -44,6 +44,9 @@ create table PackageSteps
     InstallFile text,
     Parameters text,
     SuccessCodes text,
+    Text text,
+    Files text,
+    Destination text,
     primary key (PackageDefinitionId, StepNumber)
 );
 

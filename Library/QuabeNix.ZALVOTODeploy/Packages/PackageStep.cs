@@ -12,12 +12,21 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     /// </summary>
     public abstract class PackageStep
     {
+        /// <summary>
+        /// A new step, enabled, as the package editor adds one.
+        /// </summary>
+        protected PackageStep()
+        {
+            Title = string.Empty;
+            IsEnabled = true;
+        }
+
         [NotNull]
-        public string Title { get; private set; }
+        public string Title { get; set; }
 
-        public bool IsEnabled { get; private set; }
+        public bool IsEnabled { get; set; }
 
-        public StepErrorMode ErrorMode { get; private set; }
+        public StepErrorMode ErrorMode { get; set; }
 
         [NotNull]
         public abstract IRunnerStep GetRunnerStep();
@@ -26,20 +35,40 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         internal static PackageStep Create([NotNull] Dictionary<string, object> row)
         {
             var type = row.Get<string>("Type");
-            if (type != "Install")
+            PackageStep step;
+            switch (type)
             {
-                throw new InvalidOperationException("Unknown package step type: " + type);
+                case "Install":
+                    step = new InstallStep
+                        {
+                            InstallFile = row.Get<string>("InstallFile"),
+                            Parameters = row.Get<string>("Parameters") ?? string.Empty,
+                            SuccessCodes = row.Get<string>("SuccessCodes") ?? "0",
+                        };
+                    break;
+                case "Message":
+                    step = new MessageStep { Message = row.Get<string>("Text") ?? string.Empty };
+                    break;
+                case "PowerShell":
+                    step = new PowerShellStep { Script = row.Get<string>("Text") ?? string.Empty, Files = row.Get<string>("Files") ?? string.Empty };
+                    break;
+                case "FileCopy":
+                    step = new FileCopyStep { Files = row.Get<string>("Files") ?? string.Empty, Destination = row.Get<string>("Destination") ?? string.Empty };
+                    break;
+                case "Logoff":
+                    step = new LogoffStep();
+                    break;
+                case "Scan":
+                    step = new ScanStep();
+                    break;
+                default:
+                    throw new InvalidOperationException("Unknown package step type: " + type);
             }
 
-            return new InstallStep
-                {
-                    Title = row.Get<string>("Title") ?? type,
-                    IsEnabled = row.Get<bool>("IsEnabled"),
-                    ErrorMode = row.Get<StepErrorMode>("ErrorMode"),
-                    InstallFile = row.Get<string>("InstallFile"),
-                    Parameters = row.Get<string>("Parameters") ?? string.Empty,
-                    SuccessCodes = row.Get<string>("SuccessCodes") ?? "0",
-                };
+            step.Title = row.Get<string>("Title") ?? type;
+            step.IsEnabled = row.Get<bool>("IsEnabled");
+            step.ErrorMode = row.Get<StepErrorMode>("ErrorMode");
+            return step;
         }
 
         /// <summary>

@@ -19,11 +19,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         public override int SortOrder => 0;
 
-        public override Type ViewModelType => typeof(PackageStepViewModel);
+        public override Type ViewModelType => typeof(InstallStepViewModel);
 
         public override PackageStepViewModel CreateViewModel(PackageDefinitionViewModel definition)
         {
-            return new PackageStepViewModel(definition, PackageStep.NewInstallStep(Caption, true, StepErrorMode.StopProcess, string.Empty, string.Empty, "0"));
+            return new InstallStepViewModel(definition, PackageStep.NewInstallStep(Caption, true, StepErrorMode.StopProcess, string.Empty, string.Empty, "0"));
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Documents;
 using QuabeNix.Controls;
 using QuabeNix.General;
+using QuabeNix.ZALVOTODeploy.Packages;
 
 // ReSharper disable once CheckNamespace
 namespace QuabeNix.ZALVOTODeploy

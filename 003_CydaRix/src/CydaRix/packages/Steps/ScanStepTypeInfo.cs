@@ -1,4 +1,5 @@
 using System;
+using QuabeNix.ZALVOTODeploy.Packages;
 
 namespace QuabeNix.ZALVOTODeploy
 {

@@ -1,0 +1,180 @@
+namespace QuabeNix.ZALVOTODeploy.Integration
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Linq;
+    using QuabeNix.Remote.Agent;
+    using QuabeNix.ZALVOTODeploy.Packages;
+
+    /// <summary>
+    /// A step as the remote runner runs it: its command line run in the target's exec folder, where a return
+    /// code other than 0 fails the step.
+    /// </summary>
+    public abstract class PackageRunnerStep : IRunnerStepRemote
+    {
+        [NotNull]
+        private readonly PackageStep _step;
+
+        protected PackageRunnerStep([NotNull] PackageStep step)
+        {
+            _step = step;
+        }
+
+        public string Title => _step.Title;
+
+        public bool IsEnabled => _step.IsEnabled;
+
+        public StepErrorMode ErrorMode => _step.ErrorMode;
+
+        public abstract string CommandLine { get; }
+
+        public bool CanRun(RemoteRunner runner) => true;
+
+        public virtual void PrepareCopy(IFileCopy fileCopy)
+        {
+        }
+
+        public void Verify(RunnerStepStatus status)
+        {
+            if (status.ReturnCode != 0)
+            {
+                throw new RunnerException("{0} failed with return code {1}".FormatWith(_step.Type, status.ReturnCode));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the message in every session of the target (msg.exe).
+    /// </summary>
+    public sealed class MessageRunnerStep : PackageRunnerStep
+    {
+        [NotNull]
+        private readonly MessageStep _step;
+
+        public MessageRunnerStep([NotNull] MessageStep step)
+            : base(step)
+        {
+            _step = step;
+        }
+
+        public override string CommandLine => "msg.exe * " + _step.Message.SplitLines(true).JoinWith(" ");
+    }
+
+    /// <summary>
+    /// Logs off the user of the target's console session (logoff.exe).
+    /// </summary>
+    public sealed class LogoffRunnerStep : PackageRunnerStep
+    {
+        public LogoffRunnerStep([NotNull] LogoffStep step)
+            : base(step)
+        {
+        }
+
+        public override string CommandLine => "logoff.exe console";
+    }
+
+    /// <summary>
+    /// Writes the script to a .ps1 file in the exec folder, beside the additional files, and runs it there.
+    /// </summary>
+    public sealed class PowerShellRunnerStep : PackageRunnerStep
+    {
+        private const string ScriptFileName = "Script.ps1";
+
+        [NotNull]
+        private readonly PowerShellStep _step;
+
+        public PowerShellRunnerStep([NotNull] PowerShellStep step)
+            : base(step)
+        {
+            _step = step;
+        }
+
+        public override string CommandLine => "powershell.exe -NoProfile -NonInteractive -ExecutionPolicy Bypass -File \"{0}\"".FormatWith(ScriptFileName);
+
+        public override void PrepareCopy(IFileCopy fileCopy)
+        {
+            var script = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ps1");
+            File.WriteAllText(script, _step.Script);
+            fileCopy.AddFileToExec(script, ScriptFileName, cleanup: true);
+            foreach (var file in _step.Files.SplitLines(true).Where(line => line.Length > 0))
+            {
+                fileCopy.AddFileToExec(Environment.ExpandEnvironmentVariables(file));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Copies the files to the exec folder and from there to the destination folder.
+    /// </summary>
+    public sealed class FileCopyRunnerStep : PackageRunnerStep
+    {
+        [NotNull]
+        private readonly FileCopyStep _step;
+
+        public FileCopyRunnerStep([NotNull] FileCopyStep step)
+            : base(step)
+        {
+            _step = step;
+        }
+
+        public override string CommandLine => "cmd.exe /c " + Files.Select(file => "copy /y \"{0}\" \"{1}\\\"".FormatWith(FileSystem.TryGetFileName(file), _step.Destination.TrimEnd('\\'))).JoinWith(" && ");
+
+        [NotNull]
+        private IEnumerable<string> Files => _step.Files.SplitLines(true).Where(line => line.Length > 0).Select(Environment.ExpandEnvironmentVariables);
+
+        public override void PrepareCopy(IFileCopy fileCopy)
+        {
+            foreach (var file in Files)
+            {
+                fileCopy.AddFileToExec(file);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Has ZALVOTO Inventory's console, on this computer, scan the target; it fails where Inventory is not installed.
+    /// </summary>
+    public sealed class ScanRunnerStep : IRunnerStepLocal
+    {
+        [NotNull]
+        private readonly ScanStep _step;
+
+        [CanBeNull]
+        private string _computerName;
+
+        public ScanRunnerStep([NotNull] ScanStep step)
+        {
+            _step = step;
+        }
+
+        public string Title => _step.Title;
+
+        public bool IsEnabled => _step.IsEnabled;
+
+        public StepErrorMode ErrorMode => _step.ErrorMode;
+
+        /// <summary>
+        /// The runner asks before it runs the step: the target is the runner's computer.
+        /// </summary>
+        public bool CanRun(RemoteRunner runner)
+        {
+            _computerName = runner.ComputerName;
+            return true;
+        }
+
+        public void Execute(RunnerStepStatus status)
+        {
+            var console = ZALVOTOInventoryInstallation.Current.ConsoleExecutable ?? throw new RunnerException("ZALVOTO Inventory is not installed");
+            using (var process = Process.Start(console.FullName, "ScanComputers -Computers \"{0}\"".FormatWith(_computerName)))
+            {
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new RunnerException("Scan failed with return code {0}".FormatWith(process.ExitCode));
+                }
+            }
+        }
+    }
+}
