@@ -31,6 +31,11 @@ namespace QuabeNix
             return values.Contains(value);
         }
 
+        public static bool IsNotNull([CanBeNull] this object value)
+        {
+            return value != null;
+        }
+
         /// <summary>
         /// Wraps the value to read its properties, public or not, and to convert it loosely.
         /// </summary>

@@ -53,6 +53,20 @@ namespace QuabeNix.Converters
 
             public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
         }
+
+        /// <summary>
+        /// True when the enumeration value is the one the parameter names, as a radio button shows it; checking the
+        /// button sets that value.
+        /// </summary>
+        [NotNull]
+        public static IValueConverter EnumParameterConverter { get; } = new EnumParameter();
+
+        private sealed class EnumParameter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value?.ToString() == (string)parameter;
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => value is true ? Enum.Parse(targetType, (string)parameter) : Binding.DoNothing;
+        }
     }
 
     /// <summary>

@@ -14,6 +14,15 @@ namespace QuabeNix.ZALVOTODeploy.Help
         public static HelpTopic Package_Properties_PropDetails { get; } = new HelpTopic("Package_Properties_PropDetails.htm");
 
         [NotNull]
+        public static HelpTopic Package_Properties_CollectionCondition { get; } = new HelpTopic("Package_Properties_CollectionCondition.htm");
+
+        [NotNull]
+        public static HelpTopic Package_Properties_File { get; } = new HelpTopic("Package_Properties_File.htm");
+
+        [NotNull]
+        public static HelpTopic Package_Properties_Registry { get; } = new HelpTopic("Package_Properties_Registry.htm");
+
+        [NotNull]
         public static HelpTopic Package_Step_Properties { get; } = new HelpTopic("Package_Step_Properties.htm");
     }
 }

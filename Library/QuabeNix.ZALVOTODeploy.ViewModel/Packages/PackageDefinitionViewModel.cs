@@ -108,7 +108,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 throw new InvalidOperationException(error);
             }
 
-            _model.Save(Steps.Select(step => step.ToModel()));
+            _model.Save(Steps.Select(step => step.Model));
         }
 
         [NotNull]

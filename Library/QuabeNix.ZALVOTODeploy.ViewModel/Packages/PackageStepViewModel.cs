@@ -35,7 +35,14 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             SuccessCodes = install.SuccessCodes;
             _isPreStep = model.IsPreStep;
             _isPostStep = model.IsPostStep;
+            Conditions = new PackageStepConditionsViewModel(model.Conditions);
         }
+
+        /// <summary>
+        /// The conditions on the target under which the step runs.
+        /// </summary>
+        [NotNull]
+        public PackageStepConditionsViewModel Conditions { get; }
 
         [NotNull]
         public string Title
@@ -146,6 +153,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 var model = ToModel();
                 model.IsPreStep = IsPreStep;
                 model.IsPostStep = IsPostStep;
+                model.Conditions = Conditions.ToModel();
                 return model;
             }
         }

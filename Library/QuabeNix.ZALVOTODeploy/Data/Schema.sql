@@ -44,6 +44,7 @@ create table PackageSteps
     InstallFile text,
     Parameters text,
     SuccessCodes text,
+    Conditions text,
     primary key (PackageDefinitionId, StepNumber)
 );
 

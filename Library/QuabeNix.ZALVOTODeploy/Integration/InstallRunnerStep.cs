@@ -46,7 +46,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration
 
         public bool CanRun(RemoteRunner runner)
         {
-            return true;
+            return _step.Conditions.CanRun(runner);
         }
 
         public void PrepareCopy(IFileCopy fileCopy)

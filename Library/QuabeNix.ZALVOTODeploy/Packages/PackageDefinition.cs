@@ -60,7 +60,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                         Timeout = row.Get<int?>("Timeout"),
                         CopyMode = row.Get<CopyMode?>("CopyMode"),
                     };
-                definition.Steps.AddRange(database.Query("select * from PackageSteps where PackageDefinitionId = @0 order by StepNumber", packageDefinitionId).Select(PackageStep.Create));
+                definition.Steps.AddRange(database.Query("select * from PackageSteps where PackageDefinitionId = @0 order by StepNumber", packageDefinitionId).Select(PackageStep.Load));
                 return definition;
             }
         }
@@ -109,6 +109,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                             new KeyValuePair<string, object>("Title", step.Title),
                             new KeyValuePair<string, object>("IsEnabled", step.IsEnabled),
                             new KeyValuePair<string, object>("ErrorMode", step.ErrorMode),
+                            new KeyValuePair<string, object>("Conditions", step.Conditions.ToText()),
                         };
                     columns.AddRange(step.GetTypeColumns());
                     database.Execute(

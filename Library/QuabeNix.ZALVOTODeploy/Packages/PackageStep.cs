@@ -19,6 +19,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         public StepErrorMode ErrorMode { get; private set; }
 
+        /// <summary>
+        /// The conditions on the target under which the step runs (the Conditions column).
+        /// </summary>
+        [NotNull]
+        public StepConditions Conditions { get; set; } = new StepConditions();
+
         [NotNull]
         public abstract IRunnerStep GetRunnerStep();
 
@@ -40,6 +46,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                     Parameters = row.Get<string>("Parameters") ?? string.Empty,
                     SuccessCodes = row.Get<string>("SuccessCodes") ?? "0",
                 };
+        }
+
+        /// <summary>
+        /// The step of a PackageSteps row (or a transfer), its conditions included.
+        /// </summary>
+        [NotNull]
+        internal static PackageStep Load([NotNull] Dictionary<string, object> row)
+        {
+            var step = Create(row);
+            step.Conditions = StepConditions.Parse(row.Get<string>("Conditions"));
+            return step;
         }
 
         /// <summary>
@@ -94,6 +111,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             map.Add("ErrorMode", ErrorMode.ToString(), false);
             map.Add("IsPreStep", IsPreStep.ToString(), false);
             map.Add("IsPostStep", IsPostStep.ToString(), false);
+            map.Add("Conditions", Conditions.ToText(), true);
             foreach (var column in GetTypeColumns())
             {
                 map.Add(column.Key, column.Value.AsString(), false);
@@ -115,7 +133,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public static PackageStep Import([NotNull] TransferMap transfer)
         {
             var row = transfer.Pairs.ToDictionary(pair => pair.Key, pair => (object)pair.Value);
-            var step = Create(row);
+            var step = Load(row);
             step.IsPreStep = row.Get<bool>("IsPreStep");
             step.IsPostStep = row.Get<bool>("IsPostStep");
             return step;
