@@ -47,6 +47,7 @@ create table PackageSteps
     Text text,
     Files text,
     Destination text,
+    Conditions text,
     primary key (PackageDefinitionId, StepNumber)
 );
 

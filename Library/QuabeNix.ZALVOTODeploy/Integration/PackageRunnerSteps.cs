@@ -30,7 +30,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration
 
         public abstract string CommandLine { get; }
 
-        public bool CanRun(RemoteRunner runner) => true;
+        public bool CanRun(RemoteRunner runner) => _step.Conditions.CanRun(runner);
 
         public virtual void PrepareCopy(IFileCopy fileCopy)
         {
@@ -161,7 +161,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration
         public bool CanRun(RemoteRunner runner)
         {
             _computerName = runner.ComputerName;
-            return true;
+            return _step.Conditions.CanRun(runner);
         }
 
         public void Execute(RunnerStepStatus status)
