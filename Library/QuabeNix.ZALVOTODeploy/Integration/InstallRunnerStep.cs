@@ -9,32 +9,18 @@ namespace QuabeNix.ZALVOTODeploy.Integration
     /// An install step as the remote runner runs it: the installer is copied to the target's exec folder
     /// and run there; a return code outside the step's success codes fails the step.
     /// </summary>
-    public sealed class InstallRunnerStep : IRunnerStepRemote
+    public sealed class InstallRunnerStep : PackageRunnerStep
     {
         [NotNull]
         private readonly InstallStep _step;
 
         public InstallRunnerStep([NotNull] InstallStep step)
+            : base(step)
         {
             _step = step;
         }
 
-        public string Title
-        {
-            get { return _step.Title; }
-        }
-
-        public bool IsEnabled
-        {
-            get { return _step.IsEnabled; }
-        }
-
-        public StepErrorMode ErrorMode
-        {
-            get { return _step.ErrorMode; }
-        }
-
-        public string CommandLine
+        public override string CommandLine
         {
             get
             {
@@ -44,17 +30,12 @@ namespace QuabeNix.ZALVOTODeploy.Integration
             }
         }
 
-        public bool CanRun(RemoteRunner runner)
-        {
-            return _step.Conditions.CanRun(runner);
-        }
-
-        public void PrepareCopy(IFileCopy fileCopy)
+        public override void PrepareCopy(IFileCopy fileCopy)
         {
             fileCopy.AddFileToExec(_step.InstallFile);
         }
 
-        public void Verify(RunnerStepStatus status)
+        public override void Verify(RunnerStepStatus status)
         {
             var successCodes = _step.SuccessCodes.Split(',').Select(item => item.Trim());
             if (!successCodes.Contains(status.ReturnCode.AsString()))

@@ -36,7 +36,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration
         {
         }
 
-        public void Verify(RunnerStepStatus status)
+        public virtual void Verify(RunnerStepStatus status)
         {
             if (status.ReturnCode != 0)
             {
