@@ -69,6 +69,7 @@ namespace ZALVOTODeploy.Tests
         [Fact]
         public void AFileImportReadsOneNameALineAndReportsAnEmptyOrMissingFile()
         {
+            TestDatabase.Create();
             var folder = TestFolder.Create();
             var file = Path.Combine(folder, "computers.txt");
             File.WriteAllText(file, "pc1\r\n\r\n  pc2  \npc1\n");
@@ -79,6 +80,24 @@ namespace ZALVOTODeploy.Tests
             File.WriteAllText(file, "\n \n");
             Assert.Throws<InvalidDataException>(() => TargetFile.Import(file, targets));
             Assert.Throws<FileNotFoundException>(() => TargetFile.Import(Path.Combine(folder, "none.txt"), targets));
+        }
+
+        [Fact]
+        public void TheTargetFiltersOfThePreferencesApplyToTheComputersAnImportYields()
+        {
+            TestDatabase.Create();
+            var panel = new TargetFiltersSettingsViewModel();
+            panel.AddFilter.Execute(new TargetFilterViewModel { Filter = "old-*" });
+            var file = Path.Combine(TestFolder.Create(), "computers.txt");
+            File.WriteAllText(file, "pc1\nOLD-pc2\nsrv3\n");
+            var targets = new TargetsViewModel();
+            TargetFile.Import(file, targets);
+            Assert.Equal(new[] { "pc1", "srv3" }, targets.Select(item => item.Name));
+
+            panel.AddFilter.Execute(new TargetFilterViewModel { Filter = "pc*", IsInclude = true });
+            File.WriteAllText(file, "pc4\nsrv5\nold-pc6\n");
+            TargetFile.Import(file, targets);
+            Assert.Equal(new[] { "pc1", "srv3", "pc4" }, targets.Select(item => item.Name));
         }
 
         [Fact]

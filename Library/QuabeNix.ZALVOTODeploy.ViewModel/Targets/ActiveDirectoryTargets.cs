@@ -36,7 +36,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public static void Import([CanBeNull] string containerPath, [NotNull] TargetsViewModel targets)
         {
-            targets.AddComputers(GetComputerNames(containerPath));
+            targets.ImportComputers(GetComputerNames(containerPath));
         }
     }
 }

@@ -34,7 +34,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public static void Import([NotNull] string fileName, [NotNull] TargetsViewModel targets)
         {
-            targets.AddComputers(ReadComputerNames(fileName));
+            targets.ImportComputers(ReadComputerNames(fileName));
         }
     }
 }

@@ -102,7 +102,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public void ImportInto([NotNull] TargetsViewModel targets)
         {
-            targets.AddComputers(Computers);
+            targets.ImportComputers(Computers);
         }
 
         [NotNull]

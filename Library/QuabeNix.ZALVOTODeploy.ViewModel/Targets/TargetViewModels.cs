@@ -126,5 +126,10 @@ namespace QuabeNix.ZALVOTODeploy
                 }
             }
         }
+
+        /// <summary>
+        /// Adds the computers that an import yields, those that the target filters of the preferences let through.
+        /// </summary>
+        public void ImportComputers([NotNull] IEnumerable<string> names) => AddComputers(FilterSettings.Apply(names));
     }
 }

@@ -35,6 +35,21 @@ namespace QuabeNix.ZALVOTODeploy
             }
         }
 
+        /// <summary>
+        /// The names, of the computers that an import yields, that the filters let through.
+        /// </summary>
+        [NotNull]
+        public static List<string> Apply([NotNull] IEnumerable<string> names)
+        {
+            var inclusions = Inclusions.ToList();
+            var exclusions = Exclusions.ToList();
+            return names.Where(name =>
+                {
+                    var host = new IPHostEntry { HostName = name };
+                    return (inclusions.Count == 0 || inclusions.Any(filter => filter.Matches(host))) && !exclusions.Any(filter => filter.Matches(host));
+                }).ToList();
+        }
+
         private static List<TargetFilter> Open(bool isExclusion)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
