@@ -23,6 +23,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
                 RepositorySettings.Current.StartTesting(true);
                 NotifyPropertyChanged(nameof(Path));
                 NotifyPropertyChanged(nameof(ExpandedPath));
+                NotifyPropertyChanged(nameof(UnusedFiles));
             }
         }
 
