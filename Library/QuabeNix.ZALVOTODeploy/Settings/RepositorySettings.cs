@@ -62,8 +62,10 @@ namespace QuabeNix.ZALVOTODeploy
             HashSet<string> used;
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                used = new HashSet<string>(database.Query("select InstallFile from PackageSteps where InstallFile is not null")
-                    .Select(row => Environment.ExpandEnvironmentVariables(row.Get<string>("InstallFile"))), StringComparer.OrdinalIgnoreCase);
+                used = new HashSet<string>(database.Query("select InstallFile, Files from PackageSteps")
+                    .SelectMany(row => row.Get<string>("Files").SplitLines(true).Concat(new[] { row.Get<string>("InstallFile") }))
+                    .Where(file => !file.IsEmpty())
+                    .Select(Environment.ExpandEnvironmentVariables), StringComparer.OrdinalIgnoreCase);
             }
 
             var exclusions = Exclusions.Value.AsString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
