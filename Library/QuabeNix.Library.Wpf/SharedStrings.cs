@@ -34,5 +34,7 @@ namespace QuabeNix
         public static string Menu_Paste => "Paste";
 
         public static string Filter_Value_All => "(All)";
+
+        public static string Day_Count_Format => "{0} day|{0} days";
     }
 }

@@ -20,6 +20,8 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Updated_Package_Count_Format => "{0} downloaded package has an update|{0} downloaded packages have updates";
 
+        public static string New_Enterprise_Trial_Window_Description => "Your Enterprise trial has started: {0} left.";
+
         public static string Package_Library_Header => "Package Library";
 
         public static string Package_Library_Download => "Download";

@@ -176,6 +176,21 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("1 downloaded package has an update", QuabeNix.Formatting.Plural(DeployAppStrings.Updated_Package_Count_Format, library.UpdatedPackageCount));
         }
 
+        [Fact]
+        public void AForgedLicenceGivesTheUpdatesWindowNoTechnicianSubscription()
+        {
+            OpenLibrary();
+            var subscription = QuabeNix.Subscription.SubscriptionViewModel.Current;
+            var changes = 0;
+            subscription.IsActiveAdvanced.Changed.Subscribe((sender, e) => changes++);
+            QuabeNix.Data.DatabaseManager.WriteSetting("License", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("Enterprise")) + ".AAAA");
+            QuabeNix.License.ProductLicense.Current.LicenseChanged.Publish();
+
+            Assert.Equal(QuabeNix.Subscription.SubscriptionLevel.Free, subscription.ActualLevel);
+            Assert.False(subscription.IsActiveAdvanced.Value);
+            Assert.Equal(0, changes);
+        }
+
         private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
         {
             TestDatabase.Create();

@@ -3,6 +3,7 @@ namespace QuabeNix.Subscription
     using System;
     using System.Net;
     using System.Xml.Linq;
+    using QuabeNix.Containers;
     using QuabeNix.License;
     using QuabeNix.ZALVOTODeploy;
 
@@ -13,6 +14,18 @@ namespace QuabeNix.Subscription
     {
         [NotNull]
         public static SubscriptionViewModel Current { get; } = new SubscriptionViewModel();
+
+        private SubscriptionViewModel()
+        {
+            IsActiveAdvanced = new WatchField<bool>(ActualLevel == SubscriptionLevel.Technician);
+            ProductLicense.Current.LicenseChanged.Subscribe(() => IsActiveAdvanced.Value = ActualLevel == SubscriptionLevel.Technician);
+        }
+
+        /// <summary>
+        /// Whether the licence gives the Technician level, which the library's updates need; it changes with the licence.
+        /// </summary>
+        [NotNull]
+        public WatchField<bool> IsActiveAdvanced { get; }
 
         /// <summary>
         /// The level the licence gives: Free in free mode, Basic in pro mode, Technician in enterprise mode.

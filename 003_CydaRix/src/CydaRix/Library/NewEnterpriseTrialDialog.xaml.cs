@@ -4,7 +4,6 @@ using QuabeNix.Containers;
 using QuabeNix.Controls;
 using QuabeNix.License;
 using QuabeNix.Subscription;
-using QuabeNix.Validators;
 using System.Windows;
 using App = QuabeNix.ZALVOTODeploy.App;
 
