@@ -50,6 +50,7 @@ namespace QuabeNix.ZALVOTODeploy
                 }
 
                 AppViewModel.Current.Load();
+                Packages.Package.Saved.Subscribe(() => ViewModelThreads.Invoke(AppViewModel.Current.Load));
                 _refreshDeployments.Tick.Subscribe((sender, args) => DeploymentViewModel.Refresh());
                 _refreshDeployments.Tick.Subscribe((sender, args) => RetryQueuePackageViewModel.Refresh());
                 _refreshDeployments.Start();

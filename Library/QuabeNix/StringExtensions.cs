@@ -4,6 +4,7 @@ namespace QuabeNix
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
     using System.Security;
+    using System.Text.RegularExpressions;
 
     public static class StringExtensions
     {
@@ -115,6 +116,15 @@ namespace QuabeNix
         {
             var index = value.IndexOf(part, StringComparison.Ordinal);
             return index < 0 ? string.Empty : value.Substring(index + part.Length);
+        }
+
+        /// <summary>
+        /// The wildcard pattern (* and ?) as a regular expression matching the whole text, ignoring case.
+        /// </summary>
+        [NotNull]
+        public static Regex CreateWildcardPattern([NotNull] this string pattern)
+        {
+            return new Regex("^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase);
         }
 
         [NotNull]

@@ -76,6 +76,25 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheQANewTestPackageWritesAPackageWithADirStepInTheFirstFolder()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            AppViewModel.Current.NewFolder(null);
+
+            // The host finds the command by its name; the package is written, then waiting for the UI thread ends in an error under Mono.
+            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("NewTestPackageCommand Name=QA Type=Dir");
+            Assert.StartsWith("Error: ", answer);
+            Assert.DoesNotContain("Unknown", answer);
+            AppViewModel.Current.Load();
+            var package = Assert.Single(PackageViewModel.AllPackages);
+            Assert.Equal(@"New Folder\QA", package.Path);
+            var step = Assert.IsType<PowerShellStep>(Assert.Single(package.Definition.Steps).Model);
+            Assert.Equal("dir", step.Script);
+            Assert.StartsWith("powershell.exe ", ((IRunnerStepRemote)step.GetRunnerStep()).CommandLine);
+        }
+
+        [Fact]
         public void AStepWithoutItsInstallFileIsRefused()
         {
             TestDatabase.Create();

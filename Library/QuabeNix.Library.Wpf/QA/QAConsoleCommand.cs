@@ -5,6 +5,7 @@ namespace QuabeNix.QA
     using System.Linq;
     using System.Windows;
     using System.Windows.Media;
+    using System.Windows.Threading;
 
     /// <summary>
     /// A command of the QA automation host. It runs on the host's thread and reaches the windows through Invoke.
@@ -40,6 +41,47 @@ namespace QuabeNix.QA
         protected void Invoke<T>([NotNull] Action<T> action, T argument)
         {
             Invoke(() => action(argument));
+        }
+
+        /// <summary>
+        /// Has the commands ask again whether they can execute, and waits until the UI thread has done the work queued before.
+        /// </summary>
+        protected void InvalidateAndWaitForDispatcher()
+        {
+            ViewModelThreads.UpdateCommands();
+            Application.Current.Dispatcher.Invoke(() => { }, DispatcherPriority.ApplicationIdle);
+        }
+
+        /// <summary>
+        /// The object that the function finds, asked again until it finds one (a control not found yet counts as none);
+        /// fails with the message after the seconds.
+        /// </summary>
+        [NotNull]
+        protected T WaitForObject<T>([NotNull] Func<T> find, [NotNull] string message, int seconds = 30)
+            where T : class
+        {
+            var start = DateTime.Now;
+            while (true)
+            {
+                try
+                {
+                    var result = find();
+                    if (result != null)
+                    {
+                        return result;
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                }
+
+                if (start.Elapsed().TotalSeconds >= seconds)
+                {
+                    throw new TimeoutException(message);
+                }
+
+                System.Threading.Thread.Sleep(100);
+            }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 namespace QuabeNix.ZALVOTODeploy.Packages
 {
+    using System.Collections.Generic;
     using System.Linq;
     using QuabeNix.Data;
 
@@ -11,6 +12,35 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         private Package()
         {
         }
+
+        /// <summary>
+        /// A new package of the name, not saved yet: Save writes it, in the folder of FolderId, with its Steps.
+        /// </summary>
+        public Package([NotNull] string name)
+        {
+            Path = name;
+        }
+
+        /// <summary>
+        /// Published when a package has been saved.
+        /// </summary>
+        [NotNull]
+        public static NotifyPublisher Saved { get; } = new NotifyPublisher();
+
+        [NotNull]
+        public PackageId Id => new PackageId(PackageId);
+
+        /// <summary>
+        /// The path of the folder that Save writes the new package in; none for the top.
+        /// </summary>
+        [CanBeNull]
+        public string FolderId { get; set; }
+
+        /// <summary>
+        /// The steps that Save writes to the new package's definition.
+        /// </summary>
+        [NotNull]
+        public List<PackageStep> Steps { get; } = new List<PackageStep>();
 
         public int PackageId { get; private set; }
 
@@ -61,6 +91,18 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 transaction.Commit();
                 return packageId;
             }
+        }
+
+        /// <summary>
+        /// Writes the new package, in its folder, with its steps.
+        /// </summary>
+        public void Save()
+        {
+            Path = FolderId == null ? Path : FolderId + "\\" + Path;
+            PackageId = New(Path);
+            PackageDefinitionId = Assert.NotNull(Open(PackageId)).PackageDefinitionId;
+            Assert.NotNull(PackageDefinition.Open(PackageDefinitionId)).Save(Steps);
+            Saved.Publish();
         }
 
         /// <summary>

@@ -173,18 +173,18 @@ namespace QuabeNix.ZALVOTODeploy.QA.Packages
 		protected override void Execute()
 		{
 			Name = Name.IfEmpty("Test");
-			Folder folder = Folder.OpenAll().FirstOrDefault();
+			string folder = PackageFolder.GetPaths().FirstOrDefault();
 			Package package = new Package(Name);
 			if (folder != null)
 			{
-				package.FolderId = folder.Id;
+				package.FolderId = folder;
 			}
 			package.Steps.Clear();
 			switch (Type)
 			{
 				case TestPackageType.Dir:
 					{
-						package.Steps.Add(new CommandStep { CommandValue = "dir" });
+						package.Steps.Add(new PowerShellStep { Script = "dir" });
 						break;
 					}
 				case TestPackageType.Touch:
@@ -193,7 +193,7 @@ namespace QuabeNix.ZALVOTODeploy.QA.Packages
 						string fileName = Guid.NewGuid().ToString() + ".cmd";
 						System.IO.File.WriteAllText(
 							System.IO.Path.Combine(RepositorySettings.Current.ExpandedPath, fileName), @"echo . > C:\Touch.txt");
-						package.Steps.Add(new InstallStep { FileName = @"$(Repository)\" + fileName });
+						package.Steps.Add(PackageStep.NewInstallStep("Install", true, Remote.Agent.StepErrorMode.StopProcess, @"$(Repository)\" + fileName, string.Empty, "0"));
 						break;
 					}
 			}
