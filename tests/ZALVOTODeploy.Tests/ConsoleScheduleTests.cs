@@ -58,7 +58,7 @@ namespace ZALVOTODeploy.Tests
             schedule.DetachPackages(packages.Take(1));
             ScheduleViewModel.Refresh();
 
-            Assert.Equal(new[] { packages[1] }, ScheduleViewModel.Get(schedule.Id).Packages);
+            Assert.Equal(new[] { packages[1] }, ScheduleViewModel.Get(schedule.Id).Packages.Select(item => item.Package));
             Assert.Empty(ScheduleViewModel.GetForPackage(packages[0]));
             Assert.Equal(packages[1].Id.Value, Schedule.Open(schedule.Id).PackageId);
         }
@@ -127,6 +127,24 @@ namespace ZALVOTODeploy.Tests
             Assert.False(copy.IsChanged);
             Assert.Equal("Weekly", listed.Name);
             Assert.Equal(new[] { "pc1", "pc2" }, Schedule.Open(listed.Id).Computers.Select(item => item.Name));
+        }
+
+        [Fact]
+        public void PackagesReorderedInTheWindowsPackagesControlAreSavedInThatOrder()
+        {
+            var packages = Packages();
+            var listed = SaveSchedule(packages, "pc1");
+            var copy = listed.Clone();
+            var selected = new QuabeNix.ZALVOTODeploy.Schedules.SelectedPackageDetailsCollection();
+            ((QuabeNix.DevEx.ITableGridSelectedObjects)selected).Reset(copy.Packages.Where(item => item.Id == packages[1].Id).ToList());
+
+            copy.Commands.Move(selected, 0);
+            Assert.True(copy.IsChanged);
+            Assert.Equal(new[] { 3, 4 }, Schedule.Open(listed.Id).PackageIds);
+            copy.AcceptChanges();
+
+            Assert.Equal(new[] { "Package B", "Package A" }, listed.Packages.Select(item => item.Name));
+            Assert.Equal(4, Schedule.Open(listed.Id).PackageId);
         }
 
         [Fact]

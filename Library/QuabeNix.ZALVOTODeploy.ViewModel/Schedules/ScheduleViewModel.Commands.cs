@@ -26,8 +26,10 @@ namespace QuabeNix.ZALVOTODeploy
             Triggers,
         }
 
+        private ScheduleCommandSet _commands;
+
         [NotNull]
-        public ScheduleCommandSet Commands => new ScheduleCommandSet(this);
+        public ScheduleCommandSet Commands => _commands ?? (_commands = new ScheduleCommandSet(this));
 
         public static void CopySchedulesToDataObject([NotNull] DataObject dataObject, [NotNull] IEnumerable<ScheduleViewModel> schedules)
         {
@@ -85,7 +87,22 @@ namespace QuabeNix.ZALVOTODeploy
             OpenForEdit = new ScheduleOpenCommand(schedule, ScheduleViewModel.ScheduleSelectedTabTypes.Default);
             AddSchedule = new ScheduleOpenCommand(schedule, ScheduleViewModel.ScheduleSelectedTabTypes.Triggers);
             CreateDeployment = new RelayCommand<PackageViewModel>(package => Deployments.DeploymentViewModel.CommandHandlers.OnPromptToStart.Publish(new Deployments.DeploymentViewModel(package, schedule.Targets.ToList(), null)));
+            _schedule = schedule;
         }
+
+        [NotNull]
+        private readonly ScheduleViewModel _schedule;
+
+        /// <summary>
+        /// Published with the packages attached to the schedule, for its packages control to select.
+        /// </summary>
+        [NotNull]
+        public NotifyPublisher<IEnumerable<PackageViewModel>> AttachToPackagesFinished { get; } = new NotifyPublisher<IEnumerable<PackageViewModel>>();
+
+        /// <summary>
+        /// Moves the packages that the packages control has selected to the row at the index (a drop there).
+        /// </summary>
+        public void Move([NotNull] IEnumerable<SchedulePackageViewModel> packages, int toIndex) => _schedule.MovePackages(packages, toIndex);
 
         /// <summary>
         /// Deploy once: shows a new deployment of the package to the schedule's targets in the deployment window.

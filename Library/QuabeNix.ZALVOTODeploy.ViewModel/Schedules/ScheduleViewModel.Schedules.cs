@@ -20,6 +20,9 @@ namespace QuabeNix.ZALVOTODeploy
 
         private Schedule _model;
 
+        [NotNull]
+        private readonly NotifyCollection<SchedulePackageViewModel> _packages = new NotifyCollection<SchedulePackageViewModel>();
+
         private ScheduleViewModel([NotNull] Schedule model)
             : this(model.ScheduleId)
         {
@@ -74,8 +77,24 @@ namespace QuabeNix.ZALVOTODeploy
 
         public int TargetCount => Targets.Count;
 
+        /// <summary>
+        /// The attached packages in their order, as rows over Model.PackageIds: the rows follow the ids.
+        /// </summary>
         [NotNull]
-        public List<PackageViewModel> Packages => Model.PackageIds.Select(id => PackageViewModel.Get(new PackageId(id))).Where(item => item != null).ToList();
+        public NotifyCollection<SchedulePackageViewModel> Packages
+        {
+            get
+            {
+                SyncPackages();
+                return _packages;
+            }
+        }
+
+        /// <summary>
+        /// A new schedule's rows: it keeps its packages in the model until it is saved, so they are the rows of Packages.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<SchedulePackageViewModel> TempPackages => Packages;
 
         public int PackageCount => Model.PackageIds.Count;
 
@@ -141,6 +160,24 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
+        /// Fills the rows of a new schedule's packages (TempPackages) from the packages it was given.
+        /// </summary>
+        public void PopulateTempPackages() => SyncPackages();
+
+        /// <summary>
+        /// Moves the packages to the row at the index, before the others there; the window's Save writes the order.
+        /// </summary>
+        public void MovePackages([NotNull] IEnumerable<SchedulePackageViewModel> packages, int toIndex)
+        {
+            var ids = packages.Select(item => item.Id.Value).ToList();
+            var moved = Model.PackageIds.Where(ids.Contains).ToList();
+            var index = toIndex - Model.PackageIds.Take(toIndex).Count(ids.Contains);
+            Model.PackageIds.RemoveAll(ids.Contains);
+            Model.PackageIds.InsertRange(Math.Max(0, Math.Min(index, Model.PackageIds.Count)), moved);
+            SyncPackages();
+        }
+
+        /// <summary>
         /// Enables or disables the schedule, saved at once.
         /// </summary>
         public void SetEnabled(bool value)
@@ -153,8 +190,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public void AttachPackages([NotNull] IEnumerable<PackageViewModel> packages)
         {
-            Model.PackageIds.AddRange(packages.Select(item => item.Id.Value).Where(id => !Model.PackageIds.Contains(id)).Distinct().ToList());
+            var attached = packages.Where(item => !Model.PackageIds.Contains(item.Id.Value)).ToList();
+            Model.PackageIds.AddRange(attached.Select(item => item.Id.Value).Distinct().ToList());
             SavePackages();
+            Commands.AttachToPackagesFinished.Publish(attached);
         }
 
         public void DetachPackages([NotNull] IEnumerable<PackageViewModel> packages)
@@ -177,7 +216,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// Deploy once: a new deployment of each of the schedule's packages to its targets, for the deployment window.
         /// </summary>
         [NotNull]
-        public List<DeploymentViewModel> CreateDeployOnceDeployments() => Packages.Select(package => new DeploymentViewModel(package, Targets.ToList(), null)).ToList();
+        public List<DeploymentViewModel> CreateDeployOnceDeployments() => Packages.Select(package => new DeploymentViewModel(package.Package, Targets.ToList(), null)).ToList();
 
         public override bool Equals(object obj) => ReferenceEquals(this, obj) || (obj is ScheduleViewModel other && Id != null && Id == other.Id);
 
@@ -194,7 +233,17 @@ namespace QuabeNix.ZALVOTODeploy
                 Model.Save();
             }
 
+            SyncPackages();
             NotifyAllPropertiesChanged();
+        }
+
+        private void SyncPackages()
+        {
+            var packages = Model.PackageIds.Select(id => PackageViewModel.Get(new PackageId(id))).Where(item => item != null).ToList();
+            if (!packages.Select(item => item.Id).SequenceEqual(_packages.Select(item => item.Id)))
+            {
+                _packages.ResetWith(packages.Select(item => _packages.FirstOrDefault(row => row.Id == item.Id) ?? new SchedulePackageViewModel(item)).ToList());
+            }
         }
 
         [NotNull]
@@ -204,6 +253,7 @@ namespace QuabeNix.ZALVOTODeploy
             _scheduleTriggers = null;
             Targets.Clear();
             Targets.AddRange(model.Computers.Select(item => item.Name));
+            SyncPackages();
             NotifyAllPropertiesChanged();
             return this;
         }
