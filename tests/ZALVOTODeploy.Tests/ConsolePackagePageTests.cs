@@ -6,6 +6,9 @@ using AppInfo = QuabeNix.AppInfo;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Deployments;
+using QuabeNix.ZALVOTODeploy.Packages;
+using QuabeNix.ZALVOTODeploy.ViewModel.Diagnose;
+using QuabeNix.Remote.Agent;
 using QuabeNix.ZALVOTODeploy.Reports;
 using Xunit;
 
@@ -88,6 +91,41 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Package A", imported.Path);
             Assert.Equal(package.ToTransfer().ToJson(), imported.ToTransfer().ToJson());
             Assert.False(imported.IsChanged);
+        }
+    
+
+        [Fact]
+        public void ExportAsksAboutNestedPackagesAndWritesThemForImport()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId) values (8)");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (8, 1, 'Install', 'Install B', '/packages/b.msi', '0')");
+                database.Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
+                database.Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 8)");
+            }
+
+            AppViewModel.Current.Load();
+            var a = PackageViewModel.Get(new PackageId(3));
+            var b = PackageViewModel.Get(new PackageId(4));
+            a.Steps.Add(new NestedPackageStepViewModel(a.Definition, PackageStep.NewInstallStep("Nested B", true, StepErrorMode.StopProcess, "/packages/b.msi", "", "0"), b));
+
+            // PackagePage's export: ExportNestedPackagesDialog is shown, and Export closes it.
+            var export = new ExportNestedPackagesViewModel { Package = a };
+            Assert.True(export.IsPromptNeeded);
+            Assert.Equal(new[] { b }, export.NestedPackages);
+            export.Export.Execute(null);
+            Assert.False(export.Canceled);
+            var file = Path.Combine(Path.GetTempPath(), "NestedExport.xml");
+            Exporter.Export(AppInfo.Executing, export.ExportItems).Save(file);
+            Assert.Equal(new[] { "Package A (2)", "Package B (2)" }, AppViewModel.Current.ImportPackages(new[] { file }, null).Select(package => package.Path));
+
+            export.IncludeNestedPackages = false;
+            Exporter.Export(AppInfo.Executing, export.ExportItems).Save(file);
+            Assert.Equal("Package A (3)", Assert.Single(AppViewModel.Current.ImportPackages(new[] { file }, null)).Path);
+            File.Delete(file);
         }
     }
 }

@@ -284,7 +284,18 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 if (fileType == _packageDefinitionFileType)
                 {
                     Prompt.ShowWaitPointer();
-                    Exporter.Export(AppInfo.Executing, new IExportable[] { this.Package.Node }).Save(fileName);
+                    var export = new ZALVOTODeploy.ViewModel.Diagnose.ExportNestedPackagesViewModel { Package = this.Package };
+                    if (export.IsPromptNeeded)
+                    {
+                        var dialog = new Preferences.ExportNestedPackagesDialog { Owner = Window.GetWindow(this) };
+                        dialog.ViewModel.Package = this.Package;
+                        if (dialog.ShowDialog() != true)
+                        {
+                            return;
+                        }
+                        export = dialog.ViewModel;
+                    }
+                    Exporter.Export(AppInfo.Executing, export.ExportItems).Save(fileName);
                 }
             }
             catch (Exception ex)
