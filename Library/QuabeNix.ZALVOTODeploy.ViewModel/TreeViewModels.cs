@@ -39,10 +39,28 @@ namespace QuabeNix.ZALVOTODeploy
         public PackageId Id { get; }
 
         [NotNull]
-        public string Path { get; }
+        public string Path { get; private set; }
+
+        private string _name;
+        private string _description;
+        private bool _isDetailsChanged;
+
+        /// <summary>
+        /// The package's name, the last part of its path; Save renames it (PackageDetailsControl).
+        /// </summary>
+        [NotNull]
+        public string Name
+        {
+            get => _name ?? Path.Substring(Path.LastIndexOf('\\') + 1);
+            set => _isDetailsChanged |= SetField(ref _name, value);
+        }
 
         [NotNull]
-        public string Name => Path.Substring(Path.LastIndexOf('\\') + 1);
+        public string Description
+        {
+            get => _description ?? (_description = Package.GetDescription(Id.Value) ?? string.Empty);
+            set => _isDetailsChanged |= SetField(ref _description, value);
+        }
 
         [NotNull]
         public PackageViewModelNode Node { get; }
@@ -120,7 +138,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// <summary>
         /// Whether the steps differ from those last read, saved or accepted.
         /// </summary>
-        public bool IsChanged => _definition != null && GetSteps() != (_savedSteps ?? (_savedSteps = GetSavedSteps()));
+        public bool IsChanged => _isDetailsChanged || _definition != null && (_definition.IsOptionsChanged || GetSteps() != (_savedSteps ?? (_savedSteps = GetSavedSteps())));
 
         public bool CanSave => IsChanged && RBACManager.HasPermissionToModify;
 
@@ -129,7 +147,22 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public void Save()
         {
+            if (Name.Trim().IsEmpty())
+            {
+                throw new System.InvalidOperationException(DeployAppStrings.Error_Package_Name_Required);
+            }
+
             Definition.Save();
+            if (_isDetailsChanged)
+            {
+                Package.SetDescription(Id.Value, Description);
+                Path = Path.Substring(0, Path.LastIndexOf('\\') + 1) + Name.Trim();
+                Package.Move(Id.Value, Path);
+                _name = null;
+                _isDetailsChanged = false;
+                NotifyPropertyChanged(nameof(Path));
+            }
+
             AcceptChanges();
         }
 
@@ -148,6 +181,9 @@ namespace QuabeNix.ZALVOTODeploy
         {
             _definition = null;
             _savedSteps = null;
+            _name = null;
+            _description = null;
+            _isDetailsChanged = false;
             NotifyAllPropertiesChanged();
         }
 

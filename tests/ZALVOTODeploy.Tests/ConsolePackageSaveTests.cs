@@ -36,5 +36,46 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(@"""setup.exe"" /S", steps[1].CommandLine);
             Assert.False(steps[1].IsEnabled);
         }
+    
+
+        [Fact]
+        public void TheDetailsOptionsAndOfflineSettingsEditedInThePackageEditorAreSaved()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, 'Tools\7-Zip', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(1));
+            var definition = package.Definition;
+            Assert.Equal(AppliedCopyMode.UseField, definition.CopyMode);
+
+            // PackageDetailsControl, PackageOptionsControl and PackageOfflineSettingsControl, then PackageWindow's Save.
+            package.Name = "7-Zip 24";
+            package.Description = "Archiver";
+            definition.CopyMode = AppliedCopyMode.LocalCopy;
+            definition.RunAs = QuabeNix.Runner.RunAsUser.LocalSystem;
+            definition.Timeout = 30;
+            definition.OfflineStatus.IsInherited = false;
+            definition.OfflineStatus.TryWol = true;
+            Assert.True(package.IsChanged);
+            package.Save();
+            Assert.False(package.IsChanged);
+
+            var saved = PackageDefinition.Open(7);
+            Assert.Equal(@"Tools\7-Zip 24", Package.Open(1).Path);
+            Assert.Equal("Archiver", Package.GetDescription(1));
+            Assert.Equal(CopyMode.Pull, saved.EffectiveCopyMode);
+            Assert.Equal(30, saved.EffectiveTimeout);
+            Assert.True(PackageDefinition.GetRunAsLocalSystem(7));
+            Assert.True(saved.OfflineStatus.TryWol);
+            Assert.False(saved.OfflineStatus.UsePing);
+
+            package.Name = " ";
+            Assert.Throws<System.InvalidOperationException>(() => package.Save());
+        }
     }
 }

@@ -27,9 +27,51 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         [NotNull]
         private readonly PackageDefinition _model;
 
+        private int? _timeout;
+        private AppliedCopyMode _copyMode;
+        private RunAsUser? _runAs;
+
         public PackageDefinitionViewModel([NotNull] PackageDefinition model)
         {
             _model = model;
+            _timeout = model.Timeout;
+            _copyMode = model.CopyMode == null ? AppliedCopyMode.UseField : model.CopyMode == Packages.CopyMode.Pull ? AppliedCopyMode.LocalCopy : AppliedCopyMode.RemoteExe;
+            var runAsLocalSystem = PackageDefinition.GetRunAsLocalSystem(model.PackageDefinitionId);
+            _runAs = runAsLocalSystem == null ? (RunAsUser?)null : runAsLocalSystem.Value ? RunAsUser.LocalSystem : RunAsUser.DeployUser;
+            OfflineStatus = new OfflineStatusViewModel(model.OfflineStatus ?? new OfflineStatus());
+            OfflineStatus.PropertyChanged.Subscribe((sender, e) => IsOptionsChanged = true);
+        }
+
+        /// <summary>
+        /// Whether the options or offline settings differ from those saved (PackageOptionsControl, PackageOfflineSettingsControl).
+        /// </summary>
+        public bool IsOptionsChanged { get; private set; }
+
+        /// <summary>
+        /// Minutes a step may run; empty takes the deployment settings' default.
+        /// </summary>
+        public int? Timeout
+        {
+            get => _timeout;
+            set => IsOptionsChanged |= SetField(ref _timeout, value);
+        }
+
+        /// <summary>
+        /// The package's copy mode; UseField takes the deployment settings' default.
+        /// </summary>
+        public AppliedCopyMode CopyMode
+        {
+            get => _copyMode;
+            set => IsOptionsChanged |= SetField(ref _copyMode, value);
+        }
+
+        /// <summary>
+        /// The account the steps run as; empty takes the deployment settings' default.
+        /// </summary>
+        public RunAsUser? RunAs
+        {
+            get => _runAs;
+            set => IsOptionsChanged |= SetField(ref _runAs, value);
         }
 
         /// <summary>
@@ -54,7 +96,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         /// The package's offline settings, which it inherits from the preferences.
         /// </summary>
         [NotNull]
-        public OfflineStatusViewModel OfflineStatus { get; } = new OfflineStatusViewModel(new OfflineStatus());
+        public OfflineStatusViewModel OfflineStatus { get; }
 
         [NotNull]
         public OfflineStatus ActualOfflineStatus => new OfflineStatus
@@ -109,6 +151,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             }
 
             _model.Save(Steps.Select(step => step.ToModel()));
+            if (IsOptionsChanged)
+            {
+                _model.SaveOptions(Timeout, CopyMode == AppliedCopyMode.UseField ? (Packages.CopyMode?)null : CopyMode == AppliedCopyMode.LocalCopy ? Packages.CopyMode.Pull : Packages.CopyMode.Push,
+                    RunAs == null ? (bool?)null : RunAs == RunAsUser.LocalSystem, OfflineStatus.IsInherited ? null : new OfflineStatus { IsInherited = false, UsePing = OfflineStatus.UsePing, TryWol = OfflineStatus.TryWol });
+                IsOptionsChanged = false;
+            }
         }
 
         [NotNull]

@@ -17,7 +17,8 @@ create table Packages
     PackageId integer primary key,
     Path text not null,
     PackageDefinitionId integer not null,
-    RunAsLocalSystem integer
+    RunAsLocalSystem integer,
+    Description text
 );
 
 create table Folders
@@ -30,7 +31,9 @@ create table PackageDefinitions
     PackageDefinitionId integer primary key,
     Timeout integer,
     CopyMode text,
-    RunAsLocalSystem integer
+    RunAsLocalSystem integer,
+    OfflineUsePing integer,
+    OfflineTryWol integer
 );
 
 create table PackageSteps

@@ -64,6 +64,26 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         }
 
         /// <summary>
+        /// The package's description, as the package editor's details show it.
+        /// </summary>
+        [CanBeNull]
+        public static string GetDescription(int packageId)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
+            {
+                return database.Query("select Description from Packages where PackageId = @0", packageId).Select(row => row.Get<string>("Description")).FirstOrDefault();
+            }
+        }
+
+        public static void SetDescription(int packageId, [CanBeNull] string description)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("update Packages set Description = @1 where PackageId = @0", packageId, description);
+            }
+        }
+
+        /// <summary>
         /// Gives the package a new place and name in the package tree.
         /// </summary>
         public static void Move(int packageId, [NotNull] string path)

@@ -28,6 +28,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public CopyMode? CopyMode { get; private set; }
 
         /// <summary>
+        /// The package's own offline settings; null while it takes the preferences'.
+        /// </summary>
+        [CanBeNull]
+        public OfflineStatus OfflineStatus { get; private set; }
+
+        /// <summary>
         /// Minutes a step may run.
         /// </summary>
         public int EffectiveTimeout
@@ -59,6 +65,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                         PackageDefinitionId = packageDefinitionId,
                         Timeout = row.Get<int?>("Timeout"),
                         CopyMode = row.Get<CopyMode?>("CopyMode"),
+                        OfflineStatus = row.Get<bool?>("OfflineUsePing") == null ? null : new OfflineStatus { IsInherited = false, UsePing = row.Get<bool>("OfflineUsePing"), TryWol = row.Get<bool>("OfflineTryWol") },
                     };
                 definition.Steps.AddRange(database.Query("select * from PackageSteps where PackageDefinitionId = @0 order by StepNumber", packageDefinitionId).Select(PackageStep.Create));
                 return definition;
@@ -77,6 +84,23 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 var stepNumber = database.ExecuteScalar("select StepNumber from PackageSteps where PackageDefinitionId = @0 and StepNumber = @1", packageDefinitionId, number.Split('.')[0]);
                 return stepNumber == null ? null : new PackageStepId(Convert.ToInt32(stepNumber));
             }
+        }
+
+        /// <summary>
+        /// Writes the definition's options (empty ones take the deployment settings' defaults) and offline settings.
+        /// </summary>
+        public void SaveOptions(int? timeout, CopyMode? copyMode, bool? runAsLocalSystem, [CanBeNull] OfflineStatus offlineStatus)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute(
+                    "update PackageDefinitions set Timeout = @1, CopyMode = @2, RunAsLocalSystem = @3, OfflineUsePing = @4, OfflineTryWol = @5 where PackageDefinitionId = @0",
+                    PackageDefinitionId, timeout, copyMode?.ToString(), runAsLocalSystem, offlineStatus?.UsePing, offlineStatus?.TryWol);
+            }
+
+            Timeout = timeout;
+            CopyMode = copyMode;
+            OfflineStatus = offlineStatus;
         }
 
         public static bool? GetRunAsLocalSystem(int packageDefinitionId)
