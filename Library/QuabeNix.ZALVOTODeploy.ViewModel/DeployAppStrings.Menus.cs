@@ -12,6 +12,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Menu_Migrate_Packages_To_Connect => "Migrate Packages to Connect";
 
+        public static string Connect_Not_Configured => "No ZALVOTO Connect server is set (Connect.Server).";
+
+        public static string Connect_Migrated_Format => "{0} packages were sent to ZALVOTO Connect.";
+
         public static string Menu_Open_Deployment_Status => "Open Deployment Status";
 
         public static string Menu_Redeploy_To_Failed_Computers => "Redeploy to Failed Computers";

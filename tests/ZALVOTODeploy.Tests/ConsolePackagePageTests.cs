@@ -127,5 +127,40 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Package A (3)", Assert.Single(AppViewModel.Current.ImportPackages(new[] { file }, null)).Path);
             File.Delete(file);
         }
+    
+
+        [Fact]
+        public void MigratePackagesToConnectSendsThePackagesToTheConnectServer()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var client = QuabeNix.ZALVOTODeploy.Integration.ConnectClient.Current;
+            Assert.Null(client.ServerUri);
+            Assert.Throws<System.InvalidOperationException>(() => client.MigratePackages(PackageViewModel.AllPackages));
+
+            // The Connect.Server setting pointed at a copy of the stand-in (stubs/Connect), as MainWindow's handler sends every package.
+            var server = Path.Combine(Path.GetTempPath(), "Connect.xml");
+            File.Copy(StandIn(), server, true);
+            DatabaseManager.WriteSetting("Connect.Server", server);
+            Assert.Equal(1, client.MigratePackages(PackageViewModel.AllPackages));
+
+            var sent = Assert.Single(XDocument.Load(server).Root.Elements("Package"));
+            Assert.Equal("Package A", sent.Element("Name").Value);
+            var imported = Assert.Single(AppViewModel.Current.ImportPackages(new[] { server }, null));
+            Assert.Equal(PackageViewModel.Get(new PackageId(3)).ToTransfer().ToJson(), imported.ToTransfer().ToJson());
+            File.Delete(server);
+        }
+
+        private static string StandIn([System.Runtime.CompilerServices.CallerFilePath] string path = null)
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "Connect", "Connect.xml"));
+        }
     }
 }

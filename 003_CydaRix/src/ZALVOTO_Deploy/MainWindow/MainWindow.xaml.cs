@@ -407,6 +407,28 @@ namespace QuabeNix.ZALVOTODeploy
             e.CanExecute = e.CanExecute && GetCommandPackage(e.Parameter)?.IsAutoDownload == true;
         }
 
+        private void MigratePackagesToConnect_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Integration.ConnectClient.Current.ServerUri != null && PackageViewModel.AllPackages.Any();
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Sends every package to ZALVOTO Connect (ConnectClient, the server of the Connect.Server setting).
+        /// </summary>
+        private void MigratePackagesToConnect_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            try
+            {
+                Prompt.Notify(DeployAppStrings.Connect_Migrated_Format.FormatWith(Integration.ConnectClient.Current.MigratePackages(PackageViewModel.AllPackages)));
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
         /// <summary>
         /// Replaces the package downloaded from the library with the library's latest version.
         /// </summary>
