@@ -204,6 +204,42 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [CanBeNull]
         public PackageStepId StartStep { get; set; }
+
+        /// <summary>
+        /// The group of computers that the target stands for, read when the targets are saved; none for a computer.
+        /// </summary>
+        [CanBeNull]
+        public TargetLink Link { get; set; }
+    }
+
+    /// <summary>
+    /// A group of computers kept elsewhere that a target links to: an Active Directory container (Id its LDAP path, none
+    /// for the whole domain), a ZALVOTO Inventory collection, a Spiceworks group or a target list (Id its number).
+    /// </summary>
+    public sealed class TargetLink
+    {
+        public TargetLink(TargetLinkKind kind, [CanBeNull] string id, [NotNull] string name)
+        {
+            Kind = kind;
+            Id = id;
+            Name = name;
+        }
+
+        public TargetLinkKind Kind { get; }
+
+        [CanBeNull]
+        public string Id { get; }
+
+        [NotNull]
+        public string Name { get; }
+    }
+
+    public enum TargetLinkKind
+    {
+        ActiveDirectory,
+        ZALVOTOInventory,
+        Spiceworks,
+        TargetList,
     }
 
     /// <summary>

@@ -132,6 +132,50 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(new[] { 2 }, updated);
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task InventoryComputersAndACollectionLinkComeThroughItsReplacementWithTheFilters()
+        {
+            TestDatabase.Create();
+            ZALVOTOInventorySettings.Current.InstallFolder.Value = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(StandInFile())), "ZALVOTOInventory");
+            new TargetFiltersSettingsViewModel().AddFilter.Execute(new TargetFilterViewModel { Filter = "ACC-02" });
+            var root = (await QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.ZALVOTOInventoryNodeViewModelNode.OpenAll()).Single();
+            var accounting = (QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.ZALVOTOInventoryCollectionViewModel)root.Children[1].Children[0];
+            var targets = new TargetsViewModel();
+            targets.ImportComputers(accounting.Computers.Select(computer => computer.Model.Name));
+            Assert.Equal(new[] { "ACC-01" }, targets.Select(item => item.Name));
+
+            targets.AddLink(TargetLinkKind.ZALVOTOInventory, "2", "All Computers");
+            Assert.Equal(new[] { "ACC-01", "ZALVOTO Inventory: All Computers" }, targets.Select(item => item.Name));
+            Assert.Equal(new[] { "ACC-01", "SALES-01" }, targets.ComputerNames);
+        }
+
+        [Fact]
+        public void ALinkToATargetListIsResolvedToItsComputersWhenTheDeploymentIsSaved()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var list = new TargetListViewModel(null) { Name = "Office" };
+            list.Targets.AddComputers(new[] { "pc1", "pc2" });
+            list.AcceptChanges();
+            var targets = new TargetsViewModel();
+            targets.AddComputers(new[] { "pc3" });
+            targets.AddLink(TargetLinkKind.TargetList, list.TargetListId.ToString(), list.Name);
+            list.Targets.AddComputers(new[] { "pc4" });
+            list.AcceptChanges();
+            new TargetFiltersSettingsViewModel().AddFilter.Execute(new TargetFilterViewModel { Filter = "pc2" });
+
+            var deployment = new DeploymentViewModel(PackageViewModel.AllPackages.Single(), null, null);
+            deployment.Model.Targets.AddRange(targets.Select(item => item.Model));
+            deployment.Save();
+            Assert.Equal(new[] { "pc3", "pc1", "pc4" }, Deployment.Open(deployment.Id).Computers.Select(item => item.Name));
+        }
+
         private static string StandInFile([System.Runtime.CompilerServices.CallerFilePath] string path = null)
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "Spiceworks", "Spiceworks.xml"));

@@ -338,7 +338,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
-        /// Queues the new deployment for the service, with a computer for each target.
+        /// Queues the new deployment for the service, with a computer for each target (a link's computers read now).
         /// </summary>
         public void Save()
         {
@@ -347,6 +347,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                 throw new PackageMissingException(Model.PackagePath);
             }
 
+            var targets = TargetLinks.Resolve(Model.Targets);
+            Model.Targets.Clear();
+            Model.Targets.AddRange(targets);
             Model.DeployConsole = Environment.MachineName;
             Model.DeployConsoleUser = User.Current.ID;
             Model.Save();

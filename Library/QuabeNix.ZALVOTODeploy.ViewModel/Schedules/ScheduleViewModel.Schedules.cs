@@ -125,7 +125,8 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Writes the schedule (the window's Save); a new one joins AllSchedules.
+        /// Writes the schedule (the window's Save), with the computers of its targets' links as read now; a new one joins
+        /// AllSchedules.
         /// </summary>
         public void AcceptChanges()
         {
@@ -141,7 +142,7 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             Model.Computers.Clear();
-            Model.Computers.AddRange(Targets.Distinct(StringComparer.OrdinalIgnoreCase).Select(name => new ScheduleComputer(Model.ScheduleId ?? new ScheduleId(0), name)));
+            Model.Computers.AddRange((_targetsEditorTargets?.ComputerNames ?? Targets).Distinct(StringComparer.OrdinalIgnoreCase).Select(name => new ScheduleComputer(Model.ScheduleId ?? new ScheduleId(0), name)));
             Model.Save();
             Id = Model.ScheduleId;
             if (isNew)

@@ -38,5 +38,17 @@ namespace QuabeNix.ZALVOTODeploy
         {
             targets.ImportComputers(GetComputerNames(containerPath));
         }
+
+        /// <summary>
+        /// Adds a link to the container (the domain when none is given) to targets. Without a domain, the directory's
+        /// exception is thrown.
+        /// </summary>
+        public static void AddLink([CanBeNull] string containerPath, [NotNull] TargetsViewModel targets)
+        {
+            using (var domain = Domain.GetCurrentDomain())
+            {
+                targets.AddLink(TargetLinkKind.ActiveDirectory, containerPath, containerPath ?? domain.Name);
+            }
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace QuabeNix.ZALVOTODeploy
         public TargetListViewModel Clone() => new TargetListViewModel(ToModel());
 
         /// <summary>
-        /// Writes the list, its name, description and computers, and reads the lists again.
+        /// Writes the list, its name, description and computers (a link's as read now), and reads the lists again.
         /// </summary>
         public void AcceptChanges()
         {
@@ -109,7 +109,7 @@ namespace QuabeNix.ZALVOTODeploy
         private TargetList ToModel()
         {
             var model = new TargetList { TargetListId = TargetListId, Name = Name, Description = Description };
-            model.Computers.AddRange(Computers);
+            model.Computers.AddRange(Targets.ComputerNames);
             return model;
         }
     }

@@ -131,5 +131,24 @@ namespace QuabeNix.ZALVOTODeploy
         /// Adds the computers that an import yields, those that the target filters of the preferences let through.
         /// </summary>
         public void ImportComputers([NotNull] IEnumerable<string> names) => AddComputers(FilterSettings.Apply(names));
+
+        /// <summary>
+        /// Adds a link to a group of computers kept elsewhere, shown by its kind and name, unless it is a target already.
+        /// </summary>
+        public void AddLink(TargetLinkKind kind, [CanBeNull] string id, [NotNull] string name)
+        {
+            var kinds = new[] { DeployAppStrings.Menu_Active_Directory, DeployAppStrings.Menu_ZALVOTO_Inventory, DeployAppStrings.Menu_Import_Spiceworks, DeployAppStrings.Menu_Target_List };
+            var model = new TargetPackageComputer(kinds[(int)kind] + ": " + name) { Link = new TargetLink(kind, id, name) };
+            if (!this.Any(item => item.Model.Equals(model)))
+            {
+                Add(new TargetPackageComputerViewModel(model));
+            }
+        }
+
+        /// <summary>
+        /// The names of the computers, with the links' computers read now (TargetLinks.Resolve).
+        /// </summary>
+        [NotNull]
+        public List<string> ComputerNames => TargetLinks.Resolve(this.Select(item => item.Model)).Select(item => item.Name).ToList();
     }
 }
