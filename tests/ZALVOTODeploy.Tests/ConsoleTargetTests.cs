@@ -113,6 +113,7 @@ namespace ZALVOTODeploy.Tests
         {
             var targets = new TargetsViewModel();
             Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.Import(null, targets));
+            Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.AddLink(null, targets));
             Assert.Empty(targets);
         }
 
@@ -125,6 +126,9 @@ namespace ZALVOTODeploy.Tests
             var groups = new QuabeNix.Spiceworks.SpiceworksCacheViewModel(new QuabeNix.Spiceworks.SpiceworksCache()).Groups.ToList();
             Assert.Equal(new[] { "Servers", "Workstations" }, groups.Select(group => group.Name));
             Assert.Equal(new[] { "DESK-01", "DESK-02" }, groups[1].Computers.Select(computer => computer.Name));
+            var targets = new TargetsViewModel();
+            targets.AddLink(TargetLinkKind.Spiceworks, groups[1].Model.Id.Value.ToString(), groups[1].Name);
+            Assert.Equal(new[] { "DESK-01", "DESK-02" }, targets.ComputerNames);
 
             var updated = new System.Collections.Generic.List<int>();
             QuabeNix.Spiceworks.SpiceworksGroupClient.Current.Updated.Subscribe(id => updated.Add(id.Value));

@@ -141,10 +141,10 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
-        /// The computers the deployment is for.
+        /// The computers the deployment is for; not its links, whose computers Save reads.
         /// </summary>
         [NotNull]
-        public List<TargetViewModel> Targets => Model.Targets.Select(item => (TargetViewModel)new TargetPackageComputerViewModel(item as TargetPackageComputer ?? new TargetPackageComputer(item.Name))).ToList();
+        public List<TargetViewModel> Targets => Model.Targets.Where(item => (item as TargetPackageComputer)?.Link == null).Select(item => (TargetViewModel)new TargetPackageComputerViewModel(item as TargetPackageComputer ?? new TargetPackageComputer(item.Name))).ToList();
 
         /// <summary>
         /// The credentials that the deployment runs with, unless they are the default ones.
