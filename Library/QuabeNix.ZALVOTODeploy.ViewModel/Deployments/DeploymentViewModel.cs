@@ -141,10 +141,10 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
-        /// The computers the deployment is for.
+        /// The computers the deployment is for; not its links, whose computers Save reads.
         /// </summary>
         [NotNull]
-        public List<TargetViewModel> Targets => Model.Targets.Select(item => (TargetViewModel)new TargetPackageComputerViewModel(item as TargetPackageComputer ?? new TargetPackageComputer(item.Name))).ToList();
+        public List<TargetViewModel> Targets => Model.Targets.Where(item => (item as TargetPackageComputer)?.Link == null).Select(item => (TargetViewModel)new TargetPackageComputerViewModel(item as TargetPackageComputer ?? new TargetPackageComputer(item.Name))).ToList();
 
         /// <summary>
         /// The credentials that the deployment runs with, unless they are the default ones.
@@ -338,7 +338,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
-        /// Queues the new deployment for the service, with a computer for each target.
+        /// Queues the new deployment for the service, with a computer for each target (a link's computers read now).
         /// </summary>
         public void Save()
         {
@@ -347,6 +347,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                 throw new PackageMissingException(Model.PackagePath);
             }
 
+            var targets = TargetLinks.Resolve(Model.Targets);
+            Model.Targets.Clear();
+            Model.Targets.AddRange(targets);
             Model.DeployConsole = Environment.MachineName;
             Model.DeployConsoleUser = User.Current.ID;
             Model.Save();
