@@ -49,6 +49,7 @@ namespace QuabeNix.ZALVOTODeploy
                     method.Invoke(null, null);
                 }
 
+                QuabeNix.Performance.PerformanceNavigationService.Current = new Performance.DeployPerformanceNavigationService();
                 AppViewModel.Current.Load();
                 Packages.Package.Saved.Subscribe(() => ViewModelThreads.Invoke(AppViewModel.Current.Load));
                 _refreshDeployments.Tick.Subscribe((sender, args) => DeploymentViewModel.Refresh());

@@ -21,8 +21,8 @@ namespace QuabeNix.ZALVOTODeploy.Performance
             Register(PerformancePreferenceLocation.PackageDisk, () => PreferencesWindow.Open<DeploymentSettingsViewModel>());
             Register(PerformancePreferenceLocation.PackageCommit, () => PreferencesWindow.Open<DeploymentSettingsViewModel>());
             Register(PerformancePreferenceLocation.TargetList, () => PreferencesWindow.Open<DeploymentSettingsViewModel>());
-            Register(PerformancePreferenceLocation.CentralServer, CentralServer.CentralServerPreferencesWindow.Open);
-            Register(PerformancePreferenceLocation.BackgroundService, Services.BackgroundServiceWindow.Open);
+            Register(PerformancePreferenceLocation.CentralServer, () => PreferencesWindow.Open<Services.ServerServiceViewModel>());
+            Register(PerformancePreferenceLocation.BackgroundService, () => PreferencesWindow.Open<Services.ServerServiceViewModel>());
             Register(PerformancePreferenceLocation.MyDeployments, GoToAllDeployments);
         }
 
@@ -35,7 +35,7 @@ namespace QuabeNix.ZALVOTODeploy.Performance
         private static void GoToAllDeployments()
         {
             App.MainWindow.FullyActivate();
-            App.MainWindow.GotoNode(AllDeploymentsViewModel.Current.Node);
+            App.MainWindow.GotoNode(Deployments.AllDeploymentsViewModel.Current.Node);
         }
 
         #endregion
