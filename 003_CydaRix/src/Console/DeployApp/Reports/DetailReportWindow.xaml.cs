@@ -12,7 +12,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// </summary>
     public partial class DetailReportWindow
     {
-        private DetailReportWindow([NotNull] DetailReportDefinitionViewModel definition)
+        private DetailReportWindow([NotNull] object definition)
         {
             InitializeComponent();
             DataContext = definition;
@@ -25,7 +25,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         /// Edits the definition; the saved definition, or null when the edit was cancelled.
         /// </summary>
         [CanBeNull]
-        public static DetailReportDefinitionViewModel Open([NotNull] DetailReportDefinitionViewModel definition, [CanBeNull] Window owner)
+        public static object Open([NotNull] object definition, [CanBeNull] Window owner)
         {
             return new DetailReportWindow(definition).ShowDialog(owner) ? definition : null;
         }
@@ -34,7 +34,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         {
             try
             {
-                ((DetailReportDefinitionViewModel)DataContext).Save();
+                (DataContext as DetailReportDefinitionViewModel)?.Save();
                 this.Close(true);
             }
             catch (Exception exception)

@@ -1,4 +1,3 @@
-using QuabeNix.ZALVOTODeploy.Deploy.Schedules;
 using QuabeNix.Reports;
 using System.Windows;
 
