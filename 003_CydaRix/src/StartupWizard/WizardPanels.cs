@@ -27,16 +27,20 @@ namespace QuabeNix.ZALVOTODeploy.StartupWizard
     /// </summary>
     internal abstract class WizardTextPanel : UserControl
     {
-        protected WizardTextPanel([NotNull] string text)
+        protected WizardTextPanel([NotNull] string text, [CanBeNull] System.Action next = null)
         {
             Content = new TextBlock { Margin = new Thickness(12), MaxWidth = 400, TextWrapping = TextWrapping.Wrap, Text = text };
-            CommandBindings.Add(new CommandBinding(WizardCommands.Next, delegate { }, (sender, e) => e.CanExecute = true));
+            CommandBindings.Add(new CommandBinding(WizardCommands.Next, delegate { next?.Invoke(); }, (sender, e) => e.CanExecute = true));
         }
     }
 
     internal sealed class WelcomePanel : WizardTextPanel
     {
-        public WelcomePanel() : base("Welcome to ZALVOTO Deploy. This wizard sets up the account that the background service runs as.")
+        /// <summary>
+        /// Next offers to take over the database that an older Free or Pro edition left (UpgradeSelectionWindow).
+        /// </summary>
+        public WelcomePanel() : base("Welcome to ZALVOTO Deploy. This wizard sets up the account that the background service runs as.",
+            () => { if (DatabaseUpgradeFree.CanUpgrade) UpgradeSelectionWindow.ShowWindow(); })
         {
         }
     }
