@@ -23,5 +23,11 @@ namespace QuabeNix
             image.EndInit();
             return image;
         }
+
+        /// <summary>
+        /// The icon as a WPF image source.
+        /// </summary>
+        [NotNull]
+        public static BitmapSource ToBitmapSource([NotNull] this Icon icon) => icon.ToBitmapImage();
     }
 }

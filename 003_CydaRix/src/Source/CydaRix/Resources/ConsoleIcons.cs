@@ -30,10 +30,10 @@ namespace QuabeNix.ZALVOTODeploy.Resources
         {
             try
             {
-                if (Application.Current == null)
+                if (System.Windows.Application.Current == null)
                 {
                     // Instantiating an application is important for loading application resources.
-                    new Application();
+                    new System.Windows.Application();
                 }
             }
             catch (Exception e)
@@ -80,7 +80,7 @@ namespace QuabeNix.ZALVOTODeploy.Resources
         {
             try
             {
-                var info = Application.GetResourceStream(GetUri(name));
+                var info = System.Windows.Application.GetResourceStream(GetUri(name));
                 Assertion.NotNull(info);
                 return new Icon(info.Stream).ToBitmapSource();
             }
