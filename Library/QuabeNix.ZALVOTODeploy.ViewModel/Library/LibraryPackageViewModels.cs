@@ -95,6 +95,12 @@ namespace QuabeNix.ZALVOTODeploy.Library
             [NotNull]
             public static QuabeNix.Controls.RelayCommand<object> DownloadAsStandardPackages { get; } = new QuabeNix.Controls.RelayCommand<object>(OnDownloadAsStandardPackages.Publish, CanDownload);
 
+            /// <summary>
+            /// Import Selected (ImportLibraryPackageMenuItem): the standard download of the selected packages.
+            /// </summary>
+            [NotNull]
+            public static QuabeNix.Controls.RelayCommand<object> ImportMultiple => DownloadAsStandardPackages;
+
             private static bool CanDownload([CanBeNull] object parameter) => QuabeNix.RBAC.RBACManager.Current.HasPermissionToModify && LatestVersions(parameter).Any();
 
             [NotNull]

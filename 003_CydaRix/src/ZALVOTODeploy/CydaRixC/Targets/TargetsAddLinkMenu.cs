@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 
 using QuabeNix.Bars;
+using QuabeNix.Controls;
 
 namespace QuabeNix.ZALVOTODeploy.Commands
 {
     internal sealed class ImportLibraryPackageMenuItem : CommandMenuBarItem
     {
         public ImportLibraryPackageMenuItem()
-        : base(Library.LibraryPackageViewModel.CommandHandlers.ImportMultiple,DeployAppStrings.Import_Selected_Link,Resources.StandardSVGs.Download)
+        : base(Library.LibraryPackageViewModel.CommandHandlers.ImportMultiple,DeployAppStrings.Import_Selected_Link,QuabeNix.Resources.StandardSVGs.Download)
         {
         }
     }
