@@ -109,6 +109,26 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void ARetrievalIsListedWhileItRunsAndCancellingItEndsItWithoutItsComputers()
+        {
+            var targets = new TargetsViewModel();
+            var retrievals = new QuabeNix.ZALVOTODeploy.Targets.TargetRetrievals();
+            var running = retrievals.ImportAsync(targets, "Active Directory", "OU=Office", cancellation =>
+            {
+                cancellation.WaitHandle.WaitOne();
+                return new[] { "pc1", "pc2" };
+            });
+
+            var notification = Assert.Single(retrievals.Notifications);
+            Assert.Equal("Active Directory", notification.StatusTitle);
+            notification.Task.Cancel();
+            Assert.True(notification.Task.IsCancellationRequested);
+            Assert.True(running.Wait(10000));
+            Assert.Empty(retrievals.Notifications);
+            Assert.Empty(targets);
+        }
+
+        [Fact]
         public void ActiveDirectoryWithNoDomainEndsInTheDirectorysException()
         {
             var targets = new TargetsViewModel();

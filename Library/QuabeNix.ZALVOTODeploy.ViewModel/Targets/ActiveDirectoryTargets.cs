@@ -3,6 +3,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Collections.Generic;
     using System.DirectoryServices;
     using System.DirectoryServices.ActiveDirectory;
+    using System.Threading;
 
     /// <summary>
     /// The computers of an Active Directory container of the computer's domain.
@@ -11,10 +12,10 @@ namespace QuabeNix.ZALVOTODeploy
     {
         /// <summary>
         /// The names of the computers in the container (LDAP path), or in the whole domain when none is given. Without a
-        /// domain, the directory's exception is thrown.
+        /// domain, the directory's exception is thrown; once cancelled, OperationCanceledException.
         /// </summary>
         [NotNull]
-        public static List<string> GetComputerNames([CanBeNull] string containerPath)
+        public static List<string> GetComputerNames([CanBeNull] string containerPath, CancellationToken cancellation = default)
         {
             var names = new List<string>();
             using (var domain = Domain.GetCurrentDomain())
@@ -24,6 +25,7 @@ namespace QuabeNix.ZALVOTODeploy
             {
                 foreach (SearchResult result in results)
                 {
+                    cancellation.ThrowIfCancellationRequested();
                     names.Add((string)result.Properties["name"][0]);
                 }
             }

@@ -78,15 +78,19 @@ namespace QuabeNix.ZALVOTODeploy.Targets
             }
         }
 
-        private void ImportActiveDirectory_Executed(object sender, ExecutedRoutedEventArgs e)
+        /// <summary>
+        /// Reads the container's computers on a worker thread, shown in Retrievals while read.
+        /// </summary>
+        private async void ImportActiveDirectory_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             e.Handled = true;
             try
             {
                 var targets = Targets;
+                var containerPath = e.Parameter as string;
                 if (targets != null)
                 {
-                    ActiveDirectoryTargets.Import(e.Parameter as string, targets);
+                    await Retrievals.ImportAsync(targets, DeployAppStrings.Menu_Active_Directory, containerPath, cancellation => ActiveDirectoryTargets.GetComputerNames(containerPath, cancellation));
                 }
             }
             catch (Exception exception)

@@ -38,6 +38,12 @@ namespace QuabeNix.ZALVOTODeploy.Targets
             Dispatcher.BeginInvoke(new Action(() => Targets?.AddItems(targets.Targets.Where(target => Targets.All(item => !item.Model.Equals(target.Model))).ToList())));
         }
 
+        /// <summary>
+        /// The computers being read for the targets, which the window's TargetNotificationBand shows.
+        /// </summary>
+        [NotNull]
+        public TargetRetrievals Retrievals { get; } = new TargetRetrievals();
+
         [CanBeNull]
         private TargetsViewModel Targets => (Window.GetWindow(this) as ITargetEditorWindow)?.Targets;
 

@@ -333,6 +333,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 		private DeploymentWindow(List<DeploymentViewModel> deployments, bool isRedeploy, bool isTargetListProvided)
 		{
 			InitializeComponent();
+			_notificationBand.Notifications = TargetsEditor.Retrievals.Notifications;
 
 			using (var settings = this.Settings())
 			{
