@@ -2,7 +2,6 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 {
     using System;
     using System.Collections.Generic;
-    using System.Linq;
     using QuabeNix.Output;
     using QuabeNix.Reports.DevEx;
 
@@ -10,23 +9,19 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// The deployments report of some deployments: it builds the report when asked, so that the report reads the
     /// deployments as they are then.
     /// </summary>
-    public sealed class DeploymentReportSource : ReportSource
+    public sealed class DeploymentReportSource : ReportSource<Deployment>
     {
         public DeploymentReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<Deployment> deployments)
-            : base(createReport)
+            : base(createReport, deployments)
         {
-            Deployments = deployments.Where(item => item != null).ToList();
         }
 
         /// <summary>
         /// The deployments the report is of, as they were when the source was made.
         /// </summary>
         [NotNull]
-        public IReadOnlyList<Deployment> Deployments { get; }
+        public IReadOnlyList<Deployment> Deployments => Items;
 
-        [NotNull]
-        public override string Name => Deployments.Count == 1
-            ? DeployAppStrings.Report_Deployment_Name.FormatWith(Deployments[0].Id)
-            : DeployAppStrings.Report_Deployments_Name.FormatWith(Deployments.Count);
+        public override string Name => GetName(DeployAppStrings.Report_Deployment_Name, item => item.Id, DeployAppStrings.Report_Deployments_Name);
     }
 }

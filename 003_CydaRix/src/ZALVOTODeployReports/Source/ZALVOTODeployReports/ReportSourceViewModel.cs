@@ -1,6 +1,8 @@
 namespace QuabeNix.ZALVOTODeploy.Reports
 {
     using System;
+    using System.Collections.Generic;
+    using System.Linq;
     using QuabeNix.Output;
     using QuabeNix.Reports.DevEx;
 
@@ -44,6 +46,31 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
         [NotNull]
         private readonly Func<AAXtraReportBase> _createReport;
+    }
+
+    /// <summary>
+    /// A report of some items, as they were when the source was made.
+    /// </summary>
+    public abstract class ReportSource<TItem> : ReportSource
+        where TItem : class
+    {
+        protected ReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<TItem> items)
+            : base(createReport)
+        {
+            Items = items.Where(item => item != null).ToList();
+        }
+
+        [NotNull]
+        protected IReadOnlyList<TItem> Items { get; }
+
+        /// <summary>
+        /// The report's name: the one item's, by its id, or the count of the items.
+        /// </summary>
+        [NotNull]
+        protected string GetName([NotNull] string oneFormat, [NotNull] Func<TItem, object> getId, [NotNull] string manyFormat)
+        {
+            return Items.Count == 1 ? oneFormat.FormatWith(getId(Items[0])) : manyFormat.FormatWith(Items.Count);
+        }
     }
 
     /// <summary>

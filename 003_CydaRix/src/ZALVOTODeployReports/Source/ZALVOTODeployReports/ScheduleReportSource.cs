@@ -10,24 +10,20 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     /// The schedules report of some schedules: it builds the report when asked, so that the report reads the
     /// schedules as they are then.
     /// </summary>
-    public sealed class ScheduleReportSource : ReportSource
+    public sealed class ScheduleReportSource : ReportSource<Schedule>
     {
         public ScheduleReportSource([NotNull] Func<AAXtraReportBase> createReport, [NotNull] IEnumerable<Schedule> schedules)
-            : base(createReport)
+            : base(createReport, schedules)
         {
-            Schedules = schedules.Where(item => item != null).ToList();
         }
 
         /// <summary>
         /// The schedules the report is of, as they were when the source was made.
         /// </summary>
         [NotNull]
-        public IReadOnlyList<Schedule> Schedules { get; }
+        public IReadOnlyList<Schedule> Schedules => Items;
 
-        [NotNull]
-        public override string Name => Schedules.Count == 1
-            ? DeployAppStrings.Report_Schedule_Name.FormatWith(Schedules[0].ScheduleId)
-            : DeployAppStrings.Report_Schedules_Name.FormatWith(Schedules.Count);
+        public override string Name => GetName(DeployAppStrings.Report_Schedule_Name, item => item.ScheduleId, DeployAppStrings.Report_Schedules_Name);
 
         /// <summary>
         /// A schedule deployments definition makes the deployments report of the one schedule.
