@@ -129,10 +129,11 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ActiveDirectoryWithNoDomainEndsInTheDirectorysException()
+        public async System.Threading.Tasks.Task ActiveDirectoryWithNoDomainEndsInTheDirectorysException()
         {
             var targets = new TargetsViewModel();
-            Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.Import(null, targets));
+            // As TargetsEditor's ImportActiveDirectory reads the domain's computers.
+            await Assert.ThrowsAnyAsync<System.Exception>(() => new QuabeNix.ZALVOTODeploy.Targets.TargetRetrievals().ImportAsync(targets, "Active Directory", null, cancellation => ActiveDirectoryTargets.GetComputerNames(null, cancellation)));
             Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.AddLink(null, targets));
             Assert.Empty(targets);
         }

@@ -34,14 +34,6 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Adds the container's computers to targets.
-        /// </summary>
-        public static void Import([CanBeNull] string containerPath, [NotNull] TargetsViewModel targets)
-        {
-            targets.ImportComputers(GetComputerNames(containerPath));
-        }
-
-        /// <summary>
         /// Adds a link to the container (the domain when none is given) to targets. Without a domain, the directory's
         /// exception is thrown.
         /// </summary>

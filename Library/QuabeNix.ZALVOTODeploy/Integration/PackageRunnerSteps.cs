@@ -36,6 +36,15 @@ namespace QuabeNix.ZALVOTODeploy.Integration
         {
         }
 
+        /// <summary>
+        /// The files of a step's list, one a line, with their environment variables expanded.
+        /// </summary>
+        [NotNull]
+        protected static IEnumerable<string> GetFiles([NotNull] string files)
+        {
+            return files.SplitLines(true).Where(line => line.Length > 0).Select(Environment.ExpandEnvironmentVariables);
+        }
+
         public virtual void Verify(RunnerStepStatus status)
         {
             if (status.ReturnCode != 0)
@@ -98,9 +107,9 @@ namespace QuabeNix.ZALVOTODeploy.Integration
             var script = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ps1");
             File.WriteAllText(script, _step.Script);
             fileCopy.AddFileToExec(script, ScriptFileName, cleanup: true);
-            foreach (var file in _step.Files.SplitLines(true).Where(line => line.Length > 0))
+            foreach (var file in GetFiles(_step.Files))
             {
-                fileCopy.AddFileToExec(Environment.ExpandEnvironmentVariables(file));
+                fileCopy.AddFileToExec(file);
             }
         }
     }
@@ -119,14 +128,11 @@ namespace QuabeNix.ZALVOTODeploy.Integration
             _step = step;
         }
 
-        public override string CommandLine => "cmd.exe /c " + Files.Select(file => "copy /y \"{0}\" \"{1}\\\"".FormatWith(FileSystem.TryGetFileName(file), _step.Destination.TrimEnd('\\'))).JoinWith(" && ");
-
-        [NotNull]
-        private IEnumerable<string> Files => _step.Files.SplitLines(true).Where(line => line.Length > 0).Select(Environment.ExpandEnvironmentVariables);
+        public override string CommandLine => "cmd.exe /c " + GetFiles(_step.Files).Select(file => "copy /y \"{0}\" \"{1}\\\"".FormatWith(FileSystem.TryGetFileName(file), _step.Destination.TrimEnd('\\'))).JoinWith(" && ");
 
         public override void PrepareCopy(IFileCopy fileCopy)
         {
-            foreach (var file in Files)
+            foreach (var file in GetFiles(_step.Files))
             {
                 fileCopy.AddFileToExec(file);
             }

@@ -32,26 +32,12 @@ namespace QuabeNix.ZALVOTODeploy.Targets
 
         private void ImportTargetList_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            e.Handled = true;
-            try
-            {
-                var targets = Targets;
-                var lists = SelectTargetListWindow.GetTargetList(false);
-                if (targets != null && lists != null)
-                {
-                    lists.ToList().ForEach(list => list.ImportInto(targets));
-                }
-            }
-            catch (Exception exception)
-            {
-                Prompt.Warning(exception);
-            }
+            Run(e, targets => SelectTargetListWindow.GetTargetList(false)?.ToList().ForEach(list => list.ImportInto(targets)));
         }
 
         private void ImportFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            e.Handled = true;
-            try
+            Run(e, targets =>
             {
                 var fileName = e.Parameter as string;
                 if (fileName == null)
@@ -65,17 +51,9 @@ namespace QuabeNix.ZALVOTODeploy.Targets
                     fileName = dialog.FileName;
                 }
 
-                var targets = Targets;
-                if (targets != null)
-                {
-                    TargetFile.Import(fileName, targets);
-                    ImportFileRecentMenu.AddFile(fileName);
-                }
-            }
-            catch (Exception exception)
-            {
-                Prompt.Warning(exception);
-            }
+                TargetFile.Import(fileName, targets);
+                ImportFileRecentMenu.AddFile(fileName);
+            });
         }
 
         /// <summary>
