@@ -53,19 +53,6 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public StepErrorMode ErrorMode { get; }
 
         /// <summary>
-        /// The step as the definition stores it.
-        /// </summary>
-        [NotNull]
-        public PackageStep ToModel()
-        {
-            var model = NewModel();
-            model.Title = Title;
-            model.IsEnabled = IsEnabled;
-            model.ErrorMode = ErrorMode;
-            return model;
-        }
-
-        /// <summary>
         /// A new step of the type with the type's own fields as they are now; a type that edits none of them copies
         /// the step as it was read.
         /// </summary>
@@ -133,14 +120,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public bool IsAutoDownloadCompatible => true;
 
         /// <summary>
-        /// The step as it is now, its section included.
+        /// The step as the definition stores it: as it is now, its section and conditions included.
         /// </summary>
         [NotNull]
         public PackageStep Model
         {
             get
             {
-                var model = ToModel();
+                var model = NewModel();
+                model.Title = Title;
+                model.IsEnabled = IsEnabled;
+                model.ErrorMode = ErrorMode;
                 model.IsPreStep = IsPreStep;
                 model.IsPostStep = IsPostStep;
                 model.Conditions = Conditions.ToModel();
