@@ -225,6 +225,8 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public List<ScheduleViewModel> Schedules => ScheduleViewModel.GetForPackage(this);
 
+        internal void NotifySchedulesChanged() => NotifyPropertyChanged(nameof(Schedules));
+
         /// <summary>
         /// Published with the schedules that duplicating a package's schedules made, for the package page to show.
         /// </summary>

@@ -105,21 +105,19 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// A new deployment of the schedule's package to the schedule's computers.
+        /// A new deployment of each of the schedule's packages that exists, in the schedule's order, to the
+        /// schedule's computers.
         /// </summary>
         [NotNull]
-        public static Deployment Create([NotNull] Schedule schedule)
+        public static List<Deployment> Create([NotNull] Schedule schedule)
         {
-            var package = Package.Open(schedule.PackageId);
-            if (package == null)
-            {
-                throw new InvalidOperationException("The schedule's package does not exist: " + schedule.PackageId);
-            }
-
-            var deployment = Create(package);
-            deployment.ScheduleId = schedule.ScheduleId;
-            deployment.Targets.AddRange(schedule.Computers.Select(item => new TargetComputer(item.Name)));
-            return deployment;
+            return schedule.PackageIds.Select(Package.Open).Where(package => package != null).Select(package =>
+                {
+                    var deployment = Create(package);
+                    deployment.ScheduleId = schedule.ScheduleId;
+                    deployment.Targets.AddRange(schedule.Computers.Select(item => new TargetComputer(item.Name)));
+                    return deployment;
+                }).ToList();
         }
 
         /// <summary>

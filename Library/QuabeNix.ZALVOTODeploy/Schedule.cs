@@ -7,7 +7,7 @@ namespace QuabeNix.ZALVOTODeploy
     using QuabeNix.Diagnostics;
 
     /// <summary>
-    /// A schedule deploys its package to its computers at Start and then every Interval minutes (when it
+    /// A schedule deploys its packages to its computers at Start and then every Interval minutes (when it
     /// has one).
     /// </summary>
     public sealed class Schedule
@@ -97,7 +97,7 @@ namespace QuabeNix.ZALVOTODeploy
         public string LastError { get; private set; }
 
         /// <summary>
-        /// The packages attached, in order; the service deploys the first (PackageId).
+        /// The packages attached, in the order in which the service deploys them; PackageId is the first.
         /// </summary>
         [NotNull]
         public List<int> PackageIds { get; } = new List<int>();
@@ -125,6 +125,7 @@ namespace QuabeNix.ZALVOTODeploy
             var isNew = ScheduleId == null;
             PackageId = PackageIds.FirstOrDefault();
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            using (var transaction = database.BeginTransaction())
             {
                 if (isNew)
                 {
@@ -147,6 +148,8 @@ namespace QuabeNix.ZALVOTODeploy
                 {
                     database.Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, @1, @2)", ScheduleId, PackageIds[i], i);
                 }
+
+                transaction.Commit();
             }
 
             (isNew ? ScheduleInserted : ScheduleUpdated).Publish(ScheduleId);
@@ -162,6 +165,29 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             ScheduleDeleted.Publish(scheduleId);
+        }
+
+        /// <summary>
+        /// Publishes ScheduleInserted, ScheduleUpdated or ScheduleDeleted for each change that a program made to the
+        /// Schedules rows (ScheduleChanges, which the schema's triggers fill) since the last call, and forgets them.
+        /// </summary>
+        public static void PublishChanges()
+        {
+            List<Dictionary<string, object>> changes;
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                changes = database.Query("select * from ScheduleChanges order by ChangeId");
+                if (changes.Count > 0)
+                {
+                    database.Execute("delete from ScheduleChanges where ChangeId <= @0", changes.Last()["ChangeId"]);
+                }
+            }
+
+            foreach (var change in changes)
+            {
+                var kind = change.Get<string>("Change");
+                (kind == "Inserted" ? ScheduleInserted : kind == "Deleted" ? ScheduleDeleted : ScheduleUpdated).Publish(new ScheduleId(change.Get<int>("ScheduleId")));
+            }
         }
 
         private static List<Schedule> Open(string where, params object[] args)

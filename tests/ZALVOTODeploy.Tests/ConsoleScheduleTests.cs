@@ -40,7 +40,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Throws<InvalidOperationException>(() => empty.AcceptChanges());
             typeof(StartScheduledDeployments).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(thread, null);
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-            var deployment = Deployment.Create(Schedule.OpenAll().Single());
+            var deployment = Deployment.Create(Schedule.OpenAll().Single()).Single();
             deployment.Save();
             var saved = Deployment.Open(deployment.Id);
             Assert.Equal(schedule.Id, saved.ScheduleId);
@@ -80,6 +80,14 @@ namespace ZALVOTODeploy.Tests
         {
             var packages = Packages();
             var schedule = SaveSchedule(packages.Take(1), "pc1");
+            var notified = new List<object>();
+            packages.ForEach(package => package.PropertyChanged.Subscribe((sender, e) =>
+            {
+                if (e.PropertyName == nameof(PackageViewModel.Schedules))
+                {
+                    notified.Add(sender);
+                }
+            }));
             void Choose(ScheduleViewModel.CommandHandlers.PromptForSchedulesEventArgs e) => e.Schedules.AddRange(ScheduleViewModel.AllSchedules.Except(e.AlreadyAttached));
             void Detach(ScheduleViewModel.CommandHandlers.PromptDeleteOrDetachSchedulesArgs e) => e.AllowDetach = true;
             ScheduleViewModel.CommandHandlers.OnPromptForSchedules.Published += Choose;
@@ -97,6 +105,24 @@ namespace ZALVOTODeploy.Tests
             }
 
             Assert.Equal(new[] { packages[1].Id.Value }, Schedule.Open(schedule.Id).PackageIds);
+            Assert.Equal(new object[] { packages[1], packages[0] }, notified);
+        }
+
+        [Fact]
+        public void TheWindowsNameAndTheDayAndTimeOfItsStartAreSaved()
+        {
+            Packages();
+            var schedule = ScheduleViewModel.NewSchedule();
+            schedule.Name = "Weekly";
+            schedule.StartTime = new TimeSpan(14, 30, 0);
+            schedule.StartDate = new DateTime(2030, 1, 2);
+            schedule.Targets.Add("pc1");
+
+            schedule.AcceptChanges();
+
+            var saved = Schedule.Open(schedule.Id);
+            Assert.Equal("Weekly", saved.Name);
+            Assert.Equal(new DateTime(2030, 1, 2, 14, 30, 0), saved.Start);
         }
 
         [Fact]

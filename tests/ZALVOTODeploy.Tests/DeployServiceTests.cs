@@ -67,7 +67,7 @@ namespace ZALVOTODeploy.Tests
             Invoke(thread, "Execute");
 
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-            var deployment = Deployment.Create(schedule);
+            var deployment = Deployment.Create(schedule).Single();
             deployment.Save();
             var saved = Deployment.Open(deployment.Id);
             Assert.Equal(schedule.ScheduleId, saved.ScheduleId);
@@ -101,6 +101,45 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(1, run.ExitCode);
             Assert.Equal("The StartSchedule command requires ZALVOTO Deploy Pro.", run.Error.Trim());
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+        }
+
+        [Fact]
+        public void StartScheduleBehindTheCheckQueuesEachPackageInTheSchedulesOrderAndLeavesLastErrorEmpty()
+        {
+            TestDatabase.Create();
+            var schedule = CreateSchedule(DateTime.Now, null, "pc1");
+            Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 7)");
+            Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 4, -1)", schedule.ScheduleId);
+
+            Invoke(new QuabeNix.ZALVOTODeploy.Commands.StartSchedule { ScheduleId = schedule.ScheduleId.Value }, "Execute");
+
+            Assert.Null(Schedule.Open(schedule.ScheduleId).LastError);
+            Assert.Equal(new[] { "Package B", "Package A" }, Deployment.GetIdsByStatus(DeploymentStatus.Queued).Select(id => Deployment.Open(id).PackagePath));
+        }
+
+        [Fact]
+        public void AScheduleThatAnotherProgramChangesReachesTheServicesListAtOnce()
+        {
+            TestDatabase.Create();
+            var thread = new StartScheduledDeployments();
+            var listed = (System.Collections.Generic.List<Schedule>)typeof(StartScheduledDeployments).GetField("_schedules", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(thread);
+            Invoke(thread, "Execute");
+
+            var id = CreateSchedule(DateTime.Now.AddDays(1), null, "pc1").ScheduleId;
+            Invoke(thread, "Execute");
+            Assert.Equal(new[] { id }, listed.Select(item => item.ScheduleId));
+            Execute("update Schedules set Interval = 60");
+            Invoke(thread, "Execute");
+            Assert.Equal(60, listed.Single().Interval);
+            Execute("update Schedules set IsEnabled = 0");
+            Invoke(thread, "Execute");
+            Assert.Empty(listed);
+            Execute("update Schedules set IsEnabled = 1");
+            Invoke(thread, "Execute");
+            Assert.Single(listed);
+            Execute("delete from Schedules");
+            Invoke(thread, "Execute");
+            Assert.Empty(listed);
         }
 
         [Fact]
@@ -188,6 +227,7 @@ namespace ZALVOTODeploy.Tests
             Execute("insert or ignore into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
             Execute("insert into Schedules (PackageId, Start, Interval) values (3, @0, @1)", start, interval);
             var id = new ScheduleId(Convert.ToInt32(Scalar("select max(ScheduleId) from Schedules")));
+            Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 3, 0)", id);
             foreach (var computer in computers)
             {
                 Execute("insert into ScheduleComputers (ScheduleId, Name) values (@0, @1)", id, computer);
@@ -198,7 +238,7 @@ namespace ZALVOTODeploy.Tests
 
         internal static DeploymentId SaveDeployment(Schedule schedule)
         {
-            var deployment = Deployment.Create(schedule);
+            var deployment = Deployment.Create(schedule).Single();
             deployment.Save();
             return deployment.Id;
         }

@@ -28,7 +28,7 @@ namespace QuabeNix.ZALVOTODeploy
                 _schedules.RemoveWhere(delegate(Schedule item) { return item.ScheduleId == scheduleId; });
                 Schedule schedule = Schedule.Open(scheduleId);
 
-                if (schedule != null) { _schedules.Add(schedule); }
+                if (schedule != null && schedule.IsEnabled) { _schedules.Add(schedule); }
             }
         }
 
@@ -36,6 +36,7 @@ namespace QuabeNix.ZALVOTODeploy
         {
             lock (_schedules)
             {
+                Schedule.PublishChanges();
                 if (_lastRefresh.Elapsed().TotalMinutes >= 5d)
                 {
                     _schedules.ResetWith(Schedule.OpenAll());
@@ -62,12 +63,11 @@ namespace QuabeNix.ZALVOTODeploy
 
             try
             {
-                Package package = Package.Open(schedule.PackageId);
-                if (package == null) { return; }
-                
-                Log.Current.Debug("Starting Schedule {0} Package {1} {2}", schedule.ScheduleId, package.PackageId, package.Path);
-                Deployment deployment = Deployment.Create(schedule);
-                if (deployment.Targets.IsNotEmpty()) { deployment.Save(); }
+                foreach (Deployment deployment in Deployment.Create(schedule))
+                {
+                    Log.Current.Debug("Starting Schedule {0} Package {1} {2}", schedule.ScheduleId, deployment.PackageId, deployment.PackagePath);
+                    if (deployment.Targets.IsNotEmpty()) { deployment.Save(); }
+                }
                 Schedule.SetLastError(schedule.ScheduleId, Error.Empty);
             }
             catch (Exception exception)

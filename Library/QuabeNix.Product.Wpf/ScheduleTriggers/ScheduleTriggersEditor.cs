@@ -5,7 +5,8 @@ namespace QuabeNix.ScheduleTriggers
     using QuabeNix.Controls;
 
     /// <summary>
-    /// Edits a schedule's trigger, the Start and Interval (minutes) of its data context, and lists its triggers.
+    /// Edits a schedule's trigger, the start (StartDate, StartTime) and Interval (minutes) of its data context, and lists
+    /// its triggers.
     /// </summary>
     public class ScheduleTriggersEditor : AAUserControl
     {
@@ -15,7 +16,9 @@ namespace QuabeNix.ScheduleTriggers
         public ScheduleTriggersEditor()
         {
             var start = new DatePicker();
-            start.SetBinding(DatePicker.SelectedDateProperty, new Binding("Start") { Mode = BindingMode.TwoWay });
+            start.SetBinding(DatePicker.SelectedDateProperty, new Binding("StartDate") { Mode = BindingMode.TwoWay });
+            var time = new TextBox();
+            time.SetBinding(TextBox.TextProperty, new Binding("StartTime") { Mode = BindingMode.TwoWay, StringFormat = @"hh\:mm" });
             var interval = new TextBox();
             interval.SetBinding(TextBox.TextProperty, new Binding("Interval") { Mode = BindingMode.TwoWay, TargetNullValue = string.Empty });
             _list.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("ScheduleTriggers"));
@@ -23,6 +26,7 @@ namespace QuabeNix.ScheduleTriggers
             var panel = new StackPanel();
             panel.Children.Add(new Label { Content = "Start" });
             panel.Children.Add(start);
+            panel.Children.Add(time);
             panel.Children.Add(new Label { Content = "Every (minutes)" });
             panel.Children.Add(interval);
             panel.Children.Add(_list);

@@ -80,5 +80,14 @@ namespace QuabeNix.ZALVOTODeploy
             get => _model.TryWol;
             set => SetModel(() => _model.TryWol = value, _model.TryWol != value, TryWolProperty);
         }
+
+        /// <summary>
+        /// UsePing and TryWol as the schedule lists' columns show them.
+        /// </summary>
+        [NotNull]
+        public string UsePing_Display => UsePing ? "Yes" : "No";
+
+        [NotNull]
+        public string TryWol_Display => TryWol ? "Yes" : "No";
     }
 }

@@ -99,11 +99,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public OfflineStatusViewModel OfflineStatus { get; }
 
         [NotNull]
-        public OfflineStatus ActualOfflineStatus => new OfflineStatus
-            {
-                UsePing = DeploymentSettings.Current.OfflinePolicy.Value == DeploymentOfflinePolicy.CancelInstallation,
-                TryWol = DeploymentSettings.Current.OfflinePolicy.Value == DeploymentOfflinePolicy.WakeComputers,
-            };
+        public OfflineStatus ActualOfflineStatus => DeploymentSettings.Current.OfflineStatus;
 
         /// <summary>
         /// The package's retry queue settings, which it inherits from the preferences.

@@ -3,6 +3,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using QuabeNix.Diagnostics;
     using QuabeNix.ScheduleTriggers;
     using QuabeNix.ZALVOTODeploy.Deployments;
 
@@ -65,7 +66,16 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public string LastRunElapsedDisplay => LastRun == DateTime.MinValue ? string.Empty : LastRunElapsed.ToStringElapsed();
 
-        [CanBeNull]
-        public string LastError => Model.LastError;
+        /// <summary>
+        /// The message of the error of the service's last start of the schedule; empty when it started.
+        /// </summary>
+        [NotNull]
+        public string LastError => Error.Deserialize(Model.LastError).Message;
+
+        /// <summary>
+        /// The offline settings of the schedule's deployments: a schedule keeps none, so the preferences' ones.
+        /// </summary>
+        [NotNull]
+        public OfflineStatusViewModel OfflineStatus => new OfflineStatusViewModel(DeploymentSettings.Current.OfflineStatus);
     }
 }

@@ -64,15 +64,12 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Start Schedule: queues the schedule's deployment now, as the service does when it runs it.
+        /// Start Schedule: queues a deployment of each of the schedule's packages now, as the service does when it runs it.
         /// </summary>
-        [NotNull]
-        public DeploymentViewModel StartNow()
+        public void StartNow()
         {
-            var deployment = Deployment.Create(Model);
-            deployment.Save();
+            Deployment.Create(Model).ForEach(item => item.Save());
             DeploymentViewModel.Refresh();
-            return DeploymentViewModel.Get(deployment.Id);
         }
     }
 }

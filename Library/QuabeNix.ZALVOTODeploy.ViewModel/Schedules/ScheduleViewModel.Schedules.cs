@@ -65,6 +65,21 @@ namespace QuabeNix.ZALVOTODeploy
             set => Model.SetTrigger(Start, value);
         }
 
+        /// <summary>
+        /// The day of the start, as the trigger editor edits it apart from its time of day.
+        /// </summary>
+        public DateTime StartDate
+        {
+            get => Start.Date;
+            set => Start = value.Date + Start.TimeOfDay;
+        }
+
+        public TimeSpan StartTime
+        {
+            get => Start.TimeOfDay;
+            set => Start = Start.Date + value;
+        }
+
         public DateTime NextRun => Model.GetNextRun(DateTime.Now);
 
         public TimeSpan NextRunElapsed => NextRun == DateTime.MaxValue ? TimeSpan.MinValue : NextRun.Elapsed();
@@ -194,14 +209,16 @@ namespace QuabeNix.ZALVOTODeploy
             var attached = packages.Where(item => !Model.PackageIds.Contains(item.Id.Value)).ToList();
             Model.PackageIds.AddRange(attached.Select(item => item.Id.Value).Distinct().ToList());
             SavePackages();
+            attached.ForEach(item => item.NotifySchedulesChanged());
             Commands.AttachToPackagesFinished.Publish(attached);
         }
 
         public void DetachPackages([NotNull] IEnumerable<PackageViewModel> packages)
         {
-            var ids = packages.Select(item => item.Id.Value).ToList();
-            Model.PackageIds.RemoveAll(ids.Contains);
+            var detached = packages.ToList();
+            Model.PackageIds.RemoveAll(detached.Select(item => item.Id.Value).Contains);
             SavePackages();
+            detached.ForEach(item => item.NotifySchedulesChanged());
         }
 
         public static void Delete([NotNull] IEnumerable<ScheduleViewModel> schedules)
@@ -210,6 +227,7 @@ namespace QuabeNix.ZALVOTODeploy
             {
                 Schedule.Delete(schedule.Id);
                 AllSchedules.Remove(schedule);
+                schedule.Packages.ForEach(item => item.Package.NotifySchedulesChanged());
             }
         }
 

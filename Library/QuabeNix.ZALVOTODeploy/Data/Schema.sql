@@ -65,7 +65,19 @@ create table Schedules
     IsEnabled integer not null default 1
 );
 
--- The packages attached to a schedule; Schedules.PackageId is the first of them (0 for none), the one the service deploys.
+-- Each change that a program makes to a Schedules row, for the service to publish (Schedule.PublishChanges).
+create table ScheduleChanges
+(
+    ChangeId integer primary key autoincrement,
+    ScheduleId integer not null,
+    Change text not null
+);
+
+create trigger ScheduleInserted after insert on Schedules begin insert into ScheduleChanges (ScheduleId, Change) values (new.ScheduleId, 'Inserted'); end;
+create trigger ScheduleUpdated after update of PackageId, Start, Interval, Name, IsEnabled on Schedules begin insert into ScheduleChanges (ScheduleId, Change) values (new.ScheduleId, 'Updated'); end;
+create trigger ScheduleDeleted after delete on Schedules begin insert into ScheduleChanges (ScheduleId, Change) values (old.ScheduleId, 'Deleted'); end;
+
+-- The packages attached to a schedule, in the order in which the service deploys them; Schedules.PackageId is the first (0 for none).
 create table SchedulePackages
 (
     ScheduleId integer not null,

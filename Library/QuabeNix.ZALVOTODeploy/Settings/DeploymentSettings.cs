@@ -38,6 +38,16 @@ namespace QuabeNix.ZALVOTODeploy
         public DatabaseSetting<DeploymentOfflinePolicy> OfflinePolicy { get; } = new DatabaseSetting<DeploymentOfflinePolicy>("Deployment.OfflinePolicy", DeploymentOfflinePolicy.AttemptInstallation);
 
         /// <summary>
+        /// The offline settings that OfflinePolicy gives, the ones that packages and schedules inherit.
+        /// </summary>
+        [NotNull]
+        public OfflineStatus OfflineStatus => new OfflineStatus
+            {
+                UsePing = OfflinePolicy.Value == DeploymentOfflinePolicy.CancelInstallation,
+                TryWol = OfflinePolicy.Value == DeploymentOfflinePolicy.WakeComputers,
+            };
+
+        /// <summary>
         /// Minutes a step may run when its package sets no timeout.
         /// </summary>
         [NotNull]

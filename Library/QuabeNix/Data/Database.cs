@@ -103,7 +103,7 @@ namespace QuabeNix.Data
 
             if (value is Error)
             {
-                return ((Error)value).Serialize();
+                return ((Error)value).Serialize() ?? (object)DBNull.Value;
             }
 
             if (value is Enum || value is Version || value is Guid || value is TimeSpan)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using System.Windows.Input;
 using QuabeNix.Authentication;
 using QuabeNix.Containers;
@@ -23,6 +24,16 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
     {
       InitializeComponent();
       SelectSchedules.Subscribe(SelectSchedulesPublished);
+      SelectedSchedules.Changed.Subscribe(SelectedSchedules_Changed);
+    }
+
+    /// <summary>
+    /// Shows the sidebar for no schedule, several or one.
+    /// </summary>
+    private void SelectedSchedules_Changed(object sender, NotifyListChangedEventArgs<ScheduleViewModel> e) {
+      NoSelection.Visibility = SelectedSchedules.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
+      MultipleSelection.Visibility = SelectedSchedules.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
+      SingleSelection.Visibility = SelectedSchedules.Count == 1 ? Visibility.Visible : Visibility.Collapsed;
     }
 
     public static AllSchedulesPage CurrentMainWindowPage => App.MainWindow.CurrentPage as AllSchedulesPage;

@@ -28,6 +28,10 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
         {
             AlreadyAttached = alreadyAttached;
             InitializeComponent();
+            List.Grid.FilterBox = FilterBox;
+            List.Grid.Columns.Add(new ScheduleIdColumn());
+            List.Grid.Columns.Add(new ScheduleNameColumn());
+            List.Grid.ItemsSource = ScheduleViewModel.AllSchedules.Except(alreadyAttached).ToList();
             using (var regSettings = this.Settings())
                 regSettings.ReadWindowSize(this);
         }

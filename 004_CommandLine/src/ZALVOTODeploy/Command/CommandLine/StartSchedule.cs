@@ -22,11 +22,13 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 
             try
             {
-                Deployment deployment = Deployment.Create(schedule);
-                if (deployment.Targets.IsNotEmpty())
+                foreach (Deployment deployment in Deployment.Create(schedule))
                 {
-                    deployment.Save();
-                    Console.WriteLine("Deployment {0} queued: {1}", deployment.Id, deployment.PackagePath);
+                    if (deployment.Targets.IsNotEmpty())
+                    {
+                        deployment.Save();
+                        Console.WriteLine("Deployment {0} queued: {1}", deployment.Id, deployment.PackagePath);
+                    }
                 }
 
                 Schedule.SetLastError(schedule.ScheduleId, Error.Empty);
