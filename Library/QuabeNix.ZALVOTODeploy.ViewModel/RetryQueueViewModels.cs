@@ -42,6 +42,7 @@ namespace QuabeNix.ZALVOTODeploy
             if (!models.Select(item => Tuple.Create(item.RowId, item.LastTry, item.Tries)).SequenceEqual(AllPackages.Select(item => Tuple.Create(item.Id, item.RetryQueueComputerViewModel.Model.LastTry, item.RetryQueueComputerViewModel.Model.Tries))))
             {
                 AllPackages.ResetWith(models.Select(item => new RetryQueuePackageViewModel(item)).ToList());
+                PackageViewModel.AllPackages.ForEach(package => package.NotifyRetryQueuePackagesChanged());
             }
         }
     }

@@ -91,6 +91,8 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public IEnumerable<RetryQueuePackageViewModel> RetryQueuePackages => RetryQueuePackageViewModel.AllPackages.Where(item => item.PackageId == Id).ToList();
 
+        internal void NotifyRetryQueuePackagesChanged() => NotifyPropertyChanged(nameof(RetryQueuePackages));
+
         /// <summary>
         /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
         /// </summary>

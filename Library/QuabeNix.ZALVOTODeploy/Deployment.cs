@@ -29,7 +29,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public int PackageId { get; internal set; }
 
-        public int PackageDefinitionId { get; internal set; }
+        /// <summary>
+        /// The definition the service runs: the package's, or the deployment's own when its options differ.
+        /// </summary>
+        public int PackageDefinitionId { get; set; }
 
         [NotNull]
         public string PackagePath { get; internal set; }
@@ -147,8 +150,8 @@ namespace QuabeNix.ZALVOTODeploy
                 Created = DateTime.Now;
                 Status = DeploymentStatus.Queued;
                 database.Execute(
-                    "insert into Deployments (PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created, DeployConsole, DeployConsoleUser) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9)",
-                    PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created, DeployConsole, DeployConsoleUser);
+                    "insert into Deployments (PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created, DeployConsole, DeployConsoleUser, InventoryScanProfileId) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10)",
+                    PackageId, PackageDefinitionId, PackagePath, ScheduleId, UserName, RunAsLocalSystem, Status, Created, DeployConsole, DeployConsoleUser, InventoryScanProfileId);
                 Id = new DeploymentId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
                 foreach (var target in Targets)
                 {
@@ -267,6 +270,12 @@ namespace QuabeNix.ZALVOTODeploy
         public DateTime? Ended { get; internal set; }
 
         /// <summary>
+        /// The step of the package the computer starts at; none starts at the first.
+        /// </summary>
+        [CanBeNull]
+        public PackageStepId StartStep { get; internal set; }
+
+        /// <summary>
         /// The steps the computer ran, with their results.
         /// </summary>
         [NotNull]
@@ -344,6 +353,7 @@ namespace QuabeNix.ZALVOTODeploy
                         Prioritized = row.Get<DateTime?>("Prioritized"),
                         DeployConsole = row.Get<string>("DeployConsole"),
                         DeployConsoleUser = row.Get<string>("DeployConsoleUser"),
+                        InventoryScanProfileId = row.Get<int?>("InventoryScanProfileId"),
                     };
                 deployment.Computers.AddRange(database.Query("select * from DeploymentComputers where DeploymentId = @0 order by DeploymentComputerId", id).Select(item => new DeploymentComputer
                     {
@@ -353,6 +363,7 @@ namespace QuabeNix.ZALVOTODeploy
                         Error = Error.Deserialize(item.Get<string>("Error")),
                         Started = item.Get<DateTime?>("Started"),
                         Ended = item.Get<DateTime?>("Ended"),
+                        StartStep = item.Get<int?>("StartStep") == null ? null : new PackageStepId(item.Get<int>("StartStep")),
                     }));
                 foreach (var computer in deployment.Computers)
                 {

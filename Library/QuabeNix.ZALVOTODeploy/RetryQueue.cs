@@ -75,9 +75,10 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Records a try of the computer for the package that found it offline; the first puts it in the queue.
+        /// Records a try of the computer for the package that found it offline; the first puts it in the queue, for
+        /// the tries given or else the preferences'.
         /// </summary>
-        public static void Enqueue([NotNull] string name, [NotNull] PackageId packageId, [NotNull] DeploymentId deploymentId)
+        public static void Enqueue([NotNull] string name, [NotNull] PackageId packageId, [NotNull] DeploymentId deploymentId, int? maxTries = null)
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             {
@@ -85,7 +86,7 @@ namespace QuabeNix.ZALVOTODeploy
                 {
                     database.Execute(
                         "insert into RetryQueueComputers (Name, PackageId, DeploymentId, LastTry, Tries, MaxTries) values (@0, @1, @2, @3, 1, @4)",
-                        name, packageId, deploymentId, DateTime.Now, OfflineSettings.Current.RetryMaxTries.Value);
+                        name, packageId, deploymentId, DateTime.Now, maxTries ?? OfflineSettings.Current.RetryMaxTries.Value);
                 }
             }
         }

@@ -35,21 +35,74 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ATargetStartedAtAChosenStepRecordsThatStep()
+        public void ATargetStartedAtAChosenStepRecordsThatStepAndTheServiceRunsFromIt()
         {
             var package = CreatePackage();
+            Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 2, 'Install', 'Install B', '/packages/b.msi')");
             var deployment = new DeploymentViewModel(package, new List<string> { "pc1", "pc2" }, null);
             var first = (TargetPackageComputerViewModel)deployment.Targets.First();
-            var args = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(package.Id, PackageDefinition.GetStepId(7, "1.2"), null);
+            var args = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(package.Id, PackageDefinition.GetStepId(7, "2.1"), null);
 
-            Assert.True(TargetPackageComputerViewModel.CanSetStartingTargets(args));
+            Assert.False(TargetPackageComputerViewModel.CanSetStartingTargets(args));
             first.SetPackage(args.PackageId, args.PackageStepId, args.Parents);
             deployment.Save();
 
             using (var database = DatabaseManager.Current.NewDatabase())
             {
-                Assert.Equal(new object[] { 1L, null }, database.Query("select StartStep from DeploymentComputers order by Name").Select(row => row["StartStep"]));
+                Assert.Equal(new object[] { 2L, null }, database.Query("select StartStep from DeploymentComputers order by Name").Select(row => row["StartStep"]));
             }
+
+            var running = RunningDeployment.Start(deployment.Id);
+            var steps = running.Computers.Select(item => RunningDeploymentComputer.GetRunnerSteps(running.Package, ((TargetPackageComputer)item.Target).StartStep)).ToList();
+            Assert.Equal(new[] { false, true }, steps[0].Select(item => item.IsEnabled));
+            Assert.Equal(new[] { "Install A", "Install B" }, steps[0].Select(item => item.Title));
+            Assert.Equal(new[] { true, true }, steps[1].Select(item => item.IsEnabled));
+        }
+
+        [Fact]
+        public void TheWindowsOptionsReachTheDeploymentsOwnDefinitionThatTheServiceRuns()
+        {
+            var package = CreatePackage();
+            DatabaseManager.WriteSetting("Deployment.OfflinePolicy", "CancelInstallation");
+            var deployment = new DeploymentViewModel(package, new List<string> { "offline.invalid" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
+            {
+                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
+                CopyMode = AppliedCopyMode.LocalCopy,
+                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
+            };
+            deployment.OfflineStatus.IsInherited = false;
+            deployment.OfflineStatus.UsePing = true;
+            deployment.RetryQueueSettings.IsInherited = false;
+            deployment.RetryQueueSettings.IsRetryEnabled = true;
+            deployment.RetryQueueSettings.RetryMaxTries = 3;
+            deployment.Save();
+
+            var running = RunningDeployment.Start(deployment.Id);
+            Assert.Equal(CopyMode.Pull, running.Package.EffectiveCopyMode);
+            Assert.True(running.Package.OfflineStatus.UsePing);
+            Assert.Equal("Install A", running.Package.Steps.Single().Title);
+            Assert.Equal(new object[] { @"OFFICE\admin", true, 4 }, new object[] { running.Deployment.UserName, running.Deployment.RunAsLocalSystem, running.Deployment.InventoryScanProfileId });
+            Assert.Null(PackageDefinition.Open(7).CopyMode);
+            running.Run();
+            Assert.Equal(3, RetryQueueComputer.OpenAll().Single().MaxTries);
+        }
+
+        [Fact]
+        public void TheSelectedDeploymentsComputersReachTheComputerList()
+        {
+            var package = CreatePackage();
+            var deployments = new[] { new List<string> { "pc1", "pc2" }, new List<string> { "pc3" } }.Select(computers => new DeploymentViewModel(package, computers, null)).ToList();
+            deployments.ForEach(item => item.Save());
+            var selected = new SelectedDeploymentsCollection();
+            var changed = false;
+            selected.Changed.Subscribe((sender, e) => changed = true);
+            ((QuabeNix.DevEx.ITableGridSelectedObjects)selected).Reset(deployments);
+
+            var loaded = new System.Threading.ManualResetEventSlim();
+            var computers = DeploymentComputerViewModelCollection.Create(selected.ToList(), System.Threading.CancellationToken.None, loaded.Set);
+            Assert.True(changed);
+            Assert.True(loaded.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(new[] { "pc1", "pc2", "pc3" }, computers.Values.Select(item => item.Name).OrderBy(name => name));
         }
 
         [Fact]
@@ -101,8 +154,11 @@ namespace ZALVOTODeploy.Tests
             deployment.Save();
             RunningDeployment.Start(deployment.Id).Run();
 
+            var notified = false;
+            package.PropertyChanged.Subscribe((sender, e) => notified |= e.PropertyName == nameof(package.RetryQueuePackages));
             RetryQueuePackageViewModel.Refresh();
-            var queued = RetryQueuePackageViewModel.AllPackages.Single();
+            var queued = package.RetryQueuePackages.Single();
+            Assert.True(notified);
             Assert.Equal("offline.invalid", queued.RetryQueueComputerViewModel.Name);
             Assert.Equal(9, queued.RemainingTries);
             Assert.True(queued.NextTry > DateTime.Now.AddMinutes(59));
@@ -140,6 +196,34 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(2, ((DeploymentViewModel)page.Result.Single()).Id.Value);
             Assert.Empty(filtered.Result);
             Assert.Equal(Environment.MachineName, DeploymentViewModel.AllDeployments.First().DeployConsole);
+        }
+
+        [Fact]
+        public void ThePagersFilterNarrowsTheListsOwnFromTheFirstPage()
+        {
+            var package = CreatePackage();
+            for (var i = 0; i < 3; i++)
+            {
+                new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
+            }
+
+            Execute(@"update Deployments set Status = 'Finished', PackagePath = case DeploymentId when 2 then 'Package B' when 3 then 'Tools\Other A' else PackagePath end");
+            var history = new DeploymentHistoryPagingViewModel();
+            var refreshed = 0;
+            history.RequestSourceRefresh = () => refreshed++;
+            var page = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 10, Filter = new DeploymentHistoryFilter { FoldersIn = { "Tools" } } };
+
+            history.FilterByPackageName("Package");
+            history.FetchPageCommand.Execute(page);
+            Assert.Equal(new[] { 1 }, page.Result.Cast<DeploymentViewModel>().Select(item => item.Id.Value));
+            history.RefreshCountOnly();
+            Assert.Equal(1, history.TotalCount);
+
+            history.FilterByPackageName(string.Empty);
+            history.FetchPageCommand.Execute(page);
+            Assert.Equal(new[] { 3, 1 }, page.Result.Cast<DeploymentViewModel>().Select(item => item.Id.Value));
+            Assert.Equal(2, refreshed);
+            Assert.Equal(0, history.PageIndex);
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace QuabeNix.ZALVOTODeploy
             foreach (var computer in deployment.Computers)
             {
                 var scheduleComputer = schedule?.Computers.FirstOrDefault(item => item.Name.EqualsIgnoreCase(computer.Name));
-                _computers.Add(new RunningDeploymentComputer(this, new TargetComputer(computer.Name), scheduleComputer) { RowId = computer.RowId });
+                _computers.Add(new RunningDeploymentComputer(this, new TargetPackageComputer(computer.Name) { StartStep = computer.StartStep }, scheduleComputer) { RowId = computer.RowId });
             }
         }
 
@@ -133,17 +133,18 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Puts the computers that were offline into the package's retry queue, when retries are enabled, and takes
-        /// the others out of it.
+        /// Puts the computers that were offline into the package's retry queue, when retries are enabled (by the
+        /// deployment's definition, else the preferences), and takes the others out of it.
         /// </summary>
         private void UpdateRetryQueue()
         {
             var packageId = new PackageId(Deployment.PackageId);
+            var retry = Package.RetryQueueSettings;
             foreach (var computer in Assert.NotNull(Deployment.Open(Deployment.Id)).Computers)
             {
-                if (computer.Error.TypeName == typeof(OfflinePolicyException).Name && OfflineSettings.Current.IsRetryEnabled.Value)
+                if (computer.Error.TypeName == typeof(OfflinePolicyException).Name && (retry?.IsRetryEnabled ?? OfflineSettings.Current.IsRetryEnabled.Value))
                 {
-                    RetryQueueComputer.Enqueue(computer.Name, packageId, Deployment.Id);
+                    RetryQueueComputer.Enqueue(computer.Name, packageId, Deployment.Id, retry?.RetryMaxTries);
                 }
                 else
                 {

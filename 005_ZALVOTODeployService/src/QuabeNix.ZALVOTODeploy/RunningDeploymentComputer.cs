@@ -241,15 +241,22 @@ namespace QuabeNix.ZALVOTODeploy
             }
             else
             {
-                foreach (var runnerStep in this.Deployment.Package.Steps)
-                {
-                    seed.Steps.Add(runnerStep.GetRunnerStep());
-                }
+                seed.Steps.AddRange(GetRunnerSteps(this.Deployment.Package, (this.Target as TargetPackageComputer)?.StartStep));
             }
 
             var runner = new RemoteRunner(seed);
             runner.Starting += this.RemoteRunner_Starting;
             return runner;
+        }
+
+        /// <summary>
+        /// The runner steps of the package from the start step on; those before it stay, not run, so that the
+        /// runner numbers each step as the package does.
+        /// </summary>
+        [NotNull]
+        internal static List<IRunnerStep> GetRunnerSteps([NotNull] PackageDefinition package, [CanBeNull] PackageStepId startStep)
+        {
+            return package.Steps.Select((step, index) => startStep == null || index + 1 >= startStep.Value ? step.GetRunnerStep() : new SkippedStep(step.Title)).ToList();
         }
 
         [NotNull]
@@ -446,6 +453,25 @@ namespace QuabeNix.ZALVOTODeploy
 
                 this.IsChanged |= this._steps[i].Refresh(newSteps[i]);
             }
+        }
+
+        /// <summary>
+        /// A step before the one the computer starts at.
+        /// </summary>
+        private sealed class SkippedStep : IRunnerStep
+        {
+            public SkippedStep([CanBeNull] string title)
+            {
+                this.Title = title ?? string.Empty;
+            }
+
+            public string Title { get; }
+
+            public bool IsEnabled => false;
+
+            public StepErrorMode ErrorMode => StepErrorMode.StopProcess;
+
+            public bool CanRun(RemoteRunner runner) => false;
         }
     }
 }

@@ -15,6 +15,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
     {
         private int _pageIndex;
         private int _totalCount;
+        private DeploymentHistoryFilter _listFilter;
 
         public DeploymentHistoryPagingViewModel()
         {
@@ -101,7 +102,18 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         /// </summary>
         public void LiveUpdate() => RequestLiveRefresh?.Invoke();
 
-        public void RefreshCountOnly() => TotalCount = Query("select count(*) as Count", string.Empty, new DeploymentHistoryFilter()).Single().Get<int>("Count");
+        public void RefreshCountOnly() => TotalCount = Query("select count(*) as Count", string.Empty, GetFilters()).Single().Get<int>("Count");
+
+        /// <summary>
+        /// Filters by the text of the pager's box, the package name, from the first page.
+        /// </summary>
+        public void FilterByPackageName([CanBeNull] string text)
+        {
+            Filter = text.IsEmpty() ? null : new DeploymentHistoryFilter { PackageNameLike = text };
+            _pageIndex = 0;
+            NotifyPropertyChanged(nameof(PageIndex));
+            Refresh();
+        }
 
         /// <summary>
         /// Forgets the list that showed the pages.
@@ -113,9 +125,10 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
         private void Fetch([NotNull] FetchPageAsyncArgs args)
         {
-            var filter = args.Filter as DeploymentHistoryFilter ?? Filter ?? new DeploymentHistoryFilter();
-            TotalCount = Query("select count(*) as Count", string.Empty, filter).Single().Get<int>("Count");
-            var ids = Query("select d.DeploymentId", " order by d.DeploymentId desc limit " + args.Take + " offset " + (args.Skip + PageIndex * args.Take), filter)
+            _listFilter = args.Filter as DeploymentHistoryFilter;
+            var filters = GetFilters();
+            TotalCount = Query("select count(*) as Count", string.Empty, filters).Single().Get<int>("Count");
+            var ids = Query("select d.DeploymentId", " order by d.DeploymentId desc limit " + args.Take + " offset " + (args.Skip + PageIndex * args.Take), filters)
                 .Select(row => new DeploymentId(row.Get<int>("DeploymentId")))
                 .ToList();
             CurrentServerPageItems = ids.Select(DeploymentViewModel.Get).Where(item => item != null).ToList();
@@ -124,10 +137,16 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
-        /// Queries the finished deployments that the filter keeps: their status, package, folder, dates and counts.
+        /// The list's filter, from its columns, and the pager's box.
         /// </summary>
         [NotNull]
-        private static List<Dictionary<string, object>> Query([NotNull] string select, [NotNull] string tail, [NotNull] DeploymentHistoryFilter filter)
+        private DeploymentHistoryFilter[] GetFilters() => new[] { _listFilter, Filter }.Where(item => item != null).ToArray();
+
+        /// <summary>
+        /// Queries the finished deployments that the filters keep: their status, package, folder, dates and counts.
+        /// </summary>
+        [NotNull]
+        private static List<Dictionary<string, object>> Query([NotNull] string select, [NotNull] string tail, [NotNull] params DeploymentHistoryFilter[] filters)
         {
             var where = new List<string> { "d.Status = 'Finished'" };
             var args = new List<object>();
@@ -140,58 +159,61 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             string In(IEnumerable<string> values) => "(" + string.Join(", ", values.Select(Arg)) + ")";
             var name = "substr(d.PackagePath, length(rtrim(d.PackagePath, replace(d.PackagePath, '\\', ''))) + 1)";
             var folder = "rtrim(rtrim(d.PackagePath, replace(d.PackagePath, '\\', '')), '\\')";
-            if (filter.PackageNamesIn.Any())
+            foreach (var filter in filters)
             {
-                where.Add(name + " in " + In(filter.PackageNamesIn));
-            }
-
-            if (filter.PackageNameLike.IsNotEmpty())
-            {
-                where.Add(name + " like " + Arg("%" + filter.PackageNameLike + "%"));
-            }
-
-            if (filter.FoldersIn.Any() || filter.FoldersIncludeBlanks)
-            {
-                where.Add("(" + folder + " in " + In(filter.FoldersIn.DefaultIfEmpty(null)) + (filter.FoldersIncludeBlanks ? " or " + folder + " = ''" : string.Empty) + ")");
-            }
-
-            if (filter.FoldersExcludeBlanks)
-            {
-                where.Add(folder + " != ''");
-            }
-
-            if (filter.CreatedFrom != null)
-            {
-                where.Add("d.Created >= " + Arg(filter.CreatedFrom.Value.Date));
-            }
-
-            if (filter.CreatedTo != null)
-            {
-                where.Add("d.Created < " + Arg(filter.CreatedTo.Value.Date.AddDays(1)));
-            }
-
-            var counts = new[]
+                if (filter.PackageNamesIn.Any())
                 {
-                    Tuple.Create("count(*)", filter.TargetCountIn, filter.TargetCountMin, filter.TargetCountMax),
-                    Tuple.Create("sum(c.Error is not null)", filter.FailedCountIn, filter.FailedCountMin, filter.FailedCountMax),
-                    Tuple.Create("sum(c.Stage = 'Finished' and c.Error is null)", filter.SuccessfulCountIn, filter.SuccessfulCountMin, filter.SuccessfulCountMax),
-                };
-            foreach (var count in counts)
-            {
-                var value = "(select " + count.Item1 + " from DeploymentComputers c where c.DeploymentId = d.DeploymentId)";
-                if (count.Item2.Any())
-                {
-                    where.Add(value + " in " + In(count.Item2));
+                    where.Add(name + " in " + In(filter.PackageNamesIn));
                 }
 
-                if (count.Item3 != null)
+                if (filter.PackageNameLike.IsNotEmpty())
                 {
-                    where.Add(value + " >= " + Arg(count.Item3));
+                    where.Add(name + " like " + Arg("%" + filter.PackageNameLike + "%"));
                 }
 
-                if (count.Item4 != null)
+                if (filter.FoldersIn.Any() || filter.FoldersIncludeBlanks)
                 {
-                    where.Add(value + " <= " + Arg(count.Item4));
+                    where.Add("(" + folder + " in " + In(filter.FoldersIn.DefaultIfEmpty(null)) + (filter.FoldersIncludeBlanks ? " or " + folder + " = ''" : string.Empty) + ")");
+                }
+
+                if (filter.FoldersExcludeBlanks)
+                {
+                    where.Add(folder + " != ''");
+                }
+
+                if (filter.CreatedFrom != null)
+                {
+                    where.Add("d.Created >= " + Arg(filter.CreatedFrom.Value.Date));
+                }
+
+                if (filter.CreatedTo != null)
+                {
+                    where.Add("d.Created < " + Arg(filter.CreatedTo.Value.Date.AddDays(1)));
+                }
+
+                var counts = new[]
+                    {
+                        Tuple.Create("count(*)", filter.TargetCountIn, filter.TargetCountMin, filter.TargetCountMax),
+                        Tuple.Create("sum(c.Error is not null)", filter.FailedCountIn, filter.FailedCountMin, filter.FailedCountMax),
+                        Tuple.Create("sum(c.Stage = 'Finished' and c.Error is null)", filter.SuccessfulCountIn, filter.SuccessfulCountMin, filter.SuccessfulCountMax),
+                    };
+                foreach (var count in counts)
+                {
+                    var value = "(select " + count.Item1 + " from DeploymentComputers c where c.DeploymentId = d.DeploymentId)";
+                    if (count.Item2.Any())
+                    {
+                        where.Add(value + " in " + In(count.Item2));
+                    }
+
+                    if (count.Item3 != null)
+                    {
+                        where.Add(value + " >= " + Arg(count.Item3));
+                    }
+
+                    if (count.Item4 != null)
+                    {
+                        where.Add(value + " <= " + Arg(count.Item4));
+                    }
                 }
             }
 

@@ -22,6 +22,9 @@ namespace QuabeNix.ZALVOTODeploy
             _model = model;
         }
 
+        [NotNull]
+        public RetryQueueSettings Model => _model;
+
         public bool IsInherited
         {
             get => _model.IsInherited;
@@ -62,6 +65,9 @@ namespace QuabeNix.ZALVOTODeploy
         {
             _model = model;
         }
+
+        [NotNull]
+        public OfflineStatus Model => _model;
 
         public bool IsInherited
         {

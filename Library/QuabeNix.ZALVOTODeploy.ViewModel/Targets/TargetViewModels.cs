@@ -73,9 +73,10 @@ namespace QuabeNix.ZALVOTODeploy
         public string ToolTip => StartStep == null ? "Starts at the package's first step" : "Starts at step " + StartStep + " of the package";
 
         /// <summary>
-        /// Whether the arguments of a step selection name a step to start at.
+        /// Whether the arguments of a step selection name a step to start at; starting at a step needs Pro
+        /// (StepSelectionMenuItem shows the lock while it cannot).
         /// </summary>
-        public static bool CanSetStartingTargets([CanBeNull] StepSelectionMenuItemArgs args) => args?.PackageId != null;
+        public static bool CanSetStartingTargets([CanBeNull] StepSelectionMenuItemArgs args) => args?.PackageId != null && !License.ProductLicense.Current.IsFreeMode;
 
         public void SetPackage([CanBeNull] PackageId packageId, [CanBeNull] PackageStepId stepId, [CanBeNull] List<KeyValuePair<PackageId, PackageStepId>> parents)
         {

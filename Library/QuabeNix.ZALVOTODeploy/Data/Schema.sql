@@ -33,7 +33,9 @@ create table PackageDefinitions
     CopyMode text,
     RunAsLocalSystem integer,
     OfflineUsePing integer,
-    OfflineTryWol integer
+    OfflineTryWol integer,
+    RetryEnabled integer,
+    RetryMaxTries integer
 );
 
 create table PackageSteps
@@ -90,6 +92,7 @@ create table Deployments
     RunAsLocalSystem integer,
     DeployConsole text,
     DeployConsoleUser text,
+    InventoryScanProfileId integer,
     Status text not null,
     Created text not null,
     Prioritized text,

@@ -34,6 +34,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public OfflineStatus OfflineStatus { get; private set; }
 
         /// <summary>
+        /// The definition's own retry queue settings; null while it takes the preferences'.
+        /// </summary>
+        [CanBeNull]
+        public RetryQueueSettings RetryQueueSettings { get; private set; }
+
+        /// <summary>
         /// Minutes a step may run.
         /// </summary>
         public int EffectiveTimeout
@@ -66,6 +72,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                         Timeout = row.Get<int?>("Timeout"),
                         CopyMode = row.Get<CopyMode?>("CopyMode"),
                         OfflineStatus = row.Get<bool?>("OfflineUsePing") == null ? null : new OfflineStatus { IsInherited = false, UsePing = row.Get<bool>("OfflineUsePing"), TryWol = row.Get<bool>("OfflineTryWol") },
+                        RetryQueueSettings = row.Get<bool?>("RetryEnabled") == null ? null : new RetryQueueSettings { IsInherited = false, IsRetryEnabled = row.Get<bool>("RetryEnabled"), RetryMaxTries = row.Get<int>("RetryMaxTries") },
                     };
                 definition.Steps.AddRange(database.Query("select * from PackageSteps where PackageDefinitionId = @0 order by StepNumber", packageDefinitionId).Select(PackageStep.Load));
                 return definition;
@@ -101,6 +108,28 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             Timeout = timeout;
             CopyMode = copyMode;
             OfflineStatus = offlineStatus;
+        }
+
+        /// <summary>
+        /// A new definition of the same steps and options, a deployment's own, that takes the copy mode given and the
+        /// offline and retry queue settings given unless they are inherited.
+        /// </summary>
+        [NotNull]
+        public PackageDefinition Copy(CopyMode? copyMode, [NotNull] OfflineStatus offlineStatus, [NotNull] RetryQueueSettings retryQueueSettings)
+        {
+            int id;
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute(
+                    "insert into PackageDefinitions (Timeout, CopyMode, RunAsLocalSystem, OfflineUsePing, OfflineTryWol, RetryEnabled, RetryMaxTries) select Timeout, coalesce(@1, CopyMode), RunAsLocalSystem, coalesce(@2, OfflineUsePing), coalesce(@3, OfflineTryWol), coalesce(@4, RetryEnabled), coalesce(@5, RetryMaxTries) from PackageDefinitions where PackageDefinitionId = @0",
+                    PackageDefinitionId, copyMode?.ToString(), offlineStatus.IsInherited ? (bool?)null : offlineStatus.UsePing, offlineStatus.IsInherited ? (bool?)null : offlineStatus.TryWol,
+                    retryQueueSettings.IsInherited ? (bool?)null : retryQueueSettings.IsRetryEnabled, retryQueueSettings.IsInherited ? (int?)null : retryQueueSettings.RetryMaxTries);
+                id = Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()"));
+            }
+
+            var copy = Assert.NotNull(Open(id));
+            copy.Save(Steps);
+            return copy;
         }
 
         public static bool? GetRunAsLocalSystem(int packageDefinitionId)

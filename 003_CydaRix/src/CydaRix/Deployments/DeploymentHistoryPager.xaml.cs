@@ -75,6 +75,15 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         private void ClearFiltersButton_Click(object sender, RoutedEventArgs e)
         {
             FilterBox.Clear();
+            if (ViewModel?.RequestResetColumnFiltersAndSort?.Invoke() == true)
+            {
+                ViewModel.Refresh();
+            }
+        }
+
+        private void FilterBox_FilterTextChanged(object sender, EventArgs e)
+        {
+            ViewModel?.FilterByPackageName(FilterBox.FilterText);
         }
 
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
