@@ -113,20 +113,34 @@ namespace QuabeNix.ZALVOTODeploy
 
         /// <summary>
         /// Writes, in the folder (at the top without one), a new package of each Package element of the files that
-        /// PackagePage's export writes, with its name and steps, and reads the tree again; returns the packages.
+        /// PackagePage's export writes, with its name, description, options and steps, and reads the tree again;
+        /// returns the packages. A nested package step that deploys a package of the files deploys its new one.
         /// </summary>
         [NotNull]
         public List<PackageViewModel> ImportPackages([NotNull] IEnumerable<string> files, [CanBeNull] FolderViewModel folder)
         {
+            var maps = files.SelectMany(file => XDocument.Load(file).Root?.Elements("Package") ?? Enumerable.Empty<XElement>()).Select(TransferFormat.Xml.Parse).ToList();
             var ids = new List<PackageId>();
-            foreach (var map in files.SelectMany(file => XDocument.Load(file).Root?.Elements("Package") ?? Enumerable.Empty<XElement>()).Select(TransferFormat.Xml.Parse))
+            var newIds = new Dictionary<string, int>();
+            foreach (var map in maps)
             {
-                var id = new PackageId(Package.New(GetNewPath(folder, map["Name"] ?? DeployAppStrings.Menu_New_Package)));
+                ids.Add(new PackageId(Package.New(GetNewPath(folder, map["Name"] ?? DeployAppStrings.Menu_New_Package))));
+                newIds[map["Id"] ?? string.Empty] = ids.Last().Value;
                 Load();
-                var package = Assert.NotNull(PackageViewModel.Get(id));
-                package.Steps.AddItems(map.Pairs.Where(pair => pair.Key.StartsWith("Step")).Select(pair => PackageStepViewModel.Create(package.Definition, PackageStep.Import(TransferFormat.Json.ParseOrDefault(pair.Value)))));
+            }
+
+            for (var index = 0; index < maps.Count; index++)
+            {
+                var package = Assert.NotNull(PackageViewModel.Get(ids[index]));
+                package.ReadTransfer(maps[index]);
+                var steps = maps[index].Pairs.Where(pair => pair.Key.StartsWith("Step")).Select(pair => PackageStep.Import(TransferFormat.Json.ParseOrDefault(pair.Value))).ToList();
+                foreach (var nested in steps.OfType<NestedPackageStep>().Where(step => newIds.ContainsKey(step.NestedPackageId.ToString())))
+                {
+                    nested.NestedPackageId = newIds[nested.NestedPackageId.ToString()];
+                }
+
+                package.Steps.AddItems(steps.Select(step => PackageStepViewModel.Create(package.Definition, step)));
                 package.Save();
-                ids.Add(id);
             }
 
             return ids.Select(id => Assert.NotNull(PackageViewModel.Get(id))).ToList();

@@ -50,6 +50,10 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string Package_Step_Title_Scan => "Scan";
 
+        public static string Package_Step_Title_Nested_Package => "Nested Package";
+
+        public static string Nested_Package_Step_Package_Required => "Step {0} needs the package it deploys.";
+
         public static string File_Browse_Type_Powershell_Script_Files => "PowerShell Scripts";
 
         public static string Fle_Browse_Type_Package_Definition => "Package Definition";

@@ -273,13 +273,24 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// The package as it is exported: its name and, one entry each, its steps as JSON.
+        /// The package as it is exported: its name, description and the options that it sets and, one entry each, its
+        /// steps as JSON.
         /// </summary>
         [NotNull]
         public TransferMap ToTransfer()
         {
             var map = new TransferMap("Package");
             map.Add("Name", Name, false);
+            map.Add("Description", Description, true);
+            map.Add("Timeout", Definition.Timeout?.ToString(), true);
+            map.Add("CopyMode", Definition.CopyMode == AppliedCopyMode.UseField ? null : Definition.CopyMode.ToString(), true);
+            map.Add("RunAs", Definition.RunAs?.ToString(), true);
+            if (!Definition.OfflineStatus.IsInherited)
+            {
+                map.Add("OfflineUsePing", Definition.OfflineStatus.UsePing.ToString(), false);
+                map.Add("OfflineTryWol", Definition.OfflineStatus.TryWol.ToString(), false);
+            }
+
             var number = 0;
             foreach (var step in Definition.Steps)
             {
@@ -287,6 +298,24 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             return map;
+        }
+
+        /// <summary>
+        /// Takes the description and options of the package that ToTransfer wrote, for Save to write.
+        /// </summary>
+        internal void ReadTransfer([NotNull] TransferMap map)
+        {
+            var row = map.Pairs.ToDictionary(pair => pair.Key, pair => (object)pair.Value);
+            Description = row.Get<string>("Description") ?? string.Empty;
+            Definition.Timeout = row.Get<int?>("Timeout");
+            Definition.CopyMode = row.Get<AppliedCopyMode>("CopyMode");
+            Definition.RunAs = row.Get<QuabeNix.Runner.RunAsUser?>("RunAs");
+            if (row.ContainsKey("OfflineUsePing"))
+            {
+                Definition.OfflineStatus.IsInherited = false;
+                Definition.OfflineStatus.UsePing = row.Get<bool>("OfflineUsePing");
+                Definition.OfflineStatus.TryWol = row.Get<bool>("OfflineTryWol");
+            }
         }
     }
 
@@ -412,7 +441,15 @@ namespace QuabeNix.ZALVOTODeploy
 
         public override string NodeKey => "Package:" + ViewModel.Id;
 
-        public TransferMap ToTransfer() => ViewModel.ToTransfer();
+        /// <summary>
+        /// The package as the export writes it, with its id, which an import's nested package steps are pointed from.
+        /// </summary>
+        public TransferMap ToTransfer()
+        {
+            var map = ViewModel.ToTransfer();
+            map.Add("Id", ViewModel.Id.ToString(), false);
+            return map;
+        }
     }
 
     public sealed class FolderViewModelNode : MainWindowDuplicatableTreeNode

@@ -45,5 +45,47 @@ namespace ZALVOTODeploy.Tests
             Assert.False(package.IsChanged);
             Assert.Equal(2, PackageDefinition.Open(7).Steps.Count);
         }
+
+        [Fact]
+        public void RemovingAStepRenumbersTheRestRaisesFirstInstallAndKeepsAnAutoDownloadPackagesOwnSteps()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 1, 'Install', 'Install A', 'C:\Packages\a.msi'), (7, 3, 'Install', 'Install B', 'C:\Packages\b.msi')");
+                database.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, Text) values (7, 2, 'Message', 'Tell', 'Updating')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, 'Tools', 7)");
+            }
+
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(1));
+            var section = new PackageEditorTreeSectionNode(package.Steps, "Steps", PackageStepSectionType.Main);
+            var raised = 0;
+            package.Definition.PropertyChanged.Subscribe((sender, e) => raised += e.HasProperty(PackageDefinitionViewModel.FirstInstallProperty) ? 1 : 0);
+
+            // PackageWindow's Delete on the first step selected in the tree.
+            var selected = new[] { package.Steps[0] };
+            Assert.False(package.Definition.CanRemoveSteps(new PackageStepViewModel[0]));
+            Assert.True(package.Definition.CanRemoveSteps(selected));
+            package.Steps.RemoveItems(selected);
+
+            Assert.Equal(new[] { "1. Tell", "2. Install B" }, section.Children.Select(node => node.Title));
+            Assert.Equal(1, raised);
+            Assert.Equal("Install B", package.Definition.FirstInstall.Title);
+            Assert.True(package.IsChanged);
+            package.Save();
+            Assert.Equal(new[] { "Tell", "Install B" }, PackageDefinition.Open(7).Steps.Select(step => step.Title));
+
+            // An auto-download package loses only its pre- and post-steps.
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute("insert into LibraryPackages (PackageId, LibraryPackageId, LibraryPackageVersionId, IsAutoDownload) values (1, 5, 6, 1)");
+            }
+
+            package.Steps[0].IsPreStep = true;
+            Assert.True(package.Definition.CanRemoveSteps(new[] { package.Steps[0] }));
+            Assert.False(package.Definition.CanRemoveSteps(package.Steps.ToList()));
+        }
     }
 }

@@ -81,6 +81,13 @@ namespace ZALVOTODeploy.Tests
 
             AppViewModel.Current.Load();
             var package = PackageViewModel.Get(new PackageId(3));
+            package.Description = "Archiver";
+            package.Definition.CopyMode = AppliedCopyMode.LocalCopy;
+            package.Definition.RunAs = QuabeNix.Runner.RunAsUser.LocalSystem;
+            package.Definition.Timeout = 30;
+            package.Definition.OfflineStatus.IsInherited = false;
+            package.Definition.OfflineStatus.TryWol = true;
+            package.Save();
             var file = Path.Combine(Path.GetTempPath(), "PackageRoundTrip.xml");
             Exporter.Export(AppInfo.Executing, new IExportable[] { package.Node }).Save(file);
 
@@ -89,8 +96,11 @@ namespace ZALVOTODeploy.Tests
             File.Delete(file);
             Assert.NotEqual(package.Id, imported.Id);
             Assert.Equal("Package A", imported.Path);
-            Assert.Equal(package.ToTransfer().ToJson(), imported.ToTransfer().ToJson());
             Assert.False(imported.IsChanged);
+            imported.RejectChanges();
+            Assert.Equal("Archiver", imported.Description);
+            Assert.Equal(30, imported.Definition.Timeout);
+            Assert.Equal(package.ToTransfer().ToJson(), imported.ToTransfer().ToJson());
         }
     
 
@@ -110,7 +120,8 @@ namespace ZALVOTODeploy.Tests
             AppViewModel.Current.Load();
             var a = PackageViewModel.Get(new PackageId(3));
             var b = PackageViewModel.Get(new PackageId(4));
-            a.Steps.Add(new NestedPackageStepViewModel(a.Definition, PackageStep.NewInstallStep("Nested B", true, StepErrorMode.StopProcess, "/packages/b.msi", "", "0"), b));
+            a.Steps.Add(PackageStepViewModel.Create(a.Definition, new NestedPackageStep { Title = "Nested B", NestedPackageId = 4 }));
+            a.Save();
 
             // PackagePage's export: ExportNestedPackagesDialog is shown, and Export closes it.
             var export = new ExportNestedPackagesViewModel { Package = a };
@@ -120,11 +131,16 @@ namespace ZALVOTODeploy.Tests
             Assert.False(export.Canceled);
             var file = Path.Combine(Path.GetTempPath(), "NestedExport.xml");
             Exporter.Export(AppInfo.Executing, export.ExportItems).Save(file);
-            Assert.Equal(new[] { "Package A (2)", "Package B (2)" }, AppViewModel.Current.ImportPackages(new[] { file }, null).Select(package => package.Path));
+            var imported = AppViewModel.Current.ImportPackages(new[] { file }, null);
+            Assert.Equal(new[] { "Package A (2)", "Package B (2)" }, imported.Select(package => package.Path));
+            Assert.Same(imported[1], ((NestedPackageStepViewModel)imported[0].Steps.Single()).TargetPackage);
 
+            // Without the nested packages, the import's nested step deploys the package that is here.
             export.IncludeNestedPackages = false;
             Exporter.Export(AppInfo.Executing, export.ExportItems).Save(file);
-            Assert.Equal("Package A (3)", Assert.Single(AppViewModel.Current.ImportPackages(new[] { file }, null)).Path);
+            var alone = Assert.Single(AppViewModel.Current.ImportPackages(new[] { file }, null));
+            Assert.Equal("Package A (3)", alone.Path);
+            Assert.Equal(b.Id, ((NestedPackageStepViewModel)alone.Steps.Single()).TargetPackage.Id);
             File.Delete(file);
         }
     

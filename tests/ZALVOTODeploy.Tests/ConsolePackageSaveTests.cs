@@ -127,5 +127,55 @@ namespace ZALVOTODeploy.Tests
             package.Name = " ";
             Assert.Throws<System.InvalidOperationException>(() => package.Save());
         }
+
+        [Fact]
+        public void ANestedPackageStepSavedInTheConsoleRunsTheNestedPackagesStepsInItsPlace()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7), (8)");
+                database.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (8, 1, 'Install', 'Install B', 'C:\Packages\b.msi')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, 'A', 7), (2, 'B', 8)");
+            }
+
+            AppViewModel.Current.Load();
+            Assembly.Load("ZALVOTODeployConsole");
+            var a = PackageViewModel.Get(new PackageId(1));
+            var b = PackageViewModel.Get(new PackageId(2));
+
+            // The Nested Package step added from the step menus, its package chosen in its editor with SelectPackageWindow.
+            var nested = (NestedPackageStepViewModel)a.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "Nested Package"), null, null);
+            Assert.Throws<System.InvalidOperationException>(() => a.Save());
+            void Choose(PromptForPackageDetailsEventArgs prompt)
+            {
+                Assert.Equal(new[] { a.Id }, prompt.InitialSelectionLocal);
+                prompt.Accept(new[] { new PackageDetailsPackageViewModel(b) });
+            }
+
+            PackageDetailsViewModel.CommandHandlers.OnPromptForPackages.Subscribe(Choose);
+            try
+            {
+                Assert.True(nested.ChoosePackage());
+            }
+            finally
+            {
+                PackageDetailsViewModel.CommandHandlers.OnPromptForPackages.Unsubscribe(Choose);
+            }
+
+            a.Save();
+            a.RejectChanges();
+            Assert.Same(b, Assert.IsType<NestedPackageStepViewModel>(Assert.Single(a.Steps)).TargetPackage);
+
+            // As the service's runner (the Pro path) takes the saved step: B's steps in its place.
+            var container = Assert.IsAssignableFrom<IRunnerStepContainer>(Assert.Single(PackageDefinition.Open(7).Steps).GetRunnerStep());
+            Assert.Equal(@"msiexec.exe /i ""b.msi"" /qn /norestart", ((IRunnerStepRemote)Assert.Single(container.GetSteps())).CommandLine);
+
+            // B nesting A in turn: the run fails at the loop instead of recursing.
+            b.Steps.Add(PackageStepViewModel.Create(b.Definition, new NestedPackageStep { Title = "Back to A", NestedPackageId = 1 }));
+            b.Save();
+            var inner = (IRunnerStepContainer)container.GetSteps().Last();
+            Assert.Throws<RunnerException>(() => ((IRunnerStepContainer)inner.GetSteps().Single()).GetSteps());
+        }
     }
 }

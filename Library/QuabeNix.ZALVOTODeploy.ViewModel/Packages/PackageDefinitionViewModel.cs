@@ -1,6 +1,7 @@
 namespace QuabeNix.ZALVOTODeploy.Packages
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using QuabeNix.Containers;
     using QuabeNix.Runner;
@@ -133,6 +134,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 {
                     _steps = new NotifyList<PackageStepViewModel>();
                     _steps.AddItems(_model.Steps.Select(step => PackageStepViewModel.Create(this, step)));
+                    _steps.Changed.Subscribe((sender, e) => NotifyPropertyChanged(FirstInstallProperty.Name));
                 }
 
                 return _steps;
@@ -179,6 +181,12 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             Steps.Insert(index < 0 ? Steps.Count : index + 1, step);
             return step;
         }
+
+        /// <summary>
+        /// Whether the steps may be removed (the package window's Delete and Cut): an auto-download package keeps its
+        /// library steps, and only its pre- and post-steps go.
+        /// </summary>
+        public bool CanRemoveSteps([NotNull] ICollection<PackageStepViewModel> steps) => steps.Any() && (Package?.IsAutoDownload != true || steps.All(step => step.StepSectionType != PackageStepSectionType.Main));
 
         [NotNull]
         public static readonly NotifyProperty FirstInstallProperty = new NotifyProperty(nameof(FirstInstall));

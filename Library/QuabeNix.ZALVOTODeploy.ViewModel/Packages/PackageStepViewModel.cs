@@ -164,6 +164,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                     return new LogoffStepViewModel(definition, logoff);
                 case ScanStep scan:
                     return new ScanStepViewModel(definition, scan);
+                case NestedPackageStep nested:
+                    return new NestedPackageStepViewModel(definition, nested, PackageViewModel.Get(new PackageId(nested.NestedPackageId)));
                 default:
                     return new PackageStepViewModel(definition, step);
             }

@@ -51,6 +51,7 @@ create table PackageSteps
     Files text,
     Destination text,
     Conditions text,
+    NestedPackageId integer,
     primary key (PackageDefinitionId, StepNumber)
 );
 

@@ -183,4 +183,45 @@ namespace QuabeNix.ZALVOTODeploy.Integration
             }
         }
     }
+
+    /// <summary>
+    /// Runs the steps of the package that a nested package step deploys, in the step's place and numbered under it
+    /// (2.1, 2.2...); a package that nests itself, directly or through others, fails the run.
+    /// </summary>
+    public sealed class NestedPackageRunnerStep : IRunnerStepContainer
+    {
+        [NotNull]
+        private readonly NestedPackageStep _step;
+
+        [NotNull]
+        private readonly int[] _parents;
+
+        public NestedPackageRunnerStep([NotNull] NestedPackageStep step, [NotNull] int[] parents)
+        {
+            _step = step;
+            _parents = parents;
+        }
+
+        public string Title => _step.Title;
+
+        public bool IsEnabled => _step.IsEnabled;
+
+        public StepErrorMode ErrorMode => _step.ErrorMode;
+
+        public bool CanRun(RemoteRunner runner) => _step.Conditions.CanRun(runner);
+
+        public IEnumerable<IRunnerStep> GetSteps()
+        {
+            var package = Package.Open(_step.NestedPackageId) ?? throw new RunnerException("The nested package of step {0} no longer exists".FormatWith(_step.Title));
+            if (_parents.Contains(package.PackageId))
+            {
+                throw new RunnerException("The package {0} is nested in itself".FormatWith(package.Path));
+            }
+
+            var parents = _parents.Concat(new[] { package.PackageId }).ToArray();
+            return Assert.NotNull(PackageDefinition.Open(package.PackageDefinitionId)).Steps
+                .Select(step => step is NestedPackageStep nested ? new NestedPackageRunnerStep(nested, parents) : step.GetRunnerStep())
+                .ToList();
+        }
+    }
 }

@@ -67,6 +67,9 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 case "Scan":
                     step = new ScanStep();
                     break;
+                case "NestedPackage":
+                    step = new NestedPackageStep { NestedPackageId = row.Get<int>("NestedPackageId") };
+                    break;
                 default:
                     throw new InvalidOperationException("Unknown package step type: " + type);
             }

@@ -104,4 +104,24 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             yield break;
         }
     }
+
+    /// <summary>
+    /// Deploys another package: the runner runs that package's steps in its place.
+    /// </summary>
+    public sealed class NestedPackageStep : PackageStep
+    {
+        /// <summary>
+        /// The package whose steps the step runs.
+        /// </summary>
+        public int NestedPackageId { get; set; }
+
+        public override IRunnerStep GetRunnerStep() => new NestedPackageRunnerStep(this, new int[0]);
+
+        public override string Type => "NestedPackage";
+
+        internal override IEnumerable<KeyValuePair<string, object>> GetTypeColumns()
+        {
+            yield return new KeyValuePair<string, object>("NestedPackageId", NestedPackageId);
+        }
+    }
 }

@@ -126,5 +126,55 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             e.Handled = true;
             Editor.NewItem((StepTypeInfo)e.Parameter);
         }
+
+        private void NewNestedPackage_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Editor.CanNewItem();
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Adds a nested package step after the selected step.
+        /// </summary>
+        private void NewNestedPackage_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            Editor.NewItem(StepTypeInfo.All.OfType<NestedPackageStepTypeInfo>().First());
+        }
+
+        private void Delete_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Editor.CanCut() && Package.Definition.CanRemoveSteps(Editor.SelectedSteps.OfType<PackageStepViewModel>().ToList());
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Removes the steps selected in the editor's tree.
+        /// </summary>
+        private void Delete_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = true;
+            Package.Steps.RemoveItems(Editor.SelectedSteps.OfType<PackageStepViewModel>().ToList());
+        }
+
+        /// <summary>
+        /// Copies the selected steps, as the tree's Copy does, then removes them.
+        /// </summary>
+        private void Cut_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ApplicationCommands.Copy.Execute(null, Editor.TreeGrid);
+            Delete_Executed(sender, e);
+        }
+
+        private void Paste_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Editor.Paste_CanExecute();
+            e.Handled = true;
+        }
+
+        private void Paste_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            e.Handled = Editor.Paste_Execute();
+        }
     }
 }

@@ -142,6 +142,19 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             if (this.Package != null)
             {
                 this.Package.Definition.PropertyChanged.Subscribe(this.DefinitionPropertyChanged);
+                this.Package.PropertyChanged.Subscribe(this.PackagePropertyChanged);
+                this.UpdateLicenseText();
+            }
+        }
+
+        /// <summary>
+        /// RejectChanges (the package window's closing) reads the definition again: the note follows the new one.
+        /// </summary>
+        private void PackagePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName.IsEmpty())
+            {
+                this.Package.Definition.PropertyChanged.Subscribe(this.DefinitionPropertyChanged);
                 this.UpdateLicenseText();
             }
         }
