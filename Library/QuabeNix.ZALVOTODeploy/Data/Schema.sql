@@ -53,6 +53,7 @@ create table PackageSteps
     Files text,
     Destination text,
     Conditions text,
+    NestedPackageId integer,
     primary key (PackageDefinitionId, StepNumber)
 );
 
