@@ -26,8 +26,11 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public static new App Current => (App)System.Windows.Application.Current;
 
+        /// <summary>
+        /// The main window, read on the UI thread (the QA host's commands ask for it from their own thread).
+        /// </summary>
         [NotNull]
-        public static new MainWindow MainWindow => (MainWindow)Current.GetMainWindow();
+        public static new MainWindow MainWindow => ViewModelThreads.Invoke(() => (MainWindow)Current.GetMainWindow());
 
         protected override void OnStartup(StartupEventArgs e)
         {
@@ -35,6 +38,16 @@ namespace QuabeNix.ZALVOTODeploy
             try
             {
                 DatabaseSettings.Initialize(string.Empty);
+
+                // The wizard may take over an older database (UpgradeSelectionWindow): that one is checked and shown.
+                if (StartupWizardWindow.NeedsToRun)
+                {
+                    // the wizard closes before any other window opens: that must not end the console
+                    ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                    StartupWizardWindow.ShowWindow();
+                    ShutdownMode = ShutdownMode.OnLastWindowClose;
+                }
+
                 if (Assert.NotNull(DatabaseManager.Current).IsNotReady)
                 {
                     Prompt.Warning("Database needs to be upgraded");
@@ -56,13 +69,6 @@ namespace QuabeNix.ZALVOTODeploy
                 _refreshDeployments.Tick.Subscribe((sender, args) => RetryQueuePackageViewModel.Refresh());
                 _refreshDeployments.Start();
                 QADeployConsoleApplication.Current.Start();
-                if (StartupWizardWindow.NeedsToRun)
-                {
-                    // the wizard closes before any other window opens: that must not end the console
-                    ShutdownMode = ShutdownMode.OnExplicitShutdown;
-                    StartupWizardWindow.ShowWindow();
-                    ShutdownMode = ShutdownMode.OnLastWindowClose;
-                }
 
                 base.MainWindow = new MainWindow();
                 base.MainWindow.Show();

@@ -5,6 +5,7 @@ namespace QuabeNix.ZALVOTODeploy
     using System.Linq;
     using System.Xml.Linq;
     using QuabeNix.Data;
+    using QuabeNix.MainTree;
     using QuabeNix.ZALVOTODeploy.Deployments;
     using QuabeNix.ZALVOTODeploy.Packages;
 
@@ -36,6 +37,7 @@ namespace QuabeNix.ZALVOTODeploy
         public void Load()
         {
             Loaded = false;
+            var expanded = new HashSet<FolderId>(FolderViewModel.AllFolders.Where(folder => folder.Node.IsExpanded).Select(folder => folder.Id));
             var folders = new Dictionary<string, FolderViewModel>(StringComparer.OrdinalIgnoreCase);
             var rootFolders = new List<FolderViewModel>();
             var rootPackages = new List<PackageViewModel>();
@@ -83,6 +85,8 @@ namespace QuabeNix.ZALVOTODeploy
                 }
             }
 
+            // The folders expanded in the tree stay expanded.
+            folders.Values.Where(folder => expanded.Contains(folder.Id)).ForEach(folder => folder.Node.IsExpanded = true);
             PackageViewModel.RootPackages.ResetWith(rootPackages);
             FolderViewModel.RootFolders.ResetWith(rootFolders);
             FolderViewModel.AllFolders.ResetWith(folders.Values);
@@ -116,10 +120,14 @@ namespace QuabeNix.ZALVOTODeploy
         /// PackagePage's export writes, with its name and steps, and reads the tree again; returns the packages.
         /// </summary>
         [NotNull]
-        public List<PackageViewModel> ImportPackages([NotNull] IEnumerable<string> files, [CanBeNull] FolderViewModel folder)
+        public List<PackageViewModel> ImportPackages([NotNull] IEnumerable<string> files, [CanBeNull] FolderViewModel folder) =>
+            ImportPackages(files.SelectMany(file => XDocument.Load(file).Root?.Elements("Package") ?? Enumerable.Empty<XElement>()).Select(TransferFormat.Xml.Parse), folder);
+
+        [NotNull]
+        private List<PackageViewModel> ImportPackages([NotNull] IEnumerable<TransferMap> maps, [CanBeNull] FolderViewModel folder)
         {
             var ids = new List<PackageId>();
-            foreach (var map in files.SelectMany(file => XDocument.Load(file).Root?.Elements("Package") ?? Enumerable.Empty<XElement>()).Select(TransferFormat.Xml.Parse))
+            foreach (var map in maps)
             {
                 var id = new PackageId(Package.New(GetNewPath(folder, map["Name"] ?? DeployAppStrings.Menu_New_Package)));
                 Load();
@@ -153,6 +161,24 @@ namespace QuabeNix.ZALVOTODeploy
             Package.Move(package.Id.Value, folder == null ? package.Name : folder.Id.Path + "\\" + package.Name);
             Load();
             return Assert.NotNull(PackageViewModel.Get(package.Id));
+        }
+
+        /// <summary>
+        /// Moves, or copies, the packages among the nodes into the folder of the node they were dropped or pasted on:
+        /// that folder, or the one that holds the package there (the top outside folders). MainWindowTree calls it
+        /// once the tree's PreviewNodeMove allows the move; a paste copies.
+        /// </summary>
+        public void MoveNodes([NotNull] IEnumerable<MainTreeNode> nodes, [CanBeNull] MainTreeNode newParent, bool copy)
+        {
+            var folder = (newParent as FolderViewModelNode ?? newParent?.ParentNode as FolderViewModelNode)?.ViewModel;
+            var packages = nodes.OfType<PackageViewModelNode>().Select(node => node.ViewModel).ToList();
+            if (copy)
+            {
+                ImportPackages(packages.Select(package => package.ToTransfer()).ToList(), folder);
+                return;
+            }
+
+            packages.ForEach(package => MovePackage(package, folder));
         }
 
         /// <summary>

@@ -158,6 +158,7 @@ namespace QuabeNix.ZALVOTODeploy
                 Package.SetDescription(Id.Value, Description);
                 Path = Path.Substring(0, Path.LastIndexOf('\\') + 1) + Name.Trim();
                 Package.Move(Id.Value, Path);
+                Package.Saved.Publish();
                 _name = null;
                 _isDetailsChanged = false;
                 NotifyPropertyChanged(nameof(Path));

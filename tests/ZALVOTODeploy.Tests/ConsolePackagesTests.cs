@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Reflection;
 using QuabeNix.Data;
+using QuabeNix.MainTree;
 using QuabeNix.Remote.Agent;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Packages;
@@ -51,7 +52,8 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("New Package", Assert.Single(PackageViewModel.RootPackages).Path);
             Assert.Empty(package.Steps);
 
-            package = AppViewModel.Current.MovePackage(package, FolderViewModel.Get(folder.Id));
+            // Dropped on the folder's node: the tree's handler moves it once PreviewNodeMove allows it (MainWindowTree.Tree_MoveNodes).
+            AppViewModel.Current.MoveNodes(new MainTreeNode[] { package.Node }, FolderViewModel.Get(folder.Id).Node, false);
             Assert.Equal(@"New Folder\New Package", Package.Open(package.Id.Value).Path);
             Assert.Empty(PackageViewModel.RootPackages);
 
@@ -59,6 +61,38 @@ namespace ZALVOTODeploy.Tests
             var second = AppViewModel.Current.NewPackage(FolderViewModel.Get(folder.Id));
             Assert.Equal(@"New Folder\New Package (2)", second.Path);
             Assert.Equal(new[] { "New Package", "New Package (2)" }, FolderViewModel.RootFolders.Single().PackagesAndFolders.Select(node => node.Name));
+
+            // The copied package pasted on a package of the folder: a copy of it beside that one.
+            AppViewModel.Current.MoveNodes(new MainTreeNode[] { PackageViewModel.Get(package.Id).Node }, second.Node, true);
+            Assert.Equal(new[] { "New Package", "New Package (2)", "New Package (3)" }, FolderViewModel.RootFolders.Single().PackagesAndFolders.Select(node => node.Name));
+        }
+
+        [Fact]
+        public void ARenameSavedInThePackageWindowReachesTheTreeWhoseExpandedFolderStaysExpanded()
+        {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            var folder = AppViewModel.Current.NewFolder(null);
+            var package = AppViewModel.Current.NewPackage(folder);
+            AppViewModel.Current.NewPackage(FolderViewModel.Get(folder.Id));
+            FolderViewModel.Get(folder.Id).Node.IsExpanded = true;
+
+            // As App does, the tree is read again when a package is saved.
+            System.Action load = AppViewModel.Current.Load;
+            Package.Saved.Subscribe(load);
+            try
+            {
+                package.Name = "Zip";
+                package.Save();
+            }
+            finally
+            {
+                Package.Saved.Unsubscribe(load);
+            }
+
+            var node = FolderViewModel.Get(folder.Id).Node;
+            Assert.True(node.IsExpanded);
+            Assert.Equal(new[] { "New Package (2)", "Zip" }, node.Children.Select(item => item.Name));
         }
 
         [Fact]
@@ -83,12 +117,12 @@ namespace ZALVOTODeploy.Tests
             AppViewModel.Current.NewFolder(null);
 
             // The host finds the command by its name; the package is written, then waiting for the UI thread ends in an error under Mono.
-            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("NewTestPackageCommand Name=QA Type=Dir");
+            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("NewTestPackageCommand Name=QA Test Type=Dir");
             Assert.StartsWith("Error: ", answer);
             Assert.DoesNotContain("Unknown", answer);
             AppViewModel.Current.Load();
             var package = Assert.Single(PackageViewModel.AllPackages);
-            Assert.Equal(@"New Folder\QA", package.Path);
+            Assert.Equal(@"New Folder\QA Test", package.Path);
             var step = Assert.IsType<PowerShellStep>(Assert.Single(package.Definition.Steps).Model);
             Assert.Equal("dir", step.Script);
             Assert.StartsWith("powershell.exe ", ((IRunnerStepRemote)step.GetRunnerStep()).CommandLine);

@@ -1,9 +1,12 @@
 namespace QuabeNix.Preferences
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
+    using System.Text.RegularExpressions;
     using System.Windows;
+    using System.Windows.Controls;
     using QuabeNix.Controls;
 
     /// <summary>
@@ -22,32 +25,59 @@ namespace QuabeNix.Preferences
     }
 
     /// <summary>
-    /// The program's preferences, shown one settings page at a time.
+    /// The program's preferences: every panel by its title in a list, beside the panel selected there.
     /// </summary>
     public sealed class PreferencesWindow : AAWindow
     {
         private PreferencesWindow()
         {
             Title = "Preferences";
-            Width = 640;
+            Width = 800;
             Height = 480;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            var page = new ContentControl();
+            Panels.SelectionChanged += (sender, e) =>
+            {
+                page.Content = Panels.SelectedValue;
+                page.DataContext = Panels.SelectedValue == null ? null : CurrentOf(GetSettingsType(Panels.SelectedValue));
+            };
+            Panels.ItemsSource = typeof(FrameworkElement).GetProgramSubclasses()
+                .Where(type => type.IsDefined(typeof(PreferencesPanelAttribute), false))
+                .Select(type => (FrameworkElement)Activator.CreateInstance(type, true))
+                .Select(panel => new KeyValuePair<string, FrameworkElement>(GetTitle(panel), panel))
+                .OrderBy(item => item.Key)
+                .ToList();
+            DockPanel.SetDock(Panels, Dock.Left);
+            Content = new DockPanel { Children = { Panels, page } };
         }
+
+        /// <summary>
+        /// The panels by their titles.
+        /// </summary>
+        [NotNull]
+        private ListBox Panels { get; } = new ListBox { Width = 180, DisplayMemberPath = "Key", SelectedValuePath = "Value" };
 
         /// <summary>
         /// Opens the preferences at the page of the settings view-model, the control whose [PreferencesPanel] names it.
         /// </summary>
         public static void Open<TSettings>()
         {
-            var panel = typeof(FrameworkElement).GetProgramSubclasses()
-                .FirstOrDefault(type => type.GetCustomAttributes<PreferencesPanelAttribute>().Any(attribute => attribute.ViewModelType == typeof(TSettings)));
-            var window = new PreferencesWindow
-                {
-                    Owner = System.Windows.Application.Current?.MainWindow,
-                    Content = panel == null ? null : Activator.CreateInstance(panel, true),
-                    DataContext = CurrentOf(typeof(TSettings)),
-                };
+            var window = new PreferencesWindow { Owner = System.Windows.Application.Current?.MainWindow };
+            window.Panels.SelectedValue = window.Panels.Items.Cast<KeyValuePair<string, FrameworkElement>>().FirstOrDefault(item => GetSettingsType(item.Value) == typeof(TSettings)).Value;
             window.ShowDialog();
+        }
+
+        [NotNull]
+        private static Type GetSettingsType([NotNull] object panel) => panel.GetType().GetCustomAttribute<PreferencesPanelAttribute>().ViewModelType;
+
+        /// <summary>
+        /// A panel's title: its Title, else its class name less "PreferencesControl", in words ("Target Filters").
+        /// </summary>
+        [NotNull]
+        private static string GetTitle([NotNull] FrameworkElement panel)
+        {
+            return panel.GetType().GetProperty("Title")?.GetValue(panel) as string
+                ?? Regex.Replace(panel.GetType().Name.Replace("PreferencesControl", string.Empty), "(?<=[a-z])(?=[A-Z])", " ");
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace QuabeNix.QA
     using System.IO.Pipes;
     using System.Linq;
     using System.Reflection;
+    using System.Text.RegularExpressions;
     using Newtonsoft.Json;
     using QuabeNix.Diagnostics;
 
@@ -38,7 +39,8 @@ namespace QuabeNix.QA
         {
             try
             {
-                var words = request.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                // The command's name, then its properties, each "Name=Value" up to the next " Name=" (a value may hold spaces).
+                var words = request.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 var type = typeof(TCommand).GetProgramSubclasses().FirstOrDefault(item => item.Name.EqualsIgnoreCase(words.FirstOrDefault()));
                 if (type == null)
                 {
@@ -46,7 +48,7 @@ namespace QuabeNix.QA
                 }
 
                 var command = (TCommand)Activator.CreateInstance(type, true);
-                foreach (var word in words.Skip(1))
+                foreach (var word in words.Skip(1).SelectMany(rest => Regex.Split(rest.Trim(), @"\s+(?=\w+=)")))
                 {
                     var parts = word.Split(new[] { '=' }, 2);
                     var property = type.GetProperty(parts[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.IgnoreCase);
@@ -75,10 +77,18 @@ namespace QuabeNix.QA
                 {
                     using (var pipe = new NamedPipeServerStream(_pipeName, PipeDirection.InOut))
                     {
-                        pipe.WaitForConnection();
-                        var reader = new StreamReader(pipe);
-                        var writer = new StreamWriter(pipe) { AutoFlush = true };
-                        writer.WriteLine(Execute(reader.ReadLine() ?? string.Empty));
+                        try
+                        {
+                            pipe.WaitForConnection();
+                            var reader = new StreamReader(pipe);
+                            var writer = new StreamWriter(pipe) { AutoFlush = true };
+                            writer.WriteLine(Execute(reader.ReadLine() ?? string.Empty));
+                        }
+                        catch (IOException exception)
+                        {
+                            // A connection that failed, as one closed before its answer: the host listens for the next.
+                            Log.Current.Warning(exception);
+                        }
                     }
                 }
                 catch (Exception exception)

@@ -33,7 +33,19 @@ namespace QuabeNix.MainTree
             AllowDrop = true;
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => Copy(), (sender, e) => e.CanExecute = SelectedNode != null));
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Paste, (sender, e) => PasteFromClipboard?.Invoke(this, EventArgs.Empty)));
+
+            // A double-click or Enter opens the selected node, where a window binds ApplicationCommands.Open.
+            InputBindings.Add(new MouseBinding(ApplicationCommands.Open, new MouseGesture(MouseAction.LeftDoubleClick)));
+            InputBindings.Add(new KeyBinding(ApplicationCommands.Open, Key.Enter, ModifierKeys.None));
         }
+
+        /// <summary>
+        /// The data format of dragged or copied nodes: their keys, one a line.
+        /// </summary>
+        private const string NodeKeysFormat = "QuabeNix.MainTree.NodeKeys";
+
+        [CanBeNull]
+        private Point? _dragStart;
 
         public event EventHandler<MainTreeCanDropEventArgs> CanDropOnNode;
 
@@ -47,6 +59,11 @@ namespace QuabeNix.MainTree
         /// Raised before nodes are moved under another parent; the packages' moves handle it.
         /// </summary>
         public event EventHandler<MainTreePreviewNodeMoveArgs> PreviewNodeMove;
+
+        /// <summary>
+        /// Raised to move nodes under another parent once PreviewNodeMove allows it, or to copy them there (a paste).
+        /// </summary>
+        public event EventHandler<MainTreePreviewNodeMoveArgs> MoveNodes;
 
         public event EventHandler SelectionChanged;
 
@@ -119,13 +136,43 @@ namespace QuabeNix.MainTree
         public void CopyNodesToDataObject([NotNull] DataObject dataObject, [NotNull] List<MainTreeNode> nodes)
         {
             dataObject.SetText(string.Join(Environment.NewLine, nodes.Select(node => node.Name)));
+            dataObject.SetData(NodeKeysFormat, string.Join("\n", nodes.Select(node => node.NodeKey)));
         }
 
         /// <summary>
-        /// Pastes nodes that a tree copied. The tree copies nodes as text only, so there are none to paste and a paste
-        /// is left to the PasteFromClipboard handler.
+        /// Pastes nodes that the tree copied: copies of them under the selected node (MoveNodes). False when the
+        /// clipboard holds none, to leave the paste to the PasteFromClipboard handler.
         /// </summary>
-        public bool PasteNodesFromClipboard() => false;
+        public bool PasteNodesFromClipboard()
+        {
+            var nodes = GetNodes(ClipboardEx.GetDataObject());
+            if (nodes.Count == 0)
+            {
+                return false;
+            }
+
+            MoveNodes?.Invoke(this, new MainTreePreviewNodeMoveArgs(SelectedNode, nodes) { Result = MainTreePreviewNodeMoveResult.Copy });
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the data holds nodes of the tree, dragged onto a node other than those.
+        /// </summary>
+        private bool IsNodeMove([NotNull] IDataObject data, [CanBeNull] MainTreeNode node)
+        {
+            var nodes = GetNodes(data);
+            return node != null && nodes.Any() && !nodes.Contains(node);
+        }
+
+        /// <summary>
+        /// The tree's nodes whose keys the data holds.
+        /// </summary>
+        [NotNull]
+        private List<MainTreeNode> GetNodes([NotNull] IDataObject data)
+        {
+            var keys = (data.GetDataPresent(NodeKeysFormat) ? (string)data.GetData(NodeKeysFormat) : string.Empty).Split('\n');
+            return AllNodes.Where(node => keys.Contains(node.NodeKey)).ToList();
+        }
 
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
@@ -142,12 +189,38 @@ namespace QuabeNix.MainTree
             SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonDown(e);
+            _dragStart = NodeAt(e.OriginalSource) == null ? (Point?)null : e.GetPosition(this);
+        }
+
+        /// <summary>
+        /// Drags the selected nodes once the mouse has moved far enough with the button down on a node.
+        /// </summary>
+        protected override void OnPreviewMouseMove(MouseEventArgs e)
+        {
+            base.OnPreviewMouseMove(e);
+            var offset = e.GetPosition(this) - (_dragStart ?? default(Point));
+            if (_dragStart == null || e.LeftButton != MouseButtonState.Pressed || SelectedNode == null
+                || Math.Abs(offset.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(offset.Y) < SystemParameters.MinimumVerticalDragDistance)
+            {
+                return;
+            }
+
+            _dragStart = null;
+            var data = new DataObject();
+            CopyNodesToDataObject(data, SelectedNodes.ToList());
+            DragDrop.DoDragDrop(this, data, DragDropEffects.Move);
+        }
+
         protected override void OnDragOver(DragEventArgs e)
         {
             base.OnDragOver(e);
-            var args = new MainTreeCanDropEventArgs(e.Data, NodeAt(e.OriginalSource));
+            var node = NodeAt(e.OriginalSource);
+            var args = new MainTreeCanDropEventArgs(e.Data, node);
             CanDropOnNode?.Invoke(this, args);
-            e.Effects = args.CanDrop ? DragDropEffects.Copy : DragDropEffects.None;
+            e.Effects = args.CanDrop ? DragDropEffects.Copy : IsNodeMove(e.Data, node) ? DragDropEffects.Move : DragDropEffects.None;
             e.Handled = true;
         }
 
@@ -155,6 +228,20 @@ namespace QuabeNix.MainTree
         {
             base.OnDrop(e);
             var node = NodeAt(e.OriginalSource);
+            if (IsNodeMove(e.Data, node))
+            {
+                // Nodes dragged in the tree: moved under the node once PreviewNodeMove allows it.
+                var move = new MainTreePreviewNodeMoveArgs(node, GetNodes(e.Data));
+                PreviewNodeMove?.Invoke(this, move);
+                if (move.Result == MainTreePreviewNodeMoveResult.Move || move.Result == MainTreePreviewNodeMoveResult.Copy)
+                {
+                    MoveNodes?.Invoke(this, move);
+                }
+
+                e.Handled = true;
+                return;
+            }
+
             var args = new MainTreeCanDropEventArgs(e.Data, node);
             CanDropOnNode?.Invoke(this, args);
             if (args.CanDrop)

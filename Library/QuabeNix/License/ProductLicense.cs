@@ -45,9 +45,12 @@ namespace QuabeNix.License
             get { return Mode == LicenseMode.Free; }
         }
 
+        /// <summary>
+        /// Whether Pro's features are licensed: a Pro or an Enterprise licence.
+        /// </summary>
         public bool IsProMode
         {
-            get { return Mode == LicenseMode.Pro; }
+            get { return Mode != LicenseMode.Free; }
         }
 
         private static LicenseMode Verify([CanBeNull] string license)

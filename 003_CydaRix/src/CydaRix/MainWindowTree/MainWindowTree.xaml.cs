@@ -351,6 +351,20 @@ namespace QuabeNix.ZALVOTODeploy
             }
         }
 
+        private void Tree_MoveNodes(object sender, [NotNull] MainTreePreviewNodeMoveArgs e)
+        {
+            try
+            {
+                Prompt.ShowWaitPointer();
+
+                AppViewModel.Current.MoveNodes(e.Nodes, e.NewParent, e.Result == MainTreePreviewNodeMoveResult.Copy);
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
+        }
+
         private void Tree_PasteFromClipboard(object sender, EventArgs e) => PasteFromClipboard();
 
         private void Tree_PreviewNodeMove(object sender, [NotNull] MainTreePreviewNodeMoveArgs e)

@@ -112,6 +112,21 @@ namespace QuabeNix.ZALVOTODeploy.Targets {
             Close();
         }
 
+        private void CancelButton_Click(object sender, RoutedEventArgs e) {
+            Close();
+        }
+
+        private void PrintCommand_CanExecute(object sender, CanExecuteRoutedEventArgs e) {
+            e.CanExecute = TargetList is not null;
+        }
+
+        /// <summary>
+        /// Prints the list: its name, description and computers (TargetListXtraReport).
+        /// </summary>
+        private void PrintCommand_Executed(object sender, ExecutedRoutedEventArgs e) {
+            new Reports.TargetListXtraReport(TargetList!).CreateDocument(false);
+        }
+
         void TargetListsChanged(object? sender, Containers.NotifyCollectionChangedEventArgs<TargetListViewModel> e) {
             ViewModelThreads.BeginInvoke(() => {
                 // See if we know which target is ours.

@@ -9,6 +9,7 @@ using System.Windows.Media;
 using QuabeNix.Controls;
 using QuabeNix.License;
 using QuabeNix.MainTree;
+using QuabeNix.Output;
 using QuabeNix.ZALVOTODeploy.Deployments;
 using QuabeNix.ZALVOTODeploy.Packages;
 
@@ -112,6 +113,52 @@ namespace QuabeNix.ZALVOTODeploy
         private void NewTargetList_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             Targets.TargetListWindow.Open(new TargetListViewModel(null));
+        }
+
+        private void OpenTargetList_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Tree.SelectedItem is TargetListViewModelNode;
+        }
+
+        /// <summary>
+        /// Opens the target list selected in the tree (a double-click or Enter on its node).
+        /// </summary>
+        private void OpenTargetList_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Targets.TargetListWindow.Open(((TargetListViewModelNode)Tree.SelectedItem).ViewModel);
+        }
+
+        // Print: the page's print sources, else those of its lists.
+
+        [NotNull]
+        private static IEnumerable<IPrintSource> GetPrintSources([CanBeNull] IPrintSourceProviderBase provider)
+        {
+            if (provider?.CanPrint == true && provider.PrintSources.Any())
+            {
+                return provider.PrintSources;
+            }
+
+            return (provider as IReportSourceProvider)?.ChildProviders.SelectMany(GetPrintSources) ?? Enumerable.Empty<IPrintSource>();
+        }
+
+        private void Print_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = GetPrintSources(CurrentPage as IPrintSourceProviderBase).Any();
+        }
+
+        /// <summary>
+        /// Prints the reports of the selected page's print sources, built from what is selected there.
+        /// </summary>
+        private void Print_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                GetPrintSources(CurrentPage as IPrintSourceProviderBase).ToList().ForEach(source => source.Print(null));
+            }
+            catch (Exception exception)
+            {
+                Prompt.Warning(exception);
+            }
         }
 
         // Schedules: new, attach, detach, start, and enable.
