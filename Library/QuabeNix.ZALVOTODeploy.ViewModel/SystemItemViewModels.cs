@@ -9,7 +9,7 @@ namespace QuabeNix.ZALVOTODeploy
     /// <summary>
     /// A page of the console that is always in the tree, such as All Deployments.
     /// </summary>
-    public abstract class SystemItemViewModel : IMainTreeNodeViewModel
+    public abstract class SystemItemViewModel : NotifyObject, IMainTreeNodeViewModel
     {
         protected SystemItemViewModel([NotNull] string name, int sortOrder)
         {

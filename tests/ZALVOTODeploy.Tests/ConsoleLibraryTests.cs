@@ -47,13 +47,19 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void APackageAboveTheSubscriptionLevelIsRefusedInFreeMode()
+        public void APackageAboveTheSubscriptionLevelOrAnOlderVersionIsRefusedInFreeMode()
         {
             OpenLibrary();
             var redistributable = LibraryPackageViewModel.Get(new LibraryPackageId(3)).LatestVersion;
             Assert.False(redistributable.CanImport);
             var error = Assert.Throws<InvalidOperationException>(() => PackageLibraryViewModel.StartImport(redistributable));
             Assert.Equal("Visual C++ Redistributable needs the Basic subscription.", error.Message);
+
+            var sevenZip = LibraryPackageViewModel.Get(new LibraryPackageId(1));
+            Assert.True(sevenZip.LatestVersion.CanImport);
+            Assert.False(sevenZip.Versions.First().CanImport);
+            error = Assert.Throws<InvalidOperationException>(() => PackageLibraryViewModel.StartImport(sevenZip.Versions.First()));
+            Assert.Equal("7-Zip needs the Technician subscription.", error.Message);
             Assert.Empty(PackageViewModel.AllPackages);
         }
 
@@ -62,7 +68,7 @@ namespace ZALVOTODeploy.Tests
         {
             var library = OpenLibrary();
             var sevenZip = LibraryPackageViewModel.Get(new LibraryPackageId(1));
-            var package = PackageLibraryViewModel.StartImport(sevenZip.Versions.First());
+            var package = PackageLibraryViewModel.ImportAsNewPackage(sevenZip.Versions.First());
             Assert.Same(sevenZip, Assert.Single(library.UpdatedPackages));
             Assert.True(PackageLibraryViewModel.CanRedownload(package));
 
@@ -90,7 +96,7 @@ namespace ZALVOTODeploy.Tests
         public void AnAutoDownloadPackageIsResetToItsVersionAndApprovingTakesTheLatest()
         {
             var library = OpenLibrary();
-            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            var package = PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
             Assert.True(package.IsAutoDownload);
             package.Steps.Clear();
             package.Save();
@@ -113,7 +119,7 @@ namespace ZALVOTODeploy.Tests
         public void AnAutoDownloadPackageIsConvertedToAStandardOneWhenThePromptIsAnsweredOk()
         {
             var library = OpenLibrary();
-            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            var package = PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
             var convert = PackageDefinitionViewModel.CommandHandlers.ConvertToStandard;
             Assert.True(convert.CanExecute(package));
 
@@ -139,18 +145,36 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheDownloadMenuDownloadsTheLatestVersionAsAnAutoDownloadPackage()
+        public void DownloadAsAutoDownloadIsLockedInFreeMode()
         {
             OpenLibrary();
             var download = LibraryPackageViewModel.CommandHandlers.DownloadAsAutoDownload;
             var packages = new[] { LibraryPackageViewModel.Get(new LibraryPackageId(1)) };
-            Assert.True(download.CanExecute(packages));
+            Assert.True(LibraryPackageViewModel.CommandHandlers.DownloadAsStandardPackages.CanExecute(packages));
+            Assert.False(download.CanExecute(packages));
             download.Execute(packages);
-            var package = Assert.Single(PackageViewModel.RootPackages);
-            Assert.Equal("7-Zip", package.Path);
-            Assert.True(package.IsAutoDownload);
-            var step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
-            Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
+            Assert.Empty(PackageViewModel.AllPackages);
+        }
+
+        [Fact]
+        public void AnAutoDownloadPackagesPreAndPostStepsAreStoredAndKeptWhenApproved()
+        {
+            var library = OpenLibrary();
+            var package = PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            Assert.Same(package, Assert.Single(library.AutoDownloadPackages));
+            var pre = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("Before", true, StepErrorMode.StopProcess, @"C:\pre.exe", "", "0"));
+            var post = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("After", true, StepErrorMode.StopProcess, @"C:\post.exe", "", "0"));
+            pre.IsPreStep = true;
+            post.IsPostStep = true;
+            package.Steps.Add(pre);
+            package.Steps.Add(post);
+            package.Save();
+
+            package = library.Redownload(package);
+            var steps = PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps;
+            Assert.Equal(new[] { "Before", "Install 7-Zip 23.01", "After" }, steps.Select(step => step.Title));
+            Assert.Equal(new[] { true, false, false }, steps.Select(step => step.IsPreStep));
+            Assert.Equal(new[] { false, false, true }, steps.Select(step => step.IsPostStep));
         }
 
         [Fact]
@@ -170,8 +194,12 @@ namespace ZALVOTODeploy.Tests
         {
             var library = OpenLibrary();
             Assert.Contains(library.Node, AllSystemItemsViewModel.Current.RootSystemItems.Select(item => item.Node));
-            PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First());
+            var raised = new List<string>();
+            library.PropertyChanged.Subscribe((sender, e) => raised.Add(e.PropertyName));
+            PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First());
 
+            Assert.Contains(PackageLibraryViewModel.IconProperty.Name, raised);
+            Assert.Contains(PackageLibraryViewModel.UpdatedPackageCountProperty.Name, raised);
             Assert.True(library.HasUpdatedPackage);
             Assert.Equal("1 downloaded package has an update", QuabeNix.Formatting.Plural(DeployAppStrings.Updated_Package_Count_Format, library.UpdatedPackageCount));
         }

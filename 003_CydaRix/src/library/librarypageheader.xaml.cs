@@ -72,6 +72,14 @@ namespace QuabeNix.ZALVOTODeploy.Library
 
         #region Event Handlers
 
+        /// <summary>
+        /// The auto-download packages are listed on the Updates tab, below the updated library packages.
+        /// </summary>
+        private void AutoDownloadsLink_Click(object sender, RoutedEventArgs e)
+        {
+            PackageLibraryViewModel.Current.Commands.GotoPackageLibraryUpdatesPage();
+        }
+
         private static void OnShowUpdatesLinkChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((LibraryPageHeader)d).ShowUpdatesLinkChanged?.Invoke(d, e);

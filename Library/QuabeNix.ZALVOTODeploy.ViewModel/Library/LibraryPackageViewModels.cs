@@ -79,12 +79,17 @@ namespace QuabeNix.ZALVOTODeploy.Library
         public static class CommandHandlers
         {
             /// <summary>
-            /// Downloads the packages' latest versions as auto-download packages, those within the subscription level.
+            /// Downloads the packages' latest versions as auto-download packages, those within the subscription level; not in free mode.
             /// </summary>
             [NotNull]
             public static QuabeNix.Controls.RelayCommand<object> DownloadAsAutoDownload { get; } = new QuabeNix.Controls.RelayCommand<object>(
-                parameter => LatestVersions(parameter).Where(version => version.CanImport).ToList().ForEach(version => PackageLibraryViewModel.StartImport(version, isAutoDownload: true)),
-                CanDownload);
+                parameter => LatestVersions(parameter).Where(version => !IsAutoDownloadLocked && version.CanImport).ToList().ForEach(version => PackageLibraryViewModel.StartImport(version, isAutoDownload: true)),
+                parameter => !IsAutoDownloadLocked && CanDownload(parameter));
+
+            /// <summary>
+            /// Auto-download is locked in free mode, where DownloadLibraryPackageMenu's item offers the upgrade.
+            /// </summary>
+            private static bool IsAutoDownloadLocked => QuabeNix.License.ProductLicense.Current.IsFreeMode;
 
             /// <summary>
             /// The standard download: published for the main window's ConsoleCommands.DownloadLibraryPackage handler.
@@ -147,9 +152,15 @@ namespace QuabeNix.ZALVOTODeploy.Library
         public string Description => Model.Description;
 
         /// <summary>
-        /// Whether the subscription allows downloading the version: its package's level is at most the actual level.
+        /// The level that downloading the version needs: its package's for the latest, Technician (the highest) for an
+        /// older one (LibraryPage.ShowImportedLibraryPackages counts those as Technician's).
         /// </summary>
-        public bool CanImport => Package.Level <= SubscriptionViewModel.Current.ActualLevel;
+        public SubscriptionLevel RequiredLevel => ReferenceEquals(this, Package.LatestVersion) ? Package.Level : SubscriptionLevel.Technician;
+
+        /// <summary>
+        /// Whether the subscription allows downloading the version: the level it needs is at most the actual level.
+        /// </summary>
+        public bool CanImport => RequiredLevel <= SubscriptionViewModel.Current.ActualLevel;
 
         /// <summary>
         /// The catalog's version of the id, as the last PackageLibraryViewModel.Update read it.

@@ -20,6 +20,12 @@ namespace QuabeNix.ZALVOTODeploy.Library
         [NotNull]
         public NotifyCollection<LibraryPackageViewModel> UpdatedPackages { get; } = new NotifyCollection<LibraryPackageViewModel>();
 
+        /// <summary>
+        /// The console's auto-download packages: the LibraryPackageAutoDownload list of the Updates tab.
+        /// </summary>
+        [NotNull]
+        public NotifyCollection<PackageViewModel> AutoDownloadPackages { get; } = new NotifyCollection<PackageViewModel>();
+
         [NotNull]
         public static readonly NotifyProperty UpdatedPackageCountProperty = new NotifyProperty(nameof(UpdatedPackageCount));
 
@@ -52,6 +58,9 @@ namespace QuabeNix.ZALVOTODeploy.Library
         public void RefreshUpdates()
         {
             UpdatedPackages.ResetWith(Packages.Where(package => package.HasUpdate).ToList());
+            AutoDownloadPackages.ResetWith(PackageViewModel.AllPackages.Where(package => package.IsAutoDownload).ToList());
+            NotifyPropertyChanged(UpdatedPackageCountProperty.Name);
+            NotifyPropertyChanged(IconProperty.Name);
         }
 
         /// <summary>
@@ -62,6 +71,15 @@ namespace QuabeNix.ZALVOTODeploy.Library
         public static PackageViewModel StartImport([NotNull] LibraryPackageVersionViewModel version, bool isAutoDownload = false)
         {
             CheckLevel(version);
+            return ImportAsNewPackage(version, isAutoDownload);
+        }
+
+        /// <summary>
+        /// The download behind StartImport's level check.
+        /// </summary>
+        [NotNull]
+        public static PackageViewModel ImportAsNewPackage([NotNull] LibraryPackageVersionViewModel version, bool isAutoDownload = false)
+        {
             var path = version.Package.Name;
             for (var i = 2; PackageViewModel.AllPackages.Any(package => package.Path.EqualsIgnoreCase(path)); i++)
             {
@@ -73,8 +91,8 @@ namespace QuabeNix.ZALVOTODeploy.Library
         }
 
         /// <summary>
-        /// Replaces the steps of the package that was downloaded from the library with the latest version's
-        /// (ConsoleCommands.Redownload).
+        /// Replaces the steps of the package that was downloaded from the library with the latest version's, keeping
+        /// an auto-download package's pre- and post-steps (ConsoleCommands.Redownload, and DownloadInstall: Approve).
         /// </summary>
         [NotNull]
         public PackageViewModel Redownload([NotNull] PackageViewModel package)
@@ -109,6 +127,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
         {
             LibraryPackageLink.MakeStandard(package.Id.Value);
             package.NotifyIsAutoDownloadChanged();
+            RefreshUpdates();
         }
 
         public static bool CanRedownload([CanBeNull] PackageViewModel package)
@@ -120,7 +139,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
         {
             if (!version.CanImport)
             {
-                throw new InvalidOperationException(DeployAppStrings.Package_Library_Level_Required_Format.FormatWith(version.Package.Name, version.Package.Level));
+                throw new InvalidOperationException(DeployAppStrings.Package_Library_Level_Required_Format.FormatWith(version.Package.Name, version.RequiredLevel));
             }
         }
 
@@ -128,7 +147,8 @@ namespace QuabeNix.ZALVOTODeploy.Library
         private static PackageViewModel Import([NotNull] LibraryPackageVersionViewModel version, int packageId, bool isAutoDownload = false)
         {
             var steps = LibraryPackageVersion.ReadSteps(PackageLibraryClient.Current.DownloadPackageFile(version.Model));
-            Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(packageId)).PackageDefinitionId)).Save(steps);
+            var definition = Assert.NotNull(PackageDefinition.Open(Assert.NotNull(Package.Open(packageId)).PackageDefinitionId));
+            definition.Save(definition.Steps.Where(step => step.IsPreStep).Concat(steps).Concat(definition.Steps.Where(step => step.IsPostStep)).ToList());
             LibraryPackageLink.Write(packageId, version.Model, isAutoDownload);
             AppViewModel.Current.Load();
             Current.RefreshUpdates();

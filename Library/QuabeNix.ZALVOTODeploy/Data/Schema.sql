@@ -51,6 +51,8 @@ create table PackageSteps
     Files text,
     Destination text,
     Conditions text,
+    IsPreStep integer not null default 0,
+    IsPostStep integer not null default 0,
     primary key (PackageDefinitionId, StepNumber)
 );
 

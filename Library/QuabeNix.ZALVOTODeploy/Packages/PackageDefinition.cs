@@ -134,6 +134,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                             new KeyValuePair<string, object>("IsEnabled", step.IsEnabled),
                             new KeyValuePair<string, object>("ErrorMode", step.ErrorMode),
                             new KeyValuePair<string, object>("Conditions", step.Conditions.ToText()),
+                            new KeyValuePair<string, object>("IsPreStep", step.IsPreStep),
+                            new KeyValuePair<string, object>("IsPostStep", step.IsPostStep),
                         };
                     columns.AddRange(step.GetTypeColumns());
                     database.Execute(

@@ -78,13 +78,15 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         }
 
         /// <summary>
-        /// The step of a PackageSteps row (or a transfer), its conditions included.
+        /// The step of a PackageSteps row (or a transfer), its conditions and its section (pre- or post-step) included.
         /// </summary>
         [NotNull]
         internal static PackageStep Load([NotNull] Dictionary<string, object> row)
         {
             var step = Create(row);
             step.Conditions = StepConditions.Parse(row.Get<string>("Conditions"));
+            step.IsPreStep = row.Get<bool>("IsPreStep");
+            step.IsPostStep = row.Get<bool>("IsPostStep");
             return step;
         }
 
@@ -161,11 +163,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         [NotNull]
         public static PackageStep Import([NotNull] TransferMap transfer)
         {
-            var row = transfer.Pairs.ToDictionary(pair => pair.Key, pair => (object)pair.Value);
-            var step = Load(row);
-            step.IsPreStep = row.Get<bool>("IsPreStep");
-            step.IsPostStep = row.Get<bool>("IsPostStep");
-            return step;
+            return Load(transfer.Pairs.ToDictionary(pair => pair.Key, pair => (object)pair.Value));
         }
     }
 

@@ -41,6 +41,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 			CommandParameter = ((SystemItemViewModel)library).Node;
 			BindIcon();
 			BindTooltip();
+			library.PropertyChanged.Subscribe((sender, e) => Dispatcher.SafeInvoke(BindTooltip));
 			AutomationProperties.SetAutomationId(this, "package-library-menu-item-DFE84F6D");
 		}
 	}
