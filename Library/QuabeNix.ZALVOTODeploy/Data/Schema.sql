@@ -53,6 +53,7 @@ create table PackageSteps
     Conditions text,
     IsPreStep integer not null default 0,
     IsPostStep integer not null default 0,
+    NestedPackageId integer,
     primary key (PackageDefinitionId, StepNumber)
 );
 
