@@ -53,6 +53,8 @@ create table PackageSteps
     Files text,
     Destination text,
     Conditions text,
+    IsPreStep integer not null default 0,
+    IsPostStep integer not null default 0,
     NestedPackageId integer,
     primary key (PackageDefinitionId, StepNumber)
 );
