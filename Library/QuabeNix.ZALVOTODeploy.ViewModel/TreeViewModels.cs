@@ -91,6 +91,8 @@ namespace QuabeNix.ZALVOTODeploy
         [NotNull]
         public IEnumerable<RetryQueuePackageViewModel> RetryQueuePackages => RetryQueuePackageViewModel.AllPackages.Where(item => item.PackageId == Id).ToList();
 
+        internal void NotifyRetryQueuePackagesChanged() => NotifyPropertyChanged(nameof(RetryQueuePackages));
+
         /// <summary>
         /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
         /// </summary>
@@ -158,6 +160,7 @@ namespace QuabeNix.ZALVOTODeploy
                 Package.SetDescription(Id.Value, Description);
                 Path = Path.Substring(0, Path.LastIndexOf('\\') + 1) + Name.Trim();
                 Package.Move(Id.Value, Path);
+                Package.Saved.Publish();
                 _name = null;
                 _isDetailsChanged = false;
                 NotifyPropertyChanged(nameof(Path));
@@ -275,13 +278,24 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// The package as it is exported: its name and, one entry each, its steps as JSON.
+        /// The package as it is exported: its name, description and the options that it sets and, one entry each, its
+        /// steps as JSON.
         /// </summary>
         [NotNull]
         public TransferMap ToTransfer()
         {
             var map = new TransferMap("Package");
             map.Add("Name", Name, false);
+            map.Add("Description", Description, true);
+            map.Add("Timeout", Definition.Timeout?.ToString(), true);
+            map.Add("CopyMode", Definition.CopyMode == AppliedCopyMode.UseField ? null : Definition.CopyMode.ToString(), true);
+            map.Add("RunAs", Definition.RunAs?.ToString(), true);
+            if (!Definition.OfflineStatus.IsInherited)
+            {
+                map.Add("OfflineUsePing", Definition.OfflineStatus.UsePing.ToString(), false);
+                map.Add("OfflineTryWol", Definition.OfflineStatus.TryWol.ToString(), false);
+            }
+
             var number = 0;
             foreach (var step in Definition.Steps)
             {
@@ -289,6 +303,24 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             return map;
+        }
+
+        /// <summary>
+        /// Takes the description and options of the package that ToTransfer wrote, for Save to write.
+        /// </summary>
+        internal void ReadTransfer([NotNull] TransferMap map)
+        {
+            var row = map.Pairs.ToDictionary(pair => pair.Key, pair => (object)pair.Value);
+            Description = row.Get<string>("Description") ?? string.Empty;
+            Definition.Timeout = row.Get<int?>("Timeout");
+            Definition.CopyMode = row.Get<AppliedCopyMode>("CopyMode");
+            Definition.RunAs = row.Get<QuabeNix.Runner.RunAsUser?>("RunAs");
+            if (row.ContainsKey("OfflineUsePing"))
+            {
+                Definition.OfflineStatus.IsInherited = false;
+                Definition.OfflineStatus.UsePing = row.Get<bool>("OfflineUsePing");
+                Definition.OfflineStatus.TryWol = row.Get<bool>("OfflineTryWol");
+            }
         }
     }
 
@@ -414,7 +446,15 @@ namespace QuabeNix.ZALVOTODeploy
 
         public override string NodeKey => "Package:" + ViewModel.Id;
 
-        public TransferMap ToTransfer() => ViewModel.ToTransfer();
+        /// <summary>
+        /// The package as the export writes it, with its id, which an import's nested package steps are pointed from.
+        /// </summary>
+        public TransferMap ToTransfer()
+        {
+            var map = ViewModel.ToTransfer();
+            map.Add("Id", ViewModel.Id.ToString(), false);
+            return map;
+        }
     }
 
     public sealed class FolderViewModelNode : MainWindowDuplicatableTreeNode

@@ -33,7 +33,9 @@ create table PackageDefinitions
     CopyMode text,
     RunAsLocalSystem integer,
     OfflineUsePing integer,
-    OfflineTryWol integer
+    OfflineTryWol integer,
+    RetryEnabled integer,
+    RetryMaxTries integer
 );
 
 create table PackageSteps
@@ -51,6 +53,9 @@ create table PackageSteps
     Files text,
     Destination text,
     Conditions text,
+    IsPreStep integer not null default 0,
+    IsPostStep integer not null default 0,
+    NestedPackageId integer,
     primary key (PackageDefinitionId, StepNumber)
 );
 
@@ -102,6 +107,7 @@ create table Deployments
     RunAsLocalSystem integer,
     DeployConsole text,
     DeployConsoleUser text,
+    InventoryScanProfileId integer,
     Status text not null,
     Created text not null,
     Prioritized text,
