@@ -32,13 +32,20 @@ namespace ZALVOTODeploy.Tests
             DeploymentViewModel.Refresh();
             Assert.True(deployment.IsFinished);
             Assert.Equal(2, deployment.ComputerCounts.Failed);
+            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+            Assert.All(Deployment.Open(deployment.Id).Computers, computer =>
+            {
+                Assert.Equal("Finished", computer.Stage);
+                Assert.Equal(computer.Name, computer.Error.Data["Computer Name"]);
+                Assert.Equal(@"Tools\Package A", computer.Error.Data["Package"]);
+            });
         }
 
         [Fact]
         public void ATargetStartedAtAChosenStepRecordsThatStepAndTheServiceRunsFromIt()
         {
             var package = CreatePackage();
-            Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 2, 'Install', 'Install B', '/packages/b.msi')");
+            TestDatabase.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 2, 'Install', 'Install B', '/packages/b.msi')");
             var deployment = new DeploymentViewModel(package, new List<string> { "pc1", "pc2" }, null);
             var first = (TargetPackageComputerViewModel)deployment.Targets.First();
             var args = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(package.Id, PackageDefinition.GetStepId(7, "2.1"), null);
@@ -110,7 +117,7 @@ namespace ZALVOTODeploy.Tests
         {
             var deployment = new DeploymentViewModel(CreatePackage(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"));
             deployment.Save();
-            Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"failed\" />' where Name != 'pc2'");
+            TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"failed\" />' where Name != 'pc2'");
 
             var failed = DeploymentComputerClient.Current.OpenAllForDeployment(deployment.Id).Where(item => item.IsFailed).Select(item => item.Name).ToList();
             var redeploy = new DeploymentViewModel(deployment, failed);
@@ -183,7 +190,7 @@ namespace ZALVOTODeploy.Tests
                 new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
             }
 
-            Execute("update Deployments set Status = 'Finished' where DeploymentId < 3");
+            TestDatabase.Execute("update Deployments set Status = 'Finished' where DeploymentId < 3");
             var history = new DeploymentHistoryPagingViewModel();
             var page = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 1 };
             var filtered = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 10, Filter = new DeploymentHistoryFilter { PackageNameLike = "Other" } };
@@ -207,7 +214,7 @@ namespace ZALVOTODeploy.Tests
                 new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
             }
 
-            Execute(@"update Deployments set Status = 'Finished', PackagePath = case DeploymentId when 2 then 'Package B' when 3 then 'Tools\Other A' else PackagePath end");
+            TestDatabase.Execute(@"update Deployments set Status = 'Finished', PackagePath = case DeploymentId when 2 then 'Package B' when 3 then 'Tools\Other A' else PackagePath end");
             var history = new DeploymentHistoryPagingViewModel();
             var refreshed = 0;
             history.RequestSourceRefresh = () => refreshed++;
@@ -262,19 +269,11 @@ namespace ZALVOTODeploy.Tests
         private static PackageViewModel CreatePackage()
         {
             TestDatabase.Create();
-            Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
-            Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
-            Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+            TestDatabase.Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+            TestDatabase.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+            TestDatabase.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
             AppViewModel.Current.Load();
             return PackageViewModel.AllPackages.Single();
-        }
-
-        private static void Execute(string sql, params object[] args)
-        {
-            using (var database = DatabaseManager.Current.NewDatabase())
-            {
-                database.Execute(sql, args);
-            }
         }
 
         private static void WaitFor(Func<bool> condition)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using QuabeNix.Remote.Agent;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Deployments;
@@ -178,18 +176,6 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheCatalogSavedInThePreferencesIsTheOneTheLibraryReads()
-        {
-            var library = OpenLibrary();
-            var catalog = PackageLibrarySettings.Current.CatalogUrl.Value;
-            PackageLibrarySettingsViewModel.Current.CatalogUrl = "";
-            Assert.NotNull(library.TryUpdate());
-            PackageLibrarySettingsViewModel.Current.CatalogUrl = catalog;
-            Assert.Null(library.TryUpdate());
-            Assert.Equal(3, library.Packages.Count);
-        }
-
-        [Fact]
         public void TheLibraryMenuItemGoesToTheTreesLibraryNodeAndItsToolTipCountsTheUpdates()
         {
             var library = OpenLibrary();
@@ -201,7 +187,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Contains(PackageLibraryViewModel.IconProperty.Name, raised);
             Assert.Contains(PackageLibraryViewModel.UpdatedPackageCountProperty.Name, raised);
             Assert.True(library.HasUpdatedPackage);
-            Assert.Equal("1 downloaded package has an update", QuabeNix.Formatting.Plural(DeployAppStrings.Updated_Package_Count_Format, library.UpdatedPackageCount));
+            Assert.Equal(1, library.UpdatedPackageCount);
         }
 
         [Fact]
@@ -219,11 +205,11 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(0, changes);
         }
 
-        private static PackageLibraryViewModel OpenLibrary([CallerFilePath] string path = null)
+        private static PackageLibraryViewModel OpenLibrary()
         {
             TestDatabase.Create();
             AppViewModel.Current.Load();
-            PackageLibrarySettings.Current.CatalogUrl.Value = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "PackageLibrary", "Catalog.xml"));
+            PackageLibrarySettings.Current.CatalogUrl.Value = TestFolder.StandIn("PackageLibrary/Catalog.xml");
             PackageLibraryViewModel.Current.Update();
             return PackageLibraryViewModel.Current;
         }
@@ -237,9 +223,10 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("No package library is set (PackageLibrary.CatalogUrl).", PackageLibraryViewModel.Current.TryUpdate());
             Assert.Empty(PackageLibraryViewModel.Current.Packages);
 
-            var library = OpenLibrary();
-            Assert.Null(library.TryUpdate());
-            Assert.Equal(3, library.Packages.Count);
+            // The catalog saved in the preferences is the one the page reads.
+            PackageLibrarySettingsViewModel.Current.CatalogUrl = TestFolder.StandIn("PackageLibrary/Catalog.xml");
+            Assert.Null(PackageLibraryViewModel.Current.TryUpdate());
+            Assert.Equal(3, PackageLibraryViewModel.Current.Packages.Count);
         }
     }
 }

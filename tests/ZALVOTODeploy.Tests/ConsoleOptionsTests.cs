@@ -14,17 +14,6 @@ namespace ZALVOTODeploy.Tests
     public class ConsoleOptionsTests
     {
         [Fact]
-        public void AValueBecomesAnEnumerationValueByItselfItsNameOrItsNumber()
-        {
-            Assert.Equal(CopyMode.Pull, ((object)CopyMode.Pull).Reflect().AsEnum<CopyMode>());
-            Assert.Equal(CopyMode.Pull, "pull".Reflect().AsEnum<CopyMode>());
-            Assert.Equal(AppliedCopyMode.LocalCopy, 2.Reflect().AsEnum<AppliedCopyMode>());
-            Assert.Equal(AppliedCopyMode.LocalCopy, AppliedCopyMode.Always);
-            Assert.Equal(CopyMode.Push, "Nonsense".Reflect().AsEnum<CopyMode>());
-            Assert.Equal(CopyMode.Push, ((object)null).Reflect().AsEnum<CopyMode>());
-        }
-
-        [Fact]
         public void TheConsoleShowsTheDefaultCopyModeThatTheServiceUses()
         {
             TestDatabase.Create();

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using QuabeNix.Data;
 using QuabeNix.Remote.Agent;
 using QuabeNix.ZALVOTODeploy;
@@ -15,7 +13,7 @@ namespace ZALVOTODeploy.Tests
         public void AStepWithACollectionConditionRunsOnlyOnTheCollectionsComputers()
         {
             TestDatabase.Create();
-            ZALVOTOInventorySettings.Current.InstallFolder.Value = StandInFolder();
+            ZALVOTOInventorySettings.Current.InstallFolder.Value = TestFolder.StandIn("ZALVOTOInventory");
             using (var database = DatabaseManager.Current.NewDatabase())
             {
                 database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
@@ -37,11 +35,6 @@ namespace ZALVOTODeploy.Tests
             Assert.True(step.CanRun(new RemoteRunner(new RemoteRunnerSettings("TestRunner") { ComputerName = "ACC-01" })));
             Assert.False(step.CanRun(new RemoteRunner(new RemoteRunnerSettings("TestRunner") { ComputerName = "sales-01.office.example" })));
             Assert.Equal("Accounting", new PackageStepViewModel(model).Conditions.Collection.InventoryCollectionName);
-        }
-
-        private static string StandInFolder([CallerFilePath] string path = null)
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "ZALVOTOInventory"));
         }
     }
 }

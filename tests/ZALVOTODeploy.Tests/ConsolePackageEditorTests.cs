@@ -25,14 +25,10 @@ namespace ZALVOTODeploy.Tests
 
             AppViewModel.Current.Load();
             var package = PackageViewModel.Get(new PackageId(1));
-            var steps = new NotifyList<PackageStepViewModel>();
-            var section = new PackageEditorTreeSectionNode(steps, "Steps", PackageStepSectionType.Main);
-            steps.AddItems(package.Steps);
+            var section = new PackageEditorTreeSectionNode(package.Steps, "Steps", PackageStepSectionType.Main);
 
-            // Copied and pasted as the editor does: the step's JSON transfer (the extension, which the tests' access to internals would hide), read back into a new step.
-            var copy = PackageStep.Import(TransferFormat.Json.ParseOrDefault(TransferExtensions.ToJson(package.Steps[0].Model.ToTransfer())));
-            package.Steps.Insert(0, PackageStepViewModel.Create(package.Definition, copy));
-            steps.Insert(0, package.Steps[0]);
+            // The step as the editor copies it (its JSON transfer), pasted with no step selected as the editor's Paste does.
+            package.Definition.PasteSteps(new[] { TransferExtensions.ToJson(package.Steps[0].Model.ToTransfer()) }, PackageStepSectionType.Main, -1);
 
             Assert.Equal(new[] { "1. Install 7-Zip", "2. Install 7-Zip" }, section.Children.Select(node => node.Title));
             Assert.Equal(new PackageStepId(2), section.Children[1].ViewModel.Id);

@@ -163,7 +163,7 @@ namespace ZALVOTODeploy.Tests
 
             // The Connect.Server setting pointed at a copy of the stand-in (stubs/Connect), as MainWindow's handler sends every package.
             var server = Path.Combine(Path.GetTempPath(), "Connect.xml");
-            File.Copy(StandIn(), server, true);
+            File.Copy(TestFolder.StandIn("Connect/Connect.xml"), server, true);
             DatabaseManager.WriteSetting("Connect.Server", server);
             Assert.Equal(1, client.MigratePackages(PackageViewModel.AllPackages));
 
@@ -172,11 +172,6 @@ namespace ZALVOTODeploy.Tests
             var imported = Assert.Single(AppViewModel.Current.ImportPackages(new[] { server }, null));
             Assert.Equal(PackageViewModel.Get(new PackageId(3)).ToTransfer().ToJson(), imported.ToTransfer().ToJson());
             File.Delete(server);
-        }
-
-        private static string StandIn([System.Runtime.CompilerServices.CallerFilePath] string path = null)
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "Connect", "Connect.xml"));
         }
     }
 }

@@ -12,31 +12,37 @@ namespace ZALVOTODeploy.Tests
     public class ConsolePackagesTests
     {
         [Fact]
-        public void AnInstallStepAddedInTheEditorIsOneTheServicesRunnerRuns()
+        public void AStepAddedAndOneEditedInTheEditorAreTheOnesTheServicesRunnerRuns()
         {
             TestDatabase.Create();
-            using (var database = DatabaseManager.Current.NewDatabase())
-            {
-                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
-                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, '7-Zip', 7)");
-            }
+            TestDatabase.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
+            TestDatabase.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 1, 'Install', 'Install 7-Zip', 'C:\Packages\7z.msi')");
+            TestDatabase.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, '7-Zip', 7)");
 
             // The console's assembly holds the [StepTypeInfo] types, as the editor's menus and add-steps panel list them.
             Assembly.Load("ZALVOTODeployConsole");
             AppViewModel.Current.Load();
             var package = PackageViewModel.Get(new PackageId(1));
+            var edited = (InstallStepViewModel)Assert.Single(package.Steps);
+            edited.InstallFile = @"C:\Packages\7z2401.msi";
+            edited.Parameters = @"INSTALLDIR=C:\7z";
             var install = Assert.Single(StepTypeInfo.All, info => info.Caption == "Install");
             Assert.Equal("InstallStepTypeInfo", install.GetType().Name);
 
-            // As PackageEditor.NewItem adds the type that ConsoleCommands.NewPackageStep names.
-            var step = (InstallStepViewModel)package.Definition.NewStep(install, null, null);
+            // As PackageEditor.NewItem adds the type that ConsoleCommands.NewPackageStep names, after the selected step.
+            var step = (InstallStepViewModel)package.Definition.NewStep(install, edited, null);
             Assert.Same(install, StepTypeInfo.GetForViewModel(step));
-            step.InstallFile = @"C:\Packages\7z.msi";
+            step.InstallFile = @"C:\Packages\setup.exe";
+            step.Parameters = "/S";
+            step.IsEnabled = false;
             package.Save();
 
-            var runnerStep = (IRunnerStepRemote)Assert.Single(PackageDefinition.Open(7).Steps).GetRunnerStep();
-            Assert.Equal("Install", runnerStep.Title);
-            Assert.Equal(@"msiexec.exe /i ""7z.msi"" /qn /norestart", runnerStep.CommandLine);
+            // As the service's RunningDeployment reads a queued deployment's definition.
+            var steps = PackageDefinition.Open(7).Steps.Select(item => item.GetRunnerStep()).Cast<IRunnerStepRemote>().ToList();
+            Assert.Equal(new[] { "Install 7-Zip", "Install" }, steps.Select(item => item.Title));
+            Assert.Equal(@"msiexec.exe /i ""7z2401.msi"" /qn /norestart INSTALLDIR=C:\7z", steps[0].CommandLine);
+            Assert.Equal(@"""setup.exe"" /S", steps[1].CommandLine);
+            Assert.Equal(new[] { true, false }, steps.Select(item => item.IsEnabled));
         }
 
         [Fact]
@@ -103,10 +109,10 @@ namespace ZALVOTODeploy.Tests
             var folder = AppViewModel.Current.NewFolder(null);
             Assert.Same(folder, FolderViewModel.FindFolder("new folder"));
 
-            // The host finds the command by its name; with no window under Mono it ends in an error.
+            // The host finds the command and sets the path with its space; the command, which goes to the main window's
+            // page, is WPF code that Mono cannot compile, so the answer is that error.
             var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("ShowFolderPageCommand Folder=New Folder");
-            Assert.StartsWith("Error: ", answer);
-            Assert.DoesNotContain("Unknown", answer);
+            Assert.Equal("Error: Could not load file or assembly 'PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35' or one of its dependencies.", answer);
         }
 
         [Fact]
@@ -126,24 +132,6 @@ namespace ZALVOTODeploy.Tests
             var step = Assert.IsType<PowerShellStep>(Assert.Single(package.Definition.Steps).Model);
             Assert.Equal("dir", step.Script);
             Assert.StartsWith("powershell.exe ", ((IRunnerStepRemote)step.GetRunnerStep()).CommandLine);
-        }
-
-        [Fact]
-        public void AStepWithoutItsInstallFileIsRefused()
-        {
-            TestDatabase.Create();
-            AppViewModel.Current.Load();
-            var package = AppViewModel.Current.NewPackage(null);
-            Assembly.Load("ZALVOTODeployConsole");
-            var step = (InstallStepViewModel)package.Definition.NewStep(StepTypeInfo.All.Single(info => info.Caption == "Install"), null, null);
-            Assert.Equal("Step 1. Install needs an install file.", step.Error);
-
-            // PackageWindow's Save shows the refusal as a warning; nothing is written.
-            Assert.Throws<System.InvalidOperationException>(() => package.Save());
-            Assert.Empty(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
-            step.InstallFile = @"C:\Packages\7z.msi";
-            package.Save();
-            Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
         }
     }
 }

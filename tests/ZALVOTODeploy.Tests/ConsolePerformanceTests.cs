@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using QuabeNix.Performance;
 using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
 using QuabeNix.ZALVOTODeploy.Performance;
@@ -11,14 +13,18 @@ namespace ZALVOTODeploy.Tests
         public void APerformanceWarningGoesToThePlaceRegisteredForItAndHandsTheOthersOffToInventory()
         {
             var service = new DeployPerformanceNavigationService();
-            var went = false;
-            service.Register(PerformancePreferenceLocation.MyDeployments, () => went = true);
-            service.GoTo(PerformancePreferenceLocation.MyDeployments);
-            Assert.True(went);
 
-            // Inventory's console, or its not-installed window, is WPF, which Mono lacks: the hand-off ends there
-            var error = Record.Exception(() => service.GoTo((PerformancePreferenceLocation)99));
-            Assert.Contains(nameof(ZALVOTOInventoryIntegration.GoToPerformanceLocation), error?.StackTrace);
+            // Every place ends in a WPF window or page, which Mono cannot load: where it fails shows who took the place.
+            foreach (var location in Enum.GetValues(typeof(PerformancePreferenceLocation)).Cast<PerformancePreferenceLocation>())
+            {
+                var error = Record.Exception(() => service.GoTo(location));
+                Assert.Contains("'PresentationFramework,", error.Message);
+                Assert.DoesNotContain(nameof(ZALVOTOInventoryIntegration), error.StackTrace);
+            }
+
+            var handedOff = Record.Exception(() => service.GoTo((PerformancePreferenceLocation)99));
+            Assert.Contains("'PresentationFramework,", handedOff.Message);
+            Assert.Contains(nameof(ZALVOTOInventoryIntegration.GoToPerformanceLocation), handedOff.StackTrace);
         }
     }
 }

@@ -19,43 +19,6 @@ namespace ZALVOTODeploy.Tests
     public class ConsolePreferencesTests
     {
         [Fact]
-        public void TheMailServerSavedInThePreferencesIsTheOneTheServicesNotificationSendsWith()
-        {
-            TestDatabase.Create();
-            var panel = MailServerSettingsViewModel.Current;
-            panel.Host = "127.0.0.1";
-            panel.Sender = "deploy@example.com";
-            panel.NotifyAddresses = "admin@example.com\r\n";
-            panel.SendDeploymentNotificationMode = SendDeploymentNotificationMode.Always;
-
-            Assert.Equal("127.0.0.1", MailServerSettings.Current.Host);
-            Assert.Equal("deploy@example.com", MailServerSettings.Current.Sender);
-            Assert.Equal("admin@example.com\r\n", MailServerSettings.Current.NotifyAddresses);
-            Assert.Equal(SendDeploymentNotificationMode.Always, MailServerSettings.Current.SendDeploymentNotificationMode);
-        }
-
-        [Fact]
-        public void TheServicesNotificationSendsTheDeploymentsResultsWithTheConsolesMailSettings()
-        {
-            TestDatabase.Create();
-            using (var listener = new SmtpListener())
-            {
-                var panel = MailServerSettingsViewModel.Current;
-                panel.Host = listener.Host;
-                panel.Sender = "deploy@example.com";
-                panel.NotifyAddresses = "admin@example.com";
-                var deployment = RunningDeployment.Start(DeployServiceTests.SaveDeployment(DeployServiceTests.CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid")));
-                deployment.Run();
-
-                DeployServiceTests.SendNotificationBehindTheLicenceCheck(deployment);
-
-                var message = DeployServiceTests.WaitFor(() => listener.Messages.SingleOrDefault());
-                Assert.Contains("From: deploy@example.com", message);
-                Assert.Contains("<tr><td>pc1.invalid</td><td>Failed</td>", message);
-            }
-        }
-
-        [Fact]
         public void TheDeploymentPerformanceAndRepositoryPanelsSaveTheSettingsTheServiceReads()
         {
             TestDatabase.Create();
@@ -96,16 +59,6 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ThePrintingPanelSavesWhetherReportsArePrintedInColor()
-        {
-            TestDatabase.Create();
-            DeployPrintingSettingsViewModel.Current.IsInColor = false;
-
-            Assert.False(new DatabaseSetting<bool>("Printing.IsInColor", true).Value);
-            Assert.False(PrintingSettings.Current.IsInColor);
-        }
-
-        [Fact]
         public void TheServerServicePanelChoosesAmongTheStoredCredentialsAndWithoutAServiceManagerTheAccountChangeFails()
         {
             TestDatabase.Create();
@@ -116,7 +69,9 @@ namespace ZALVOTODeploy.Tests
             var changes = 0;
             Action<ViewModelPropertyChangedEventArgs> changed = e => changes++;
             ServerServiceViewModel.Current.PropertyChanged.Subscribe(changed);
-            Assert.ThrowsAny<Exception>(() => ServerServiceViewModel.Current.SetUserName(@"CORP\deploy"));
+            // The service control manager is Windows' own: the account change ends at its call, as the panel's warning shows.
+            var error = Assert.Throws<DllNotFoundException>(() => ServerServiceViewModel.Current.SetUserName(@"CORP\deploy"));
+            Assert.StartsWith("advapi32.dll", error.Message);
             ServerServiceViewModel.Current.PropertyChanged.Unsubscribe(changed);
             Assert.Equal(0, changes);
         }

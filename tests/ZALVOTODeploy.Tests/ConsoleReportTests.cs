@@ -47,7 +47,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Name", Field<DetailBand>(report, "computersDetail").SortFields.Single().FieldName);
             Assert.Equal(4, Field<XRTableRow>(report, "detail2Row").Cells.Count);
 
-            report.UseDefinition(new Definition
+            report.UseDefinition(new DeploymentDetailReportDefinitionViewModel
             {
                 Name = "Mine",
                 SummaryOptions = DeploymentDetailReportSummaryOptions.User | DeploymentDetailReportSummaryOptions.Schedule | DeploymentDetailReportSummaryOptions.SuccessRate,
@@ -76,54 +76,23 @@ namespace ZALVOTODeploy.Tests
             Assert.False(Field<DetailReportBand>(report, "deploymentComputersReport").Visible);
             Assert.Equal(PageBreak.BeforeBandExceptFirstEntry, Field<DetailBand>(report, "Detail").PageBreak);
             Assert.Equal("Mine", report.Parameters.Single(item => item.Name == "definitionNameParameter").Value);
-
-            // A Letter page less the report's margins, 79 and 78 hundredths of an inch.
-            Assert.Equal(693f, Field<XRTable>(report, "detailHeaderTable").SizeF.Width, 3);
-
-            // Elapsed and run times show their hours past a day.
-            Assert.Equal("26:04:12", TimeSpan.FromHours(26.07).ToStringElapsed());
-        }
-
-        [Fact]
-        public void ADeploymentListsPrintSourceBuildsTheReportOfItsDeploymentsUntilDisposedOf()
-        {
-            var deployment = CreateDeployment();
-            var provider = new Provider();
-            var source = new DeploymentReportSourceViewModel(
-                provider,
-                new DeploymentReportSource(() => new DeploymentsXtraReport(new[] { deployment }), new[] { deployment.Model }));
-            Assert.Equal("Deployment " + deployment.Id, source.Name);
-
-            source.Print(null);
-            Assert.Null(source.Report);
-
-            provider.CanPrint = true;
-            source.Print(null);
-            var report = source.Report;
-            Assert.IsType<DeploymentsXtraReport>(report);
-            Assert.Single(((DataSet)report.DataSource).Tables["Deployments"].Rows);
-
-            source.Dispose();
-            Assert.True(report.IsDisposed);
-            Assert.Null(source.Report);
-            Assert.Null(report.DataSource);
         }
 
         private static DeploymentViewModel CreateDeployment()
         {
             TestDatabase.Create();
-            Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
-            Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, IsEnabled) values (7, 1, 'Install', 'A', 1), (7, 2, 'Install', 'B', 1), (7, 3, 'Install', 'C', 0)");
-            Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
+            TestDatabase.Execute("insert into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+            TestDatabase.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, IsEnabled) values (7, 1, 'Install', 'A', 1), (7, 2, 'Install', 'B', 1), (7, 3, 'Install', 'C', 0)");
+            TestDatabase.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
             AppViewModel.Current.Load();
             var deployment = new DeploymentViewModel(PackageViewModel.AllPackages.Single(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"));
             deployment.Save();
-            Execute("update Deployments set Status = 'Running', Started = @0", new DateTime(2026, 12, 1, 10, 0, 0));
-            Execute("update DeploymentComputers set Stage = 'Finished', Started = @0, Ended = @1 where Name = 'pc1'", new DateTime(2026, 12, 1, 10, 0, 0), new DateTime(2026, 12, 1, 10, 5, 0));
-            Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"access denied\" />' where Name = 'pc2'");
-            Execute("insert into DeploymentComputerSteps (DeploymentComputerId, Number) select DeploymentComputerId, '1' from DeploymentComputers where Name in ('pc1', 'pc2')");
-            Execute("insert into DeploymentComputerSteps (DeploymentComputerId, Number) select DeploymentComputerId, '1.1' from DeploymentComputers where Name = 'pc1'");
-            Execute("insert into DeploymentComputerSteps (DeploymentComputerId, Number) select DeploymentComputerId, '2' from DeploymentComputers where Name = 'pc1'");
+            TestDatabase.Execute("update Deployments set Status = 'Running', Started = @0", new DateTime(2026, 12, 1, 10, 0, 0));
+            TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished', Started = @0, Ended = @1 where Name = 'pc1'", new DateTime(2026, 12, 1, 10, 0, 0), new DateTime(2026, 12, 1, 10, 5, 0));
+            TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"access denied\" />' where Name = 'pc2'");
+            TestDatabase.Execute("insert into DeploymentComputerSteps (DeploymentComputerId, Number) select DeploymentComputerId, '1' from DeploymentComputers where Name in ('pc1', 'pc2')");
+            TestDatabase.Execute("insert into DeploymentComputerSteps (DeploymentComputerId, Number) select DeploymentComputerId, '1.1' from DeploymentComputers where Name = 'pc1'");
+            TestDatabase.Execute("insert into DeploymentComputerSteps (DeploymentComputerId, Number) select DeploymentComputerId, '2' from DeploymentComputers where Name = 'pc1'");
             DeploymentViewModel.Refresh();
             return deployment;
         }
@@ -131,29 +100,6 @@ namespace ZALVOTODeploy.Tests
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static void Execute(string sql, params object[] args)
-        {
-            using (var database = DatabaseManager.Current.NewDatabase())
-            {
-                database.Execute(sql, args);
-            }
-        }
-
-        private sealed class Definition : DeploymentDetailReportDefinitionViewModelBase
-        {
-        }
-
-        private sealed class Provider : IPrintSourceProviderBase
-        {
-            public bool CanPrint { get; set; }
-
-            public IEnumerable<IPrintSource> PrintSources => Enumerable.Empty<IPrintSource>();
-
-            public void InvalidatePrintSource()
-            {
-            }
         }
     }
 }

@@ -33,18 +33,25 @@ namespace ZALVOTODeploy.Tests
         public void ASavedScheduleIsTheOneTheServiceStartsAndOneWithoutTargetsIsRefused()
         {
             var empty = ScheduleViewModel.NewSchedule();
-            var schedule = SaveSchedule(Packages().Take(1), "pc1", "pc2");
             var thread = new StartScheduledDeployments();
+            var schedule = SaveSchedule(Packages().Take(1), "pc1", "pc2");
+            schedule.Start = DateTime.Now.AddSeconds(1);
+            schedule.AcceptChanges();
 
             Assert.False(empty.CanSave);
             Assert.Throws<InvalidOperationException>(() => empty.AcceptChanges());
+
+            // Due, it starts nothing in free mode; behind the check, the service creates its deployment.
+            System.Threading.Thread.Sleep(1500);
             typeof(StartScheduledDeployments).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(thread, null);
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
             var deployment = Deployment.Create(Schedule.OpenAll().Single()).Single();
             deployment.Save();
             var saved = Deployment.Open(deployment.Id);
             Assert.Equal(schedule.Id, saved.ScheduleId);
+            Assert.Equal(@"Tools\Package A", saved.PackagePath);
             Assert.Equal(new[] { "pc1", "pc2" }, saved.Computers.Select(item => item.Name));
+            Assert.Equal(new[] { deployment.Id }, Deployment.GetIdsByStatus(DeploymentStatus.Queued));
         }
 
         [Fact]
@@ -68,10 +75,12 @@ namespace ZALVOTODeploy.Tests
         {
             var schedule = SaveSchedule(Packages(), "pc1", "pc2");
 
+            // AllSchedulesPage's Deploy Once opens the deployment window on these; its Deploy saves them.
             var deployments = schedule.CreateDeployOnceDeployments();
             deployments.ForEach(item => item.Save());
 
             Assert.Equal(2, Deployment.GetIdsByStatus(DeploymentStatus.Queued).Count());
+            Assert.Equal(new[] { @"Tools\Package A", @"Tools\Package B" }, deployments.Select(item => Deployment.Open(item.Id).PackagePath));
             Assert.All(deployments, item => Assert.Equal(new[] { "pc1", "pc2" }, Deployment.Open(item.Id).Computers.Select(computer => computer.Name)));
         }
 
@@ -177,19 +186,28 @@ namespace ZALVOTODeploy.Tests
         public void ThePageListsEverySchedulesAndItsPrintSourceBuildsTheSchedulesReport()
         {
             var schedule = SaveSchedule(Packages(), "pc1", "pc2");
+            var provider = new PrintProvider();
             var source = new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSourceViewModel(
-                new PrintProvider(),
+                provider,
                 new QuabeNix.ZALVOTODeploy.Reports.ScheduleReportSource(() => new QuabeNix.ZALVOTODeploy.Reports.SchedulesXtraReport(new[] { schedule }), new[] { schedule.Model }));
 
+            source.Print(null);
+            Assert.Null(source.Report);
+            provider.CanPrint = true;
             source.Print(null);
 
             Assert.Contains(schedule, QuabeNix.ZALVOTODeploy.Schedules.AllSchedulesViewModel.Current.Schedules);
             Assert.Equal("Schedule " + schedule.Id, source.Name);
-            var row = ((System.Data.DataSet)source.Report.DataSource).Tables["Schedules"].Rows.Cast<System.Data.DataRow>().Single();
+            var report = source.Report;
+            var row = ((System.Data.DataSet)report.DataSource).Tables["Schedules"].Rows.Cast<System.Data.DataRow>().Single();
             Assert.Equal("Nightly", row["Name"]);
             Assert.Equal(new[] { "Package A", "Package B" }, row.GetChildRows("Packages").Select(item => item["Name"]));
             Assert.Equal(new[] { "pc1", "pc2" }, row.GetChildRows("Targets").Select(item => item["Name"]));
+
+            // Disposed of, as the page does when it leaves: the report goes.
             source.Dispose();
+            Assert.True(report.IsDisposed);
+            Assert.Null(source.Report);
         }
 
         [Fact]
@@ -246,7 +264,7 @@ namespace ZALVOTODeploy.Tests
 
         private sealed class PrintProvider : QuabeNix.Output.IPrintSourceProviderBase
         {
-            public bool CanPrint => true;
+            public bool CanPrint { get; set; }
 
             public IEnumerable<QuabeNix.Output.IPrintSource> PrintSources => Enumerable.Empty<QuabeNix.Output.IPrintSource>();
 

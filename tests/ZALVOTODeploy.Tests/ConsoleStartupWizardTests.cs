@@ -1,7 +1,6 @@
-using System.Net;
+using System;
 using QuabeNix;
 using QuabeNix.Authentication;
-using QuabeNix.Data;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -10,20 +9,16 @@ namespace ZALVOTODeploy.Tests
     public class ConsoleStartupWizardTests
     {
         [Fact]
-        public void FinishingTheWizardStoresTheCredentialsAsTheDefaultAndTheFinishedSetting()
+        public void FinishingTheWizardTestsTheCredentialsWithWindowsBeforeStoringThem()
         {
             TestDatabase.Create();
-            Assert.False(DatabaseManager.ReadSetting("Startup Wizard Finished", "").AsBool());
-
-            // what the wizard's Finish saves: the credentials panel's model, then the setting
             var model = new CredentialsViewModel { UserName = @"CORP\deploy", Password = Encryption.ToSecureString("s3cret") };
-            model.AcceptChanges();
-            DatabaseManager.WriteSetting("Startup Wizard Finished", true.ToString());
 
-            Assert.True(DatabaseManager.ReadSetting("Startup Wizard Finished", "").AsBool());
-            var stored = CredentialsViewModel.Default.Current;
-            Assert.Equal(@"CORP\deploy", stored.UserName);
-            Assert.Equal("s3cret", new NetworkCredential(string.Empty, stored.Password).Password);
+            // What the credentials panel saves when the wizard finishes: Windows' logon is not here, so the panel shows
+            // the error, stores nothing and the wizard stays unfinished.
+            var error = Assert.Throws<DllNotFoundException>(() => model.SaveAsServiceAccount());
+            Assert.StartsWith("advapi32.dll", error.Message);
+            Assert.Empty(CredentialsViewModel.AllCredentials);
         }
     }
 }

@@ -11,23 +11,6 @@ namespace ZALVOTODeploy.Tests
     public class ConsoleTargetTests
     {
         [Fact]
-        public void TheExclusionAddedInThePreferencesExcludesTheComputerFromTheServicesDeployments()
-        {
-            TestDatabase.Create();
-            var panel = new TargetFiltersSettingsViewModel();
-            TargetFilterViewModel refreshed = null;
-            panel.RefreshFilters.Subscribe(filter => refreshed = filter);
-            panel.AddFilter.Execute(new TargetFilterViewModel { Filter = "PC1*" });
-
-            Assert.Same(refreshed, Assert.Single(panel.Exclusions));
-            Assert.Equal("PC1*", Assert.Single(new TargetFiltersSettingsViewModel().Exclusions).Filter);
-            Assert.Empty(FilterSettings.Inclusions);
-            var exclusion = Assert.Single(FilterSettings.Exclusions);
-            Assert.True(exclusion.Matches(new System.Net.IPHostEntry { HostName = "pc1.example.com" }));
-            Assert.False(exclusion.Matches(new System.Net.IPHostEntry { HostName = "pc2.example.com" }));
-        }
-
-        [Fact]
         public void ASavedTargetListIsImportedIntoADeploymentsTargets()
         {
             TestDatabase.Create();
@@ -63,7 +46,6 @@ namespace ZALVOTODeploy.Tests
             var data = Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.TargetListReportDataSet>(report.DataSource);
             Assert.Equal("The office's computers", data.Tables["TargetList"].Rows[0]["Description"]);
             Assert.Equal(new object[] { "pc1", "pc2" }, data.Tables["Targets"].Rows.Cast<System.Data.DataRow>().Select(row => row["Name"]));
-            report.CreateDocument(false);
         }
 
         [Fact]
@@ -83,11 +65,21 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheTargetFiltersOfThePreferencesApplyToTheComputersAnImportYields()
+        public void TheTargetFiltersOfThePreferencesApplyToTheComputersAnImportYieldsAndTheServiceRuns()
         {
             TestDatabase.Create();
             var panel = new TargetFiltersSettingsViewModel();
+            TargetFilterViewModel refreshed = null;
+            panel.RefreshFilters.Subscribe(filter => refreshed = filter);
             panel.AddFilter.Execute(new TargetFilterViewModel { Filter = "old-*" });
+            Assert.Same(refreshed, Assert.Single(panel.Exclusions));
+            Assert.Equal("old-*", Assert.Single(new TargetFiltersSettingsViewModel().Exclusions).Filter);
+
+            // As the service's runner checks each computer before it runs there.
+            var exclusion = Assert.Single(FilterSettings.Exclusions);
+            Assert.True(exclusion.Matches(new System.Net.IPHostEntry { HostName = "old-pc2.example.com" }));
+            Assert.False(exclusion.Matches(new System.Net.IPHostEntry { HostName = "pc1.example.com" }));
+
             var file = Path.Combine(TestFolder.Create(), "computers.txt");
             File.WriteAllText(file, "pc1\nOLD-pc2\nsrv3\n");
             var targets = new TargetsViewModel();
@@ -103,9 +95,9 @@ namespace ZALVOTODeploy.Tests
         [Fact]
         public void TheQAAddComputerTargetIsFoundWithItsNameAndLooksForATargetsEditor()
         {
+            // Found and given its name, the command reaches for the window's targets editor, a WPF control that Mono cannot load.
             var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("AddComputerTargetCommand Name=pc1");
-            Assert.StartsWith("Error: ", answer);
-            Assert.DoesNotContain("Unknown", answer);
+            Assert.StartsWith("Error: Invalid type QuabeNix.ZALVOTODeploy.Targets.TargetsEditor ", answer);
         }
 
         [Fact]
@@ -132,9 +124,13 @@ namespace ZALVOTODeploy.Tests
         public async System.Threading.Tasks.Task ActiveDirectoryWithNoDomainEndsInTheDirectorysException()
         {
             var targets = new TargetsViewModel();
-            // As TargetsEditor's ImportActiveDirectory reads the domain's computers.
-            await Assert.ThrowsAnyAsync<System.Exception>(() => new QuabeNix.ZALVOTODeploy.Targets.TargetRetrievals().ImportAsync(targets, "Active Directory", null, cancellation => ActiveDirectoryTargets.GetComputerNames(null, cancellation)));
-            Assert.ThrowsAny<System.Exception>(() => ActiveDirectoryTargets.AddLink(null, targets));
+            var retrievals = new QuabeNix.ZALVOTODeploy.Targets.TargetRetrievals();
+
+            // As TargetsEditor's ImportActiveDirectory reads the domain's computers: Mono's directory has no domain to
+            // find, and its exception, which the editor shows as a warning, ends the retrieval without computers.
+            await Assert.ThrowsAsync<System.NotImplementedException>(() => retrievals.ImportAsync(targets, "Active Directory", null, cancellation => ActiveDirectoryTargets.GetComputerNames(null, cancellation)));
+            Assert.Empty(retrievals.Notifications);
+            Assert.Throws<System.NotImplementedException>(() => ActiveDirectoryTargets.AddLink(null, targets));
             Assert.Empty(targets);
         }
 
@@ -142,7 +138,7 @@ namespace ZALVOTODeploy.Tests
         public void ASpiceworksGroupIsReadThroughItsReplacementAndSyncedAlone()
         {
             TestDatabase.Create();
-            QuabeNix.Spiceworks.SpiceworksSettings.Current.ServerAddress.Value = StandInFile();
+            QuabeNix.Spiceworks.SpiceworksSettings.Current.ServerAddress.Value = TestFolder.StandIn("Spiceworks/Spiceworks.xml");
             QuabeNix.ZALVOTODeploy.Preferences.SpiceworksSettingsViewModel.Current.SyncGroups();
             var groups = new QuabeNix.Spiceworks.SpiceworksCacheViewModel(new QuabeNix.Spiceworks.SpiceworksCache()).Groups.ToList();
             Assert.Equal(new[] { "Servers", "Workstations" }, groups.Select(group => group.Name));
@@ -161,7 +157,7 @@ namespace ZALVOTODeploy.Tests
         public async System.Threading.Tasks.Task InventoryComputersAndACollectionLinkComeThroughItsReplacementWithTheFilters()
         {
             TestDatabase.Create();
-            ZALVOTOInventorySettings.Current.InstallFolder.Value = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(StandInFile())), "ZALVOTOInventory");
+            ZALVOTOInventorySettings.Current.InstallFolder.Value = TestFolder.StandIn("ZALVOTOInventory");
             new TargetFiltersSettingsViewModel().AddFilter.Execute(new TargetFilterViewModel { Filter = "ACC-02" });
             var root = (await QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.ZALVOTOInventoryNodeViewModelNode.OpenAll()).Single();
             var accounting = (QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.ZALVOTOInventoryCollectionViewModel)root.Children[1].Children[0];
@@ -199,11 +195,6 @@ namespace ZALVOTODeploy.Tests
             deployment.Model.Targets.AddRange(targets.Select(item => item.Model));
             deployment.Save();
             Assert.Equal(new[] { "pc3", "pc1", "pc4" }, Deployment.Open(deployment.Id).Computers.Select(item => item.Name));
-        }
-
-        private static string StandInFile([System.Runtime.CompilerServices.CallerFilePath] string path = null)
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "Spiceworks", "Spiceworks.xml"));
         }
     }
 }

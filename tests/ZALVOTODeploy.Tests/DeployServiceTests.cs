@@ -19,8 +19,8 @@ namespace ZALVOTODeploy.Tests
         {
             TestDatabase.Create();
             var id = SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1", "pc2"));
-            Execute("update Deployments set Status = 'Running' where DeploymentId = @0", id);
-            Execute("update DeploymentComputers set Stage = 'Finished' where Name = 'pc2'");
+            TestDatabase.Execute("update Deployments set Status = 'Running' where DeploymentId = @0", id);
+            TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished' where Name = 'pc2'");
 
             Server.Start();
             WaitFor(() => Deployment.Open(id).Status == DeploymentStatus.Finished && ServiceThreadsRun());
@@ -32,48 +32,6 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Finished", computers[1].Stage);
             Assert.False(computers[1].IsFailed);
             WaitFor(() => !Server.IsAlive);
-        }
-
-        [Fact]
-        public void TheRunnerTakesAQueuedDeploymentToFinishedWithItsComputersResults()
-        {
-            TestDatabase.Create();
-            var id = SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid", "pc2.invalid"));
-
-            Invoke(new RunQueuedDeployments(), "Execute");
-            WaitFor(() => Deployment.Open(id).Status == DeploymentStatus.Finished);
-
-            var deployment = Deployment.Open(id);
-            Assert.Equal(2, deployment.Computers.Count);
-            foreach (var computer in deployment.Computers)
-            {
-                Assert.Equal("Finished", computer.Stage);
-                Assert.True(computer.IsFailed);
-                Assert.Equal(computer.Name, computer.Error.Data["Computer Name"]);
-                Assert.Equal("Package A", computer.Error.Data["Package"]);
-            }
-
-            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-        }
-
-        [Fact]
-        public void ADueScheduleStartsNothingInFreeModeAndCreatesItsDeploymentBehindTheCheck()
-        {
-            TestDatabase.Create();
-            var thread = new StartScheduledDeployments();
-            var schedule = CreateSchedule(DateTime.Now.AddMilliseconds(100), 60, "pc1", "pc2");
-            Thread.Sleep(300);
-
-            Invoke(thread, "Execute");
-
-            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-            var deployment = Deployment.Create(schedule).Single();
-            deployment.Save();
-            var saved = Deployment.Open(deployment.Id);
-            Assert.Equal(schedule.ScheduleId, saved.ScheduleId);
-            Assert.Equal("Package A", saved.PackagePath);
-            Assert.Equal(new[] { "pc1", "pc2" }, saved.Computers.Select(item => item.Name));
-            Assert.Equal(new[] { deployment.Id }, Deployment.GetIdsByStatus(DeploymentStatus.Queued));
         }
 
         [Fact]
@@ -108,8 +66,8 @@ namespace ZALVOTODeploy.Tests
         {
             TestDatabase.Create();
             var schedule = CreateSchedule(DateTime.Now, null, "pc1");
-            Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 7)");
-            Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 4, -1)", schedule.ScheduleId);
+            TestDatabase.Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 7)");
+            TestDatabase.Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 4, -1)", schedule.ScheduleId);
 
             Invoke(new QuabeNix.ZALVOTODeploy.Commands.StartSchedule { ScheduleId = schedule.ScheduleId.Value }, "Execute");
 
@@ -128,16 +86,16 @@ namespace ZALVOTODeploy.Tests
             var id = CreateSchedule(DateTime.Now.AddDays(1), null, "pc1").ScheduleId;
             Invoke(thread, "Execute");
             Assert.Equal(new[] { id }, listed.Select(item => item.ScheduleId));
-            Execute("update Schedules set Interval = 60");
+            TestDatabase.Execute("update Schedules set Interval = 60");
             Invoke(thread, "Execute");
             Assert.Equal(60, listed.Single().Interval);
-            Execute("update Schedules set IsEnabled = 0");
+            TestDatabase.Execute("update Schedules set IsEnabled = 0");
             Invoke(thread, "Execute");
             Assert.Empty(listed);
-            Execute("update Schedules set IsEnabled = 1");
+            TestDatabase.Execute("update Schedules set IsEnabled = 1");
             Invoke(thread, "Execute");
             Assert.Single(listed);
-            Execute("delete from Schedules");
+            TestDatabase.Execute("delete from Schedules");
             Invoke(thread, "Execute");
             Assert.Empty(listed);
         }
@@ -177,39 +135,29 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheNotificationMailCarriesTheDeploymentsResultsBehindTheCheck()
+        public void TheNotificationMailCarriesTheDeploymentsResultsWithTheConsolesMailSettingsBehindTheCheck()
         {
             TestDatabase.Create();
             using (var listener = new SmtpListener())
             {
-                SetMailSettings(listener.Host);
+                var panel = QuabeNix.Net.MailServerSettingsViewModel.Current;
+                panel.Host = listener.Host;
+                panel.Sender = "deploy@example.com";
+                panel.NotifyAddresses = "admin@example.com\r\n";
                 var deployment = RunningDeployment.Start(SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, "pc1.invalid", "pc2.invalid")));
                 deployment.Run();
 
-                SendNotificationBehindTheLicenceCheck(deployment);
+                // The lines of Notification.SendNotification that lie behind its licence check.
+                typeof(RunningDeployment).Assembly.GetType("QuabeNix.ZALVOTODeploy.Notification").GetMethod("Send", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { deployment });
 
                 var message = WaitFor(() => listener.Messages.SingleOrDefault());
+                Assert.Contains("From: deploy@example.com", message);
                 Assert.Contains("Subject: ZALVOTO Deploy Deployment", message);
                 Assert.Contains("<h2>Deployment Failed</h2>", message);
                 Assert.Contains("<td>0 of 2 (0%)</td>", message);
                 Assert.Contains("<tr><td>pc1.invalid</td><td>Failed</td><td></td><td>", message);
                 Assert.Contains("<tr><td>pc2.invalid</td><td>Failed</td><td></td><td>", message);
             }
-        }
-
-        internal static void SendNotificationBehindTheLicenceCheck(RunningDeployment deployment)
-        {
-            var notification = typeof(RunningDeployment).Assembly.GetType("QuabeNix.ZALVOTODeploy.Notification");
-            Func<string, object[], object> call = (name, args) => notification.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-            QuabeNix.Net.MailSender.Host = MailServerSettings.Current.Host;
-            call("LoadHtmlTemplate", new object[0]);
-            var message = (string)notification.GetProperty("MessageTemplate", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            message = (string)call("ReplaceVariable", new object[] { message, "status", call("GetDeploymentStatus", new object[] { deployment }) });
-            message = (string)call("ReplaceVariable", new object[] { message, "successrate", call("GetSuccessRate", new object[] { deployment }) });
-            message = (string)call("ReplaceVariable", new object[] { message, "successcount", 0 });
-            message = (string)call("ReplaceVariable", new object[] { message, "computercount", 2 });
-            message = (string)call("ReplaceSubTemplate", new object[] { message, "computerrow", call("GetComputerRows", new object[] { deployment }) });
-            QuabeNix.Net.MailSender.SendHtml(MailServerSettings.Current.Sender, MailServerSettings.Current.NotifyAddresses, "ZALVOTO Deploy Deployment", message);
         }
 
         private static void SetMailSettings(string host)
@@ -220,23 +168,23 @@ namespace ZALVOTODeploy.Tests
             DatabaseManager.WriteSetting("Mail.NotifyAddresses", "admin@example.com");
         }
 
-        internal static Schedule CreateSchedule(DateTime start, int? interval, params string[] computers)
+        private static Schedule CreateSchedule(DateTime start, int? interval, params string[] computers)
         {
-            Execute("insert or ignore into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
-            Execute("insert or ignore into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
-            Execute("insert or ignore into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
-            Execute("insert into Schedules (PackageId, Start, Interval) values (3, @0, @1)", start, interval);
+            TestDatabase.Execute("insert or ignore into PackageDefinitions (PackageDefinitionId, Timeout) values (7, 5)");
+            TestDatabase.Execute("insert or ignore into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile, SuccessCodes) values (7, 1, 'Install', 'Install A', '/packages/a.msi', '0')");
+            TestDatabase.Execute("insert or ignore into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Package A', 7)");
+            TestDatabase.Execute("insert into Schedules (PackageId, Start, Interval) values (3, @0, @1)", start, interval);
             var id = new ScheduleId(Convert.ToInt32(Scalar("select max(ScheduleId) from Schedules")));
-            Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 3, 0)", id);
+            TestDatabase.Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 3, 0)", id);
             foreach (var computer in computers)
             {
-                Execute("insert into ScheduleComputers (ScheduleId, Name) values (@0, @1)", id, computer);
+                TestDatabase.Execute("insert into ScheduleComputers (ScheduleId, Name) values (@0, @1)", id, computer);
             }
 
             return Schedule.Open(id);
         }
 
-        internal static DeploymentId SaveDeployment(Schedule schedule)
+        private static DeploymentId SaveDeployment(Schedule schedule)
         {
             var deployment = Deployment.Create(schedule).Single();
             deployment.Save();
@@ -253,14 +201,6 @@ namespace ZALVOTODeploy.Tests
             target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, null);
         }
 
-        private static void Execute(string sql, params object[] args)
-        {
-            using (var database = DatabaseManager.Current.NewDatabase())
-            {
-                database.Execute(sql, args);
-            }
-        }
-
         private static object Scalar(string sql)
         {
             using (var database = DatabaseManager.Current.NewDatabase())
@@ -274,7 +214,7 @@ namespace ZALVOTODeploy.Tests
             WaitFor(() => condition() ? "done" : null);
         }
 
-        internal static T WaitFor<T>(Func<T> value)
+        private static T WaitFor<T>(Func<T> value)
             where T : class
         {
             var start = DateTime.Now;

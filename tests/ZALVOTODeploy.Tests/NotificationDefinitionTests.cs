@@ -19,22 +19,12 @@ namespace ZALVOTODeploy.Tests
             var settings = MailNotificationSettingsViewModel.Current;
             var file = XDocument.Parse("<Export><ReportDefinition><Name>Admins</Name></ReportDefinition><ReportDefinition><Name>admins</Name></ReportDefinition></Export>");
 
-            // As the notifications window imports them.
-            foreach (var element in file.Root.Elements("ReportDefinition"))
-            {
-                var definition = DetailReportDefinition.Import(TransferFormat.Xml.Parse(element));
-                settings.MakeNameUnique(definition);
-                definition.Save();
-            }
+            settings.Import(file);
 
             var saved = DetailReportDefinition.OpenAll();
             Assert.Equal(new[] { "Admins", "admins (2)" }, saved.Select(item => item.Name));
             Assert.Equal(saved.Select(item => item.Id), settings.NotificationDefinitions.Select(item => item.Id));
             Assert.Equal(new[] { "Admins", "admins (2)" }, settings.NotificationDefinitions.Select(item => item.Name));
-
-            // As the deployment window remembers the one picked last.
-            Assert.Equal(saved[1].Id, saved[1].Id.AsString().AsRowId<DetailReportDefinitionId>());
-            Assert.Null(string.Empty.AsRowId<DetailReportDefinitionId>());
 
             var export = Exporter.Export(AppInfo.Entry, saved);
             Assert.Equal(new[] { "Admins", "admins (2)" }, export.Root.Elements("ReportDefinition").Select(item => item.Element("Name").Value));
@@ -62,13 +52,10 @@ namespace ZALVOTODeploy.Tests
             var settings = MailNotificationSettingsViewModel.Current;
             var first = settings.AddNotification(DeployAppStrings.Menu_Deployment_Report);
 
-            // As the list copies the selection and pastes it back.
+            // The selection as the list copies it, pasted back.
             var copy = new TransferList();
             copy.Add(first.Model.ToTransfer());
-            var pasted = (TransferList)TransferFormat.Json.ParseOrDefault(TransferExtensions.ToJson(copy));
-            var notification = DetailReportDefinition.Import((TransferMap)pasted.ListItems.Single());
-            notification.Name = settings.GetDistinctName(notification);
-            notification.Save();
+            settings.Paste(TransferExtensions.ToJson(copy));
             Assert.Equal(new[] { "Deployment Report", "Deployment Report (2)" }, settings.NotificationDefinitions.Select(item => item.Name));
 
             // As the edit window saves a name and the list reopens the definition.

@@ -14,5 +14,13 @@ namespace ZALVOTODeploy.Tests
             DatabaseSettings.Initialize(file);
             return file;
         }
+
+        public static void Execute(string sql, params object[] args)
+        {
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(sql, args);
+            }
+        }
     }
 }

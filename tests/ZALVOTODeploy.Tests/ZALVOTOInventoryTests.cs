@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Integration;
@@ -18,7 +16,7 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Create();
             Assert.False(ZALVOTOInventoryInstallation.Current.IsInstalled);
 
-            ZALVOTOInventorySettings.Current.InstallFolder.Value = StandInFolder();
+            ZALVOTOInventorySettings.Current.InstallFolder.Value = TestFolder.StandIn("ZALVOTOInventory");
             var installation = ZALVOTOInventoryInstallation.Current;
             Assert.True(installation.IsInstalled);
             Assert.True(installation.IsCompatibleMode);
@@ -33,11 +31,6 @@ namespace ZALVOTODeploy.Tests
             var accounting = (ZALVOTOInventoryCollectionViewModel)root.Children[1].Children[0];
             Assert.Equal(new[] { "ACC-01", "ACC-02" }, accounting.Computers.Select(computer => computer.Name));
             Assert.Equal("acc-01.office.example", accounting.Computers.First().HostName);
-        }
-
-        private static string StandInFolder([CallerFilePath] string path = null)
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "stubs", "ZALVOTOInventory"));
         }
     }
 }

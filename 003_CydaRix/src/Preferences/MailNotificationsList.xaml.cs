@@ -194,26 +194,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
       {
         if (PermissionTracker.HasPermissionToModify)
         {
-          var unknown = TransferFormat.Json.ParseOrDefault(json);
-          if (unknown is TransferList list)
-          {
-            list.ListItems.ForEach(
-              item =>
-              {
-                if (item is TransferMap map)
-                {
-                  var notification = DetailReportDefinition.Import(map);
-                  if (notification != null)
-                  {
-                    notification.Name = MailNotificationSettingsViewModel.Current
-                      .GetDistinctName(notification);
-                    // Queue log before saving.
-                    ReportNotificationRBACManager.QueueLogReportNotificationPasted(notification?.Name);
-                    notification.Save();
-                  }
-                }
-              });
-          }
+          MailNotificationSettingsViewModel.Current.Paste(json);
         }
       }
     }

@@ -170,7 +170,11 @@ namespace QuabeNix.ZALVOTODeploy
         public static void SendNotification([NotNull] RunningDeployment deployment)
         {
             if (!CanSendNotification(deployment)) { return; }
+            Send(deployment);
+        }
 
+        private static void Send([NotNull] RunningDeployment deployment)
+        {
             MailSender.Host = MailServerSettings.Current.Host;
             MailSender.EnableSSL = MailServerSettings.Current.EnableSSL;
             MailSender.UserName = MailServerSettings.Current.User;

@@ -73,6 +73,17 @@ namespace QuabeNix.Authentication
             [NotNull]
             public static CredentialsViewModel Current => new CredentialsViewModel(Credentials.OpenDefault());
         }
+
+        /// <summary>
+        /// Tests the credentials with Windows, stores them and has the service run as them, as the startup wizard's
+        /// credentials panel saves them; throws at the first step that fails.
+        /// </summary>
+        public void SaveAsServiceAccount()
+        {
+            TestCredentials(false);
+            AcceptChanges();
+            QuabeNix.Services.ServerService.Current.SetUserName(UserName);
+        }
     }
 
     /// <summary>

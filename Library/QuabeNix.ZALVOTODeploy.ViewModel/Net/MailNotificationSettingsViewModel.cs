@@ -1,7 +1,9 @@
 namespace QuabeNix.ZALVOTODeploy.Net
 {
     using System.Linq;
+    using System.Xml.Linq;
     using QuabeNix.Containers;
+    using QuabeNix.Data;
     using QuabeNix.Reports;
     using QuabeNix.ZALVOTODeploy.RBAC;
     using QuabeNix.ZALVOTODeploy.Reports;
@@ -106,6 +108,45 @@ namespace QuabeNix.ZALVOTODeploy.Net
             var added = NotificationDefinitions.First(item => item.Id == definition.Id);
             SelectDefinitions.Publish(this, new SelectDefinitionsEventArgs(added));
             return added;
+        }
+
+        /// <summary>
+        /// Saves the definitions of an export under names no other has, as the notifications window's Import does.
+        /// </summary>
+        public void Import([NotNull] XDocument document)
+        {
+            document.Root?.Elements("ReportDefinition")?.ForEach(xDef =>
+            {
+                var def = DetailReportDefinition.Import(TransferFormat.Xml.Parse(xDef));
+                MakeNameUnique(def);
+                ReportNotificationRBACManager.QueueLogReportNotificationImported(def.Name);
+                def.Save();
+            });
+        }
+
+        /// <summary>
+        /// Saves the copied definitions (a JSON TransferList, as the list copies them) under names no other has, as the
+        /// list's Paste does.
+        /// </summary>
+        public void Paste([CanBeNull] string json)
+        {
+            if (TransferFormat.Json.ParseOrDefault(json) is TransferList list)
+            {
+                list.ListItems.ForEach(item =>
+                {
+                    if (item is TransferMap map)
+                    {
+                        var notification = DetailReportDefinition.Import(map);
+                        if (notification != null)
+                        {
+                            notification.Name = GetDistinctName(notification);
+                            // Queue log before saving.
+                            ReportNotificationRBACManager.QueueLogReportNotificationPasted(notification?.Name);
+                            notification.Save();
+                        }
+                    }
+                });
+            }
         }
     }
 

@@ -4,6 +4,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     using System.Collections.Generic;
     using System.Linq;
     using QuabeNix.Containers;
+    using QuabeNix.Data;
     using QuabeNix.Runner;
     using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
 
@@ -176,6 +177,27 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             var index = after == null ? -1 : Steps.IndexOf(after);
             Steps.Insert(index < 0 ? Steps.Count : index + 1, step);
             return step;
+        }
+
+        /// <summary>
+        /// Inserts the copied steps (each a step's JSON transfer, as the package editor copies them) after the step at
+        /// the index, in the section, as the editor's Paste does.
+        /// </summary>
+        [NotNull]
+        public List<PackageStepViewModel> PasteSteps([NotNull] IEnumerable<string> copiedSteps, PackageStepSectionType sectionType, int stepIndex)
+        {
+            var newSteps = copiedSteps
+                .Select(xfer => PackageStep.Import(TransferFormat.Json.ParseOrDefault(xfer)))
+                .Select(step =>
+                {
+                    step.IsPreStep = sectionType == PackageStepSectionType.Pre;
+                    step.IsPostStep = sectionType == PackageStepSectionType.Post;
+                    return PackageStepViewModel.Create(this, step);
+                })
+                .ToList();
+
+            newSteps.ForEach(step => Steps.Insert(++stepIndex, step));
+            return newSteps;
         }
 
         /// <summary>

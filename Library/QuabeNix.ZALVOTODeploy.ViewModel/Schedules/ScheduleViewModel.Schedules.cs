@@ -232,10 +232,21 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Deploy once: a new deployment of each of the schedule's packages to its targets, for the deployment window.
+        /// Deploy once (AllSchedulesPage's handler): a new deployment of each of the schedule's packages, as saved, to its
+        /// targets, for the deployment window; none unless every package can be deployed.
         /// </summary>
         [NotNull]
-        public List<DeploymentViewModel> CreateDeployOnceDeployments() => Packages.Select(package => new DeploymentViewModel(package.Package, Targets.ToList(), null)).ToList();
+        public List<DeploymentViewModel> CreateDeployOnceDeployments()
+        {
+            // force the 'fresh' version of the packages
+            var packages = Packages.Select(pkg => new PackageViewModel(pkg.Model.OpenPackage())).AsList();
+            if (packages.IsEmpty() || !Packages.All(pkg => pkg.CanDeploy))
+            {
+                return new List<DeploymentViewModel>();
+            }
+
+            return packages.Select(item => item != null ? new DeploymentViewModel(item, Targets.ToList(), null) : null).Where(item => item != null).ToList();
+        }
 
         public override bool Equals(object obj) => ReferenceEquals(this, obj) || (obj is ScheduleViewModel other && Id != null && Id == other.Id);
 

@@ -103,23 +103,9 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
         Prompt.ShowWaitPointer();
         e.Handled = true;
 
-        var schedule = SelectedSchedules.FirstOrDefault();
-
-        // force the 'fresh' version of the packages
-        var packages = schedule?.Packages
-          .Select(pkg => new PackageViewModel(pkg.Model.OpenPackage()))
-          .AsList();
-
-        if (schedule != null && packages.IsNotEmpty()) {
-
-          if (schedule.Packages.All(pkg => pkg.CanDeploy)) {
-
-            DeploymentWindow.Open(packages.Select(item => item != null
-                ? new DeploymentViewModel(item, schedule.Targets.ToList(), null)
-                : null)
-              .Where(item => item != null)
-              .ToList(), false);
-          }
+        var deployments = SelectedSchedules.FirstOrDefault()?.CreateDeployOnceDeployments();
+        if (deployments.IsNotEmpty()) {
+          DeploymentWindow.Open(deployments, false);
         }
       }
       catch (Exception ex) {

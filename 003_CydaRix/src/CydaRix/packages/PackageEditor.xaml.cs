@@ -512,16 +512,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
                 }
             }
 
-            List<PackageStepViewModel> newSteps = copiedSteps
-                .Select(xfer => PackageStep.Import(TransferFormat.Json.ParseOrDefault(xfer)))
-                .Select(step => {
-                    step.IsPreStep = sectionType == PackageStepSectionType.Pre;
-                    step.IsPostStep = sectionType == PackageStepSectionType.Post;
-                    return PackageStepViewModel.Create(package.Definition, step);
-                })
-                .ToList();
-
-            newSteps.ForEach(step => package.Definition.Steps.Insert(++stepIndex, step));
+            List<PackageStepViewModel> newSteps = package.Definition.PasteSteps(copiedSteps, sectionType, stepIndex);
             this.SelectItems(newSteps);
             return true;
         }

@@ -53,10 +53,7 @@ namespace QuabeNix.ZALVOTODeploy.StartupWizard
 
 			try
 			{
-				model.TestCredentials(false);
-
-				model.AcceptChanges();
-				ServerService.Current.SetUserName(model.UserName);
+				model.SaveAsServiceAccount();
 
 				IsSaved = true;
 			}

@@ -131,13 +131,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 					return;
 				}
 
-				System.Xml.Linq.XDocument.Load(dialog.FileName).Root?.Elements("ReportDefinition")?.ForEach(xDef =>
-				{
-					var def = DetailReportDefinition.Import(TransferFormat.Xml.Parse(xDef));
-					(this.DataContext as MailNotificationSettingsViewModel)?.MakeNameUnique(def);
-					ReportNotificationRBACManager.QueueLogReportNotificationImported(def.Name);
-					def.Save();
-				});
+				(this.DataContext as MailNotificationSettingsViewModel)?.Import(System.Xml.Linq.XDocument.Load(dialog.FileName));
 			}
 		}
 		#endregion
