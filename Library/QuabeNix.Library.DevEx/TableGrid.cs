@@ -16,7 +16,8 @@ namespace QuabeNix.DevEx
     using QuabeNix.General;
 
     /// <summary>
-    /// The programs' grid: a filter box filters its rows by their text, and its selection is kept in SelectedObjects.
+    /// The programs' grid: a filter box filters its rows by their text, its selection is kept in SelectedObjects, and a
+    /// row's double-click opens it (ApplicationCommands.Open).
     /// </summary>
     public class TableGrid : GridControl
     {
@@ -30,7 +31,6 @@ namespace QuabeNix.DevEx
 
         public TableGrid()
         {
-            IsReadOnly = true;
             CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && ((DataGrid)this).SelectedItems.Count > 0));
         }
@@ -112,6 +112,15 @@ namespace QuabeNix.DevEx
             UpdateSelectedObjects();
         }
 
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            if (IsMouseOverItem(e) && ApplicationCommands.Open.CanExecute(null, this))
+            {
+                ApplicationCommands.Open.Execute(null, this);
+            }
+        }
+
         [NotNull]
         private static string GetText([NotNull] GridColumn column, [CanBeNull] object row) =>
             row.Reflect().GetPropertyValue(((column.Binding as Binding)?.Path?.Path ?? column.FieldName ?? string.Empty).Replace("RowData.Row.", string.Empty)).AsString();
@@ -147,12 +156,21 @@ namespace QuabeNix.DevEx
     }
 
     /// <summary>
-    /// The grid's view: it selects rows and sorts them again.
+    /// The grid's view: it selects rows and sorts them again. Placed on its own, it shows a grid of its own.
     /// </summary>
     public class TableGridView : TableView
     {
         [NotNull]
         public new TableGrid Grid => (TableGrid)DataControl;
+
+        protected override void OnVisualParentChanged(DependencyObject oldParent)
+        {
+            base.OnVisualParentChanged(oldParent);
+            if (DataControl == null)
+            {
+                Content = new TableGrid { View = this };
+            }
+        }
 
         public bool AllowPaging { get; set; }
 

@@ -78,7 +78,7 @@ namespace QuabeNix.DevEx
         [NotNull]
         public IEnumerable<T> GetExpandedNodes<T>()
         {
-            return (DataControl?.ItemsSource ?? Enumerable.Empty<object>()).OfType<T>().Where(item => GetNodeByContent(item)?.IsExpanded == true);
+            return (DataControl?.ItemsSource ?? Enumerable.Empty<object>()).OfType<T>().Where(item => GetNodeByContent(item) is { ParentNode: null, IsExpanded: true });
         }
     }
 

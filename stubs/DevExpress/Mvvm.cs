@@ -15,12 +15,36 @@ namespace DevExpress.Mvvm
 
 namespace DevExpress.Mvvm.UI.Interactivity
 {
+    // A behavior is attached to the element whose behaviors it is added to.
     public abstract class Behavior : DependencyObject
     {
+        protected DependencyObject AssociatedObject { get; private set; }
+
+        internal void Attach(DependencyObject associatedObject)
+        {
+            AssociatedObject = associatedObject;
+            OnAttached();
+        }
+
+        protected virtual void OnAttached()
+        {
+        }
     }
 
     public class BehaviorCollection : ObservableCollection<Behavior>
     {
+        private readonly DependencyObject _owner;
+
+        internal BehaviorCollection(DependencyObject owner)
+        {
+            _owner = owner;
+        }
+
+        protected override void InsertItem(int index, Behavior item)
+        {
+            base.InsertItem(index, item);
+            item.Attach(_owner);
+        }
     }
 
     public static class Interaction
@@ -33,7 +57,7 @@ namespace DevExpress.Mvvm.UI.Interactivity
             var behaviors = (BehaviorCollection)target.GetValue(BehaviorsProperty);
             if (behaviors == null)
             {
-                behaviors = new BehaviorCollection();
+                behaviors = new BehaviorCollection(target);
                 target.SetValue(BehaviorsProperty, behaviors);
             }
             return behaviors;

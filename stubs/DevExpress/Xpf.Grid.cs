@@ -1,15 +1,18 @@
 // Stand-in for DevExpress, a commercial UI suite not available here. Holds only what the console's
 // code names from DevExpress.Xpf.Grid (and the Native, Printing and TreeList namespaces it imports):
-// the grid and the tree grid are WPF DataGrids, their views plain controls, their columns content elements.
+// the grid and the tree grid are WPF DataGrids, their views content controls, their columns content elements.
 
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.Utils;
@@ -46,10 +49,13 @@ namespace DevExpress.Xpf.Grid
         IEnumerable SelectChildren(object item);
     }
 
+    // Its columns are built as data grid columns once it is initialized, and again when one of them changes, whatever
+    // the order in which XAML adds them and sets their properties; a grid without columns shows its rows by name.
     public class DataControlBase : DataGrid
     {
+        // Setting a list selects its rows; a selection collection (ITableGridSelectedObjects) set here is kept up to date.
         public static readonly DependencyProperty SelectedItemsProperty =
-            DependencyProperty.Register(nameof(SelectedItems), typeof(object), typeof(DataControlBase));
+            DependencyProperty.Register(nameof(SelectedItems), typeof(object), typeof(DataControlBase), new FrameworkPropertyMetadata(null, OnSelectedItemsChanged));
 
         public static readonly new DependencyProperty SelectionModeProperty =
             DependencyProperty.Register(nameof(SelectionMode), typeof(MultiSelectMode), typeof(DataControlBase), new FrameworkPropertyMetadata(MultiSelectMode.None, OnSelectionModeChanged));
@@ -59,11 +65,13 @@ namespace DevExpress.Xpf.Grid
         public DataControlBase()
         {
             base.SelectionMode = DataGridSelectionMode.Single;
+            AutoGenerateColumns = false;
+            IsReadOnly = true;
         }
 
         public new IList SelectedItems
         {
-            get { return GetValue(SelectedItemsProperty) as IList ?? base.SelectedItems; }
+            get { return base.SelectedItems; }
             set { SetValue(SelectedItemsProperty, value); }
         }
 
@@ -83,6 +91,9 @@ namespace DevExpress.Xpf.Grid
                 {
                     value.DataControl = this;
                 }
+
+                (value as TreeListView)?.Refresh();
+                BuildColumns();
             }
         }
 
@@ -116,6 +127,90 @@ namespace DevExpress.Xpf.Grid
             Items.Refresh();
         }
 
+        internal virtual IEnumerable<ColumnBase> DeclaredColumns => Enumerable.Empty<ColumnBase>();
+
+        protected override IEnumerator LogicalChildren
+        {
+            get
+            {
+                var children = new ArrayList(DeclaredColumns.ToList());
+                for (var items = base.LogicalChildren; items != null && items.MoveNext();)
+                {
+                    children.Add(items.Current);
+                }
+
+                return children.GetEnumerator();
+            }
+        }
+
+        internal void BuildColumns()
+        {
+            if (!IsInitialized)
+            {
+                return;
+            }
+
+            base.Columns.Clear();
+            foreach (var column in DeclaredColumns)
+            {
+                base.Columns.Add(new CellColumn(column, base.Columns.Count == 0 ? View as TreeListView : null));
+            }
+
+            if (base.Columns.Count == 0)
+            {
+                base.Columns.Add(new DataGridTextColumn { Header = "Name", Binding = new Binding("Name"), SortMemberPath = "Name" });
+            }
+        }
+
+        // The columns are logical children, so that they get Loaded, as their code expects.
+        internal void OnColumnsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (ColumnBase column in e.OldItems ?? new ColumnBase[0])
+            {
+                column.Owner = null;
+                RemoveLogicalChild(column);
+            }
+
+            foreach (ColumnBase column in e.NewItems ?? new ColumnBase[0])
+            {
+                column.Owner = this;
+                AddLogicalChild(column);
+            }
+
+            BuildColumns();
+        }
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            BuildColumns();
+        }
+
+        // Ctrl+V asks the handlers to paste; when one does, the key goes no further.
+        protected override void OnPreviewKeyDown(KeyEventArgs e)
+        {
+            base.OnPreviewKeyDown(e);
+            if (e.Key == Key.V && Keyboard.Modifiers == ModifierKeys.Control && PastingFromClipboard != null)
+            {
+                var args = new PastingFromClipboardEventArgs();
+                PastingFromClipboard(this, args);
+                e.Handled = args.Handled;
+            }
+        }
+
+        private static void OnSelectedItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (e.NewValue is IList rows)
+            {
+                var grid = (DataGrid)d;
+                grid.UnselectAll();
+                foreach (var row in rows)
+                {
+                    grid.SelectedItems.Add(row);
+                }
+            }
+        }
+
         private static void OnSelectionModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((DataGrid)d).SelectionMode = (MultiSelectMode)e.NewValue == MultiSelectMode.None ? DataGridSelectionMode.Single : DataGridSelectionMode.Extended;
@@ -137,26 +232,17 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    // Its columns are shown as the data grid's (a row is its own data context, so a "RowData.Row.X" binding reads
-    // X), and a column of custom sort mode sorts through CustomColumnSort.
+    // A column of custom sort mode sorts through CustomColumnSort.
     public class GridControl : DataControlBase
     {
         public GridControl()
         {
-            AutoGenerateColumns = false;
-            Columns = new GridColumnCollection(this);
-            Columns.CollectionChanged += (sender, e) =>
-            {
-                base.Columns.Clear();
-                foreach (var column in Columns)
-                {
-                    var path = GetPath(column);
-                    base.Columns.Add(new DataGridTextColumn { Header = column.Header ?? column.Name, Binding = path == null ? null : new Binding(path), SortMemberPath = path });
-                }
-            };
+            Columns.CollectionChanged += OnColumnsChanged;
         }
 
-        public new GridColumnCollection Columns { get; }
+        public new GridColumnCollection Columns { get; } = new GridColumnCollection();
+
+        internal override IEnumerable<ColumnBase> DeclaredColumns => Columns;
 
         public ObservableCollection<GridSortInfo> SortInfo { get; } = new ObservableCollection<GridSortInfo>();
 
@@ -176,8 +262,8 @@ namespace DevExpress.Xpf.Grid
 
         protected override void OnSorting(DataGridSortingEventArgs e)
         {
-            var column = Columns.FirstOrDefault(item => Equals(item.Header ?? item.Name, e.Column.Header) && item.SortMode == ColumnSortMode.Custom);
-            if (column == null || !(CollectionViewSource.GetDefaultView(ItemsSource) is ListCollectionView view))
+            var column = (e.Column as CellColumn)?.Column as GridColumn;
+            if (column?.SortMode != ColumnSortMode.Custom || !(CollectionViewSource.GetDefaultView(ItemsSource) is ListCollectionView view))
             {
                 base.OnSorting(e);
                 return;
@@ -228,9 +314,34 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
+    // Its rows are the contents of the nodes that its view derives from the items source and shows: those whose
+    // parents are expanded.
     public class TreeListControl : DataControlBase
     {
+        static TreeListControl()
+        {
+            ItemsSourceProperty.OverrideMetadata(typeof(TreeListControl), new FrameworkPropertyMetadata(null, null, (d, value) => ((TreeListControl)d).ShowTree((IEnumerable)value)));
+        }
+
+        public TreeListControl()
+        {
+            Columns.CollectionChanged += OnColumnsChanged;
+        }
+
         public new ObservableCollection<TreeListColumn> Columns { get; } = new ObservableCollection<TreeListColumn>();
+
+        internal override IEnumerable<ColumnBase> DeclaredColumns => Columns;
+
+        internal IEnumerable Source { get; private set; }
+
+        internal ObservableCollection<object> Rows { get; } = new ObservableCollection<object>();
+
+        private object ShowTree(IEnumerable source)
+        {
+            Source = source;
+            (View as TreeListView)?.Refresh();
+            return source == null ? null : Rows;
+        }
 
         public new event EventHandler<TreeListSelectionChangedEventArgs> SelectionChanged;
 
@@ -241,7 +352,7 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    public class DataViewBase : Control
+    public class DataViewBase : ContentControl
     {
         public static readonly DependencyProperty AllowColumnFilteringProperty =
             DependencyProperty.Register(nameof(AllowColumnFiltering), typeof(bool), typeof(DataViewBase), new FrameworkPropertyMetadata(true));
@@ -266,45 +377,161 @@ namespace DevExpress.Xpf.Grid
     {
     }
 
-    // The stand-in draws no rows, so its tree view holds no nodes to look up.
+    // Its nodes are the tree control's items and, under each, the children its ChildNodesSelector selects; a node's row
+    // handle is its place among the rows shown. Its RowTemplateSelector chooses the template of a row's first cell.
     public class TreeListView : DataViewBase
     {
+        private readonly List<TreeListNode> _nodes = new List<TreeListNode>();
+        private readonly List<INotifyCollectionChanged> _sources = new List<INotifyCollectionChanged>();
+        private bool _showingRows;
+        private bool _showRowsAgain;
+
         public TreeDerivationMode TreeDerivationMode { get; set; }
 
         public string ChildNodesPath { get; set; }
+
+        public IChildNodesSelector ChildNodesSelector { get; set; }
+
+        public DataTemplateSelector RowTemplateSelector { get; set; }
 
         public TreeListNode FocusedNode { get; set; }
 
         public event EventHandler<TreeListNodeFilterEventArgs> CustomNodeFilter;
 
+        internal IEnumerable<TreeListNode> AllNodes => _nodes;
+
         public TreeListNode GetNodeByContent(object content)
         {
-            return null;
+            return _nodes.FirstOrDefault(node => Equals(node.Content, content));
         }
 
         public TreeListNode GetNodeByRowHandle(int rowHandle)
         {
-            return null;
+            var rows = (DataControl as TreeListControl)?.Rows;
+            return rows != null && rowHandle >= 0 && rowHandle < rows.Count ? GetNodeByContent(rows[rowHandle]) : null;
         }
 
         public TreeListNode GetNodeByVisibleIndex(int visibleIndex)
         {
-            return null;
+            return GetNodeByRowHandle(visibleIndex);
         }
 
         public TreeListNode[] GetSelectedNodes()
         {
-            return new TreeListNode[0];
+            return (DataControl?.SelectedItems.Cast<object>() ?? Enumerable.Empty<object>()).Select(GetNodeByContent).Where(node => node != null).ToArray();
+        }
+
+        // Derives the nodes again, keeping those of the same contents (and so their expansion), and again whenever one
+        // of the collections they come from changes.
+        internal void Refresh()
+        {
+            var oldNodes = new Dictionary<object, TreeListNode>();
+            _nodes.Where(node => node.Content != null).ToList().ForEach(node => oldNodes[node.Content] = node);
+            _sources.ForEach(source => source.CollectionChanged -= OnSourceChanged);
+            _sources.Clear();
+            _nodes.Clear();
+            AddNodes((DataControl as TreeListControl)?.Source, null, oldNodes);
+            _nodes.ForEach(node => node.OnChildrenChanged());
+            ShowRows();
+        }
+
+        // Brings the tree control's rows to the nodes whose parents are all expanded, moving rather than replacing
+        // those it keeps, so that they stay selected.
+        internal void ShowRows()
+        {
+            var rows = (DataControl as TreeListControl)?.Rows;
+            if (rows == null)
+            {
+                return;
+            }
+
+            _showRowsAgain = _showingRows;
+            if (_showingRows)
+            {
+                return;
+            }
+
+            _showingRows = true;
+            try
+            {
+                do
+                {
+                    _showRowsAgain = false;
+                    var shown = _nodes.Where(node => node.IsShown).Select(node => node.Content).ToList();
+                    for (var index = 0; index < shown.Count; index++)
+                    {
+                        var oldIndex = rows.IndexOf(shown[index]);
+                        if (oldIndex < 0)
+                        {
+                            rows.Insert(index, shown[index]);
+                        }
+                        else if (oldIndex != index)
+                        {
+                            rows.Move(oldIndex, index);
+                        }
+                    }
+
+                    while (rows.Count > shown.Count)
+                    {
+                        rows.RemoveAt(rows.Count - 1);
+                    }
+                }
+                while (_showRowsAgain);
+            }
+            finally
+            {
+                _showingRows = false;
+            }
+        }
+
+        private void AddNodes(IEnumerable items, TreeListNode parent, Dictionary<object, TreeListNode> oldNodes)
+        {
+            if (items is INotifyCollectionChanged source)
+            {
+                source.CollectionChanged += OnSourceChanged;
+                _sources.Add(source);
+            }
+
+            foreach (var item in items ?? new object[0])
+            {
+                var node = item != null && oldNodes.TryGetValue(item, out var oldNode) ? oldNode : new TreeListNode { Content = item };
+                node.ParentNode = parent;
+                node.View = this;
+                _nodes.Add(node);
+                AddNodes(ChildNodesSelector?.SelectChildren(item), node, oldNodes);
+            }
+        }
+
+        private void OnSourceChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            Refresh();
         }
     }
 
     public class ColumnBase : FrameworkContentElement
     {
-        public BindingBase Binding { get; set; }
+        private BindingBase _binding;
+        private string _fieldName;
+        private object _header;
+        private DataTemplate _cellTemplate;
 
-        public string FieldName { get; set; }
+        public BindingBase Binding
+        {
+            get { return _binding; }
+            set { Change(ref _binding, value); }
+        }
 
-        public object Header { get; set; }
+        public string FieldName
+        {
+            get { return _fieldName; }
+            set { Change(ref _fieldName, value); }
+        }
+
+        public object Header
+        {
+            get { return _header; }
+            set { Change(ref _header, value); }
+        }
 
         public double Width { get; set; }
 
@@ -324,47 +551,74 @@ namespace DevExpress.Xpf.Grid
 
         public DataTemplate CustomColumnFilterPopupTemplate { get; set; }
 
-        public DataTemplate CellTemplate { get; set; }
+        public DataTemplate CellTemplate
+        {
+            get { return _cellTemplate; }
+            set { Change(ref _cellTemplate, value); }
+        }
 
         public ControlTemplate DisplayTemplate { get; set; }
 
         public UnboundColumnType UnboundType { get; set; }
+
+        internal DataControlBase Owner { get; set; }
+
+        private void Change<T>(ref T field, T value)
+        {
+            field = value;
+            Owner?.BuildColumns();
+        }
     }
 
     public class GridColumn : ColumnBase
     {
-        internal GridControl Owner { get; set; }
-
         public GridViewBase View => Owner?.View as GridViewBase;
     }
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
-        private readonly GridControl _owner;
-
-        public GridColumnCollection(GridControl owner)
-        {
-            _owner = owner;
-        }
-
-        protected override void InsertItem(int index, GridColumn item)
-        {
-            item.Owner = _owner;
-            base.InsertItem(index, item);
-        }
     }
 
     public class TreeListColumn : ColumnBase
     {
     }
 
-    public class TreeListNode
+    public class TreeListNode : INotifyPropertyChanged
     {
+        private bool _isExpanded;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public object Content { get; set; }
 
         public TreeListNode ParentNode { get; set; }
 
-        public bool IsExpanded { get; set; }
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                if (_isExpanded != value)
+                {
+                    _isExpanded = value;
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsExpanded)));
+                    View?.ShowRows();
+                }
+            }
+        }
+
+        public bool HasChildren => View?.AllNodes.Any(node => node.ParentNode == this) == true;
+
+        internal TreeListView View { get; set; }
+
+        internal int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
+
+        internal bool IsShown => ParentNode == null || ParentNode.IsExpanded && ParentNode.IsShown;
+
+        internal void OnChildrenChanged()
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HasChildren)));
+        }
     }
 
     public class TreeListViewHitInfo
@@ -375,6 +629,71 @@ namespace DevExpress.Xpf.Grid
     public class RowData
     {
         public object Row { get; set; }
+    }
+
+    // What a column's cell template shows: the cell's row, as "RowData.Row.X" reads it.
+    internal sealed class CellData
+    {
+        public CellData(RowData rowData)
+        {
+            RowData = rowData;
+        }
+
+        public RowData RowData { get; }
+    }
+
+    // The data grid column that shows a column: its cell template, else its binding's text (a row is the cell's data
+    // context, so a "RowData.Row.X" binding reads X). The first column of a tree list also indents a row by its level
+    // and expands its node, and shows the row template that the view's RowTemplateSelector chooses.
+    internal sealed class CellColumn : DataGridTextColumn
+    {
+        private static readonly Style _expanderStyle = CreateExpanderStyle();
+        private readonly TreeListView _tree;
+
+        public CellColumn(ColumnBase column, TreeListView tree)
+        {
+            Column = column;
+            _tree = tree;
+            var path = GridControl.GetPath(column);
+            Header = column.Header ?? column.FieldName ?? path;
+            Binding = column.Binding is Binding binding && binding.Path?.Path != path
+                ? new Binding(path) { Converter = binding.Converter, ConverterParameter = binding.ConverterParameter, StringFormat = binding.StringFormat }
+                : column.Binding ?? (path == null ? null : new Binding(path));
+            SortMemberPath = path;
+        }
+
+        public ColumnBase Column { get; }
+
+        protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
+        {
+            var rowData = new RowData { Row = dataItem };
+            var rowTemplate = _tree?.RowTemplateSelector?.SelectTemplate(rowData, cell);
+            var element = rowTemplate != null ? new ContentPresenter { Content = rowData, ContentTemplate = rowTemplate }
+                : Column.CellTemplate != null ? new ContentPresenter { Content = new CellData(rowData), ContentTemplate = Column.CellTemplate }
+                : base.GenerateElement(cell, dataItem);
+            var node = _tree?.GetNodeByContent(dataItem);
+            if (node == null)
+            {
+                return element;
+            }
+
+            var expander = new Expander { DataContext = node, Style = _expanderStyle };
+            expander.SetBinding(Expander.IsExpandedProperty, new Binding(nameof(TreeListNode.IsExpanded)) { Mode = BindingMode.TwoWay });
+            var panel = new DockPanel { Margin = new Thickness(node.Level * 16, 0, 0, 0) };
+            panel.Children.Add(expander);
+            panel.Children.Add(element);
+            return panel;
+        }
+
+        // A node without children keeps its expander's place but does not show it.
+        private static Style CreateExpanderStyle()
+        {
+            var hidden = new DataTrigger { Binding = new Binding(nameof(TreeListNode.HasChildren)), Value = false };
+            hidden.Setters.Add(new Setter(UIElement.VisibilityProperty, Visibility.Hidden));
+            var style = new Style(typeof(Expander));
+            style.Triggers.Add(hidden);
+            return style;
+        }
     }
 
     public class GridSortInfo
