@@ -222,8 +222,6 @@ namespace QuabeNix.DevEx
         [NotNull]
         public NotifyEvent<CustomColumnSortEventArgs> CustomColumnSort { get; } = new NotifyEvent<CustomColumnSortEventArgs>();
 
-        public bool Visible { get; set; } = true;
-
         /// <summary>
         /// A binding of the row's property at the path.
         /// </summary>

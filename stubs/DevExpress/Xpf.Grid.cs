@@ -551,6 +551,8 @@ namespace DevExpress.Xpf.Grid
 
         public DataTemplate CustomColumnFilterPopupTemplate { get; set; }
 
+        public bool Visible { get; set; } = true;
+
         public DataTemplate CellTemplate
         {
             get { return _cellTemplate; }
@@ -660,6 +662,7 @@ namespace DevExpress.Xpf.Grid
                 ? new Binding(path) { Converter = binding.Converter, ConverterParameter = binding.ConverterParameter, StringFormat = binding.StringFormat }
                 : column.Binding ?? (path == null ? null : new Binding(path));
             SortMemberPath = path;
+            Visibility = column.Visible ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public ColumnBase Column { get; }
