@@ -106,6 +106,27 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheCredentialsWindowAddsRenamesAndDeletesStoredCredentialsKeepingTheDefault()
+        {
+            TestDatabase.Create();
+            new CredentialsViewModel { UserName = @"CORP\deploy", Password = Encryption.ToSecureString("s3cret") }.AcceptChanges();
+            new CredentialsViewModel { UserName = @"CORP\backup", Password = Encryption.ToSecureString("other") }.AcceptChanges();
+
+            // As its Save does with the selected credentials' user name and password changed.
+            var edited = CredentialsViewModel.AllCredentials.Single(item => item.UserName == @"CORP\deploy");
+            edited.UserName = @"CORP\installer";
+            edited.Password = Encryption.ToSecureString("changed");
+            edited.AcceptChanges();
+            Assert.Equal(new[] { @"CORP\backup", @"CORP\installer" }, CredentialsViewModel.AllCredentials.Select(item => item.UserName));
+            Assert.Equal(@"CORP\installer", Credentials.OpenDefault().UserName);
+            Assert.Equal("changed", Credentials.OpenDefault().Password.ToUnsecureString());
+
+            // As its Delete does.
+            CredentialsViewModel.AllCredentials.First().Delete();
+            Assert.Equal(new[] { @"CORP\installer" }, CredentialsViewModel.AllCredentials.Select(item => item.UserName));
+        }
+
+        [Fact]
         public void TheServerServicePanelChoosesAmongTheStoredCredentialsAndWithoutAServiceManagerTheAccountChangeFails()
         {
             TestDatabase.Create();

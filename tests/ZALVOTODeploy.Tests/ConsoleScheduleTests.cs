@@ -113,6 +113,18 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheRolesWindowDoesNotSaveTheGridsBlankNewRowAsARoleThatRefusesEveryone()
+        {
+            TestDatabase.Create();
+            var roles = new DeployRBACViewModel();
+            roles.Roles.Add(new RBACRole());
+            roles.Save();
+
+            Assert.Empty(new DeployRBACViewModel().Roles);
+            Assert.True(new DeploymentPermissionTracker().HasPermissionToModify);
+        }
+
+        [Fact]
         public void TheWindowEditsACopyWhoseSaveWritesTheRowAndItsComputersAndUpdatesTheList()
         {
             var listed = SaveSchedule(Packages().Take(1), "pc1");

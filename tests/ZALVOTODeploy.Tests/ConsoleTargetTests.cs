@@ -143,8 +143,11 @@ namespace ZALVOTODeploy.Tests
         {
             TestDatabase.Create();
             QuabeNix.Spiceworks.SpiceworksSettings.Current.ServerAddress.Value = StandInFile();
-            QuabeNix.ZALVOTODeploy.Preferences.SpiceworksSettingsViewModel.Current.SyncGroups();
+            Assert.Null(QuabeNix.Spiceworks.SpiceworksCache.LastSync);
+
+            // The cache, never synced, syncs from the server when the group list reads it.
             var groups = new QuabeNix.Spiceworks.SpiceworksCacheViewModel(new QuabeNix.Spiceworks.SpiceworksCache()).Groups.ToList();
+            Assert.NotNull(QuabeNix.Spiceworks.SpiceworksCache.LastSync);
             Assert.Equal(new[] { "Servers", "Workstations" }, groups.Select(group => group.Name));
             Assert.Equal(new[] { "DESK-01", "DESK-02" }, groups[1].Computers.Select(computer => computer.Name));
             var targets = new TargetsViewModel();

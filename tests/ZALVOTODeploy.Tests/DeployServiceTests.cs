@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +7,7 @@ using System.Threading;
 using QuabeNix.Data;
 using QuabeNix.Diagnostics;
 using QuabeNix.ZALVOTODeploy;
+using QuabeNix.ZALVOTODeploy.Preferences;
 using Xunit;
 
 namespace ZALVOTODeploy.Tests
@@ -54,6 +56,40 @@ namespace ZALVOTODeploy.Tests
             }
 
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+        }
+
+        [Fact]
+        public void ADeploymentAndTheServiceInAllDeployToNoMoreComputersAtOnceThanThePerformancePanelSays()
+        {
+            TestDatabase.Create();
+            PerformanceSettingsViewModel.Current.MaxComputersPerDeployment = 1;
+            AssertOneAtATime(RunTogether("pc1"));
+
+            PerformanceSettingsViewModel.Current.MaxComputersPerDeployment = 8;
+            PerformanceSettingsViewModel.Current.MaxComputersPerServer = 1;
+            AssertOneAtATime(RunTogether("pc2", "pc3"));
+        }
+
+        /// <summary>
+        /// Runs a deployment to three computers a prefix, all at once as the service's threads do; their computers' results.
+        /// </summary>
+        private static List<DeploymentComputer> RunTogether(params string[] prefixes)
+        {
+            var deployments = prefixes.Select(prefix => RunningDeployment.Start(SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, prefix + "a.invalid", prefix + "b.invalid", prefix + "c.invalid")))).ToList();
+            var threads = deployments.Select(deployment => new Thread(deployment.Run)).ToList();
+            threads.ForEach(thread => thread.Start());
+            Assert.All(threads, thread => Assert.True(thread.Join(TimeSpan.FromMinutes(1))));
+            return deployments.SelectMany(deployment => Deployment.Open(deployment.Deployment.Id).Computers).ToList();
+        }
+
+        private static void AssertOneAtATime(List<DeploymentComputer> computers)
+        {
+            Assert.All(computers, item => Assert.True(item.IsFailed));
+            var runs = computers.OrderBy(item => item.Started).ToList();
+            for (var i = 1; i < runs.Count; i++)
+            {
+                Assert.True(runs[i].Started >= runs[i - 1].Ended, runs[i].Name + " started before " + runs[i - 1].Name + " ended");
+            }
         }
 
         [Fact]

@@ -56,6 +56,25 @@ namespace ZALVOTODeploy.Tests
         }
     
         [Fact]
+        public void ANewScheduleReportIsAScheduleReportDefinitionAlsoWhenPasted()
+        {
+            TestDatabase.Create();
+            var settings = MailNotificationSettingsViewModel.Current;
+            settings.Refresh();
+
+            // The edit window shows the panel whose [ReportSourcePanel] names the definition's type.
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.AddNotification(DeployAppStrings.Menu_Schedule_Report));
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel>(settings.AddNotification(DeployAppStrings.Menu_Deployment_Report));
+
+            // As the list pastes a copy (the window imports an export through the same Import).
+            var copy = new TransferList();
+            copy.Add(DetailReportDefinition.OpenAll()[0].ToTransfer());
+            DetailReportDefinition.Import(((TransferList)TransferFormat.Json.ParseOrDefault(TransferExtensions.ToJson(copy))).ListItems.Single()).Save();
+            Assert.Equal(new[] { true, false, true }, DetailReportDefinition.OpenAll().Select(item => item.IsScheduleReport));
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.NotificationDefinitions.Last());
+        }
+
+        [Fact]
         public void TheNotificationsListCopiesPastesEditsAndDeletesNotifications()
         {
             TestDatabase.Create();

@@ -166,6 +166,18 @@ namespace QuabeNix.ZALVOTODeploy.Packages
       _comboBoxEdit.SetBinding(BaseEdit.EditValueProperty, binding);
     }
 
+    private void GearButton_Click(object sender, RoutedEventArgs e)
+    {
+      try
+      {
+        GearAction?.Invoke();
+      }
+      catch (Exception exception)
+      {
+        Prompt.Warning(exception);
+      }
+    }
+
     #endregion Methods
 	}
 

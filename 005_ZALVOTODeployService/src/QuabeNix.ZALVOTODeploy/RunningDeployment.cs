@@ -17,6 +17,11 @@ namespace QuabeNix.ZALVOTODeploy
     {
         private readonly List<RunningDeploymentComputer> _computers = new List<RunningDeploymentComputer>();
 
+        /// <summary>
+        /// The computers that the service's deployments have started, until they end.
+        /// </summary>
+        private static readonly List<RunningDeploymentComputer> RunningComputers = new List<RunningDeploymentComputer>();
+
         private RunningDeployment([NotNull] Deployment deployment)
         {
             Deployment = deployment;
@@ -75,25 +80,26 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Runs every computer, writes their status while they run, then finishes the deployment and sends
-        /// its notification.
+        /// Runs every computer, as many at once as the limits allow, writes their status while they run, then
+        /// finishes the deployment and sends its notification.
         /// </summary>
         internal void Run()
         {
             try
             {
-                var aborted = GetAbortedComputers();
-                Deployment.Computers.Where(item => aborted.Contains(item.RowId)).ToList().ForEach(DeploymentComputerDataManager.Current.Abort);
-                _computers.RemoveAll(item => aborted.Contains(item.RowId));
-                _computers.ForEach(item => item.Start());
+                var waiting = new List<RunningDeploymentComputer>(_computers);
                 bool isAlive;
                 do
                 {
-                    aborted = GetAbortedComputers();
+                    var aborted = GetAbortedComputers();
+                    Deployment.Computers.Where(item => aborted.Contains(item.RowId) && waiting.Any(computer => computer.RowId == item.RowId)).ToList().ForEach(DeploymentComputerDataManager.Current.Abort);
+                    _computers.RemoveAll(item => aborted.Contains(item.RowId) && waiting.Contains(item));
+                    waiting.RemoveAll(item => aborted.Contains(item.RowId));
                     _computers.Where(item => item.IsAlive && aborted.Contains(item.RowId)).ToList().ForEach(item => item.Abort());
+                    StartWaiting(waiting);
 
                     isAlive = _computers.Any(item => item.IsAlive);
-                    foreach (var computer in _computers)
+                    foreach (var computer in _computers.Where(item => !waiting.Contains(item)))
                     {
                         computer.UpdateStatus();
                         if (computer.IsChanged)
@@ -117,6 +123,26 @@ namespace QuabeNix.ZALVOTODeploy
             Finish(Deployment.Id);
             UpdateRetryQueue();
             Notification.SendNotification(this);
+        }
+
+        /// <summary>
+        /// Starts waiting computers, in their order, while this deployment and the service in all run fewer than
+        /// the most computers they deploy to at once (Performance.MaxComputersPerDeployment, MaxComputersPerServer).
+        /// </summary>
+        private void StartWaiting([NotNull] List<RunningDeploymentComputer> waiting)
+        {
+            lock (RunningComputers)
+            {
+                RunningComputers.RemoveAll(item => !item.IsAlive);
+                while (waiting.Count > 0
+                    && RunningComputers.Count(_computers.Contains) < PerformanceSettings.Current.MaxComputersPerDeployment.Value
+                    && RunningComputers.Count < PerformanceSettings.Current.MaxComputersPerServer.Value)
+                {
+                    RunningComputers.Add(waiting[0]);
+                    waiting[0].Start();
+                    waiting.RemoveAt(0);
+                }
+            }
         }
 
         /// <summary>

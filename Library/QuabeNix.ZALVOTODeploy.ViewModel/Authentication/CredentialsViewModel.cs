@@ -14,6 +14,12 @@ namespace QuabeNix.Authentication
         [NotNull]
         private readonly Credentials _model;
 
+        /// <summary>
+        /// The user name they are stored under; null until they are stored.
+        /// </summary>
+        [CanBeNull]
+        private string _storedUserName;
+
         private CredentialsViewModel([NotNull] Credentials model)
         {
             _model = model;
@@ -48,9 +54,23 @@ namespace QuabeNix.Authentication
         }
 
         /// <summary>
-        /// Stores the credentials.
+        /// Stores the credentials; when the user name was changed, in place of those stored under the old one.
         /// </summary>
-        public void AcceptChanges() => _model.Save();
+        public void AcceptChanges()
+        {
+            if (_storedUserName != null && !_storedUserName.EqualsIgnoreCase(UserName))
+            {
+                new Credentials(_storedUserName, Password).Delete();
+            }
+
+            _model.Save();
+            _storedUserName = UserName;
+        }
+
+        /// <summary>
+        /// Removes the stored credentials.
+        /// </summary>
+        public void Delete() => new Credentials(_storedUserName ?? UserName, Password).Delete();
 
         /// <summary>
         /// All stored credentials, by user name.
@@ -62,7 +82,7 @@ namespace QuabeNix.Authentication
         public static CredentialsViewModel Get([CanBeNull] CredentialsId id)
         {
             var model = id == null ? null : Credentials.Open(id.UserName);
-            return model == null ? null : new CredentialsViewModel(model);
+            return model == null ? null : new CredentialsViewModel(model) { _storedUserName = model.UserName };
         }
 
         /// <summary>

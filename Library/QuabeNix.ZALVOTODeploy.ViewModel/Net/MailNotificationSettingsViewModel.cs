@@ -30,7 +30,7 @@ namespace QuabeNix.ZALVOTODeploy.Net
         }
 
         [NotNull]
-        public NotifyCollection<DeploymentDetailReportNotificationDefinitionViewModel> NotificationDefinitions { get; } = new NotifyCollection<DeploymentDetailReportNotificationDefinitionViewModel>();
+        public NotifyCollection<DetailReportDefinitionViewModel> NotificationDefinitions { get; } = new NotifyCollection<DetailReportDefinitionViewModel>();
 
         [NotNull]
         public ReportsPermissionTracker PermissionTracker { get; } = new ReportsPermissionTracker();
@@ -83,7 +83,7 @@ namespace QuabeNix.ZALVOTODeploy.Net
                 var existing = NotificationDefinitions.FirstOrDefault(item => item.Id == model.Id);
                 if (existing == null)
                 {
-                    NotificationDefinitions.Add(new DeploymentDetailReportNotificationDefinitionViewModel(model));
+                    NotificationDefinitions.Add(model.IsScheduleReport ? new ScheduleDetailReportDefinitionViewModel(model) : (DetailReportDefinitionViewModel)new DeploymentDetailReportNotificationDefinitionViewModel(model));
                 }
                 else
                 {
@@ -98,9 +98,10 @@ namespace QuabeNix.ZALVOTODeploy.Net
         /// as the notifications window's New menu and the Add*Notification commands do.
         /// </summary>
         [NotNull]
-        public DeploymentDetailReportNotificationDefinitionViewModel AddNotification([NotNull] string name)
+        public DetailReportDefinitionViewModel AddNotification([NotNull] string name)
         {
             var definition = DetailReportDefinition.Create(name);
+            definition.IsScheduleReport = name == DeployAppStrings.Menu_Schedule_Report;
             MakeNameUnique(definition);
             definition.Save();
             var added = NotificationDefinitions.First(item => item.Id == definition.Id);

@@ -1,5 +1,6 @@
 namespace QuabeNix.ZALVOTODeploy.Preferences
 {
+    using QuabeNix.Runner;
     using QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory;
 
     /// <summary>
@@ -31,6 +32,15 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
         {
             get { return DeploymentSettings.Current.DefaultTimeout.Value; }
             set { DeploymentSettings.Current.DefaultTimeout.Value = value; NotifyPropertyChanged(nameof(DefaultTimeout)); }
+        }
+
+        /// <summary>
+        /// The account steps run as when neither the deployment nor its package says (Authentication.RunAsLocalSystem).
+        /// </summary>
+        public RunAsUser? RunAs
+        {
+            get { return AuthenticationSettings.Current.RunAsLocalSystem ? RunAsUser.LocalSystem : RunAsUser.DeployUser; }
+            set { AuthenticationSettings.Current.RunAsLocalSystem = value == RunAsUser.LocalSystem; NotifyPropertyChanged(nameof(RunAs)); }
         }
 
         public DeploymentOfflinePolicy OfflinePolicy

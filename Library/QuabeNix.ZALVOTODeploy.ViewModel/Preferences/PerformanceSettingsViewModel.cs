@@ -32,6 +32,24 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
             set { PerformanceSettings.Current.BandwidthLimitPercent.Value = value; NotifyPropertyChanged(nameof(BandwidthLimitPercent)); }
         }
 
+        /// <summary>
+        /// The most computers one deployment deploys to at once (Performance.MaxComputersPerDeployment).
+        /// </summary>
+        public int MaxComputersPerDeployment
+        {
+            get { return PerformanceSettings.Current.MaxComputersPerDeployment.Value; }
+            set { PerformanceSettings.Current.MaxComputersPerDeployment.Value = value; NotifyPropertyChanged(nameof(MaxComputersPerDeployment)); }
+        }
+
+        /// <summary>
+        /// The most computers the service deploys to at once (Performance.MaxComputersPerServer).
+        /// </summary>
+        public int MaxComputersPerServer
+        {
+            get { return PerformanceSettings.Current.MaxComputersPerServer.Value; }
+            set { PerformanceSettings.Current.MaxComputersPerServer.Value = value; NotifyPropertyChanged(nameof(MaxComputersPerServer)); }
+        }
+
         public int DefaultTimeout
         {
             get { return DeploymentSettings.Current.DefaultTimeout.Value; }

@@ -1,11 +1,13 @@
 namespace QuabeNix.ZALVOTODeploy.Reports
 {
     using QuabeNix.Output;
+    using QuabeNix.Reports;
 
     /// <summary>
-    /// The settings of a schedules report: its page texts and which parts of each schedule it shows.
+    /// The settings of a schedules report: its page texts and which parts of each schedule it shows; a saved one
+    /// (New > Schedule Report) has its definition.
     /// </summary>
-    public sealed class ScheduleDetailReportDefinitionViewModel : IPrintSourceDefinition
+    public sealed class ScheduleDetailReportDefinitionViewModel : DetailReportDefinitionViewModel, IPrintSourceDefinition
     {
         [NotNull]
         private readonly ScheduleDetailReportDefinition _model;
@@ -15,7 +17,12 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             _model = model;
         }
 
-        public string Name { get; set; }
+        public ScheduleDetailReportDefinitionViewModel([NotNull] DetailReportDefinition model)
+            : this(new ScheduleDetailReportDefinition())
+        {
+            Model = model;
+            Name = model.Name;
+        }
 
         public string HeaderText { get; set; }
 

@@ -79,6 +79,16 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
         public static SpiceworksSettingsViewModel Current { get; } = new SpiceworksSettingsViewModel();
 
         /// <summary>
+        /// The address of the server's inventory (Spiceworks.Server).
+        /// </summary>
+        [NotNull]
+        public string Server
+        {
+            get => SpiceworksSettings.Current.ServerAddress.Value;
+            set => SpiceworksSettings.Current.ServerAddress.Value = value;
+        }
+
+        /// <summary>
         /// Syncs the cache with the server: the groups given, or all of them.
         /// </summary>
         public void SyncGroups([NotNull] params SpiceworksCollectionId[] ids) => new SpiceworksCache().Sync(SpiceworksSettings.Current.Server, ids);

@@ -140,11 +140,12 @@ create table RetryQueueComputers
     MaxTries integer not null
 );
 
--- The notifications that a deployment can send when it ends (the console's notification definitions).
+-- The notifications that a deployment can send when it ends, and the schedule reports (the console's notification definitions).
 create table DetailReportDefinitions
 (
     DetailReportDefinitionId integer primary key,
-    Name text not null collate nocase
+    Name text not null collate nocase,
+    IsScheduleReport integer not null default 0
 );
 
 -- Named lists of target computers that deployments and schedules import or link to.

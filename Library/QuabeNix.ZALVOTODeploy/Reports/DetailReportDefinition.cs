@@ -42,13 +42,18 @@ namespace QuabeNix.Reports
         [NotNull]
         public string Name { get; set; }
 
+        /// <summary>
+        /// Whether it is a schedule report (New > Schedule Report) rather than a deployment one.
+        /// </summary>
+        public bool IsScheduleReport { get; set; }
+
         [NotNull]
         public static List<DetailReportDefinition> OpenAll()
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                return database.Query("select DetailReportDefinitionId, Name from DetailReportDefinitions order by DetailReportDefinitionId")
-                    .Select(row => new DetailReportDefinition(row.Get<string>("Name") ?? string.Empty) { Id = new DetailReportDefinitionId(row.Get<int>("DetailReportDefinitionId")) })
+                return database.Query("select DetailReportDefinitionId, Name, IsScheduleReport from DetailReportDefinitions order by DetailReportDefinitionId")
+                    .Select(row => new DetailReportDefinition(row.Get<string>("Name") ?? string.Empty) { Id = new DetailReportDefinitionId(row.Get<int>("DetailReportDefinitionId")), IsScheduleReport = row.Get<bool>("IsScheduleReport") })
                     .ToList();
             }
         }
@@ -64,7 +69,7 @@ namespace QuabeNix.Reports
                 return null;
             }
 
-            return new DetailReportDefinition(transfer["Name"] ?? string.Empty);
+            return new DetailReportDefinition(transfer["Name"] ?? string.Empty) { IsScheduleReport = transfer["IsScheduleReport"] == bool.TrueString };
         }
 
         [CanBeNull]
@@ -79,7 +84,7 @@ namespace QuabeNix.Reports
             {
                 if (Id == null)
                 {
-                    database.Execute("insert into DetailReportDefinitions (Name) values (@0)", Name);
+                    database.Execute("insert into DetailReportDefinitions (Name, IsScheduleReport) values (@0, @1)", Name, IsScheduleReport);
                     Id = new DetailReportDefinitionId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
                 }
                 else
@@ -113,6 +118,7 @@ namespace QuabeNix.Reports
         {
             var map = new TransferMap(TransferName);
             map.Add("Name", Name, false);
+            map.Add("IsScheduleReport", IsScheduleReport ? bool.TrueString : null, true);
             return map;
         }
 

@@ -62,6 +62,18 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [NotNull]
         public DatabaseSetting<int> BandwidthLimitPercent { get; } = new DatabaseSetting<int>("Performance.BandwidthLimitPercent", 100);
+
+        /// <summary>
+        /// The most computers that one deployment deploys to at once.
+        /// </summary>
+        [NotNull]
+        public DatabaseSetting<int> MaxComputersPerDeployment { get; } = new DatabaseSetting<int>("Performance.MaxComputersPerDeployment", 8);
+
+        /// <summary>
+        /// The most computers that the service, all its deployments together, deploys to at once.
+        /// </summary>
+        [NotNull]
+        public DatabaseSetting<int> MaxComputersPerServer { get; } = new DatabaseSetting<int>("Performance.MaxComputersPerServer", 32);
     }
 
     public sealed class AuthenticationSettings
@@ -82,6 +94,7 @@ namespace QuabeNix.ZALVOTODeploy
         public bool RunAsLocalSystem
         {
             get { return _runAsLocalSystem.Value; }
+            set { _runAsLocalSystem.Value = value; }
         }
     }
 }

@@ -59,6 +59,17 @@ namespace QuabeNix.Authentication
             }
         }
 
+        /// <summary>
+        /// Removes the stored credentials of the user name.
+        /// </summary>
+        public void Delete()
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("delete from Credentials where UserName = @0", UserName);
+            }
+        }
+
         [NotNull]
         private static SecureString Decrypt([CanBeNull] string encrypted)
         {

@@ -88,6 +88,9 @@ namespace QuabeNix.RBAC
         [NotNull]
         public System.Collections.ObjectModel.ObservableCollection<RBACRole> Roles { get; } = new System.Collections.ObjectModel.ObservableCollection<RBACRole>(RBACManager.Current.ReadRoles());
 
-        public void Save() => RBACManager.Current.SaveRoles(Roles);
+        /// <summary>
+        /// Saves the roles but a blank one, such as the grid's new row left empty.
+        /// </summary>
+        public void Save() => RBACManager.Current.SaveRoles(Roles.Where(role => role.Name.IsNotEmpty() || role.Users.IsNotEmpty() || role.CanModify));
     }
 }

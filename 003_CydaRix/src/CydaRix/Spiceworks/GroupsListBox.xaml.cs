@@ -33,7 +33,10 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks
                 catch (Exception error) { Error = Error.Create(error); }
             }
             else
-                _items.ResetWith(_cache.Groups);
+            {
+                try { _items.ResetWith(_cache.Groups); }
+                catch (Exception error) { Error = Error.Create(error); }
+            }
 
             List.ItemsSource = _items.SynchronizedView;
         }

@@ -3,6 +3,7 @@ using System.Windows.Input;
 using QuabeNix.Controls;
 using QuabeNix.ZALVOTODeploy.Preferences;
 using QuabeNix.Preferences;
+using QuabeNix.Spiceworks;
 using Command = System.Windows.Input.ICommand;
 
 namespace QuabeNix.ZALVOTODeploy.Spiceworks
@@ -21,6 +22,8 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks
         public SpiceworksCacheSyncStatus()
         {
             InitializeComponent();
+            Loaded += (sender, e) => ShowLastSync();
+            SpiceworksGroupClient.Current.Updated.Subscribe(id => ViewModelThreads.BeginInvoke(ShowLastSync));
         }
 
         public bool ShowLongDate
@@ -34,6 +37,11 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks
             get => this.GetValue<bool>(ShowSyncGroupButtonProperty);
             set => SetValue(ShowSyncGroupButtonProperty, value);
         }
+
+        /// <summary>
+        /// Shows when the cache was last synced, its date long or short as ShowLongDate says.
+        /// </summary>
+        private void ShowLastSync() => LastSyncText.Text = SpiceworksCache.LastSync is System.DateTime time ? "Last synced " + time.ToString(ShowLongDate ? "F" : "g") : "Never synced";
 
         private void Hyperlink_OnClick(object sender, RoutedEventArgs e) => PreferencesWindow.Open<SpiceworksSettingsViewModel>();
     }

@@ -134,13 +134,29 @@ namespace QuabeNix.Spiceworks
         [NotNull]
         public IEnumerable<SpiceworksGroup> Groups
         {
-            get { lock (Store) return Store.Values.Select(pair => pair.Key).ToList(); }
+            get
+            {
+                SyncIfNever();
+                lock (Store) return Store.Values.Select(pair => pair.Key).ToList();
+            }
         }
 
         [NotNull]
         public IEnumerable<SpiceworksComputer> GetComputers(SpiceworksCollectionId id)
         {
+            SyncIfNever();
             lock (Store) return Store.TryGetValue(id, out var pair) ? pair.Value.ToList() : new List<SpiceworksComputer>();
+        }
+
+        /// <summary>
+        /// Syncs a cache that was never synced with the server, when one is set.
+        /// </summary>
+        private void SyncIfNever()
+        {
+            if (LastSync == null && SpiceworksSettings.Current.ServerAddress.Value.Length > 0)
+            {
+                Sync(SpiceworksSettings.Current.Server);
+            }
         }
 
         /// <summary>
