@@ -22,6 +22,9 @@ namespace QuabeNix.ZALVOTODeploy
             _model = model;
         }
 
+        [NotNull]
+        public RetryQueueSettings Model => _model;
+
         public bool IsInherited
         {
             get => _model.IsInherited;
@@ -63,6 +66,9 @@ namespace QuabeNix.ZALVOTODeploy
             _model = model;
         }
 
+        [NotNull]
+        public OfflineStatus Model => _model;
+
         public bool IsInherited
         {
             get => _model.IsInherited;
@@ -80,5 +86,14 @@ namespace QuabeNix.ZALVOTODeploy
             get => _model.TryWol;
             set => SetModel(() => _model.TryWol = value, _model.TryWol != value, TryWolProperty);
         }
+
+        /// <summary>
+        /// UsePing and TryWol as the schedule lists' columns show them.
+        /// </summary>
+        [NotNull]
+        public string UsePing_Display => UsePing ? "Yes" : "No";
+
+        [NotNull]
+        public string TryWol_Display => TryWol ? "Yes" : "No";
     }
 }
