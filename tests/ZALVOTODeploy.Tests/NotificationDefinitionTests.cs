@@ -46,6 +46,25 @@ namespace ZALVOTODeploy.Tests
         }
     
         [Fact]
+        public void ANewScheduleReportIsAScheduleReportDefinitionAlsoWhenPasted()
+        {
+            TestDatabase.Create();
+            var settings = MailNotificationSettingsViewModel.Current;
+            settings.Refresh();
+
+            // The edit window shows the panel whose [ReportSourcePanel] names the definition's type.
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.AddNotification(DeployAppStrings.Menu_Schedule_Report));
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel>(settings.AddNotification(DeployAppStrings.Menu_Deployment_Report));
+
+            // The list's paste of a copy.
+            var copy = new TransferList();
+            copy.Add(DetailReportDefinition.OpenAll()[0].ToTransfer());
+            settings.Paste(TransferExtensions.ToJson(copy));
+            Assert.Equal(new[] { true, false, true }, DetailReportDefinition.OpenAll().Select(item => item.IsScheduleReport));
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.NotificationDefinitions.Last());
+        }
+
+        [Fact]
         public void TheNotificationsListCopiesPastesEditsAndDeletesNotifications()
         {
             TestDatabase.Create();
