@@ -17,7 +17,7 @@ namespace QuabeNix.DevEx
 
     /// <summary>
     /// The programs' grid: a filter box filters its rows by their text, its selection is kept in SelectedObjects, and a
-    /// row's double-click opens it (ApplicationCommands.Open).
+    /// row's double-click opens it (ApplicationCommands.Open, the row its parameter).
     /// </summary>
     public class TableGrid : GridControl
     {
@@ -92,8 +92,7 @@ namespace QuabeNix.DevEx
         /// <summary>
         /// Whether the mouse event happened over one of the rows.
         /// </summary>
-        public bool IsMouseOverItem([NotNull] MouseEventArgs e) =>
-            ItemsControl.ContainerFromElement(this, e.OriginalSource as DependencyObject) is DataGridRow;
+        public bool IsMouseOverItem([NotNull] MouseEventArgs e) => GetRowUnderMouse(e) != null;
 
         public void SelectRows([NotNull] params object[] rows) => SelectRows((IEnumerable)rows);
 
@@ -115,11 +114,15 @@ namespace QuabeNix.DevEx
         protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
         {
             base.OnMouseDoubleClick(e);
-            if (IsMouseOverItem(e) && ApplicationCommands.Open.CanExecute(null, this))
+            var row = GetRowUnderMouse(e)?.Item;
+            if (row != null && ApplicationCommands.Open.CanExecute(row, this))
             {
-                ApplicationCommands.Open.Execute(null, this);
+                ApplicationCommands.Open.Execute(row, this);
             }
         }
+
+        [CanBeNull]
+        private DataGridRow GetRowUnderMouse([NotNull] MouseEventArgs e) => ItemsControl.ContainerFromElement(this, e.OriginalSource as DependencyObject) as DataGridRow;
 
         [NotNull]
         private static string GetText([NotNull] GridColumn column, [CanBeNull] object row) =>

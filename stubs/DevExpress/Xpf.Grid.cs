@@ -50,7 +50,8 @@ namespace DevExpress.Xpf.Grid
     }
 
     // Its columns are built as data grid columns once it is initialized, and again when one of them changes, whatever
-    // the order in which XAML adds them and sets their properties; a grid without columns shows its rows by name.
+    // the order in which XAML adds them and sets their properties; a grid without columns shows its rows by name (else
+    // as text).
     public class DataControlBase : DataGrid
     {
         // Setting a list selects its rows; a selection collection (ITableGridSelectedObjects) set here is kept up to date.
@@ -65,6 +66,7 @@ namespace DevExpress.Xpf.Grid
         public DataControlBase()
         {
             base.SelectionMode = DataGridSelectionMode.Single;
+            CanSelectMultipleItems = true;
             AutoGenerateColumns = false;
             IsReadOnly = true;
         }
@@ -158,7 +160,7 @@ namespace DevExpress.Xpf.Grid
 
             if (base.Columns.Count == 0)
             {
-                base.Columns.Add(new DataGridTextColumn { Header = "Name", Binding = new Binding("Name"), SortMemberPath = "Name" });
+                base.Columns.Add(new DataGridTextColumn { Header = "Name", Binding = new PriorityBinding { Bindings = { new Binding("Name"), new Binding() } }, SortMemberPath = "Name" });
             }
         }
 
@@ -211,9 +213,13 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
+        // A data grid of single selection refuses any change of its SelectedItems, which DevExpress lets the code make in
+        // every mode: so a click selects one row, but the code (and Ctrl or Shift) may select several.
         private static void OnSelectionModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((DataGrid)d).SelectionMode = (MultiSelectMode)e.NewValue == MultiSelectMode.None ? DataGridSelectionMode.Single : DataGridSelectionMode.Extended;
+            var grid = (DataControlBase)d;
+            ((DataGrid)grid).SelectionMode = (MultiSelectMode)e.NewValue == MultiSelectMode.None ? DataGridSelectionMode.Single : DataGridSelectionMode.Extended;
+            grid.CanSelectMultipleItems = true;
         }
 
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
@@ -323,8 +329,10 @@ namespace DevExpress.Xpf.Grid
             ItemsSourceProperty.OverrideMetadata(typeof(TreeListControl), new FrameworkPropertyMetadata(null, null, (d, value) => ((TreeListControl)d).ShowTree((IEnumerable)value)));
         }
 
+        // Its rows keep the tree's order.
         public TreeListControl()
         {
+            CanUserSortColumns = false;
             Columns.CollectionChanged += OnColumnsChanged;
         }
 
@@ -567,8 +575,11 @@ namespace DevExpress.Xpf.Grid
 
         private void Change<T>(ref T field, T value)
         {
-            field = value;
-            Owner?.BuildColumns();
+            if (!Equals(field, value))
+            {
+                field = value;
+                Owner?.BuildColumns();
+            }
         }
     }
 

@@ -90,6 +90,11 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
 
         [NotNull]
         public string Path { get; }
+
+        /// <summary>
+        /// The folder: ExclusionWindow's row shows it, and the window opens it when the row is double-clicked.
+        /// </summary>
+        public override string ToString() => Path;
     }
 
     /// <summary>
