@@ -114,7 +114,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         private void NewPackageStep_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = e.Parameter is StepTypeInfo && Package.RBACManager.HasPermissionToModify;
+            e.CanExecute = e.Parameter is StepTypeInfo && Editor.CanNewItem();
             e.Handled = true;
         }
 
