@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using QuabeNix.Remote.Agent;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.ZALVOTODeploy.Deployments;
@@ -65,9 +67,8 @@ namespace ZALVOTODeploy.Tests
         public void AnOlderDownloadedVersionShowsAsAnUpdateAndRedownloadTakesTheLatest()
         {
             var library = OpenLibrary();
-            var sevenZip = LibraryPackageViewModel.Get(new LibraryPackageId(1));
-            var package = PackageLibraryViewModel.ImportAsNewPackage(sevenZip.Versions.First());
-            Assert.Same(sevenZip, Assert.Single(library.UpdatedPackages));
+            var package = DownloadSevenZipBefore2301();
+            Assert.Same(LibraryPackageViewModel.Get(new LibraryPackageId(1)), Assert.Single(library.UpdatedPackages));
             Assert.True(PackageLibraryViewModel.CanRedownload(package));
 
             package = library.Redownload(package);
@@ -94,7 +95,7 @@ namespace ZALVOTODeploy.Tests
         public void AnAutoDownloadPackageIsResetToItsVersionAndApprovingTakesTheLatest()
         {
             var library = OpenLibrary();
-            var package = PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            var package = DownloadSevenZipBefore2301(isAutoDownload: true);
             Assert.True(package.IsAutoDownload);
             package.Steps.Clear();
             package.Save();
@@ -117,7 +118,7 @@ namespace ZALVOTODeploy.Tests
         public void AnAutoDownloadPackageIsConvertedToAStandardOneWhenThePromptIsAnsweredOk()
         {
             var library = OpenLibrary();
-            var package = PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).LatestVersion, isAutoDownload: true);
             var convert = PackageDefinitionViewModel.CommandHandlers.ConvertToStandard;
             Assert.True(convert.CanExecute(package));
 
@@ -158,7 +159,7 @@ namespace ZALVOTODeploy.Tests
         public void AnAutoDownloadPackagesPreAndPostStepsAreStoredAndKeptWhenApproved()
         {
             var library = OpenLibrary();
-            var package = PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First(), isAutoDownload: true);
+            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).LatestVersion, isAutoDownload: true);
             Assert.Same(package, Assert.Single(library.AutoDownloadPackages));
             var pre = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("Before", true, StepErrorMode.StopProcess, @"C:\pre.exe", "", "0"));
             var post = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("After", true, StepErrorMode.StopProcess, @"C:\post.exe", "", "0"));
@@ -182,7 +183,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Contains(library.Node, AllSystemItemsViewModel.Current.RootSystemItems.Select(item => item.Node));
             var raised = new List<string>();
             library.PropertyChanged.Subscribe((sender, e) => raised.Add(e.PropertyName));
-            PackageLibraryViewModel.ImportAsNewPackage(LibraryPackageViewModel.Get(new LibraryPackageId(1)).Versions.First());
+            DownloadSevenZipBefore2301();
 
             Assert.Contains(PackageLibraryViewModel.IconProperty.Name, raised);
             Assert.Contains(PackageLibraryViewModel.UpdatedPackageCountProperty.Name, raised);
@@ -212,6 +213,25 @@ namespace ZALVOTODeploy.Tests
             PackageLibrarySettings.Current.CatalogUrl.Value = TestFolder.StandIn("PackageLibrary/Catalog.xml");
             PackageLibraryViewModel.Current.Update();
             return PackageLibraryViewModel.Current;
+        }
+
+        /// <summary>
+        /// Downloads 7-Zip while 22.01 was its latest version (a catalog without 23.01), then reads the catalog again.
+        /// </summary>
+        private static PackageViewModel DownloadSevenZipBefore2301(bool isAutoDownload = false)
+        {
+            var catalog = XElement.Load(TestFolder.StandIn("PackageLibrary/Catalog.xml"));
+            var older = catalog.Descendants("Version").First();
+            older.ElementsAfterSelf().Remove();
+            older.SetAttributeValue("File", TestFolder.StandIn("PackageLibrary/Packages/7-Zip-22.01.xml"));
+            var url = PackageLibrarySettings.Current.CatalogUrl.Value;
+            PackageLibrarySettings.Current.CatalogUrl.Value = Path.Combine(TestFolder.Create(), "Catalog.xml");
+            catalog.Save(PackageLibrarySettings.Current.CatalogUrl.Value);
+            PackageLibraryViewModel.Current.Update();
+            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).LatestVersion, isAutoDownload);
+            PackageLibrarySettings.Current.CatalogUrl.Value = url;
+            PackageLibraryViewModel.Current.Update();
+            return package;
         }
 
         [Fact]

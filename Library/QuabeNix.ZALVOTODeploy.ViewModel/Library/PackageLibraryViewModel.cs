@@ -71,15 +71,6 @@ namespace QuabeNix.ZALVOTODeploy.Library
         public static PackageViewModel StartImport([NotNull] LibraryPackageVersionViewModel version, bool isAutoDownload = false)
         {
             CheckLevel(version);
-            return ImportAsNewPackage(version, isAutoDownload);
-        }
-
-        /// <summary>
-        /// The download behind StartImport's level check.
-        /// </summary>
-        [NotNull]
-        public static PackageViewModel ImportAsNewPackage([NotNull] LibraryPackageVersionViewModel version, bool isAutoDownload = false)
-        {
             var path = version.Package.Name;
             for (var i = 2; PackageViewModel.AllPackages.Any(package => package.Path.EqualsIgnoreCase(path)); i++)
             {
