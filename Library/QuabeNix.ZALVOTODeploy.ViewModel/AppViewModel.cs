@@ -178,11 +178,17 @@ namespace QuabeNix.ZALVOTODeploy
 
         /// <summary>
         /// Moves, or copies, the packages among the nodes into the folder of the node they were dropped or pasted on:
-        /// that folder, or the one that holds the package there (the top outside folders). MainWindowTree calls it
-        /// once the tree's PreviewNodeMove allows the move; a paste copies.
+        /// that folder, or the one that holds the package there (the top outside folders); none on another node, as
+        /// MainWindowTree.CanDropOnNode has it. MainWindowTree calls it once the tree's PreviewNodeMove allows the move; a
+        /// paste copies.
         /// </summary>
         public void MoveNodes([NotNull] IEnumerable<MainTreeNode> nodes, [CanBeNull] MainTreeNode newParent, bool copy)
         {
+            if (newParent != null && !(newParent is FolderViewModelNode) && !(newParent is PackageViewModelNode))
+            {
+                return;
+            }
+
             var folder = (newParent as FolderViewModelNode ?? newParent?.ParentNode as FolderViewModelNode)?.ViewModel;
             var packages = nodes.OfType<PackageViewModelNode>().Select(node => node.ViewModel).ToList();
             if (copy)

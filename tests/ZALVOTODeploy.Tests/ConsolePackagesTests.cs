@@ -60,6 +60,9 @@ namespace ZALVOTODeploy.Tests
 
             // Dropped on the folder's node: the tree's handler moves it once PreviewNodeMove allows it (MainWindowTree.Tree_MoveNodes).
             AppViewModel.Current.MoveNodes(new MainTreeNode[] { package.Node }, FolderViewModel.Get(folder.Id).Node, false);
+
+            // Dropped on a node that is no folder or package (Schedules): it stays in its folder.
+            AppViewModel.Current.MoveNodes(new MainTreeNode[] { PackageViewModel.Get(package.Id).Node }, QuabeNix.ZALVOTODeploy.Schedules.AllSchedulesViewModel.Current.Node, false);
             Assert.Equal(@"New Folder\New Package", Package.Open(package.Id.Value).Path);
             Assert.Empty(PackageViewModel.RootPackages);
 

@@ -34,8 +34,7 @@ namespace QuabeNix.MainTree
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => Copy(), (sender, e) => e.CanExecute = SelectedNode != null));
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Paste, (sender, e) => PasteFromClipboard?.Invoke(this, EventArgs.Empty)));
 
-            // A double-click or Enter opens the selected node, where a window binds ApplicationCommands.Open.
-            InputBindings.Add(new MouseBinding(ApplicationCommands.Open, new MouseGesture(MouseAction.LeftDoubleClick)));
+            // Enter, or a double-click on a node (OnMouseDoubleClick), opens the selected node, where a window binds ApplicationCommands.Open.
             InputBindings.Add(new KeyBinding(ApplicationCommands.Open, Key.Enter, ModifierKeys.None));
         }
 
@@ -187,6 +186,18 @@ namespace QuabeNix.MainTree
             }
 
             SelectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Sends Open for a double-click on a node; the node's TreeViewItem handles the click, so no MouseBinding sees it.
+        /// </summary>
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            if (e.ChangedButton == MouseButton.Left && NodeAt(e.OriginalSource) != null && ApplicationCommands.Open.CanExecute(null, this))
+            {
+                ApplicationCommands.Open.Execute(null, this);
+            }
         }
 
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
