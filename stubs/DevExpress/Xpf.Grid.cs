@@ -188,6 +188,11 @@ namespace DevExpress.Xpf.Grid
             BuildColumns();
         }
 
+        // The rows are read-only: Delete goes on to the bindings around the grid, as DevExpress has no Delete of its own.
+        protected override void OnCanExecuteDelete(CanExecuteRoutedEventArgs e)
+        {
+        }
+
         // Ctrl+V asks the handlers to paste; when one does, the key goes no further.
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
