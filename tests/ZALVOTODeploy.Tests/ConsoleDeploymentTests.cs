@@ -71,14 +71,13 @@ namespace ZALVOTODeploy.Tests
         {
             var package = CreatePackage();
             DatabaseManager.WriteSetting("Deployment.OfflinePolicy", "CancelInstallation");
+            OfflineSettings.Current.IsRetryEnabled.Value = false;
             var deployment = new DeploymentViewModel(package, new List<string> { "offline.invalid" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
             {
                 RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
                 CopyMode = AppliedCopyMode.LocalCopy,
                 InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
             };
-            deployment.OfflineStatus.IsInherited = false;
-            deployment.OfflineStatus.UsePing = true;
             deployment.RetryQueueSettings.IsInherited = false;
             deployment.RetryQueueSettings.IsRetryEnabled = true;
             deployment.RetryQueueSettings.RetryMaxTries = 3;
@@ -86,7 +85,6 @@ namespace ZALVOTODeploy.Tests
 
             var running = RunningDeployment.Start(deployment.Id);
             Assert.Equal(CopyMode.Pull, running.Package.EffectiveCopyMode);
-            Assert.True(running.Package.OfflineStatus.UsePing);
             Assert.Equal("Install A", running.Package.Steps.Single().Title);
             Assert.Equal(new object[] { @"OFFICE\admin", true, 4 }, new object[] { running.Deployment.UserName, running.Deployment.RunAsLocalSystem, running.Deployment.InventoryScanProfileId });
             Assert.Null(PackageDefinition.Open(7).CopyMode);

@@ -168,8 +168,8 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             set => Model.RunAsLocalSystem = value == null ? (bool?)null : value == RunAsUser.LocalSystem;
         }
 
-        // The deployment window's other options. Save gives the copy mode, offline and retry queue settings to a
-        // definition of the deployment's own, which the service runs; it reads none of the others.
+        // The deployment window's other options. Save gives the copy mode and retry queue settings to a definition of
+        // the deployment's own, which the service runs; it reads none of the others.
         public AppliedCopyMode CopyMode { get; set; }
 
         [CanBeNull]
@@ -339,7 +339,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
         /// <summary>
         /// Queues the new deployment for the service, with a computer for each target (a link's computers read now), and
-        /// with a definition of its own when its copy mode, offline or retry queue settings are not its package's.
+        /// with a definition of its own when its copy mode or retry queue settings are not its package's.
         /// </summary>
         public void Save()
         {
@@ -348,11 +348,11 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                 throw new PackageMissingException(Model.PackagePath);
             }
 
-            if (CopyMode != AppliedCopyMode.UseField || !OfflineStatus.IsInherited || !RetryQueueSettings.IsInherited)
+            if (CopyMode != AppliedCopyMode.UseField || !RetryQueueSettings.IsInherited)
             {
                 Model.PackageDefinitionId = Assert.NotNull(PackageDefinition.Open(Model.PackageDefinitionId)).Copy(
                     CopyMode == AppliedCopyMode.UseField ? (Packages.CopyMode?)null : CopyMode == AppliedCopyMode.LocalCopy ? Packages.CopyMode.Pull : Packages.CopyMode.Push,
-                    OfflineStatus.Model, RetryQueueSettings.Model).PackageDefinitionId;
+                    RetryQueueSettings.Model).PackageDefinitionId;
             }
 
             var targets = TargetLinks.Resolve(Model.Targets);

@@ -66,9 +66,6 @@ namespace QuabeNix.ZALVOTODeploy
             _model = model;
         }
 
-        [NotNull]
-        public OfflineStatus Model => _model;
-
         public bool IsInherited
         {
             get => _model.IsInherited;

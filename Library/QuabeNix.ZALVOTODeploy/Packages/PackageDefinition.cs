@@ -112,18 +112,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         /// <summary>
         /// A new definition of the same steps and options, a deployment's own, that takes the copy mode given and the
-        /// offline and retry queue settings given unless they are inherited.
+        /// retry queue settings given unless they are inherited.
         /// </summary>
         [NotNull]
-        public PackageDefinition Copy(CopyMode? copyMode, [NotNull] OfflineStatus offlineStatus, [NotNull] RetryQueueSettings retryQueueSettings)
+        public PackageDefinition Copy(CopyMode? copyMode, [NotNull] RetryQueueSettings retryQueueSettings)
         {
             int id;
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
             {
                 database.Execute(
-                    "insert into PackageDefinitions (Timeout, CopyMode, RunAsLocalSystem, OfflineUsePing, OfflineTryWol, RetryEnabled, RetryMaxTries) select Timeout, coalesce(@1, CopyMode), RunAsLocalSystem, coalesce(@2, OfflineUsePing), coalesce(@3, OfflineTryWol), coalesce(@4, RetryEnabled), coalesce(@5, RetryMaxTries) from PackageDefinitions where PackageDefinitionId = @0",
-                    PackageDefinitionId, copyMode?.ToString(), offlineStatus.IsInherited ? (bool?)null : offlineStatus.UsePing, offlineStatus.IsInherited ? (bool?)null : offlineStatus.TryWol,
-                    retryQueueSettings.IsInherited ? (bool?)null : retryQueueSettings.IsRetryEnabled, retryQueueSettings.IsInherited ? (int?)null : retryQueueSettings.RetryMaxTries);
+                    "insert into PackageDefinitions (Timeout, CopyMode, RunAsLocalSystem, OfflineUsePing, OfflineTryWol, RetryEnabled, RetryMaxTries) select Timeout, coalesce(@1, CopyMode), RunAsLocalSystem, OfflineUsePing, OfflineTryWol, coalesce(@2, RetryEnabled), coalesce(@3, RetryMaxTries) from PackageDefinitions where PackageDefinitionId = @0",
+                    PackageDefinitionId, copyMode?.ToString(), retryQueueSettings.IsInherited ? (bool?)null : retryQueueSettings.IsRetryEnabled, retryQueueSettings.IsInherited ? (int?)null : retryQueueSettings.RetryMaxTries);
                 id = Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()"));
             }
 
