@@ -110,12 +110,10 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Create();
             AppViewModel.Current.Load();
             var folder = AppViewModel.Current.NewFolder(null);
-            Assert.Same(folder, FolderViewModel.FindFolder("new folder"));
 
-            // The host finds the command and sets the path with its space; the command, which goes to the main window's
-            // page, is WPF code that Mono cannot compile, so the answer is that error.
-            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("ShowFolderPageCommand Folder=New Folder");
-            Assert.Equal("Error: Could not load file or assembly 'PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35' or one of its dependencies.", answer);
+            // As ShowFolderPageCommand finds its Folder (its page, the main window's, is WPF code that Mono cannot run).
+            Assert.Same(folder, FolderViewModel.FindFolder("new folder"));
+            Assert.Null(FolderViewModel.FindFolder(@"new folder\missing"));
         }
 
         [Fact]
