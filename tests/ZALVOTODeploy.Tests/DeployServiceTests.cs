@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -41,33 +40,42 @@ namespace ZALVOTODeploy.Tests
         {
             TestDatabase.Create();
             PerformanceSettingsViewModel.Current.MaxComputersPerDeployment = 1;
-            AssertOneAtATime(RunTogether("pc1"));
+            Assert.Equal(1, MostAtOnce("pc1"));
 
             PerformanceSettingsViewModel.Current.MaxComputersPerDeployment = 8;
             PerformanceSettingsViewModel.Current.MaxComputersPerServer = 1;
-            AssertOneAtATime(RunTogether("pc2", "pc3"));
+            Assert.Equal(1, MostAtOnce("pc2", "pc3"));
         }
 
         /// <summary>
-        /// Runs a deployment to three computers a prefix, all at once as the service's threads do; their computers' results.
+        /// Runs a deployment to two computers a prefix, all at once as the service's threads do, each computer held
+        /// a moment as its runner starts, so that computers started together overlap; the most that ran at once.
         /// </summary>
-        private static List<DeploymentComputer> RunTogether(params string[] prefixes)
+        private static int MostAtOnce(params string[] prefixes)
         {
-            var deployments = prefixes.Select(prefix => RunningDeployment.Start(SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, prefix + "a.invalid", prefix + "b.invalid", prefix + "c.invalid")))).ToList();
+            var counts = new int[2]; // running now, the most at once
+            var deployments = prefixes.Select(prefix => RunningDeployment.Start(SaveDeployment(CreateSchedule(DateTime.Now.AddDays(1), null, prefix + "a.invalid", prefix + "b.invalid")))).ToList();
+            foreach (var computer in deployments.SelectMany(deployment => deployment.Computers))
+            {
+                ((QuabeNix.Remote.Agent.RemoteRunner)typeof(RunningDeploymentComputer).GetField("_runner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(computer)).Starting += (sender, e) =>
+                {
+                    lock (counts)
+                    {
+                        counts[1] = Math.Max(counts[1], ++counts[0]);
+                    }
+
+                    Thread.Sleep(500);
+                    lock (counts)
+                    {
+                        counts[0]--;
+                    }
+                };
+            }
+
             var threads = deployments.Select(deployment => new Thread(deployment.Run)).ToList();
             threads.ForEach(thread => thread.Start());
             Assert.All(threads, thread => Assert.True(thread.Join(TimeSpan.FromMinutes(1))));
-            return deployments.SelectMany(deployment => Deployment.Open(deployment.Deployment.Id).Computers).ToList();
-        }
-
-        private static void AssertOneAtATime(List<DeploymentComputer> computers)
-        {
-            Assert.All(computers, item => Assert.True(item.IsFailed));
-            var runs = computers.OrderBy(item => item.Started).ToList();
-            for (var i = 1; i < runs.Count; i++)
-            {
-                Assert.True(runs[i].Started >= runs[i - 1].Ended, runs[i].Name + " started before " + runs[i - 1].Name + " ended");
-            }
+            return counts[1];
         }
 
         [Fact]

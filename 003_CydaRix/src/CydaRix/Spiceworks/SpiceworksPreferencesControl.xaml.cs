@@ -18,9 +18,6 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks
             InitializeComponent();
         }
 
-        [UsedImplicitly]
-        public string Title => "Spiceworks";
-
         private void SyncButton_Click(object sender, RoutedEventArgs e)
         {
             try
