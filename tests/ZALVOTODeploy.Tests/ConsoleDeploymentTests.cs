@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DevExpress.Data.Filtering;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy;
@@ -27,8 +26,8 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(DeploymentStatus.Queued, deployment.Status);
             Assert.Same(deployment, DeploymentViewModel.AllDeployments.Single());
             Assert.Equal(new[] { "pc1.invalid", "pc2.invalid" }, Deployment.Open(deployment.Id).Computers.Select(item => item.Name));
-            typeof(RunQueuedDeployments).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new RunQueuedDeployments(), null);
-            WaitFor(() => Deployment.Open(deployment.Id).Status == DeploymentStatus.Finished);
+            ProgramRun.Execute(new RunQueuedDeployments());
+            ProgramRun.WaitFor(() => Deployment.Open(deployment.Id).Status == DeploymentStatus.Finished);
             DeploymentViewModel.Refresh();
             Assert.True(deployment.IsFinished);
             Assert.Equal(2, deployment.ComputerCounts.Failed);
@@ -180,43 +179,25 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheHistoryPagesTheFinishedDeploymentsNewestFirstAsTheFilterNarrowsThem()
+        public void TheHistoryPagesTheFinishedDeploymentsNewestFirstAndThePagersFilterNarrowsTheListsOwnFromTheFirstPage()
         {
             var package = CreatePackage();
-            for (var i = 0; i < 3; i++)
+            for (var i = 0; i < 4; i++)
             {
                 new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
             }
 
-            TestDatabase.Execute("update Deployments set Status = 'Finished' where DeploymentId < 3");
-            var history = new DeploymentHistoryPagingViewModel();
-            var page = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 1 };
-            var filtered = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 10, Filter = new DeploymentHistoryFilter { PackageNameLike = "Other" } };
-
-            history.FetchPageCommand.Execute(page);
-            var total = history.TotalCount;
-            history.FetchPageCommand.Execute(filtered);
-
-            Assert.Equal(2, total);
-            Assert.Equal(2, ((DeploymentViewModel)page.Result.Single()).Id.Value);
-            Assert.Empty(filtered.Result);
-            Assert.Equal(Environment.MachineName, DeploymentViewModel.AllDeployments.First().DeployConsole);
-        }
-
-        [Fact]
-        public void ThePagersFilterNarrowsTheListsOwnFromTheFirstPage()
-        {
-            var package = CreatePackage();
-            for (var i = 0; i < 3; i++)
-            {
-                new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
-            }
-
-            TestDatabase.Execute(@"update Deployments set Status = 'Finished', PackagePath = case DeploymentId when 2 then 'Package B' when 3 then 'Tools\Other A' else PackagePath end");
+            TestDatabase.Execute(@"update Deployments set Status = 'Finished', PackagePath = case DeploymentId when 2 then 'Package B' when 3 then 'Tools\Other A' else PackagePath end where DeploymentId < 4");
             var history = new DeploymentHistoryPagingViewModel();
             var refreshed = 0;
             history.RequestSourceRefresh = () => refreshed++;
+            var first = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 1 };
             var page = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 10, Filter = new DeploymentHistoryFilter { FoldersIn = { "Tools" } } };
+
+            history.FetchPageCommand.Execute(first);
+            Assert.Equal(3, history.TotalCount);
+            Assert.Equal(3, ((DeploymentViewModel)first.Result.Single()).Id.Value);
+            Assert.Equal(Environment.MachineName, DeploymentViewModel.AllDeployments.First().DeployConsole);
 
             history.FilterByPackageName("Package");
             history.FetchPageCommand.Execute(page);
@@ -272,16 +253,6 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (3, 'Tools\Package A', 7)");
             AppViewModel.Current.Load();
             return PackageViewModel.AllPackages.Single();
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            var start = DateTime.Now;
-            while (!condition())
-            {
-                Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(60), "timed out");
-                System.Threading.Thread.Sleep(100);
-            }
         }
     }
 }

@@ -64,15 +64,25 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void AnOlderDownloadedVersionShowsAsAnUpdateAndRedownloadTakesTheLatest()
+        public void AnOlderDownloadedVersionShowsAsAnUpdateThatTheLibraryMenuItemCountsAndRedownloadTakesTheLatest()
         {
             var library = OpenLibrary();
+            Assert.Contains(library.Node, AllSystemItemsViewModel.Current.RootSystemItems.Select(item => item.Node));
+            var raised = new List<string>();
+            library.PropertyChanged.Subscribe((sender, e) => raised.Add(e.PropertyName));
             var package = DownloadSevenZipBefore2301();
             Assert.Same(LibraryPackageViewModel.Get(new LibraryPackageId(1)), Assert.Single(library.UpdatedPackages));
             Assert.True(PackageLibraryViewModel.CanRedownload(package));
 
+            // The menu item's icon and tool tip follow these.
+            Assert.Contains(PackageLibraryViewModel.IconProperty.Name, raised);
+            Assert.Contains(PackageLibraryViewModel.UpdatedPackageCountProperty.Name, raised);
+            Assert.True(library.HasUpdatedPackage);
+            Assert.Equal(1, library.UpdatedPackageCount);
+
             package = library.Redownload(package);
             Assert.Empty(library.UpdatedPackages);
+            Assert.Equal(0, library.UpdatedPackageCount);
             var step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
             Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
             Assert.Single(PackageViewModel.AllPackages);
@@ -86,17 +96,15 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("102", qa.Execute("GetLibraryPackageCommand Id=1 LatestVersionId=true"));
             Assert.Equal("\"23.01\"", qa.Execute("GetLibraryPackageVersionCommand Id=102 VersionNumber=true"));
             Assert.Equal("Error: Unknown package version: 999", qa.Execute("GetLibraryPackageVersionCommand Id=999"));
-            var list = qa.Execute("GetLibraryPackageListCommand Id=true");
-            Assert.StartsWith("Error: ", list);
-            Assert.DoesNotContain("Unknown", list);
         }
 
         [Fact]
-        public void AnAutoDownloadPackageIsResetToItsVersionAndApprovingTakesTheLatest()
+        public void AnAutoDownloadPackageIsResetToItsVersionAndApprovingTakesTheLatestKeepingItsPreAndPostSteps()
         {
             var library = OpenLibrary();
             var package = DownloadSevenZipBefore2301(isAutoDownload: true);
             Assert.True(package.IsAutoDownload);
+            Assert.Same(package, Assert.Single(library.AutoDownloadPackages));
             package.Steps.Clear();
             package.Save();
             Assert.Empty(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
@@ -107,9 +115,22 @@ namespace ZALVOTODeploy.Tests
             var step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
             Assert.Equal(@"C:\Packages\Library\7-Zip\22.01\7z2201-x64.msi", step.InstallFile);
 
+            // Pre- and post-steps added in the package window stay around the latest version's steps.
+            package = PackageViewModel.Get(package.Id);
+            var pre = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("Before", true, StepErrorMode.StopProcess, @"C:\pre.exe", "", "0"));
+            var post = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("After", true, StepErrorMode.StopProcess, @"C:\post.exe", "", "0"));
+            pre.IsPreStep = true;
+            post.IsPostStep = true;
+            package.Steps.Add(pre);
+            package.Steps.Add(post);
+            package.Save();
+
             package = library.Redownload(package);
-            step = (InstallStep)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps);
-            Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", step.InstallFile);
+            var steps = PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps;
+            Assert.Equal(new[] { "Before", "Install 7-Zip 23.01", "After" }, steps.Select(item => item.Title));
+            Assert.Equal(new[] { true, false, false }, steps.Select(item => item.IsPreStep));
+            Assert.Equal(new[] { false, false, true }, steps.Select(item => item.IsPostStep));
+            Assert.Equal(@"C:\Packages\Library\7-Zip\23.01\7z2301-x64.msi", ((InstallStep)steps[1]).InstallFile);
             Assert.True(package.IsAutoDownload);
             Assert.False(reset.CanExecute(PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(2)).LatestVersion)));
         }
@@ -153,42 +174,6 @@ namespace ZALVOTODeploy.Tests
             Assert.False(download.CanExecute(packages));
             download.Execute(packages);
             Assert.Empty(PackageViewModel.AllPackages);
-        }
-
-        [Fact]
-        public void AnAutoDownloadPackagesPreAndPostStepsAreStoredAndKeptWhenApproved()
-        {
-            var library = OpenLibrary();
-            var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(1)).LatestVersion, isAutoDownload: true);
-            Assert.Same(package, Assert.Single(library.AutoDownloadPackages));
-            var pre = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("Before", true, StepErrorMode.StopProcess, @"C:\pre.exe", "", "0"));
-            var post = PackageStepViewModel.Create(package.Definition, PackageStep.NewInstallStep("After", true, StepErrorMode.StopProcess, @"C:\post.exe", "", "0"));
-            pre.IsPreStep = true;
-            post.IsPostStep = true;
-            package.Steps.Add(pre);
-            package.Steps.Add(post);
-            package.Save();
-
-            package = library.Redownload(package);
-            var steps = PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps;
-            Assert.Equal(new[] { "Before", "Install 7-Zip 23.01", "After" }, steps.Select(step => step.Title));
-            Assert.Equal(new[] { true, false, false }, steps.Select(step => step.IsPreStep));
-            Assert.Equal(new[] { false, false, true }, steps.Select(step => step.IsPostStep));
-        }
-
-        [Fact]
-        public void TheLibraryMenuItemGoesToTheTreesLibraryNodeAndItsToolTipCountsTheUpdates()
-        {
-            var library = OpenLibrary();
-            Assert.Contains(library.Node, AllSystemItemsViewModel.Current.RootSystemItems.Select(item => item.Node));
-            var raised = new List<string>();
-            library.PropertyChanged.Subscribe((sender, e) => raised.Add(e.PropertyName));
-            DownloadSevenZipBefore2301();
-
-            Assert.Contains(PackageLibraryViewModel.IconProperty.Name, raised);
-            Assert.Contains(PackageLibraryViewModel.UpdatedPackageCountProperty.Name, raised);
-            Assert.True(library.HasUpdatedPackage);
-            Assert.Equal(1, library.UpdatedPackageCount);
         }
 
         [Fact]

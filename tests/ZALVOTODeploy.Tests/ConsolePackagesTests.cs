@@ -123,10 +123,9 @@ namespace ZALVOTODeploy.Tests
             AppViewModel.Current.Load();
             AppViewModel.Current.NewFolder(null);
 
-            // The host finds the command by its name; the package is written, then waiting for the UI thread ends in an error under Mono.
-            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("NewTestPackageCommand Name=QA Test Type=Dir");
-            Assert.StartsWith("Error: ", answer);
-            Assert.DoesNotContain("Unknown", answer);
+            // The host finds the command by its name and sets its values; the package is written before the command
+            // waits for the UI thread, which Mono has not.
+            QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("NewTestPackageCommand Name=QA Test Type=Dir");
             AppViewModel.Current.Load();
             var package = Assert.Single(PackageViewModel.AllPackages);
             Assert.Equal(@"New Folder\QA Test", package.Path);

@@ -14,17 +14,16 @@ namespace ZALVOTODeploy.Tests
         {
             var service = new DeployPerformanceNavigationService();
 
-            // Every place ends in a WPF window or page, which Mono cannot load: where it fails shows who took the place.
+            // Every place ends in a WPF window or page, which Mono cannot load: the calls the error went through show who
+            // took the place (the error's own text depends on what Mono loaded before, so it is not read).
             foreach (var location in Enum.GetValues(typeof(PerformancePreferenceLocation)).Cast<PerformancePreferenceLocation>())
             {
                 var error = Record.Exception(() => service.GoTo(location));
-                Assert.Contains("'PresentationFramework,", error.Message);
-                Assert.DoesNotContain(nameof(ZALVOTOInventoryIntegration), error.StackTrace);
+                Assert.DoesNotContain(nameof(ZALVOTOInventoryIntegration), Assert.IsAssignableFrom<Exception>(error).StackTrace);
             }
 
             var handedOff = Record.Exception(() => service.GoTo((PerformancePreferenceLocation)99));
-            Assert.Contains("'PresentationFramework,", handedOff.Message);
-            Assert.Contains(nameof(ZALVOTOInventoryIntegration.GoToPerformanceLocation), handedOff.StackTrace);
+            Assert.Contains(nameof(ZALVOTOInventoryIntegration.GoToPerformanceLocation), Assert.IsAssignableFrom<Exception>(handedOff).StackTrace);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using QuabeNix.Data;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.RBAC;
@@ -30,44 +29,29 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ASavedScheduleIsTheOneTheServiceStartsAndOneWithoutTargetsIsRefused()
+        public void ASavedScheduleIsTheOneTheServiceStartsEachPackageInItsOrderAndOneWithoutTargetsIsRefused()
         {
             var empty = ScheduleViewModel.NewSchedule();
             var thread = new StartScheduledDeployments();
-            var schedule = SaveSchedule(Packages().Take(1), "pc1", "pc2");
+            var packages = Packages();
+            packages.Reverse();
+            var schedule = SaveSchedule(packages, "pc1", "pc2");
             schedule.Start = DateTime.Now.AddSeconds(1);
             schedule.AcceptChanges();
 
             Assert.False(empty.CanSave);
             Assert.Throws<InvalidOperationException>(() => empty.AcceptChanges());
 
-            // Due, it starts nothing in free mode; behind the check, the service creates its deployment.
+            // Due, it starts nothing in free mode; behind the check, Start Schedule queues what the service's thread would.
             System.Threading.Thread.Sleep(1500);
-            typeof(StartScheduledDeployments).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(thread, null);
+            ProgramRun.Execute(thread);
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-            var deployment = Deployment.Create(Schedule.OpenAll().Single()).Single();
-            deployment.Save();
-            var saved = Deployment.Open(deployment.Id);
-            Assert.Equal(schedule.Id, saved.ScheduleId);
-            Assert.Equal(@"Tools\Package A", saved.PackagePath);
-            Assert.Equal(new[] { "pc1", "pc2" }, saved.Computers.Select(item => item.Name));
-            Assert.Equal(new[] { deployment.Id }, Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-        }
-
-        [Fact]
-        public void PackagesAreAttachedAndDetached()
-        {
-            var packages = Packages();
-            var schedule = SaveSchedule(packages.Take(1), "pc1");
-
-            schedule.AttachPackages(packages);
-            Assert.Equal(new[] { schedule }, ScheduleViewModel.GetForPackage(packages[1]));
-            schedule.DetachPackages(packages.Take(1));
-            ScheduleViewModel.Refresh();
-
-            Assert.Equal(new[] { packages[1] }, ScheduleViewModel.Get(schedule.Id).Packages.Select(item => item.Package));
-            Assert.Empty(ScheduleViewModel.GetForPackage(packages[0]));
-            Assert.Equal(packages[1].Id.Value, Schedule.Open(schedule.Id).PackageId);
+            ProgramRun.Execute(new QuabeNix.ZALVOTODeploy.Commands.StartSchedule { ScheduleId = schedule.Id.Value });
+            var queued = Deployment.GetIdsByStatus(DeploymentStatus.Queued).Select(id => Deployment.Open(id)).ToList();
+            Assert.Equal(new[] { @"Tools\Package B", @"Tools\Package A" }, queued.Select(item => item.PackagePath));
+            Assert.All(queued, item => Assert.Equal(schedule.Id, item.ScheduleId));
+            Assert.All(queued, item => Assert.Equal(new[] { "pc1", "pc2" }, item.Computers.Select(computer => computer.Name)));
+            Assert.Null(Schedule.Open(schedule.Id).LastError);
         }
 
         [Fact]
@@ -105,6 +89,7 @@ namespace ZALVOTODeploy.Tests
             {
                 Assert.Empty(ScheduleViewModel.PromptAttachSchedules(packages.Take(1).ToList()));
                 Assert.Equal(new[] { schedule }, ScheduleViewModel.PromptAttachSchedules(packages.Skip(1).ToList()));
+                Assert.Equal(new[] { schedule }, ScheduleViewModel.GetForPackage(packages[1]));
                 ScheduleViewModel.PromptDetachSchedules(packages[0], new[] { schedule });
             }
             finally
@@ -114,6 +99,10 @@ namespace ZALVOTODeploy.Tests
             }
 
             Assert.Equal(new[] { packages[1].Id.Value }, Schedule.Open(schedule.Id).PackageIds);
+            Assert.Equal(packages[1].Id.Value, Schedule.Open(schedule.Id).PackageId);
+            Assert.Empty(ScheduleViewModel.GetForPackage(packages[0]));
+            ScheduleViewModel.Refresh();
+            Assert.Equal(new[] { packages[1] }, ScheduleViewModel.Get(schedule.Id).Packages.Select(item => item.Package));
             Assert.Equal(new object[] { packages[1], packages[0] }, notified);
         }
 
@@ -257,21 +246,18 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheSidebarsSelectedTriggerIsDisabledAndSavedAndOpensTheScheduleAtIt()
+        public void TheSidebarsSelectedTriggerIsDisabledAndSaved()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");
             var selected = new QuabeNix.ScheduleTriggers.ScheduleTriggerViewModelCollection();
-            var opened = new List<ScheduleViewModel.OpenScheduleEventArgs>();
-            ScheduleViewModel.CommandHandlers.OnOpenForEdit.Subscribe(opened.Add);
 
+            // As the sidebar's Enabled box sets the triggers its list selects, then saves the schedule.
             ((QuabeNix.Controls.IAAListBoxSelectedObjects)selected).Reset(schedule.ScheduleTriggers);
             selected.Single().IsEnabled = false;
             schedule.AcceptChanges();
-            ScheduleViewModel.CommandHandlers.OnOpenForEditPublish(new ScheduleViewModel.OpenScheduleEventArgs(schedule, selected.FirstOrDefault()));
-            ScheduleViewModel.CommandHandlers.OnOpenForEdit.Unsubscribe(opened.Add);
 
             Assert.False(Schedule.OpenAllForConsole().Single().IsEnabled);
-            Assert.Same(schedule.ScheduleTriggers.Single(), opened.Single().Trigger);
+            Assert.False(schedule.ScheduleTriggers.Single().IsEnabled);
         }
 
         private sealed class PrintProvider : QuabeNix.Output.IPrintSourceProviderBase

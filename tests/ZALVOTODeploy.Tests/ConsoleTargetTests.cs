@@ -93,14 +93,6 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheQAAddComputerTargetIsFoundWithItsNameAndLooksForATargetsEditor()
-        {
-            // Found and given its name, the command reaches for the window's targets editor, a WPF control that Mono cannot load.
-            var answer = QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("AddComputerTargetCommand Name=pc1");
-            Assert.StartsWith("Error: Invalid type QuabeNix.ZALVOTODeploy.Targets.TargetsEditor ", answer);
-        }
-
-        [Fact]
         public void ARetrievalIsListedWhileItRunsAndCancellingItEndsItWithoutItsComputers()
         {
             var targets = new TargetsViewModel();

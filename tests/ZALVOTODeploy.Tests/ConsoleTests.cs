@@ -30,9 +30,13 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheQAHostRefusesACommandThatNoClassNames()
+        public void TheQAHostRefusesACommandThatNoClassNamesAndAPropertyThatTheCommandHasNot()
         {
             Assert.Equal("Error: Unknown command: Nonsense", QADeployConsoleApplication.Current.Execute("Nonsense Count=1"));
+
+            // AddComputerTargetCommand is found and takes its Name, with its space, before the host meets the unknown one
+            // (the command itself types into the TargetsEditor, a WPF control that Mono cannot load).
+            Assert.Equal("Error: Unknown property: Count", QADeployConsoleApplication.Current.Execute("AddComputerTargetCommand Name=pc 1 Count=1"));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished' where Name = 'pc2'");
 
             Server.Start();
-            WaitFor(() => Deployment.Open(id).Status == DeploymentStatus.Finished && ServiceThreadsRun());
+            ProgramRun.WaitFor(() => Deployment.Open(id).Status == DeploymentStatus.Finished && ServiceThreadsRun());
             Server.Stop();
 
             var computers = Deployment.Open(id).Computers;
@@ -32,7 +32,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("AbortedException", computers[0].Error.TypeName);
             Assert.Equal("Finished", computers[1].Stage);
             Assert.False(computers[1].IsFailed);
-            WaitFor(() => !Server.IsAlive);
+            ProgramRun.WaitFor(() => !Server.IsAlive);
         }
 
         [Fact]
@@ -106,41 +106,27 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void StartScheduleBehindTheCheckQueuesEachPackageInTheSchedulesOrderAndLeavesLastErrorEmpty()
-        {
-            TestDatabase.Create();
-            var schedule = CreateSchedule(DateTime.Now, null, "pc1");
-            TestDatabase.Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 7)");
-            TestDatabase.Execute("insert into SchedulePackages (ScheduleId, PackageId, Position) values (@0, 4, -1)", schedule.ScheduleId);
-
-            Invoke(new QuabeNix.ZALVOTODeploy.Commands.StartSchedule { ScheduleId = schedule.ScheduleId.Value }, "Execute");
-
-            Assert.Null(Schedule.Open(schedule.ScheduleId).LastError);
-            Assert.Equal(new[] { "Package B", "Package A" }, Deployment.GetIdsByStatus(DeploymentStatus.Queued).Select(id => Deployment.Open(id).PackagePath));
-        }
-
-        [Fact]
         public void AScheduleThatAnotherProgramChangesReachesTheServicesListAtOnce()
         {
             TestDatabase.Create();
             var thread = new StartScheduledDeployments();
             var listed = (System.Collections.Generic.List<Schedule>)typeof(StartScheduledDeployments).GetField("_schedules", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(thread);
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
 
             var id = CreateSchedule(DateTime.Now.AddDays(1), null, "pc1").ScheduleId;
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
             Assert.Equal(new[] { id }, listed.Select(item => item.ScheduleId));
             TestDatabase.Execute("update Schedules set Interval = 60");
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
             Assert.Equal(60, listed.Single().Interval);
             TestDatabase.Execute("update Schedules set IsEnabled = 0");
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
             Assert.Empty(listed);
             TestDatabase.Execute("update Schedules set IsEnabled = 1");
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
             Assert.Single(listed);
             TestDatabase.Execute("delete from Schedules");
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
             Assert.Empty(listed);
         }
 
@@ -151,11 +137,11 @@ namespace ZALVOTODeploy.Tests
             RepositorySettings.Current.Path.Value = Path.Combine(TestFolder.Create(), "missing");
             var thread = new RepositoryTestThread();
 
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
             var missing = RepositorySettings.Current.TestError.Value;
             RepositorySettings.Current.Path.Value = TestFolder.Create();
             RepositorySettings.Current.StartTesting(true);
-            Invoke(thread, "Execute");
+            ProgramRun.Execute(thread);
 
             Assert.NotEqual(string.Empty, missing);
             Assert.Equal(string.Empty, RepositorySettings.Current.TestError.Value);
@@ -194,7 +180,7 @@ namespace ZALVOTODeploy.Tests
                 // The lines of Notification.SendNotification that lie behind its licence check.
                 typeof(RunningDeployment).Assembly.GetType("QuabeNix.ZALVOTODeploy.Notification").GetMethod("Send", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { deployment });
 
-                var message = WaitFor(() => listener.Messages.SingleOrDefault());
+                var message = ProgramRun.WaitFor(() => listener.Messages.SingleOrDefault());
                 Assert.Contains("From: deploy@example.com", message);
                 Assert.Contains("Subject: ZALVOTO Deploy Deployment", message);
                 Assert.Contains("<h2>Deployment Failed</h2>", message);
@@ -240,40 +226,12 @@ namespace ZALVOTODeploy.Tests
             return (bool)typeof(QuabeNix.Service.ServiceThread).GetProperty("IsAlive").GetValue(null);
         }
 
-        private static void Invoke(object target, string method)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, null);
-        }
-
         private static object Scalar(string sql)
         {
             using (var database = DatabaseManager.Current.NewDatabase())
             {
                 return database.ExecuteScalar(sql);
             }
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            WaitFor(() => condition() ? "done" : null);
-        }
-
-        private static T WaitFor<T>(Func<T> value)
-            where T : class
-        {
-            var start = DateTime.Now;
-            while (DateTime.Now - start < TimeSpan.FromSeconds(30))
-            {
-                var result = value();
-                if (result != null)
-                {
-                    return result;
-                }
-
-                Thread.Sleep(100);
-            }
-
-            throw new TimeoutException("Condition not met in 30 seconds");
         }
     }
 }

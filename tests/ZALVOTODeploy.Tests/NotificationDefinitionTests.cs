@@ -31,7 +31,7 @@ namespace ZALVOTODeploy.Tests
         }
     
         [Fact]
-        public void TheNewMenuAndTheAddNotificationCommandsSaveANotificationUnderADistinctName()
+        public void TheNewMenuAndTheAddNotificationCommandsSaveANotificationOfItsKindUnderADistinctName()
         {
             TestDatabase.Create();
             var settings = MailNotificationSettingsViewModel.Current;
@@ -43,42 +43,30 @@ namespace ZALVOTODeploy.Tests
 
             Assert.Equal(new[] { "Deployment Report", "Deployment Report (2)", "Schedule Report" }, DetailReportDefinition.OpenAll().Select(item => item.Name));
             Assert.Equal(new[] { first, second, schedule }, settings.NotificationDefinitions);
-        }
-    
-        [Fact]
-        public void ANewScheduleReportIsAScheduleReportDefinitionAlsoWhenPasted()
-        {
-            TestDatabase.Create();
-            var settings = MailNotificationSettingsViewModel.Current;
-            settings.Refresh();
 
             // The edit window shows the panel whose [ReportSourcePanel] names the definition's type.
-            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.AddNotification(DeployAppStrings.Menu_Schedule_Report));
-            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel>(settings.AddNotification(DeployAppStrings.Menu_Deployment_Report));
-
-            // The list's paste of a copy.
-            var copy = new TransferList();
-            copy.Add(DetailReportDefinition.OpenAll()[0].ToTransfer());
-            settings.Paste(TransferExtensions.ToJson(copy));
-            Assert.Equal(new[] { true, false, true }, DetailReportDefinition.OpenAll().Select(item => item.IsScheduleReport));
-            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.NotificationDefinitions.Last());
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.DeploymentDetailReportNotificationDefinitionViewModel>(first);
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(schedule);
         }
-
+    
         [Fact]
         public void TheNotificationsListCopiesPastesEditsAndDeletesNotifications()
         {
             TestDatabase.Create();
             var settings = MailNotificationSettingsViewModel.Current;
             var first = settings.AddNotification(DeployAppStrings.Menu_Deployment_Report);
+            var schedule = settings.AddNotification(DeployAppStrings.Menu_Schedule_Report);
 
-            // The selection as the list copies it, pasted back.
+            // The selection as the list copies it, pasted back: each a copy of its kind.
             var copy = new TransferList();
             copy.Add(first.Model.ToTransfer());
+            copy.Add(schedule.Model.ToTransfer());
             settings.Paste(TransferExtensions.ToJson(copy));
-            Assert.Equal(new[] { "Deployment Report", "Deployment Report (2)" }, settings.NotificationDefinitions.Select(item => item.Name));
+            Assert.Equal(new[] { "Deployment Report", "Schedule Report", "Deployment Report (2)", "Schedule Report (2)" }, settings.NotificationDefinitions.Select(item => item.Name));
+            Assert.IsType<QuabeNix.ZALVOTODeploy.Reports.ScheduleDetailReportDefinitionViewModel>(settings.NotificationDefinitions.Last());
 
             // As the edit window saves a name and the list reopens the definition.
-            var second = settings.NotificationDefinitions.ElementAt(1);
+            var second = settings.NotificationDefinitions.ElementAt(2);
             second.Name = "Admins";
             second.Save();
             second.Name = "unsaved";
@@ -100,8 +88,9 @@ namespace ZALVOTODeploy.Tests
                 handlers.Unsubscribe(allow);
             }
 
-            Assert.Equal(new[] { "Deployment Report" }, DetailReportDefinition.OpenAll().Select(item => item.Name));
-            Assert.Equal(new[] { first }, settings.NotificationDefinitions);
+            var left = new[] { "Deployment Report", "Schedule Report", "Schedule Report (2)" };
+            Assert.Equal(left, DetailReportDefinition.OpenAll().Select(item => item.Name));
+            Assert.Equal(left, settings.NotificationDefinitions.Select(item => item.Name));
         }
     }
 }

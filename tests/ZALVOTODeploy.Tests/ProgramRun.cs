@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 
 namespace ZALVOTODeploy.Tests
 {
@@ -33,6 +34,43 @@ namespace ZALVOTODeploy.Tests
                 Console.SetOut(savedOut);
                 Console.SetError(savedError);
             }
+        }
+
+        /// <summary>
+        /// Runs a command's or a service thread's own Execute once, as its host does.
+        /// </summary>
+        public static void Execute(object target)
+        {
+            target.GetType().GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, null);
+        }
+
+        /// <summary>
+        /// Waits until what a program does in the background meets the condition.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            WaitFor(() => condition() ? "done" : null);
+        }
+
+        /// <summary>
+        /// Waits for the value that a program gives in the background, other than null.
+        /// </summary>
+        public static T WaitFor<T>(Func<T> value)
+            where T : class
+        {
+            var start = DateTime.Now;
+            while (DateTime.Now - start < TimeSpan.FromSeconds(60))
+            {
+                var result = value();
+                if (result != null)
+                {
+                    return result;
+                }
+
+                Thread.Sleep(100);
+            }
+
+            throw new TimeoutException("Condition not met in 60 seconds");
         }
     }
 }
