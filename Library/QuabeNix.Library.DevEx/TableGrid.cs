@@ -29,8 +29,10 @@ namespace QuabeNix.DevEx
         public static readonly DependencyProperty FilterBoxProperty = DependencyProperty.Register(nameof(FilterBox), typeof(FilterBox), typeof(TableGrid),
             new FrameworkPropertyMetadata(null, (d, e) => ((TableGrid)d).OnFilterBoxChanged((FilterBox)e.OldValue, (FilterBox)e.NewValue)));
 
+        // A grid always has a view: a table view until XAML sets one (or a TableGridView placed alone makes its own).
         public TableGrid()
         {
+            View = new TableGridView();
             CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && ((DataGrid)this).SelectedItems.Count > 0));
         }
