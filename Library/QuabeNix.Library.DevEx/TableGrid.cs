@@ -9,6 +9,7 @@ namespace QuabeNix.DevEx
     using System.Windows.Controls;
     using System.Windows.Data;
     using System.Windows.Input;
+    using DevExpress.Data.Filtering;
     using DevExpress.Xpf.Data;
     using DevExpress.Xpf.Grid;
     using QuabeNix.Containers;
@@ -16,7 +17,8 @@ namespace QuabeNix.DevEx
     using QuabeNix.General;
 
     /// <summary>
-    /// The programs' grid: a filter box filters its rows by their text, its selection is kept in SelectedObjects, and a
+    /// The programs' grid: a filter box filters its rows by their text, and its column filters keep the rows whose value
+    /// is one of those chosen (a paged source is fetched again with them); its selection is kept in SelectedObjects, and a
     /// row's double-click opens it (ApplicationCommands.Open, the row its parameter).
     /// </summary>
     public class TableGrid : GridControl
@@ -33,6 +35,7 @@ namespace QuabeNix.DevEx
         public TableGrid()
         {
             View = new TableGridView();
+            FilterChanged += (sender, e) => OnFilterChanged();
             CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && ((DataGrid)this).SelectedItems.Count > 0));
         }
@@ -67,11 +70,27 @@ namespace QuabeNix.DevEx
         }
 
         /// <summary>
-        /// Shows only the rows one of whose columns holds the text.
+        /// Shows only the rows one of whose columns holds the text and that the column filters keep.
         /// </summary>
         public void ApplyTextFilter([CanBeNull] string text)
         {
-            Items.Filter = text.IsEmpty() ? null : new Predicate<object>(row => Columns.Any(column => GetText(column, row).ContainsOrdinalIgnoreCase(text)));
+            var values = ItemsSource is PagedAsyncSource ? null : FilterCriteria as InOperator;
+            var name = (values?.LeftOperand as OperandProperty)?.PropertyName ?? string.Empty;
+            Items.Filter = text.IsEmpty() && values == null ? null : new Predicate<object>(row =>
+                (text.IsEmpty() || Columns.Any(column => GetText(column, row).ContainsOrdinalIgnoreCase(text)))
+                && (values == null || values.Operands.OfType<OperandValue>().Any(value => Equals(value.Value, row.Reflect().GetPropertyValue(name)))));
+        }
+
+        private void OnFilterChanged()
+        {
+            if (ItemsSource is PagedAsyncSource)
+            {
+                View.RefreshDataSourceAsync();
+            }
+            else
+            {
+                ApplyTextFilter(FilterBox?.Text);
+            }
         }
 
         /// <summary>
@@ -165,6 +184,11 @@ namespace QuabeNix.DevEx
     /// </summary>
     public class TableGridView : TableView
     {
+        public TableGridView()
+        {
+            ShowFilterPopup += (sender, e) => (e.Column as TableGridColumn)?.ShowFilterPopup(e);
+        }
+
         [NotNull]
         public new TableGrid Grid => (TableGrid)DataControl;
 
@@ -236,7 +260,7 @@ namespace QuabeNix.DevEx
         /// <summary>
         /// Fills the column's filter list; a column that fills it sets e.Handled.
         /// </summary>
-        protected virtual void ShowFilterPopup([NotNull] FilterPopupEventArgs e)
+        protected internal virtual void ShowFilterPopup([NotNull] FilterPopupEventArgs e)
         {
         }
     }

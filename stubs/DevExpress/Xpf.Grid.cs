@@ -62,6 +62,7 @@ namespace DevExpress.Xpf.Grid
             DependencyProperty.Register(nameof(SelectionMode), typeof(MultiSelectMode), typeof(DataControlBase), new FrameworkPropertyMetadata(MultiSelectMode.None, OnSelectionModeChanged));
 
         private DataViewBase _view;
+        private CriteriaOperator _filterCriteria;
 
         public DataControlBase()
         {
@@ -103,7 +104,18 @@ namespace DevExpress.Xpf.Grid
 
         public bool IsFilterEnabled { get; set; } = true;
 
-        public CriteriaOperator FilterCriteria { get; set; }
+        public CriteriaOperator FilterCriteria
+        {
+            get { return _filterCriteria; }
+            set
+            {
+                if (_filterCriteria != value)
+                {
+                    _filterCriteria = value;
+                    FilterChanged?.Invoke(this, new RoutedEventArgs());
+                }
+            }
+        }
 
         public IValueConverter CriteriaConverter { get; set; }
 
@@ -379,6 +391,13 @@ namespace DevExpress.Xpf.Grid
         public DataControlBase DataControl { get; internal set; }
 
         public int FocusedRowHandle { get; set; }
+
+        public event EventHandler<FilterPopupEventArgs> ShowFilterPopup;
+
+        internal void OnShowFilterPopup(FilterPopupEventArgs e)
+        {
+            ShowFilterPopup?.Invoke(this, e);
+        }
     }
 
     public class GridViewBase : DataViewBase
@@ -662,7 +681,8 @@ namespace DevExpress.Xpf.Grid
 
     // The data grid column that shows a column: its cell template, else its binding's text (a row is the cell's data
     // context, so a "RowData.Row.X" binding reads X). The first column of a tree list also indents a row by its level
-    // and expands its node, and shows the row template that the view's RowTemplateSelector chooses.
+    // and expands its node, and shows the row template that the view's RowTemplateSelector chooses. A column that allows
+    // filtering, and whose view's ShowFilterPopup fills its popup, shows a button after its header that opens the popup.
     internal sealed class CellColumn : DataGridTextColumn
     {
         private static readonly Style _expanderStyle = CreateExpanderStyle();
@@ -673,7 +693,7 @@ namespace DevExpress.Xpf.Grid
             Column = column;
             _tree = tree;
             var path = GridControl.GetPath(column);
-            Header = column.Header ?? column.FieldName ?? path;
+            Header = CreateHeader(column, column.Header ?? column.FieldName ?? path);
             Binding = column.Binding is Binding binding && binding.Path?.Path != path
                 ? new Binding(path) { Converter = binding.Converter, ConverterParameter = binding.ConverterParameter, StringFormat = binding.StringFormat }
                 : column.Binding ?? (path == null ? null : new Binding(path));
@@ -702,6 +722,53 @@ namespace DevExpress.Xpf.Grid
             panel.Children.Add(expander);
             panel.Children.Add(element);
             return panel;
+        }
+
+        private static object CreateHeader(ColumnBase column, object header)
+        {
+            var menu = new ContextMenu();
+            if (column.AllowColumnFiltering != DefaultBoolean.True || column.Owner?.View?.AllowColumnFiltering != true || !FillFilterPopup(menu, column))
+            {
+                return header;
+            }
+
+            var button = new Button { Content = "\u25BE", ContextMenu = menu, Margin = new Thickness(4, 0, 0, 0) };
+            menu.PlacementTarget = button;
+            menu.Opened += (sender, e) => FillFilterPopup(menu, column);
+            button.Click += (sender, e) => menu.IsOpen = true;
+            return new StackPanel { Orientation = Orientation.Horizontal, Children = { new ContentPresenter { Content = header }, button } };
+        }
+
+        // The values that the view's ShowFilterPopup fills in, each checked when the grid's filter keeps it; checking
+        // them sets the grid's FilterCriteria to the column's value being any of those checked (none: no filter).
+        private static bool FillFilterPopup(ContextMenu menu, ColumnBase column)
+        {
+            var grid = column.Owner;
+            var box = new ComboBoxEdit();
+            grid.View.OnShowFilterPopup(new FilterPopupEventArgs { Column = column, ComboBoxEdit = box });
+            var path = GridControl.GetPath(column);
+            var filter = grid.FilterCriteria as InOperator;
+            var chosen = filter != null && (filter.LeftOperand as OperandProperty)?.PropertyName == path ? filter.Operands.OfType<OperandValue>().Select(operand => operand.Value).ToList() : new List<object>();
+            menu.Items.Clear();
+            foreach (var item in (box.ItemsSource ?? new object[0]).OfType<CustomComboBoxItem>())
+            {
+                var menuItem = new MenuItem { Header = item.DisplayValue, IsCheckable = true, StaysOpenOnClick = true, IsChecked = chosen.Contains(item.EditValue) };
+                menuItem.Click += (sender, e) =>
+                {
+                    chosen.Remove(item.EditValue);
+                    if (menuItem.IsChecked)
+                    {
+                        chosen.Add(item.EditValue);
+                    }
+
+                    var criteria = new InOperator { LeftOperand = new OperandProperty { PropertyName = path } };
+                    criteria.Operands.AddRange(chosen.Select(value => new OperandValue { Value = value }));
+                    grid.FilterCriteria = chosen.Count == 0 ? null : criteria;
+                };
+                menu.Items.Add(menuItem);
+            }
+
+            return menu.Items.Count > 0;
         }
 
         // A node without children keeps its expander's place but does not show it.
@@ -791,6 +858,8 @@ namespace DevExpress.Xpf.Grid
 
     public class FilterPopupEventArgs : EventArgs
     {
+        public ColumnBase Column { get; set; }
+
         public ComboBoxEdit ComboBoxEdit { get; set; }
 
         public bool Handled { get; set; }

@@ -213,6 +213,31 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheHistoryKeepsOnlyTheStatusesCheckedInItsStatusColumn()
+        {
+            var package = CreatePackage();
+            for (var i = 0; i < 4; i++)
+            {
+                new DeploymentViewModel(package, new List<string> { "pc" + i }, null).Save();
+            }
+
+            TestDatabase.Execute("update Deployments set Status = case when DeploymentId < 3 then 'Finished' when DeploymentId = 3 then 'Running' else 'Queued' end");
+            var history = new DeploymentHistoryPagingViewModel();
+            List<int> Fetch(params DeploymentStatus[] statuses)
+            {
+                var criteria = new InOperator { LeftOperand = new OperandProperty { PropertyName = "Status" } };
+                criteria.Operands.AddRange(statuses.Select(status => new OperandValue { Value = status }));
+                var page = new DevExpress.Xpf.Data.FetchPageAsyncArgs { Take = 10, Filter = DeploymentHistoryFilterTranslator.Translate(criteria) };
+                history.FetchPageCommand.Execute(page);
+                return page.Result.Cast<DeploymentViewModel>().Select(item => item.Id.Value).ToList();
+            }
+
+            Assert.Equal(new[] { 2, 1 }, Fetch(DeploymentStatus.Finished, DeploymentStatus.Queued));
+            Assert.Empty(Fetch(DeploymentStatus.Running, DeploymentStatus.Queued));
+            Assert.Equal(0, history.TotalCount);
+        }
+
+        [Fact]
         public void TheHistoryFilterTranslatesTheGridsColumnFilters()
         {
             var status = new InOperator { LeftOperand = new OperandProperty { PropertyName = "RowData.Row.Status" } };

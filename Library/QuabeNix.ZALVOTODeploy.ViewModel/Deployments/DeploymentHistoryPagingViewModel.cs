@@ -161,6 +161,11 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             var folder = "rtrim(rtrim(d.PackagePath, replace(d.PackagePath, '\\', '')), '\\')";
             foreach (var filter in filters)
             {
+                if (filter.Statuses.Any())
+                {
+                    where.Add("d.Status in " + In(filter.Statuses));
+                }
+
                 if (filter.PackageNamesIn.Any())
                 {
                     where.Add(name + " in " + In(filter.PackageNamesIn));
