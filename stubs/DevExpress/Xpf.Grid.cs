@@ -62,6 +62,7 @@ namespace DevExpress.Xpf.Grid
             DependencyProperty.Register(nameof(SelectionMode), typeof(MultiSelectMode), typeof(DataControlBase), new FrameworkPropertyMetadata(MultiSelectMode.None, OnSelectionModeChanged));
 
         private DataViewBase _view;
+        private string _filterString;
         private CriteriaOperator _filterCriteria;
 
         public DataControlBase()
@@ -100,7 +101,20 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        public string FilterString { get; set; }
+        // A tree list shows only the nodes that its view's CustomNodeFilter keeps.
+        public string FilterString
+        {
+            get { return _filterString; }
+            set
+            {
+                if (_filterString != value)
+                {
+                    _filterString = value;
+                    (View as TreeListView)?.ShowRows();
+                    FilterChanged?.Invoke(this, new RoutedEventArgs());
+                }
+            }
+        }
 
         public bool IsFilterEnabled { get; set; } = true;
 
@@ -489,7 +503,7 @@ namespace DevExpress.Xpf.Grid
                 do
                 {
                     _showRowsAgain = false;
-                    var shown = _nodes.Where(node => node.IsShown).Select(node => node.Content).ToList();
+                    var shown = _nodes.Where(node => node.IsShown && IsKept(node)).Select(node => node.Content).ToList();
                     for (var index = 0; index < shown.Count; index++)
                     {
                         var oldIndex = rows.IndexOf(shown[index]);
@@ -514,6 +528,19 @@ namespace DevExpress.Xpf.Grid
             {
                 _showingRows = false;
             }
+        }
+
+        // With a filter string, a node is kept when CustomNodeFilter keeps it or leaves it to the view.
+        private bool IsKept(TreeListNode node)
+        {
+            if (string.IsNullOrEmpty(DataControl.FilterString))
+            {
+                return true;
+            }
+
+            var args = new TreeListNodeFilterEventArgs { Node = node, Visible = true };
+            CustomNodeFilter?.Invoke(this, args);
+            return !args.Handled || args.Visible;
         }
 
         private void AddNodes(IEnumerable items, TreeListNode parent, Dictionary<object, TreeListNode> oldNodes)
