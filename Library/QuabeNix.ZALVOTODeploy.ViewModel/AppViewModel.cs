@@ -36,6 +36,12 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public void Load()
         {
+            // A reload: what shows the view-models keeps its place before they are replaced (MainWindow, DeploymentList).
+            if (Loaded)
+            {
+                Unloading.Publish();
+            }
+
             Loaded = false;
             var expanded = new HashSet<FolderId>(FolderViewModel.AllFolders.Where(folder => folder.Node.IsExpanded).Select(folder => folder.Id));
             var folders = new Dictionary<string, FolderViewModel>(StringComparer.OrdinalIgnoreCase);
@@ -180,7 +186,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// Moves, or copies, the packages among the nodes into the folder of the node they were dropped or pasted on:
         /// that folder, or the one that holds the package there (the top outside folders); none on another node, as
         /// MainWindowTree.CanDropOnNode has it. MainWindowTree calls it once the tree's PreviewNodeMove allows the move; a
-        /// paste copies.
+        /// paste copies. A folder among the nodes moves there with its subfolders and packages.
         /// </summary>
         public void MoveNodes([NotNull] IEnumerable<MainTreeNode> nodes, [CanBeNull] MainTreeNode newParent, bool copy)
         {
@@ -191,6 +197,7 @@ namespace QuabeNix.ZALVOTODeploy
 
             var folder = (newParent as FolderViewModelNode ?? newParent?.ParentNode as FolderViewModelNode)?.ViewModel;
             var packages = nodes.OfType<PackageViewModelNode>().Select(node => node.ViewModel).ToList();
+            var folders = nodes.OfType<FolderViewModelNode>().Select(node => node.ViewModel).ToList();
             if (copy)
             {
                 ImportPackages(packages.Select(package => package.ToTransfer()).ToList(), folder);
@@ -198,6 +205,25 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             packages.ForEach(package => MovePackage(package, folder));
+            folders.ForEach(moved => MoveFolder(moved, folder));
+        }
+
+        /// <summary>
+        /// Moves the folder, with its subfolders and packages, into the folder (to the top without one); not into itself.
+        /// </summary>
+        private void MoveFolder([NotNull] FolderViewModel moved, [CanBeNull] FolderViewModel folder)
+        {
+            var path = moved.Id.Path;
+            var newPath = folder == null ? moved.Name : folder.Id.Path + "\\" + moved.Name;
+            if ((newPath + "\\").StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+
+            PackageFolder.Move(path, newPath);
+            PackageViewModel.AllPackages.Where(package => package.Path.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase))
+                .ForEach(package => Package.Move(package.Id.Value, newPath + package.Path.Substring(path.Length)));
+            Load();
         }
 
         /// <summary>

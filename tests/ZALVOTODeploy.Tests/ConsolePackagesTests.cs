@@ -77,6 +77,26 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void AFolderDroppedOnAnotherMovesThereWithItsSubfoldersAndPackagesButNotIntoItsOwn()
+        {
+            TestDatabase.Create();
+            TestDatabase.Execute(@"insert into Folders (Path) values ('Tools'), ('Tools\Empty'), ('Archive')");
+            TestDatabase.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, 'Tools\7-Zip', 7), (2, 'Tools\Zip\WinRAR', 7), (3, 'Toolset', 7)");
+            AppViewModel.Current.Load();
+
+            // Dropped on the folder's node: MainWindowTree.Tree_MoveNodes once Tree_PreviewNodeMove allows the move.
+            AppViewModel.Current.MoveNodes(new MainTreeNode[] { FolderViewModel.FindFolder("Tools").Node }, FolderViewModel.FindFolder("Archive").Node, false);
+
+            Assert.Equal(new[] { @"Archive\Tools\7-Zip", @"Archive\Tools\Zip\WinRAR", "Toolset" }, new[] { 1, 2, 3 }.Select(id => Package.Open(id).Path));
+            Assert.Equal(new[] { "Archive", @"Archive\Tools", @"Archive\Tools\Empty" }, PackageFolder.GetPaths());
+            Assert.Equal(new[] { "7-Zip", "Empty", "Zip" }, FolderViewModel.FindFolder(@"Archive\Tools").PackagesAndFolders.Select(node => node.Name));
+
+            // Dropped on a folder of its own: it stays where it is.
+            AppViewModel.Current.MoveNodes(new MainTreeNode[] { FolderViewModel.FindFolder(@"Archive\Tools").Node }, FolderViewModel.FindFolder(@"Archive\Tools\Zip").Node, false);
+            Assert.Equal(@"Archive\Tools\Zip\WinRAR", Package.Open(2).Path);
+        }
+
+        [Fact]
         public void ARenameSavedInThePackageWindowReachesTheTreeWhoseExpandedFolderStaysExpanded()
         {
             TestDatabase.Create();
@@ -85,10 +105,15 @@ namespace ZALVOTODeploy.Tests
             var package = AppViewModel.Current.NewPackage(folder);
             AppViewModel.Current.NewPackage(FolderViewModel.Get(folder.Id));
             FolderViewModel.Get(folder.Id).Node.IsExpanded = true;
+            PackageViewModel.Get(package.Id).Node.IsSelected = true;
 
-            // As App does, the tree is read again when a package is saved.
+            // As App does, the tree is read again when a package is saved; MainWindow saves the tree's selected node as
+            // the reload begins (Unloading), while the tree still holds it, and selects that key's node after (Loading).
             System.Action load = AppViewModel.Current.Load;
+            string selectedKey = null;
+            System.Action saving = () => selectedKey = PackageViewModel.AllPackages.Single(item => item.Node.IsSelected).Node.NodeKey;
             Package.Saved.Subscribe(load);
+            AppViewModel.Current.Unloading.Subscribe(saving);
             try
             {
                 package.Name = "Zip";
@@ -97,11 +122,13 @@ namespace ZALVOTODeploy.Tests
             finally
             {
                 Package.Saved.Unsubscribe(load);
+                AppViewModel.Current.Unloading.Unsubscribe(saving);
             }
 
             var node = FolderViewModel.Get(folder.Id).Node;
             Assert.True(node.IsExpanded);
             Assert.Equal(new[] { "New Package (2)", "Zip" }, node.Children.Select(item => item.Name));
+            Assert.Equal("Zip", node.Children.Single(item => item.NodeKey == selectedKey).Name);
         }
 
         [Fact]

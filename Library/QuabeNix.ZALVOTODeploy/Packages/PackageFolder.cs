@@ -28,5 +28,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                 database.Execute("insert or ignore into Folders (Path) values (@0)", path);
             }
         }
+
+        /// <summary>
+        /// Gives the folder at the path, and its subfolders, the new path in its place.
+        /// </summary>
+        public static void Move([NotNull] string path, [NotNull] string newPath)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute(@"update or replace Folders set Path = @1 || substr(Path, length(@0) + 1)
+                                   where Path = @0 or substr(Path, 1, length(@0) + 1) collate nocase = @0 || '\'", path, newPath);
+            }
+        }
     }
 }

@@ -28,7 +28,11 @@ namespace QuabeNix.ZALVOTODeploy
 
         public MainWindow()
         {
+            // A reload (AppViewModel.Load) keeps the tree's place: saved before the tree lets go of its nodes
+            // (MainWindowTree.BeforeRefresh, subscribed as InitializeComponent makes the tree), selected again after.
+            AppViewModel.Current.Unloading.Subscribe(App_Refreshing);
             InitializeComponent();
+            AppViewModel.Current.Loading.Subscribe(App_Refreshed);
             FillOptionsMenu();
             Library.LibraryPackageViewModel.CommandHandlers.OnDownloadAsStandardPackages.Published += parameter => Library.LibraryPage.ShowImportedLibraryPackages(GetLibraryVersions(parameter).Select(version => (object)version.Model).ToList());
         }
@@ -330,11 +334,21 @@ namespace QuabeNix.ZALVOTODeploy
             }
         }
 
-        private void Window_Closing(object sender, CancelEventArgs e)
+        private void Window_Closing(object sender, CancelEventArgs e) => App_Refreshing();
+
+        private void App_Refreshing()
         {
             using (var settings = this.Settings())
             {
                 Tree.SaveSettings(settings);
+            }
+        }
+
+        private void App_Refreshed()
+        {
+            using (var settings = this.Settings())
+            {
+                Tree.LoadSettings(settings, refreshing: true);
             }
         }
 
