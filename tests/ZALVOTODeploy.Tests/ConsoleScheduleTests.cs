@@ -212,6 +212,20 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void ExportWritesTheListsSchedulesToTheFile()
+        {
+            var schedule = SaveSchedule(Packages(), "pc1", "pc2");
+            var file = System.IO.Path.Combine(TestFolder.Create(), "Schedules.xml");
+
+            // The Schedules page's Export... with none selected: ScheduleList.ExportFile writes the list's schedules.
+            Exporter.Export(QuabeNix.AppInfo.Executing, QuabeNix.ZALVOTODeploy.Schedules.AllSchedulesViewModel.Current.Schedules).Save(file);
+
+            var map = TransferFormat.Xml.Parse(Assert.Single(System.Xml.Linq.XDocument.Load(file).Root.Elements("Schedule")));
+            Assert.Equal(new[] { "Nightly", "pc1,pc2", "3,4", "60" }, new[] { "Name", "Targets", "PackageIds", "Interval" }.Select(name => map[name]));
+            Assert.Equal(schedule.Start.ToString("o"), map["Start"]);
+        }
+
+        [Fact]
         public void TheSchedulesDeploymentsReportListsItsDeploymentsAndTheirComputers()
         {
             var schedule = SaveSchedule(Packages().Take(1), "pc1");

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using QuabeNix.Authentication;
 using QuabeNix.Containers;
 using QuabeNix.Controls;
+using QuabeNix.Dialogs;
 using QuabeNix.General;
 using QuabeNix.Output;
 using QuabeNix.ZALVOTODeploy.Deployments;
@@ -106,6 +107,26 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
         var deployments = SelectedSchedules.FirstOrDefault()?.CreateDeployOnceDeployments();
         if (deployments.IsNotEmpty()) {
           DeploymentWindow.Open(deployments, false);
+        }
+      }
+      catch (Exception ex) {
+        Prompt.Warning(ex);
+      }
+    }
+
+    /// <summary>
+    /// The main window's Export...: the list's schedules (ScheduleList's export handlers) to a file of the list's types.
+    /// </summary>
+    private void Export_Executed(object sender, ExecutedRoutedEventArgs e) {
+      e.Handled = true;
+      try {
+        using (var settings = this.Settings()) {
+          var save = new SaveDialog(settings, DeployAppStrings.Dialog_Title_Export);
+          save.FileTypes.AddRange(OutputManager.GetExportFileTypes(List.List));
+          var fileName = save.SelectFile(DeployAppStrings.Output_Title_Schedules, "");
+          if (fileName.IsNotEmpty()) {
+            OutputManager.ExportFile(List.List, save.SelectedFileType, fileName);
+          }
         }
       }
       catch (Exception ex) {
