@@ -83,5 +83,36 @@ namespace ZALVOTODeploy.Tests
             Assert.True(package.Definition.CanRemoveSteps(new[] { package.Steps[0] }));
             Assert.False(package.Definition.CanRemoveSteps(package.Steps.ToList()));
         }
+
+        [Fact]
+        public void NoStepIsAddedBesideOrMovedIntoOrOutOfAnAutoDownloadPackagesLibrarySteps()
+        {
+            TestDatabase.Create();
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                database.Execute(@"insert into PackageDefinitions (PackageDefinitionId) values (7)");
+                database.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, Text, IsPreStep) values (7, 1, 'Message', 'Tell', 'Updating', 1)");
+                database.Execute(@"insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 2, 'Install', 'Install 7-Zip', 'C:\Packages\7z.msi')");
+                database.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, '7-Zip', 7)");
+                database.Execute("insert into LibraryPackages (PackageId, LibraryPackageId, LibraryPackageVersionId, IsAutoDownload) values (1, 5, 6, 1)");
+            }
+
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(1));
+            var pre = new PackageEditorTreeSectionNode(new NotifyList<PackageStepViewModel> { package.Steps[0] }, "Pre-Steps", PackageStepSectionType.Pre);
+            var steps = new PackageEditorTreeSectionNode(new NotifyList<PackageStepViewModel> { package.Steps[1] }, "Steps", PackageStepSectionType.Main);
+            var post = new PackageEditorTreeSectionNode(new NotifyList<PackageStepViewModel>(), "Post-Steps", PackageStepSectionType.Post);
+
+            // PackageEditor.CanNewItem beside the selected step, and the tree's drag over a section (none: the end, the post-steps).
+            Assert.True(package.Steps[0].IsAutoDownloadCompatible);
+            Assert.False(package.Steps[1].IsAutoDownloadCompatible);
+            Assert.Equal(new[] { false, true, false, false }, new[] { pre, steps, post, null }.Select(steps.Children[0].CanMoveTo));
+            Assert.Equal(new[] { true, false, true, true }, new[] { pre, steps, post, null }.Select(pre.Children[0].CanMoveTo));
+
+            // A standard package's steps go anywhere.
+            QuabeNix.ZALVOTODeploy.Library.LibraryPackageLink.MakeStandard(1);
+            Assert.True(package.Steps[1].IsAutoDownloadCompatible);
+            Assert.True(pre.Children[0].CanMoveTo(steps));
+        }
     }
 }

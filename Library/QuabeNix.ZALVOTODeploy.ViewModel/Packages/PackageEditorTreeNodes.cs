@@ -158,9 +158,20 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public override bool CanDrag(IEnumerable<PackageEditorTreeNodeBase> draggingNodes) => draggingNodes.All(node => node is PackageEditorTreeNode);
 
         /// <summary>
-        /// A step moves into a section, or to the end of the steps.
+        /// A step moves into a section, or to the end of the steps (an auto-download package's post-steps); not into or
+        /// out of an auto-download package's library steps.
         /// </summary>
-        public override bool CanMoveTo(PackageEditorTreeNodeBase target) => target == null || target is PackageEditorTreeSectionNode;
+        public override bool CanMoveTo(PackageEditorTreeNodeBase target)
+        {
+            if (target != null && !(target is PackageEditorTreeSectionNode))
+            {
+                return false;
+            }
+
+            var intoLibrarySteps = target is PackageEditorTreeSectionNode section && section.StepSectionType == PackageStepSectionType.Main;
+            var fromLibrarySteps = ViewModel.StepSectionType == PackageStepSectionType.Main;
+            return ViewModel.Package?.IsAutoDownload != true || intoLibrarySteps == fromLibrarySteps;
+        }
 
         private void StepChanged(object sender, PropertyChangedEventArgs e)
         {

@@ -115,9 +115,10 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public PackageStepSectionType StepSectionType => IsPreStep ? PackageStepSectionType.Pre : IsPostStep ? PackageStepSectionType.Post : PackageStepSectionType.Main;
 
         /// <summary>
-        /// Whether an auto-download package may hold the step; an install step it may.
+        /// Whether a step may go beside the step: not in an auto-download package's library steps (its Steps section),
+        /// which the next version replaces.
         /// </summary>
-        public bool IsAutoDownloadCompatible => true;
+        public bool IsAutoDownloadCompatible => Package?.IsAutoDownload != true || StepSectionType != PackageStepSectionType.Main;
 
         /// <summary>
         /// The step as the definition stores it: as it is now, its section and conditions included.
