@@ -46,6 +46,27 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Get-Service | Out-File services.txt", File.ReadAllText(copy.Files.Keys.First()));
         }
 
+        [Fact]
+        public void AnInstallFileInTheRepositoryIsCopiedByTheRunnerFromTheRepositoryFolder()
+        {
+            TestDatabase.Create();
+            var folder = TestFolder.Create();
+            var repository = Directory.CreateDirectory(Path.Combine(folder, "Repository")).FullName;
+            RepositorySettings.Current.Path.Value = repository;
+            File.WriteAllText(Path.Combine(repository, "touch.cmd"), "echo . > Touch.txt");
+
+            // As NewTestPackageCommand Type=Touch writes its install step, and the runner copies the step's file to the target's exec folder.
+            var step = new QuabeNix.ZALVOTODeploy.Integration.InstallRunnerStep(PackageStep.NewInstallStep("Install", true, StepErrorMode.StopProcess, "$(Repository)" + Path.DirectorySeparatorChar + "touch.cmd", string.Empty, "0"));
+            var runner = new RemoteRunner(new RemoteRunnerSettings("TestRunner") { ComputerName = "unreachable.invalid" });
+            runner.Target.FileSystem.IndexedDirectory = folder;
+            Directory.CreateDirectory(runner.Target.FileSystem.ExecPath);
+            runner.Status.StartStep(step);
+            step.PrepareCopy(runner.FileCopy);
+            runner.FileCopy.Apply();
+
+            Assert.Equal("echo . > Touch.txt", File.ReadAllText(Path.Combine(runner.Target.FileSystem.ExecPath, "touch.cmd")));
+        }
+
         private sealed class RecordingFileCopy : IFileCopy
         {
             public Dictionary<string, string> Files { get; } = new Dictionary<string, string>();

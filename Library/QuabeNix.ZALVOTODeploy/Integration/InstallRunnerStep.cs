@@ -32,7 +32,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration
 
         public override void PrepareCopy(IFileCopy fileCopy)
         {
-            fileCopy.AddFileToExec(_step.InstallFile);
+            fileCopy.AddFileToExec(ExpandFile(_step.InstallFile));
         }
 
         public override void Verify(RunnerStepStatus status)

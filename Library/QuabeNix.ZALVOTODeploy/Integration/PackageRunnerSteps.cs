@@ -37,12 +37,21 @@ namespace QuabeNix.ZALVOTODeploy.Integration
         }
 
         /// <summary>
-        /// The files of a step's list, one a line, with their environment variables expanded.
+        /// The files of a step's list, one a line, each expanded as ExpandFile does.
         /// </summary>
         [NotNull]
         protected static IEnumerable<string> GetFiles([NotNull] string files)
         {
-            return files.SplitLines(true).Where(line => line.Length > 0).Select(Environment.ExpandEnvironmentVariables);
+            return files.SplitLines(true).Where(line => line.Length > 0).Select(ExpandFile);
+        }
+
+        /// <summary>
+        /// The file with $(Repository) replaced by the repository's folder and its environment variables expanded.
+        /// </summary>
+        [NotNull]
+        protected static string ExpandFile([NotNull] string file)
+        {
+            return Environment.ExpandEnvironmentVariables(file.Replace("$(Repository)", RepositorySettings.Current.ExpandedPath));
         }
 
         public virtual void Verify(RunnerStepStatus status)
