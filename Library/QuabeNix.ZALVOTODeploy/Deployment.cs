@@ -153,7 +153,7 @@ namespace QuabeNix.ZALVOTODeploy
                 Id = new DeploymentId(Convert.ToInt32(database.ExecuteScalar("select last_insert_rowid()")));
                 foreach (var target in Targets)
                 {
-                    database.Execute("insert into DeploymentComputers (DeploymentId, Name, Stage, StartStep) values (@0, @1, 'Queued', @2)", Id, target.Name, (target as TargetPackageComputer)?.StartStep);
+                    database.Execute("insert into DeploymentComputers (DeploymentId, Name, Stage, StartStep, StartStepNumber) values (@0, @1, 'Queued', @2, @3)", Id, target.Name, (target as TargetPackageComputer)?.StartStep, (target as TargetPackageComputer)?.StartStepNumber);
                 }
 
                 transaction.Commit();
@@ -205,6 +205,13 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [CanBeNull]
         public PackageStepId StartStep { get; set; }
+
+        /// <summary>
+        /// The step to start at inside the package that StartStep nests, numbered as the runner numbers steps (2.1);
+        /// none starts at StartStep.
+        /// </summary>
+        [CanBeNull]
+        public string StartStepNumber { get; set; }
 
         /// <summary>
         /// The group of computers that the target stands for, read when the targets are saved; none for a computer.
@@ -272,6 +279,12 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         [CanBeNull]
         public PackageStepId StartStep { get; internal set; }
+
+        /// <summary>
+        /// The nested package's step the computer starts at (TargetPackageComputer.StartStepNumber).
+        /// </summary>
+        [CanBeNull]
+        public string StartStepNumber { get; internal set; }
 
         /// <summary>
         /// The steps the computer ran, with their results.
@@ -362,6 +375,7 @@ namespace QuabeNix.ZALVOTODeploy
                         Started = item.Get<DateTime?>("Started"),
                         Ended = item.Get<DateTime?>("Ended"),
                         StartStep = item.Get<int?>("StartStep") == null ? null : new PackageStepId(item.Get<int>("StartStep")),
+                        StartStepNumber = item.Get<string>("StartStepNumber"),
                     }));
                 foreach (var computer in deployment.Computers)
                 {

@@ -43,26 +43,43 @@ namespace ZALVOTODeploy.Tests
         [Fact]
         public void ATargetStartedAtAChosenStepRecordsThatStepAndTheServiceRunsFromIt()
         {
-            var package = CreatePackage();
-            TestDatabase.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (7, 2, 'Install', 'Install B', '/packages/b.msi')");
-            var deployment = new DeploymentViewModel(package, new List<string> { "pc1", "pc2" }, null);
-            var first = (TargetPackageComputerViewModel)deployment.Targets.First();
-            var args = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(package.Id, PackageDefinition.GetStepId(7, "2.1"), null);
+            CreatePackage();
+            TestDatabase.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, NestedPackageId) values (7, 2, 'NestedPackage', 'Package B', 4)");
+            TestDatabase.Execute("insert into PackageDefinitions (PackageDefinitionId) values (8)");
+            TestDatabase.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Title, InstallFile) values (8, 1, 'Install', 'Install B1', '/packages/b1.msi'), (8, 2, 'Install', 'Install B2', '/packages/b2.msi'), (8, 3, 'Install', 'Install B3', '/packages/b3.msi')");
+            TestDatabase.Execute("insert into Packages (PackageId, Path, PackageDefinitionId) values (4, 'Package B', 8)");
+            AppViewModel.Current.Load();
+            var package = PackageViewModel.Get(new PackageId(3));
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1", "pc2", "pc3" }, null);
+            var targets = deployment.Targets.Cast<TargetPackageComputerViewModel>().ToList();
 
+            // StepSelectionSubMenu's item for step 2.3 (the nested package's step, with the step that nests it); Redeploy's step 2.1.
+            var nested = package.Steps[1];
+            var inner = ((NestedPackageStepViewModel)nested).TargetPackage.Steps[2];
+            var args = new TargetPackageComputerViewModel.StepSelectionMenuItemArgs(inner.Package?.Id, inner.Id, new List<KeyValuePair<PackageId, PackageStepId>> { new KeyValuePair<PackageId, PackageStepId>(nested.Package?.Id, nested.Id) });
             Assert.False(TargetPackageComputerViewModel.CanSetStartingTargets(args));
-            first.SetPackage(args.PackageId, args.PackageStepId, args.Parents);
+            targets[0].SetPackage(args.PackageId, args.PackageStepId, args.Parents);
+            targets[1].SetPackage(package.Id, PackageDefinition.GetStepId(7, "2.1"), null);
+            Assert.Equal("Start at step 2.3", targets[0].StartStepDisplay);
             deployment.Save();
 
             using (var database = DatabaseManager.Current.NewDatabase())
             {
-                Assert.Equal(new object[] { 2L, null }, database.Query("select StartStep from DeploymentComputers order by Name").Select(row => row["StartStep"]));
+                var rows = database.Query("select StartStep, StartStepNumber from DeploymentComputers order by Name").ToList();
+                Assert.Equal(new object[] { 2L, 2L, null }, rows.Select(row => row["StartStep"]));
+                Assert.Equal(new object[] { "2.3", null, null }, rows.Select(row => row["StartStepNumber"]));
             }
 
+            // The service's runner steps, behind the Pro check, for the computers as it reads them.
             var running = RunningDeployment.Start(deployment.Id);
-            var steps = running.Computers.Select(item => RunningDeploymentComputer.GetRunnerSteps(running.Package, ((TargetPackageComputer)item.Target).StartStep)).ToList();
+            var steps = running.Computers.Select(item => RunningDeploymentComputer.GetRunnerSteps(running.Package, (TargetPackageComputer)item.Target)).ToList();
+            var nestedSteps = steps.Select(item => ((QuabeNix.Remote.Agent.IRunnerStepContainer)item[1]).GetSteps().ToList()).ToList();
             Assert.Equal(new[] { false, true }, steps[0].Select(item => item.IsEnabled));
-            Assert.Equal(new[] { "Install A", "Install B" }, steps[0].Select(item => item.Title));
-            Assert.Equal(new[] { true, true }, steps[1].Select(item => item.IsEnabled));
+            Assert.Equal(new[] { "Install B1", "Install B2", "Install B3" }, nestedSteps[0].Select(item => item.Title));
+            Assert.Equal(new[] { false, false, true }, nestedSteps[0].Select(item => item.IsEnabled));
+            Assert.Equal(new[] { false, true }, steps[1].Select(item => item.IsEnabled));
+            Assert.Equal(new[] { true, true, true }, nestedSteps[1].Select(item => item.IsEnabled));
+            Assert.Equal(new[] { true, true }, steps[2].Select(item => item.IsEnabled));
         }
 
         [Fact]

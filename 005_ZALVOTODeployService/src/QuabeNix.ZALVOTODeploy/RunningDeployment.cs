@@ -36,7 +36,7 @@ namespace QuabeNix.ZALVOTODeploy
             foreach (var computer in deployment.Computers)
             {
                 var scheduleComputer = schedule?.Computers.FirstOrDefault(item => item.Name.EqualsIgnoreCase(computer.Name));
-                _computers.Add(new RunningDeploymentComputer(this, new TargetPackageComputer(computer.Name) { StartStep = computer.StartStep }, scheduleComputer) { RowId = computer.RowId });
+                _computers.Add(new RunningDeploymentComputer(this, new TargetPackageComputer(computer.Name) { StartStep = computer.StartStep, StartStepNumber = computer.StartStepNumber }, scheduleComputer) { RowId = computer.RowId });
             }
         }
 

@@ -241,7 +241,7 @@ namespace QuabeNix.ZALVOTODeploy
             }
             else
             {
-                seed.Steps.AddRange(GetRunnerSteps(this.Deployment.Package, (this.Target as TargetPackageComputer)?.StartStep));
+                seed.Steps.AddRange(GetRunnerSteps(this.Deployment.Package, this.Target as TargetPackageComputer));
             }
 
             var runner = new RemoteRunner(seed);
@@ -250,13 +250,13 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// The runner steps of the package from the start step on; those before it stay, not run, so that the
-        /// runner numbers each step as the package does.
+        /// The runner steps of the package from the target's start step on, a nested package's step included.
         /// </summary>
         [NotNull]
-        internal static List<IRunnerStep> GetRunnerSteps([NotNull] PackageDefinition package, [CanBeNull] PackageStepId startStep)
+        internal static List<IRunnerStep> GetRunnerSteps([NotNull] PackageDefinition package, [CanBeNull] TargetPackageComputer target)
         {
-            return package.Steps.Select((step, index) => startStep == null || index + 1 >= startStep.Value ? step.GetRunnerStep() : new SkippedStep(step.Title)).ToList();
+            var start = target?.StartStepNumber ?? target?.StartStep?.ToString();
+            return NestedPackageRunnerStep.GetRunnerSteps(package.Steps, new int[0], start == null ? new int[0] : start.Split('.').Select(int.Parse).ToArray());
         }
 
         [NotNull]
@@ -453,25 +453,6 @@ namespace QuabeNix.ZALVOTODeploy
 
                 this.IsChanged |= this._steps[i].Refresh(newSteps[i]);
             }
-        }
-
-        /// <summary>
-        /// A step before the one the computer starts at.
-        /// </summary>
-        private sealed class SkippedStep : IRunnerStep
-        {
-            public SkippedStep([CanBeNull] string title)
-            {
-                this.Title = title ?? string.Empty;
-            }
-
-            public string Title { get; }
-
-            public bool IsEnabled => false;
-
-            public StepErrorMode ErrorMode => StepErrorMode.StopProcess;
-
-            public bool CanRun(RemoteRunner runner) => false;
         }
     }
 }

@@ -45,7 +45,7 @@ namespace QuabeNix.ZALVOTODeploy
                 var link = target as TargetPackageComputer;
                 var items = link?.Link == null
                     ? new[] { target }
-                    : FilterSettings.Apply(GetComputerNames(link.Link)).Select(name => (TargetComputer)new TargetPackageComputer(name) { PackageId = link.PackageId, StartStep = link.StartStep });
+                    : FilterSettings.Apply(GetComputerNames(link.Link)).Select(name => (TargetComputer)new TargetPackageComputer(name) { PackageId = link.PackageId, StartStep = link.StartStep, StartStepNumber = link.StartStepNumber });
                 foreach (var item in items.Where(item => !computers.Contains(item)))
                 {
                     computers.Add(item);

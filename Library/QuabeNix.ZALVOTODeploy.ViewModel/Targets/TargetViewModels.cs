@@ -43,16 +43,24 @@ namespace QuabeNix.ZALVOTODeploy
         public TargetPackageComputerViewModel([NotNull] TargetPackageComputer model)
             : base(model)
         {
+            PackageId = model.PackageId;
+            StartStep = model.StartStep;
         }
 
         [NotNull]
         public new TargetPackageComputer Model => (TargetPackageComputer)base.Model;
 
+        /// <summary>
+        /// The package of the chosen step: a nested package's when Parents lead to it.
+        /// </summary>
         [CanBeNull]
-        public PackageId PackageId => Model.PackageId;
+        public PackageId PackageId { get; private set; }
 
+        /// <summary>
+        /// The chosen step, by its number in its package.
+        /// </summary>
         [CanBeNull]
-        public PackageStepId StartStep => Model.StartStep;
+        public PackageStepId StartStep { get; private set; }
 
         /// <summary>
         /// The nested packages' steps that lead to the start step.
@@ -64,13 +72,16 @@ namespace QuabeNix.ZALVOTODeploy
         /// The step the computer starts at, as the target list shows it.
         /// </summary>
         [NotNull]
-        public string StartStepDisplay => StartStep == null ? string.Empty : "Start at step " + StartStep;
+        public string StartStepDisplay => StartStep == null ? string.Empty : "Start at step " + StartStepNumber;
 
         /// <summary>
         /// The start step, as the long text of the target list's link tells it.
         /// </summary>
         [NotNull]
-        public string ToolTip => StartStep == null ? "Starts at the package's first step" : "Starts at step " + StartStep + " of the package";
+        public string ToolTip => StartStep == null ? "Starts at the package's first step" : "Starts at step " + StartStepNumber + " of the package";
+
+        [NotNull]
+        private string StartStepNumber => Model.StartStepNumber ?? Model.StartStep?.ToString() ?? string.Empty;
 
         /// <summary>
         /// Whether the arguments of a step selection name a step to start at; starting at a step needs Pro
@@ -78,10 +89,18 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         public static bool CanSetStartingTargets([CanBeNull] StepSelectionMenuItemArgs args) => args?.PackageId != null && !License.ProductLicense.Current.IsFreeMode;
 
+        /// <summary>
+        /// Starts the computer at the step of the package; a nested package's step (with the steps that lead to it) is
+        /// stored as the deployed package's step that nests it and the number under it (2.1), as the service reads it.
+        /// </summary>
         public void SetPackage([CanBeNull] PackageId packageId, [CanBeNull] PackageStepId stepId, [CanBeNull] List<KeyValuePair<PackageId, PackageStepId>> parents)
         {
-            Model.PackageId = packageId;
-            Model.StartStep = stepId;
+            var path = (parents ?? new List<KeyValuePair<PackageId, PackageStepId>>()).Concat(new[] { new KeyValuePair<PackageId, PackageStepId>(packageId, stepId) }).ToList();
+            Model.PackageId = path[0].Key;
+            Model.StartStep = stepId == null ? null : path[0].Value;
+            Model.StartStepNumber = stepId == null || path.Count == 1 ? null : string.Join(".", path.Select(item => item.Value));
+            PackageId = packageId;
+            StartStep = stepId;
             Parents = parents;
             NotifyPropertyChanged(StartStepDisplayProperty.Name);
         }

@@ -122,6 +122,7 @@ create table DeploymentComputers
     Name text not null collate nocase,
     Stage text not null,
     StartStep integer,
+    StartStepNumber text,
     Error text,
     Started text,
     Ended text

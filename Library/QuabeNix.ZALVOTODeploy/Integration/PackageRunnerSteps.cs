@@ -205,10 +205,14 @@ namespace QuabeNix.ZALVOTODeploy.Integration
         [NotNull]
         private readonly int[] _parents;
 
-        public NestedPackageRunnerStep([NotNull] NestedPackageStep step, [NotNull] int[] parents)
+        [NotNull]
+        private readonly int[] _start;
+
+        public NestedPackageRunnerStep([NotNull] NestedPackageStep step, [NotNull] int[] parents, [CanBeNull] int[] start = null)
         {
             _step = step;
             _parents = parents;
+            _start = start ?? new int[0];
         }
 
         public string Title => _step.Title;
@@ -228,9 +232,40 @@ namespace QuabeNix.ZALVOTODeploy.Integration
             }
 
             var parents = _parents.Concat(new[] { package.PackageId }).ToArray();
-            return Assert.NotNull(PackageDefinition.Open(package.PackageDefinitionId)).Steps
-                .Select(step => step is NestedPackageStep nested ? new NestedPackageRunnerStep(nested, parents) : step.GetRunnerStep())
+            return GetRunnerSteps(Assert.NotNull(PackageDefinition.Open(package.PackageDefinitionId)).Steps, parents, _start);
+        }
+
+        /// <summary>
+        /// The runner steps of the steps from the start on (2.1 as { 2, 1 }: the first step of the package that step 2
+        /// nests); those before it stay, not run, so that the runner numbers each step as the package does.
+        /// </summary>
+        [NotNull]
+        public static List<IRunnerStep> GetRunnerSteps([NotNull] IEnumerable<PackageStep> steps, [NotNull] int[] parents, [NotNull] int[] start)
+        {
+            return steps.Select((step, index) =>
+                    start.Length > 0 && index + 1 < start[0] ? new SkippedStep(step.Title)
+                    : step is NestedPackageStep nested ? new NestedPackageRunnerStep(nested, parents, start.Length > 0 && index + 1 == start[0] ? start.Skip(1).ToArray() : null)
+                    : step.GetRunnerStep())
                 .ToList();
+        }
+
+        /// <summary>
+        /// A step before the one the computer starts at.
+        /// </summary>
+        private sealed class SkippedStep : IRunnerStep
+        {
+            public SkippedStep([CanBeNull] string title)
+            {
+                Title = title ?? string.Empty;
+            }
+
+            public string Title { get; }
+
+            public bool IsEnabled => false;
+
+            public StepErrorMode ErrorMode => StepErrorMode.StopProcess;
+
+            public bool CanRun(RemoteRunner runner) => false;
         }
     }
 }
