@@ -2,10 +2,13 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 {
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
     using QuabeNix.Controls;
 
     /// <summary>
-    /// Shows the editor of a step's type, and the step's conditions, for the step that is its data context.
+    /// Shows the step's title and whether it is enabled, the editor of its type, and its conditions, for the step that
+    /// is its data context.
     /// </summary>
     internal sealed class PackageStepEditor : AAUserControl
     {
@@ -18,7 +21,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             set
             {
                 _editor = value;
-                Content = new StackPanel { Children = { value, new PackageStepConditionsMain() } };
+                var title = new TextBox();
+                title.SetBinding(TextBox.TextProperty, new Binding(nameof(PackageStepViewModel.Title)) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+                var enabled = new CheckBox { Content = "Enabled" };
+                enabled.SetBinding(ToggleButton.IsCheckedProperty, new Binding(nameof(PackageStepViewModel.IsEnabled)));
+                Content = new StackPanel { Children = { new Label { Content = "Title" }, title, enabled, value, new PackageStepConditionsMain() } };
             }
         }
     }
