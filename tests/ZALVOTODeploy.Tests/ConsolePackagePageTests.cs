@@ -123,8 +123,12 @@ namespace ZALVOTODeploy.Tests
             a.Steps.Add(PackageStepViewModel.Create(a.Definition, new NestedPackageStep { Title = "Nested B", NestedPackageId = 4 }));
             a.Save();
 
-            // PackagePage's export: ExportNestedPackagesDialog is shown, and Export closes it.
-            var export = new ExportNestedPackagesViewModel { Package = a };
+            // PackagePage's export: ExportNestedPackagesDialog is shown, its list following the package set after it binds, and Export closes it.
+            var export = new ExportNestedPackagesViewModel();
+            var notified = new List<string>();
+            ((System.ComponentModel.INotifyPropertyChanged)export).PropertyChanged += (sender, e) => notified.Add(e.PropertyName);
+            export.Package = a;
+            Assert.Contains(nameof(ExportNestedPackagesViewModel.NestedPackages), notified);
             Assert.True(export.IsPromptNeeded);
             Assert.Equal(new[] { b }, export.NestedPackages);
             export.Export.Execute(null);

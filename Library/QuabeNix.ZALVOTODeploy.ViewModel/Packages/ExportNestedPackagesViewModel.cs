@@ -26,7 +26,23 @@ namespace QuabeNix.ZALVOTODeploy.ViewModel.Diagnose
         }
 
         [CanBeNull]
-        public PackageViewModel Package { get; set; }
+        private PackageViewModel _package;
+
+        /// <summary>
+        /// The package to export; the dialog's list of nested packages follows it.
+        /// </summary>
+        [CanBeNull]
+        public PackageViewModel Package
+        {
+            get => _package;
+            set
+            {
+                if (SetField(ref _package, value))
+                {
+                    NotifyPropertyChanged(nameof(NestedPackages));
+                }
+            }
+        }
 
         /// <summary>
         /// Whether the dialog was closed without Export.
