@@ -67,6 +67,7 @@ namespace QuabeNix.ZALVOTODeploy
                 Packages.Package.Saved.Subscribe(() => ViewModelThreads.Invoke(AppViewModel.Current.Load));
                 _refreshDeployments.Tick.Subscribe((sender, args) => DeploymentViewModel.Refresh());
                 _refreshDeployments.Tick.Subscribe((sender, args) => RetryQueuePackageViewModel.Refresh());
+                _refreshDeployments.Tick.Subscribe((sender, args) => ScheduleViewModel.Refresh());
                 _refreshDeployments.Start();
                 QADeployConsoleApplication.Current.Start();
 

@@ -110,19 +110,31 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void RedeployToFailedQueuesOnlyTheFailedComputers()
+        public void RedeployToFailedQueuesOnlyTheFailedComputersWithTheDeploymentsOwnOptions()
         {
-            var deployment = new DeploymentViewModel(CreatePackage(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"));
+            var deployment = new DeploymentViewModel(CreatePackage(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
+            {
+                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
+                CopyMode = AppliedCopyMode.LocalCopy,
+                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
+            };
+            deployment.RetryQueueSettings.IsInherited = false;
+            deployment.RetryQueueSettings.IsRetryEnabled = true;
+            deployment.RetryQueueSettings.RetryMaxTries = 3;
             deployment.Save();
             TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"failed\" />' where Name != 'pc2'");
 
+            // As Redeploy to Failed (and Redeploy, Resume from the Failed Step) hand it to the deployment window, whose Deploy saves it.
             var failed = DeploymentComputerClient.Current.OpenAllForDeployment(deployment.Id).Where(item => item.IsFailed).Select(item => item.Name).ToList();
             var redeploy = new DeploymentViewModel(deployment, failed);
             redeploy.Save();
 
             Assert.Equal(new[] { "pc1", "pc3" }, Deployment.Open(redeploy.Id).Computers.Select(item => item.Name));
-            Assert.Equal(@"OFFICE\admin", Deployment.Open(redeploy.Id).UserName);
             Assert.Equal(2, DeploymentViewModel.AllDeployments.Count());
+            var running = RunningDeployment.Start(redeploy.Id);
+            Assert.Equal(new object[] { @"OFFICE\admin", true, 4 }, new object[] { running.Deployment.UserName, running.Deployment.RunAsLocalSystem, running.Deployment.InventoryScanProfileId });
+            Assert.Equal(CopyMode.Pull, running.Package.EffectiveCopyMode);
+            Assert.Equal(new object[] { true, 3 }, new object[] { running.Package.RetryQueueSettings.IsRetryEnabled, running.Package.RetryQueueSettings.RetryMaxTries });
         }
 
         [Fact]

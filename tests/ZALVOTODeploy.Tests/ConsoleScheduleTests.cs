@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuabeNix.Data;
+using QuabeNix.Diagnostics;
 using QuabeNix.ZALVOTODeploy;
 using QuabeNix.RBAC;
 using QuabeNix.ZALVOTODeploy.Deployments;
@@ -55,17 +56,93 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void DeployOnceQueuesTheSchedulesPackagesToItsTargets()
+        public void DeployOnceOpensTheSchedulesPackagesWithoutTargets()
         {
             var schedule = SaveSchedule(Packages(), "pc1", "pc2");
 
-            // AllSchedulesPage's Deploy Once opens the deployment window on these; its Deploy saves them.
+            // AllSchedulesPage's Deploy Once opens the deployment window on these, where the user adds the targets.
             var deployments = schedule.CreateDeployOnceDeployments();
-            deployments.ForEach(item => item.Save());
 
-            Assert.Equal(2, Deployment.GetIdsByStatus(DeploymentStatus.Queued).Count());
-            Assert.Equal(new[] { @"Tools\Package A", @"Tools\Package B" }, deployments.Select(item => Deployment.Open(item.Id).PackagePath));
-            Assert.All(deployments, item => Assert.Equal(new[] { "pc1", "pc2" }, Deployment.Open(item.Id).Computers.Select(computer => computer.Name)));
+            Assert.Equal(new[] { "Package A", "Package B" }, deployments.Select(item => item.PackageName));
+            Assert.All(deployments, item => Assert.Empty(item.Targets));
+            Assert.All(deployments, item => Assert.False(item.CanSave));
+        }
+
+        [Fact]
+        public void TheDeleteKeysPromptDeletesTheSchedulesOnceAllowed()
+        {
+            var schedule = SaveSchedule(Packages(), "pc1");
+            var allow = false;
+            void Prompt(ScheduleViewModel.CommandHandlers.PromptAllowSchedulesArgs e) => e.Allow = allow && e.Schedules.SequenceEqual(new[] { schedule });
+            ScheduleViewModel.CommandHandlers.OnPromptDeleteSchedules.Published += Prompt;
+            try
+            {
+                // ScheduleList's Delete binding.
+                ScheduleViewModel.PromptDelete(new[] { schedule });
+                Assert.NotNull(Schedule.Open(schedule.Id));
+                allow = true;
+                ScheduleViewModel.PromptDelete(new[] { schedule });
+            }
+            finally
+            {
+                ScheduleViewModel.CommandHandlers.OnPromptDeleteSchedules.Published -= Prompt;
+            }
+
+            Assert.Empty(Schedule.OpenAllForConsole());
+            Assert.DoesNotContain(schedule, ScheduleViewModel.AllSchedules);
+            using (var database = DatabaseManager.Current.NewDatabase())
+            {
+                Assert.Equal(0L, database.ExecuteScalar("select (select count(*) from ScheduleComputers) + (select count(*) from SchedulePackages)"));
+            }
+        }
+
+        [Fact]
+        public void TheListsRowsShowTheLastRunAndErrorThatTheServiceRecordsKeepingTheList()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            ScheduleViewModel.Refresh();
+            DeploymentViewModel.Refresh();
+            var resets = 0;
+            var changed = new List<string>();
+            ScheduleViewModel.AllSchedules.Changed.Subscribe((sender, e) => resets++);
+            schedule.PropertyChanged.Subscribe((sender, e) => changed.Add(e.PropertyName));
+            Assert.Equal(string.Empty, schedule.LastRunElapsedDisplay);
+
+            // The service starts it (the command line's StartSchedule, as its thread does behind the check), then fails to.
+            var start = new QuabeNix.ZALVOTODeploy.Commands.StartSchedule { ScheduleId = schedule.Id.Value };
+            ProgramRun.Execute(start);
+            TestDatabase.Execute("create trigger Refuse before insert on Deployments begin select raise(abort, 'Disk full'); end");
+            Assert.ThrowsAny<Exception>(() => ProgramRun.Execute(start));
+
+            // The App's timer.
+            DeploymentViewModel.Refresh();
+            ScheduleViewModel.Refresh();
+
+            Assert.Same(schedule, ScheduleViewModel.AllSchedules.Single());
+            Assert.Equal(0, resets);
+            Assert.Contains(string.Empty, changed);
+            Assert.Contains("Disk full", schedule.LastError);
+            Assert.NotEqual(string.Empty, schedule.LastRunElapsedDisplay);
+            Assert.NotEqual(string.Empty, schedule.NextRunElapsedDisplay);
+        }
+
+        [Fact]
+        public void StartScheduleSavesNoDeploymentWithoutTargetsAndRecordsTheStartsError()
+        {
+            var schedule = SaveSchedule(Packages().Take(1), "pc1");
+            Schedule.SetLastError(schedule.Id, Error.Create(new InvalidOperationException("Earlier")));
+            TestDatabase.Execute("delete from ScheduleComputers");
+            ScheduleViewModel.Refresh();
+
+            schedule.StartNow();
+            Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
+            Assert.Null(Schedule.Open(schedule.Id).LastError);
+
+            TestDatabase.Execute("insert into ScheduleComputers (ScheduleId, Name) values (@0, 'pc1')", schedule.Id);
+            TestDatabase.Execute("create trigger Refuse before insert on Deployments begin select raise(abort, 'Disk full'); end");
+            ScheduleViewModel.Refresh();
+            schedule.StartNow();
+            Assert.Contains("Disk full", Error.Deserialize(Schedule.Open(schedule.Id).LastError).Message);
         }
 
         [Fact]

@@ -39,13 +39,28 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         }
 
         /// <summary>
-        /// A new deployment of a deployment's package, with its credentials, to the computers.
+        /// A new deployment of a deployment's package, with its credentials, Run As and scan profile, and the copy mode
+        /// and retry queue settings of its own definition where it has one, to the computers.
         /// </summary>
         public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] List<string> computers)
             : this(Deployment.Create(Assert.NotNull(Packages.Package.Open(deployment.PackageId.Value))), new DeploymentComputerCounts())
         {
             Model.Targets.AddRange(computers.Select(name => new TargetPackageComputer(name)));
             CredentialsId = deployment.CredentialsId;
+            Model.RunAsLocalSystem = deployment.Model.RunAsLocalSystem;
+            Model.InventoryScanProfileId = deployment.Model.InventoryScanProfileId;
+            var own = deployment.Model.PackageDefinitionId == Model.PackageDefinitionId ? null : PackageDefinition.Open(deployment.Model.PackageDefinitionId);
+            if (own?.CopyMode != null)
+            {
+                CopyMode = own.CopyMode == Packages.CopyMode.Pull ? AppliedCopyMode.LocalCopy : AppliedCopyMode.RemoteExe;
+            }
+
+            if (own?.RetryQueueSettings != null)
+            {
+                RetryQueueSettings.IsInherited = false;
+                RetryQueueSettings.IsRetryEnabled = own.RetryQueueSettings.IsRetryEnabled;
+                RetryQueueSettings.RetryMaxTries = own.RetryQueueSettings.RetryMaxTries;
+            }
         }
 
         public DeploymentViewModel([NotNull] DeploymentViewModel deployment, [NotNull] IEnumerable<DeploymentComputer> computers)

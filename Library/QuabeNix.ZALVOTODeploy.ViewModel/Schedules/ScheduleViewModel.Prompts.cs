@@ -1,7 +1,9 @@
 namespace QuabeNix.ZALVOTODeploy
 {
+    using System;
     using System.Collections.Generic;
     using System.Linq;
+    using QuabeNix.Diagnostics;
     using QuabeNix.ZALVOTODeploy.Deployments;
 
     /// <summary>
@@ -64,11 +66,22 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Start Schedule: queues a deployment of each of the schedule's packages now, as the service does when it runs it.
+        /// Start Schedule: queues a deployment of each of the schedule's packages now, as the service does when it runs it:
+        /// none without targets, and the start's error is recorded as the schedule's last error.
         /// </summary>
         public void StartNow()
         {
-            Deployment.Create(Model).ForEach(item => item.Save());
+            try
+            {
+                Deployment.Create(Model).Where(item => item.Targets.IsNotEmpty()).ToList().ForEach(item => item.Save());
+                Schedule.SetLastError(Model.ScheduleId, Error.Empty);
+            }
+            catch (Exception exception)
+            {
+                Log.Current.Error(exception);
+                Schedule.SetLastError(Model.ScheduleId, Error.Create(exception));
+            }
+
             DeploymentViewModel.Refresh();
         }
     }

@@ -131,12 +131,16 @@ namespace QuabeNix.ZALVOTODeploy
         public static List<ScheduleViewModel> GetForPackage([NotNull] PackageViewModel package) => AllSchedules.Where(item => item.Model.PackageIds.Contains(package.Id.Value)).ToList();
 
         /// <summary>
-        /// Reads the schedules again, keeping the view-models of those already read.
+        /// Reads the schedules again, keeping the view-models of those already read, and the list itself (so its
+        /// selection) while no schedule was added or deleted.
         /// </summary>
         public static void Refresh()
         {
             var schedules = Schedule.OpenAllForConsole().Select(model => Get(model.ScheduleId)?.Reload(model) ?? new ScheduleViewModel(model)).ToList();
-            AllSchedules.ResetWith(schedules);
+            if (!schedules.SequenceEqual(AllSchedules))
+            {
+                AllSchedules.ResetWith(schedules);
+            }
         }
 
         /// <summary>
@@ -232,7 +236,7 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// Deploy once (AllSchedulesPage's handler): a new deployment of each of the schedule's packages, as saved, to its
+        /// Deploy once (AllSchedulesPage's handler): a new deployment of each of the schedule's packages, as saved, without
         /// targets, for the deployment window; none unless every package can be deployed.
         /// </summary>
         [NotNull]
@@ -245,7 +249,7 @@ namespace QuabeNix.ZALVOTODeploy
                 return new List<DeploymentViewModel>();
             }
 
-            return packages.Select(item => item != null ? new DeploymentViewModel(item, Targets.ToList(), null) : null).Where(item => item != null).ToList();
+            return packages.Select(item => item != null ? new DeploymentViewModel(item, null, null) : null).Where(item => item != null).ToList();
         }
 
         public override bool Equals(object obj) => ReferenceEquals(this, obj) || (obj is ScheduleViewModel other && Id != null && Id == other.Id);
@@ -280,7 +284,11 @@ namespace QuabeNix.ZALVOTODeploy
         private ScheduleViewModel Reload([NotNull] Schedule model)
         {
             _model = model;
-            _scheduleTriggers = null;
+            if (_scheduleTriggers?[0].IsEnabled != model.IsEnabled)
+            {
+                _scheduleTriggers = null;
+            }
+
             Targets.Clear();
             Targets.AddRange(model.Computers.Select(item => item.Name));
             SyncPackages();

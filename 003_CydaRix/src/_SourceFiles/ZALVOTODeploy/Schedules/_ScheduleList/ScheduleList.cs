@@ -10,6 +10,7 @@ using QuabeNix.Controls;
 using QuabeNix.Data;
 using QuabeNix.DevEx;
 using QuabeNix.Output;
+using QuabeNix.RBAC;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraGrid;
 
@@ -38,6 +39,10 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
             CommandBindings.Add( new CommandBinding( ApplicationCommands.Open,
                                                      OpenCommandExecuted,
                                                      OpenCommandCanExecute ) );
+
+            CommandBindings.Add( new CommandBinding( ApplicationCommands.Delete,
+                                                     DeleteCommandExecuted,
+                                                     DeleteCommandCanExecute ) );
 
             OutputManager.AddGetExportFileTypesHandler( this, GetExportFileTypes );
             OutputManager.AddExportFileHandler( this, ExportFile );
@@ -178,6 +183,17 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
         private void OpenCommandExecuted( object sender, ExecutedRoutedEventArgs e )
         {
             SelectedSchedules.Single?.Commands.OpenForEdit.Execute();
+        }
+
+        private void DeleteCommandCanExecute( object sender, CanExecuteRoutedEventArgs e )
+        {
+            e.Handled = true;
+            e.CanExecute = SelectedSchedules.Any() && RBACManager.Current.HasPermissionToModify;
+        }
+
+        private void DeleteCommandExecuted( object sender, ExecutedRoutedEventArgs e )
+        {
+            ScheduleViewModel.PromptDelete( SelectedSchedules.ToList() );
         }
 
         private void This_CopyToDataObject( object sender, CopyToDataObjectArgs e )
