@@ -71,16 +71,7 @@ namespace ZALVOTODeploy.Tests
             var package = CreatePackage();
             DatabaseManager.WriteSetting("Deployment.OfflinePolicy", "CancelInstallation");
             OfflineSettings.Current.IsRetryEnabled.Value = false;
-            var deployment = new DeploymentViewModel(package, new List<string> { "offline.invalid" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
-            {
-                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
-                CopyMode = AppliedCopyMode.LocalCopy,
-                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
-            };
-            deployment.RetryQueueSettings.IsInherited = false;
-            deployment.RetryQueueSettings.IsRetryEnabled = true;
-            deployment.RetryQueueSettings.RetryMaxTries = 3;
-            deployment.Save();
+            var deployment = SaveWithOptions(package, "offline.invalid");
 
             var running = RunningDeployment.Start(deployment.Id);
             Assert.Equal(CopyMode.Pull, running.Package.EffectiveCopyMode);
@@ -112,16 +103,7 @@ namespace ZALVOTODeploy.Tests
         [Fact]
         public void RedeployToFailedQueuesOnlyTheFailedComputersWithTheDeploymentsOwnOptions()
         {
-            var deployment = new DeploymentViewModel(CreatePackage(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
-            {
-                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
-                CopyMode = AppliedCopyMode.LocalCopy,
-                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
-            };
-            deployment.RetryQueueSettings.IsInherited = false;
-            deployment.RetryQueueSettings.IsRetryEnabled = true;
-            deployment.RetryQueueSettings.RetryMaxTries = 3;
-            deployment.Save();
+            var deployment = SaveWithOptions(CreatePackage(), "pc1", "pc2", "pc3");
             TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"failed\" />' where Name != 'pc2'");
 
             // As Redeploy to Failed (and Redeploy, Resume from the Failed Step) hand it to the deployment window, whose Deploy saves it.
@@ -255,6 +237,24 @@ namespace ZALVOTODeploy.Tests
             Assert.False(filter.FoldersIncludeBlanks);
             Assert.True(filter.DeployConsolesIncludeBlanks);
             Assert.Empty(DeploymentHistoryFilterTranslator.Translate(null).Statuses);
+        }
+
+        /// <summary>
+        /// Saves a deployment with options that are not its package's, as the deployment window sets them.
+        /// </summary>
+        private static DeploymentViewModel SaveWithOptions(PackageViewModel package, params string[] computers)
+        {
+            var deployment = new DeploymentViewModel(package, computers.ToList(), new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
+            {
+                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
+                CopyMode = AppliedCopyMode.LocalCopy,
+                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
+            };
+            deployment.RetryQueueSettings.IsInherited = false;
+            deployment.RetryQueueSettings.IsRetryEnabled = true;
+            deployment.RetryQueueSettings.RetryMaxTries = 3;
+            deployment.Save();
+            return deployment;
         }
 
         private static PackageViewModel CreatePackage()
