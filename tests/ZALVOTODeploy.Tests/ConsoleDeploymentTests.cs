@@ -88,16 +88,7 @@ namespace ZALVOTODeploy.Tests
             var package = CreatePackage();
             DatabaseManager.WriteSetting("Deployment.OfflinePolicy", "CancelInstallation");
             OfflineSettings.Current.IsRetryEnabled.Value = false;
-            var deployment = new DeploymentViewModel(package, new List<string> { "offline.invalid" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
-            {
-                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
-                CopyMode = AppliedCopyMode.LocalCopy,
-                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
-            };
-            deployment.RetryQueueSettings.IsInherited = false;
-            deployment.RetryQueueSettings.IsRetryEnabled = true;
-            deployment.RetryQueueSettings.RetryMaxTries = 3;
-            deployment.Save();
+            var deployment = SaveWithOptions(package, "offline.invalid");
 
             var running = RunningDeployment.Start(deployment.Id);
             Assert.Equal(CopyMode.Pull, running.Package.EffectiveCopyMode);
@@ -127,19 +118,22 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void RedeployToFailedQueuesOnlyTheFailedComputers()
+        public void RedeployToFailedQueuesOnlyTheFailedComputersWithTheDeploymentsOwnOptions()
         {
-            var deployment = new DeploymentViewModel(CreatePackage(), new List<string> { "pc1", "pc2", "pc3" }, new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"));
-            deployment.Save();
+            var deployment = SaveWithOptions(CreatePackage(), "pc1", "pc2", "pc3");
             TestDatabase.Execute("update DeploymentComputers set Stage = 'Finished', Error = '<Error Type=\"X\" Message=\"failed\" />' where Name != 'pc2'");
 
+            // As Redeploy to Failed (and Redeploy, Resume from the Failed Step) hand it to the deployment window, whose Deploy saves it.
             var failed = DeploymentComputerClient.Current.OpenAllForDeployment(deployment.Id).Where(item => item.IsFailed).Select(item => item.Name).ToList();
             var redeploy = new DeploymentViewModel(deployment, failed);
             redeploy.Save();
 
             Assert.Equal(new[] { "pc1", "pc3" }, Deployment.Open(redeploy.Id).Computers.Select(item => item.Name));
-            Assert.Equal(@"OFFICE\admin", Deployment.Open(redeploy.Id).UserName);
             Assert.Equal(2, DeploymentViewModel.AllDeployments.Count());
+            var running = RunningDeployment.Start(redeploy.Id);
+            Assert.Equal(new object[] { @"OFFICE\admin", true, 4 }, new object[] { running.Deployment.UserName, running.Deployment.RunAsLocalSystem, running.Deployment.InventoryScanProfileId });
+            Assert.Equal(CopyMode.Pull, running.Package.EffectiveCopyMode);
+            Assert.Equal(new object[] { true, 3 }, new object[] { running.Package.RetryQueueSettings.IsRetryEnabled, running.Package.RetryQueueSettings.RetryMaxTries });
         }
 
         [Fact]
@@ -285,6 +279,24 @@ namespace ZALVOTODeploy.Tests
             Assert.False(filter.FoldersIncludeBlanks);
             Assert.True(filter.DeployConsolesIncludeBlanks);
             Assert.Empty(DeploymentHistoryFilterTranslator.Translate(null).Statuses);
+        }
+
+        /// <summary>
+        /// Saves a deployment with options that are not its package's, as the deployment window sets them.
+        /// </summary>
+        private static DeploymentViewModel SaveWithOptions(PackageViewModel package, params string[] computers)
+        {
+            var deployment = new DeploymentViewModel(package, computers.ToList(), new QuabeNix.Authentication.CredentialsId(@"OFFICE\admin"))
+            {
+                RunAs = QuabeNix.Runner.RunAsUser.LocalSystem,
+                CopyMode = AppliedCopyMode.LocalCopy,
+                InventoryScanProfile = new QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory.InventoryScanProfileViewModel(4, "Scan"),
+            };
+            deployment.RetryQueueSettings.IsInherited = false;
+            deployment.RetryQueueSettings.IsRetryEnabled = true;
+            deployment.RetryQueueSettings.RetryMaxTries = 3;
+            deployment.Save();
+            return deployment;
         }
 
         private static PackageViewModel CreatePackage()
