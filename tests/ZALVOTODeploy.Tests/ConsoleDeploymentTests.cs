@@ -153,7 +153,8 @@ namespace ZALVOTODeploy.Tests
         public void AnOfflineComputerWaitsInTheRetryQueueUntilItsNextTry()
         {
             var package = CreatePackage();
-            DatabaseManager.WriteSetting("Deployment.OfflinePolicy", "CancelInstallation");
+            // As the Deployments panel's offline policy box sets it.
+            QuabeNix.ZALVOTODeploy.Preferences.DeploymentSettingsViewModel.Current.OfflinePolicy = DeploymentOfflinePolicy.CancelInstallation;
             var deployment = new DeploymentViewModel(package, new List<string> { "offline.invalid" }, null);
             deployment.Save();
             RunningDeployment.Start(deployment.Id).Run();
@@ -176,6 +177,44 @@ namespace ZALVOTODeploy.Tests
             var retry = Deployment.Open(Deployment.GetIdsByStatus(DeploymentStatus.Queued).Single());
             Assert.Equal("offline.invalid", retry.Computers.Single().Name);
             Assert.Equal(new List<DeploymentId> { retry.Id }, RetryQueueComputerClient.Current.GetLastDeploymentId(new[] { Tuple.Create(package.Id, "OFFLINE.invalid") }).Result);
+        }
+
+        [Fact]
+        public void ThePerformancePanelsDefaultCopyModeIsTheOneTheServiceCopiesWith()
+        {
+            var package = CreatePackage();
+            // As the Performance panel's Pull box sets it.
+            QuabeNix.ZALVOTODeploy.Preferences.PerformanceSettingsViewModel.Current.ActualCopyMode = CopyMode.Pull;
+            var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid" }, null);
+            deployment.Save();
+            Assert.Equal(CopyMode.Pull, RunningDeployment.Start(deployment.Id).Package.EffectiveCopyMode);
+        }
+
+        [Fact]
+        public void ARemovedTargetFilterNoLongerExcludesAComputerTheServiceRuns()
+        {
+            var package = CreatePackage();
+            var filters = new QuabeNix.ZALVOTODeploy.Preferences.TargetFiltersSettingsViewModel();
+            filters.AddFilter.Execute(new QuabeNix.ZALVOTODeploy.Preferences.TargetFilterViewModel { Filter = "old-*" });
+            filters.AddFilter.Execute(new QuabeNix.ZALVOTODeploy.Preferences.TargetFilterViewModel { Filter = "srv*" });
+            filters.AddFilter.Execute(new QuabeNix.ZALVOTODeploy.Preferences.TargetFilterViewModel { Filter = "old-*", IsInclude = true });
+            var errors = new List<string>();
+            for (var run = 0; run < 2; run++)
+            {
+                var deployment = new DeploymentViewModel(package, new List<string> { "old-pc.invalid" }, null);
+                deployment.Save();
+                RunningDeployment.Start(deployment.Id).Run();
+                errors.Add(Deployment.Open(deployment.Id).Computers.Single().Error.TypeName);
+
+                // As the exclusions list's Remove button does with the filter selected there.
+                filters.RemoveFilters.Execute(filters.Exclusions.Where(filter => filter.Filter == "old-*").ToList());
+            }
+
+            Assert.Equal("TargetExcludedException", errors[0]);
+            Assert.NotEqual("TargetExcludedException", errors[1]);
+            Assert.Equal(new[] { "srv*" }, filters.Exclusions.Select(filter => filter.Filter));
+            Assert.Equal(new[] { "srv*" }, FilterSettings.Exclusions.Select(filter => filter.Pattern));
+            Assert.Equal(new[] { "old-*" }, FilterSettings.Inclusions.Select(filter => filter.Pattern));
         }
 
         [Fact]

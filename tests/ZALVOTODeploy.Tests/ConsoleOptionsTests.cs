@@ -25,7 +25,7 @@ namespace ZALVOTODeploy.Tests
                 Assert.Equal(CopyMode.Push, PerformanceSettingsViewModel.Current.ActualCopyMode);
                 DatabaseManager.WriteSetting("Deployment.DefaultCopyMode", "Pull");
                 Assert.Equal(CopyMode.Pull, PerformanceSettingsViewModel.Current.ActualCopyMode);
-                DeploymentSettings.Current.DefaultCopyMode.Value = CopyMode.Push;
+                PerformanceSettingsViewModel.Current.ActualCopyMode = CopyMode.Push;
                 Assert.Equal(CopyMode.Push, PerformanceSettingsViewModel.Current.ActualCopyMode);
                 Assert.Equal(new[] { nameof(PerformanceSettingsViewModel.ActualCopyMode) }, changes);
             }

@@ -16,11 +16,12 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
         public static PerformanceSettingsViewModel Current { get; } = new PerformanceSettingsViewModel();
 
         /// <summary>
-        /// The copy mode of the packages that set none.
+        /// The copy mode of the packages that set none (Deployment.DefaultCopyMode); the setting's change notifies it.
         /// </summary>
         public CopyMode ActualCopyMode
         {
             get { return DeploymentSettings.Current.DefaultCopyMode.Value; }
+            set { DeploymentSettings.Current.DefaultCopyMode.Value = value; }
         }
 
         /// <summary>

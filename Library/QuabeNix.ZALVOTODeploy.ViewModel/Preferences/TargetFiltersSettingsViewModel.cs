@@ -49,6 +49,21 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
             RefreshFilters.Publish(added);
         }
 
+        /// <summary>
+        /// Deletes the filters that the parameter holds (the selected ones of a list).
+        /// </summary>
+        [NotNull]
+        public ICommand RemoveFilters => new RelayCommand<IEnumerable<TargetFilterViewModel>>(Remove);
+
+        private void Remove([NotNull] IEnumerable<TargetFilterViewModel> filters)
+        {
+            foreach (var filter in filters.ToList())
+            {
+                FilterSettings.Remove(new TargetFilter(filter.Filter), !filter.IsInclude);
+                (filter.IsInclude ? _inclusions : _exclusions).Remove(filter);
+            }
+        }
+
         private sealed class FilterList : ObservableCollection<TargetFilterViewModel>, INotifyListView<TargetFilterViewModel>
         {
             public FilterList(bool isInclude, [NotNull] IEnumerable<TargetFilter> filters)

@@ -36,6 +36,17 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
+        /// Deletes a filter: an exclusion, else an inclusion.
+        /// </summary>
+        public static void Remove([NotNull] TargetFilter filter, bool isExclusion)
+        {
+            using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase())
+            {
+                database.Execute("delete from Filters where Pattern = @0 and IsExclusion = @1", filter.Pattern, isExclusion);
+            }
+        }
+
+        /// <summary>
         /// The names, of the computers that an import yields, that the filters let through.
         /// </summary>
         [NotNull]

@@ -13,6 +13,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences {
             DataContextChanged += ( s, e ) => ( DataContext as TargetFiltersSettingsViewModel )?.RefreshFilters.Subscribe( RefreshFilterList );
             Loaded += ( sender, args ) => NewFilter.IsInclude = IsInclusionControl;
             InitializeComponent();
+            FiltersBox.SelectedObjects = SelectedFilters;
         }
 
         [NotNull]
