@@ -104,6 +104,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             }
         }
 
+        void DeploymentPreferencesLink_Click(object sender, RoutedEventArgs e)
+        {
+            GotoDeploymentPreferences();
+        }
+
         void DeploymentPreferencesChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.HasProperty(DeploymentSettingsViewModel.ScanAfterDeploymentProperty.Name,

@@ -45,5 +45,15 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         {
             PreferencesWindow.Open<PackageLibrarySettingsViewModel>();
         }
+
+        private void CredentialsLink_Click(object sender, RoutedEventArgs e)
+        {
+            GotoCredentialsPreferences();
+        }
+
+        private void TimeoutLink_Click(object sender, RoutedEventArgs e)
+        {
+            CustomTimeout_Click();
+        }
     }
 }

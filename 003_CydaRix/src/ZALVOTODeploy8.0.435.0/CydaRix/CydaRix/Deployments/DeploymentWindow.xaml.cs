@@ -703,6 +703,11 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 			PreferencesWindow.Open<MailServerSettingsViewModel>();
 		}
 
+		private void DeploymentPreferencesLink_Click(object sender, RoutedEventArgs e)
+		{
+			GotoDeploymentPreferences();
+		}
+
 		private void DeleteCommand_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			Deployments.Remove(e.Parameter as DeploymentViewModel);
