@@ -35,6 +35,26 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheRepositoryPanelReadsTheServicesTestOfANewFolderOnceItIsDone()
+        {
+            TestDatabase.Create();
+            var panel = RepositorySettingsViewModel.Current;
+            panel.Path = Path.Combine(TestFolder.Create(), "missing");
+            string shown = null;
+            EventHandler<System.ComponentModel.PropertyChangedEventArgs> changed = (sender, e) => shown = e.PropertyName == nameof(panel.TestError) ? panel.TestError : shown;
+            panel.PropertyChanged.Subscribe(changed);
+            try
+            {
+                ProgramRun.Execute(new RepositoryTestThread());
+                Assert.NotEqual(string.Empty, ProgramRun.WaitFor(() => shown));
+            }
+            finally
+            {
+                panel.PropertyChanged.Unsubscribe(changed);
+            }
+        }
+
+        [Fact]
         public void TheRepositoryPanelListsTheFilesNoStepRefersToAndExcludesAFolderOfThem()
         {
             TestDatabase.Create();

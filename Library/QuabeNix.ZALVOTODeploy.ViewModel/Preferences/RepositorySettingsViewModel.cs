@@ -21,6 +21,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
             {
                 RepositorySettings.Current.Path.Value = value;
                 RepositorySettings.Current.StartTesting(true);
+                RefreshTestError();
                 NotifyPropertyChanged(nameof(Path));
                 NotifyPropertyChanged(nameof(ExpandedPath));
                 NotifyPropertyChanged(nameof(UnusedFiles));
@@ -39,6 +40,23 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
         public string TestError
         {
             get { return RepositorySettings.Current.TestError.Value; }
+        }
+
+        /// <summary>
+        /// Reads TestError again once the service has done the test asked for (its thread looks every 5 seconds):
+        /// after StartTesting, and when the panel is shown.
+        /// </summary>
+        public void RefreshTestError()
+        {
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                for (var second = 0; second < 60 && RepositorySettings.Current.IsTesting.Value; second++)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                }
+
+                NotifyPropertyChanged(nameof(TestError));
+            });
         }
     
         /// <summary>

@@ -12,6 +12,13 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
         public RepositoryPreferencesControl()
         {
             InitializeComponent();
+            IsVisibleChanged += (sender, e) =>
+            {
+                if (IsVisible)
+                {
+                    RepositorySettingsViewModel.Current.RefreshTestError();
+                }
+            };
         }
 
         [UsedImplicitly]
