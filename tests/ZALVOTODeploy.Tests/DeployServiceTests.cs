@@ -47,6 +47,23 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(1, MostAtOnce("pc2", "pc3"));
         }
 
+        [Fact]
+        public void EachDatabaseIsAConnectionOfItsOwnSoTheServicesThreadsNeverNestTransactions()
+        {
+            // A pooled connection passes from one Database to the next, and the pool may hand one to two threads at once
+            // (its leak check races with a connection being handed out or returned), whose BEGINs then nest.
+            TestDatabase.Create();
+            using (var first = DatabaseManager.Current.NewDatabase())
+            {
+                first.Execute("create temp table Connection (Id integer)");
+            }
+
+            using (var second = DatabaseManager.Current.NewDatabase())
+            {
+                Assert.Empty(second.Query("select name from sqlite_temp_master"));
+            }
+        }
+
         /// <summary>
         /// Runs a deployment to two computers a prefix, all at once as the service's threads do, each computer held
         /// a moment as its runner starts, so that computers started together overlap; the most that ran at once.

@@ -6,7 +6,8 @@ namespace QuabeNix.Data
     using QuabeNix.Diagnostics;
 
     /// <summary>
-    /// One connection to the database. Statements name their arguments @0, @1 and so on.
+    /// One connection to the database, its own: not pooled, as the pool may hand one connection to two threads at once
+    /// (their transactions then nest). Statements name their arguments @0, @1 and so on.
     /// </summary>
     public sealed class Database : IDisposable
     {
@@ -17,7 +18,7 @@ namespace QuabeNix.Data
         internal Database([NotNull] string fileName, bool readOnly)
         {
             _readOnly = readOnly;
-            _connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = fileName, DefaultTimeout = 60 }.ToString());
+            _connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = fileName, DefaultTimeout = 60, Pooling = false }.ToString());
             _connection.Open();
         }
 
