@@ -10,7 +10,7 @@ namespace QuabeNix.Data
         /// <summary>
         /// The schema version of this release; a database of an older one needs the console to upgrade it.
         /// </summary>
-        public const int SchemaVersion = 3;
+        public const int SchemaVersion = 4;
 
         [NotNull]
         public static string DefaultFileName
