@@ -71,8 +71,7 @@ namespace ZALVOTODeploy.Tests
             }
 
             // The service's runner steps, behind the Pro check, for the computers as it reads them.
-            var running = RunningDeployment.Start(deployment.Id);
-            var steps = running.Computers.Select(item => RunningDeploymentComputer.GetRunnerSteps(running.Package, (TargetPackageComputer)item.Target)).ToList();
+            var steps = RunningDeployment.Start(deployment.Id).Computers.Select(item => item.GetRunnerSteps()).ToList();
             var nestedSteps = steps.Select(item => ((QuabeNix.Remote.Agent.IRunnerStepContainer)item[1]).GetSteps().ToList()).ToList();
             Assert.Equal(new[] { false, true }, steps[0].Select(item => item.IsEnabled));
             Assert.Equal(new[] { "Install B1", "Install B2", "Install B3" }, nestedSteps[0].Select(item => item.Title));

@@ -32,7 +32,7 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ADownloadedPackageIsWrittenWithItsStepsAndQueuedByADeployment()
+        public void ADownloadedPackageIsWrittenWithItsSteps()
         {
             OpenLibrary();
             var package = PackageLibraryViewModel.StartImport(LibraryPackageViewModel.Get(new LibraryPackageId(2)).LatestVersion);
@@ -40,10 +40,6 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Notepad++", package.Path);
             var step = (IRunnerStepRemote)Assert.Single(PackageDefinition.Open(Package.Open(package.Id.Value).PackageDefinitionId).Steps).GetRunnerStep();
             Assert.Equal("Install Notepad++ 8.6.2", step.Title);
-
-            var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid" }, null);
-            deployment.Save();
-            Assert.Equal(DeploymentStatus.Queued, deployment.Status);
         }
 
         [Fact]

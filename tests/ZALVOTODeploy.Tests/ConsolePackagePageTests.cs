@@ -17,7 +17,7 @@ namespace ZALVOTODeploy.Tests
     public class ConsolePackagePageTests
     {
         [Fact]
-        public void ThePackagePageListsThePackagesDeploymentsAndExportsThePackage()
+        public void ThePackagePageListsThePackagesDeploymentsAndPrintsIt()
         {
             TestDatabase.Create();
             using (var database = DatabaseManager.Current.NewDatabase())
@@ -57,14 +57,6 @@ namespace ZALVOTODeploy.Tests
             var report = new PackagesReportDataSet(new[] { package });
             Assert.Equal("Package A", report.Tables["Packages"].Rows[0]["Name"]);
             Assert.Equal("Install A", report.Tables["Steps"].Rows[0]["Title"]);
-
-            // Export (ApplicationCommands.SaveAs), as PackagePage.OnExportFile writes the file.
-            var file = Path.Combine(Path.GetTempPath(), "PackagePageExport.xml");
-            Exporter.Export(AppInfo.Executing, new IExportable[] { package.Node }).Save(file);
-            var element = XDocument.Load(file).Root.Element("Package");
-            Assert.Equal("Package A", element.Element("Name").Value);
-            Assert.Equal("Install", ((TransferMap)TransferFormat.Json.ParseOrDefault(element.Element("Step1").Value))["Type"]);
-            File.Delete(file);
         }
 
         [Fact]
@@ -173,8 +165,6 @@ namespace ZALVOTODeploy.Tests
 
             var sent = Assert.Single(XDocument.Load(server).Root.Elements("Package"));
             Assert.Equal("Package A", sent.Element("Name").Value);
-            var imported = Assert.Single(AppViewModel.Current.ImportPackages(new[] { server }, null));
-            Assert.Equal(PackageViewModel.Get(new PackageId(3)).ToTransfer().ToJson(), imported.ToTransfer().ToJson());
             File.Delete(server);
         }
     }

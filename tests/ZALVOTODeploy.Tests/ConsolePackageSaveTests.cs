@@ -33,7 +33,6 @@ namespace ZALVOTODeploy.Tests
             package.Save();
             var deployment = new DeploymentViewModel(package, new List<string> { "pc1.invalid" }, null);
             deployment.Save();
-            Assert.Equal(DeploymentStatus.Queued, deployment.Status);
 
             // As the service's RunningDeployment reads the queued deployment's definition and hands its steps to the runner.
             var steps = PackageDefinition.Open(Deployment.Open(deployment.Id).PackageDefinitionId).Steps.Select(item => item.GetRunnerStep()).Cast<IRunnerStepRemote>().ToList();

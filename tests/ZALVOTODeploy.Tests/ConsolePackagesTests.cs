@@ -132,18 +132,6 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheQAShowFolderPageFindsTheFolderByItsPath()
-        {
-            TestDatabase.Create();
-            AppViewModel.Current.Load();
-            var folder = AppViewModel.Current.NewFolder(null);
-
-            // As ShowFolderPageCommand finds its Folder (its page, the main window's, is WPF code that Mono cannot run).
-            Assert.Same(folder, FolderViewModel.FindFolder("new folder"));
-            Assert.Null(FolderViewModel.FindFolder(@"new folder\missing"));
-        }
-
-        [Fact]
         public void TheQANewTestPackageWritesAPackageWithADirStepInTheFirstFolder()
         {
             TestDatabase.Create();

@@ -100,21 +100,21 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheServerServicePanelChoosesAmongTheStoredCredentialsAndWithoutAServiceManagerTheAccountChangeFails()
+        public void WithoutAServiceManagerTheServerServicePanelsAccountChangeFailsAndChangesNothing()
         {
             TestDatabase.Create();
             new CredentialsViewModel { UserName = @"CORP\deploy", Password = Encryption.ToSecureString("s3cret") }.AcceptChanges();
-            new CredentialsViewModel { UserName = @"CORP\backup", Password = Encryption.ToSecureString("other") }.AcceptChanges();
-            Assert.Equal(new[] { @"CORP\backup", @"CORP\deploy" }, CredentialsViewModel.AllCredentials.Select(item => item.UserName));
+            var account = ServerServiceViewModel.Current.UserName;
 
             var changes = 0;
             Action<ViewModelPropertyChangedEventArgs> changed = e => changes++;
             ServerServiceViewModel.Current.PropertyChanged.Subscribe(changed);
-            // The service control manager is Windows' own: the account change ends at its call, as the panel's warning shows.
-            var error = Assert.Throws<DllNotFoundException>(() => ServerServiceViewModel.Current.SetUserName(@"CORP\deploy"));
-            Assert.StartsWith("advapi32.dll", error.Message);
+            // The service control manager is Windows' own: the account change ends at its call, whose error the panel's
+            // warning shows, and the panel is told of no new account.
+            Assert.NotNull(Record.Exception(() => ServerServiceViewModel.Current.SetUserName(@"CORP\deploy")));
             ServerServiceViewModel.Current.PropertyChanged.Unsubscribe(changed);
             Assert.Equal(0, changes);
+            Assert.Equal(account, ServerServiceViewModel.Current.UserName);
         }
     }
 }

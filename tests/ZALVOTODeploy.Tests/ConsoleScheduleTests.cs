@@ -43,11 +43,11 @@ namespace ZALVOTODeploy.Tests
             Assert.False(empty.CanSave);
             Assert.Throws<InvalidOperationException>(() => empty.AcceptChanges());
 
-            // Due, it starts nothing in free mode; behind the check, Start Schedule queues what the service's thread would.
+            // Due, it starts nothing in free mode; behind the check, the thread's own start queues the schedule's packages.
             System.Threading.Thread.Sleep(1500);
             ProgramRun.Execute(thread);
             Assert.Empty(Deployment.GetIdsByStatus(DeploymentStatus.Queued));
-            ProgramRun.Execute(new QuabeNix.ZALVOTODeploy.Commands.StartSchedule { ScheduleId = schedule.Id.Value });
+            typeof(StartScheduledDeployments).GetMethod("Start", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { Schedule.Open(schedule.Id) });
             var queued = Deployment.GetIdsByStatus(DeploymentStatus.Queued).Select(id => Deployment.Open(id)).ToList();
             Assert.Equal(new[] { @"Tools\Package B", @"Tools\Package A" }, queued.Select(item => item.PackagePath));
             Assert.All(queued, item => Assert.Equal(schedule.Id, item.ScheduleId));
@@ -331,9 +331,10 @@ namespace ZALVOTODeploy.Tests
                 schedule.StartNow();
             });
 
+            // It answers only once the deployment is there.
             Assert.Equal("null", QuabeNix.ZALVOTODeploy.QA.QADeployConsoleApplication.Current.Execute("WaitScheduleCommand Id=" + schedule.Id));
-            started.Wait();
             Assert.Equal(schedule, DeploymentViewModel.AllDeployments.Single().Schedule);
+            started.Wait();
         }
 
         [Fact]

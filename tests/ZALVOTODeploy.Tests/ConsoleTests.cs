@@ -32,11 +32,15 @@ namespace ZALVOTODeploy.Tests
         [Fact]
         public void TheQAHostRefusesACommandThatNoClassNamesAndAPropertyThatTheCommandHasNot()
         {
+            TestDatabase.Create();
+            AppViewModel.Current.Load();
+            AppViewModel.Current.NewFolder(null);
             Assert.Equal("Error: Unknown command: Nonsense", QADeployConsoleApplication.Current.Execute("Nonsense Count=1"));
 
-            // AddComputerTargetCommand is found and takes its Name, with its space, before the host meets the unknown one
-            // (the command itself types into the TargetsEditor, a WPF control that Mono cannot load).
-            Assert.Equal("Error: Unknown property: Count", QADeployConsoleApplication.Current.Execute("AddComputerTargetCommand Name=pc 1 Count=1"));
+            // The command is refused before it runs, so it writes no package.
+            Assert.Equal("Error: Unknown property: Count", QADeployConsoleApplication.Current.Execute("NewTestPackageCommand Name=QA Test Count=1"));
+            AppViewModel.Current.Load();
+            Assert.Empty(PackageViewModel.AllPackages);
         }
     }
 }

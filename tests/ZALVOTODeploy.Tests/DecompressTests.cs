@@ -39,8 +39,10 @@ namespace ZALVOTODeploy.Tests
                 Console.SetError(saved);
             }
 
-            Assert.NotEqual("", error.ToString());
+            // The exception that stopped the file, with the place it stopped, and the file left as it was.
+            Assert.Contains("at Decompress.Program.DecompressFile", error.ToString());
             Assert.True(File.Exists(Path.Combine(folder, "c.gz")));
+            Assert.Equal(0, new FileInfo(Path.Combine(folder, "c")).Length);
         }
 
         private static void WriteGzip(string file, byte[] bytes)

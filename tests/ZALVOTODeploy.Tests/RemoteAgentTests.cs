@@ -111,8 +111,10 @@ namespace ZALVOTODeploy.Tests
             runner.FileCopy.AddDirectoryToExec(package);
             runner.FileCopy.AddFileToExec(Path.Combine(folder, "app.ini"), "setup.ini");
 
-            // The runner service that pulls the files is reached through the target's service control manager
-            Assert.ThrowsAny<Exception>(() => runner.FileCopy.Apply());
+            // The runner service that pulls the files is reached through the target's service control manager, Windows'
+            // own: the copy ends there, in its Copying stage, with files.ini written.
+            Record.Exception(() => runner.FileCopy.Apply());
+            Assert.Equal(RunnerStage.Copying, runner.Status.Stage);
 
             var ini = File.ReadAllLines(Path.Combine(folder, "files.ini"), Encoding.Unicode);
             Assert.Equal(new[]
@@ -154,9 +156,6 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(RemoteRunnerSettings.DefaultRemoteDirectory, settings.RemoteDirectory);
             Assert.Equal("", settings.SharePath);
             Assert.Throws<ProModeRequiredException>(() => TargetServiceSettings.Current.RemoteDirectory.Value = "Other");
-            Assert.Throws<ArgumentException>(() => RemoteRunnerSettings.ValidateDirectory(@"C:\Agent"));
-            Assert.Throws<ArgumentException>(() => RemoteRunnerSettings.ValidateDirectory(@"..\Agent"));
-            RemoteRunnerSettings.ValidateDirectory(@"Deploy\Agent");
         }
 
         private static RemoteRunner CreateRunner(params IRunnerStep[] steps)

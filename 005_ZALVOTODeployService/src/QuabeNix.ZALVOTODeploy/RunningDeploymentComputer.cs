@@ -241,7 +241,7 @@ namespace QuabeNix.ZALVOTODeploy
             }
             else
             {
-                seed.Steps.AddRange(GetRunnerSteps(this.Deployment.Package, this.Target as TargetPackageComputer));
+                seed.Steps.AddRange(this.GetRunnerSteps());
             }
 
             var runner = new RemoteRunner(seed);
@@ -250,13 +250,14 @@ namespace QuabeNix.ZALVOTODeploy
         }
 
         /// <summary>
-        /// The runner steps of the package from the target's start step on, a nested package's step included.
+        /// The runner steps of the package from the computer's start step on, a nested package's step included.
         /// </summary>
         [NotNull]
-        internal static List<IRunnerStep> GetRunnerSteps([NotNull] PackageDefinition package, [CanBeNull] TargetPackageComputer target)
+        internal List<IRunnerStep> GetRunnerSteps()
         {
+            var target = this.Target as TargetPackageComputer;
             var start = target?.StartStepNumber ?? target?.StartStep?.ToString();
-            return NestedPackageRunnerStep.GetRunnerSteps(package.Steps, new int[0], start == null ? new int[0] : start.Split('.').Select(int.Parse).ToArray());
+            return NestedPackageRunnerStep.GetRunnerSteps(this.Deployment.Package.Steps, new int[0], start == null ? new int[0] : start.Split('.').Select(int.Parse).ToArray());
         }
 
         [NotNull]

@@ -60,7 +60,11 @@ namespace QuabeNix.ZALVOTODeploy
         private static void StartSchedule([NotNull] Schedule schedule)
         {
             if (License.ProductLicense.Current.IsFreeMode) { return; }
+            Start(schedule);
+        }
 
+        private static void Start([NotNull] Schedule schedule)
+        {
             try
             {
                 foreach (Deployment deployment in Deployment.Create(schedule))
