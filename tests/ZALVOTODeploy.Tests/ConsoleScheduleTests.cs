@@ -69,6 +69,28 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void DeployOnceOnAPackagesSchedulesTabPromptsThePagesPackageToTheSchedulesTargets()
+        {
+            var schedule = SaveSchedule(Packages(), "pc1", "pc2");
+            DeploymentViewModel prompted = null;
+            Action<DeploymentViewModel> prompt = item => prompted = item;
+
+            // The tab's Deploy Once link (its sidebar) reaches PackagePageScheduleList's binding, which runs this with the page's package.
+            DeploymentViewModel.CommandHandlers.OnPromptToStart.Subscribe(prompt);
+            try
+            {
+                schedule.Commands.CreateDeployment.Execute(PackageViewModel.Get(new PackageId(4)));
+            }
+            finally
+            {
+                DeploymentViewModel.CommandHandlers.OnPromptToStart.Unsubscribe(prompt);
+            }
+
+            Assert.Equal("Package B", prompted.PackageName);
+            Assert.Equal(new[] { "pc1", "pc2" }, prompted.Targets.Select(item => item.Name));
+        }
+
+        [Fact]
         public void TheDeleteKeysPromptDeletesTheSchedulesOnceAllowed()
         {
             var schedule = SaveSchedule(Packages(), "pc1");
