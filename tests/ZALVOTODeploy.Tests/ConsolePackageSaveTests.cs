@@ -47,24 +47,31 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void AnInstallFileInTheRepositoryIsCopiedByTheRunnerFromTheRepositoryFolder()
+        public void AStepsFilesInTheRepositoryAreCopiedByTheRunnerFromTheRepositoryFolder()
         {
             TestDatabase.Create();
             var folder = TestFolder.Create();
             var repository = Directory.CreateDirectory(Path.Combine(folder, "Repository")).FullName;
             RepositorySettings.Current.Path.Value = repository;
             File.WriteAllText(Path.Combine(repository, "touch.cmd"), "echo . > Touch.txt");
+            File.WriteAllText(Path.Combine(repository, "readme.txt"), "Touch");
 
-            // As NewTestPackageCommand Type=Touch writes its install step, and the runner copies the step's file to the target's exec folder.
-            var step = new QuabeNix.ZALVOTODeploy.Integration.InstallRunnerStep(PackageStep.NewInstallStep("Install", true, StepErrorMode.StopProcess, "$(Repository)" + Path.DirectorySeparatorChar + "touch.cmd", string.Empty, "0"));
+            // As NewTestPackageCommand Type=Touch writes its install step (and a File Copy step's list names a file there), and the runner copies the steps' files to the target's exec folder.
+            var install = PackageStep.NewInstallStep("Install", true, StepErrorMode.StopProcess, "$(Repository)" + Path.DirectorySeparatorChar + "touch.cmd", string.Empty, "0");
+            var fileCopy = new FileCopyStep { Files = "$(Repository)" + Path.DirectorySeparatorChar + "readme.txt" };
             var runner = new RemoteRunner(new RemoteRunnerSettings("TestRunner") { ComputerName = "unreachable.invalid" });
             runner.Target.FileSystem.IndexedDirectory = folder;
             Directory.CreateDirectory(runner.Target.FileSystem.ExecPath);
-            runner.Status.StartStep(step);
-            step.PrepareCopy(runner.FileCopy);
+            foreach (var step in new PackageStep[] { install, fileCopy }.Select(item => (IRunnerStepRemote)item.GetRunnerStep()))
+            {
+                runner.Status.StartStep(step);
+                step.PrepareCopy(runner.FileCopy);
+            }
+
             runner.FileCopy.Apply();
 
             Assert.Equal("echo . > Touch.txt", File.ReadAllText(Path.Combine(runner.Target.FileSystem.ExecPath, "touch.cmd")));
+            Assert.Equal("Touch", File.ReadAllText(Path.Combine(runner.Target.FileSystem.ExecPath, "readme.txt")));
         }
 
         private sealed class RecordingFileCopy : IFileCopy
