@@ -107,6 +107,7 @@ namespace QuabeNix.ZALVOTODeploy
             {
                 var step = failed.First(item => item.Name.EqualsIgnoreCase(target.Name)).Steps.LastOrDefault(item => !item.Error.IsEmpty);
                 target.SetPackage(deployment.PackageId, step == null ? null : PackageDefinition.GetStepId(deployment.Model.PackageDefinitionId, step.Number), null);
+                target.Model.StartStepNumber = target.StartStep == null ? null : step.Number;
             }
 
             DeploymentWindow.Open(resume, true);
