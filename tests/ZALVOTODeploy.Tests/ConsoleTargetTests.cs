@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using QuabeNix.Data;
@@ -166,7 +167,7 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void ALinkToATargetListIsResolvedToItsComputersWhenTheDeploymentIsSaved()
+        public void ALinkToATargetListIsResolvedToItsComputersStartingAtItsStepWhenTheDeploymentIsSaved()
         {
             TestDatabase.Create();
             using (var database = DatabaseManager.Current.NewDatabase())
@@ -186,10 +187,13 @@ namespace ZALVOTODeploy.Tests
             list.AcceptChanges();
             new TargetFiltersSettingsViewModel().AddFilter.Execute(new TargetFilterViewModel { Filter = "pc2" });
 
+            // The link started at step 2.3 (StepSelectionSubMenu's item: step 3 of the package that step 2 nests) starts each of its computers there.
+            ((TargetPackageComputerViewModel)targets.Last()).SetPackage(new PackageId(4), new PackageStepId(3), new List<KeyValuePair<PackageId, PackageStepId>> { new KeyValuePair<PackageId, PackageStepId>(new PackageId(3), new PackageStepId(2)) });
             var deployment = new DeploymentViewModel(PackageViewModel.AllPackages.Single(), null, null);
             deployment.Model.Targets.AddRange(targets.Select(item => item.Model));
             deployment.Save();
             Assert.Equal(new[] { "pc3", "pc1", "pc4" }, Deployment.Open(deployment.Id).Computers.Select(item => item.Name));
+            Assert.Equal(new[] { null, "2.3", "2.3" }, Deployment.Open(deployment.Id).Computers.Select(item => item.StartStepNumber));
         }
     }
 }
