@@ -102,9 +102,10 @@ namespace ZALVOTODeploy.Tests
             var schedule = SaveSchedule(Packages().Take(1), "pc1");
             ScheduleViewModel.Refresh();
             DeploymentViewModel.Refresh();
-            var resets = 0;
+            var triggers = schedule.ScheduleTriggers;
+            var changes = new List<QuabeNix.Containers.NotifyCollectionChangedEventArgs<ScheduleViewModel>>();
             var changed = new List<string>();
-            ScheduleViewModel.AllSchedules.Changed.Subscribe((sender, e) => resets++);
+            ScheduleViewModel.AllSchedules.Changed.Subscribe((sender, e) => changes.Add(e));
             schedule.PropertyChanged.Subscribe((sender, e) => changed.Add(e.PropertyName));
             Assert.Equal(string.Empty, schedule.LastRunElapsedDisplay);
 
@@ -114,12 +115,19 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Execute("create trigger Refuse before insert on Deployments begin select raise(abort, 'Disk full'); end");
             Assert.ThrowsAny<Exception>(() => ProgramRun.Execute(start));
 
-            // The App's timer.
+            // Another console saves a schedule.
+            var other = Schedule.Create();
+            other.Name = "Weekly";
+            other.Save();
+
+            // The App's timer: only the new schedule joins the list, so the schedule window keeps its copy of another.
             DeploymentViewModel.Refresh();
             ScheduleViewModel.Refresh();
 
-            Assert.Same(schedule, ScheduleViewModel.AllSchedules.Single());
-            Assert.Equal(0, resets);
+            Assert.Same(schedule, ScheduleViewModel.AllSchedules.First());
+            Assert.Equal(new[] { "Weekly" }, changes.Single().NewItems.Select(item => item.Name));
+            Assert.Empty(changes.Single().OldItems);
+            Assert.Same(triggers, schedule.ScheduleTriggers);
             Assert.Contains(string.Empty, changed);
             Assert.Contains("Disk full", schedule.LastError);
             Assert.NotEqual(string.Empty, schedule.LastRunElapsedDisplay);

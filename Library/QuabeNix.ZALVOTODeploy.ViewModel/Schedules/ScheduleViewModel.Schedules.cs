@@ -132,14 +132,22 @@ namespace QuabeNix.ZALVOTODeploy
 
         /// <summary>
         /// Reads the schedules again, keeping the view-models of those already read, and the list itself (so its
-        /// selection) while no schedule was added or deleted.
+        /// selection): only the schedules deleted leave it and the new ones join it, so that the schedule window keeps
+        /// the copy it edits of another.
         /// </summary>
         public static void Refresh()
         {
             var schedules = Schedule.OpenAllForConsole().Select(model => Get(model.ScheduleId)?.Reload(model) ?? new ScheduleViewModel(model)).ToList();
-            if (!schedules.SequenceEqual(AllSchedules))
+            var deleted = AllSchedules.Except(schedules).ToList();
+            if (deleted.Count > 0)
             {
-                AllSchedules.ResetWith(schedules);
+                AllSchedules.RemoveItems(deleted);
+            }
+
+            var added = schedules.Except(AllSchedules).ToList();
+            if (added.Count > 0)
+            {
+                AllSchedules.AddItems(added);
             }
         }
 
