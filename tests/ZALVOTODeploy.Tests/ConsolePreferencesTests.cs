@@ -63,9 +63,15 @@ namespace ZALVOTODeploy.Tests
             File.WriteAllText(Path.Combine(repository, "a.msi"), "a");
             File.WriteAllText(Path.Combine(repository, "b.msi"), "b");
             File.WriteAllText(Path.Combine(repository, "old", "c.msi"), "c");
+            File.WriteAllText(Path.Combine(repository, "touch.cmd"), "d");
+            File.WriteAllText(Path.Combine(repository, "readme.txt"), "e");
             using (var database = DatabaseManager.Current.NewDatabase())
             {
                 database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, InstallFile) values (1, 1, 'Install', @0)", Path.Combine(repository, "a.msi"));
+
+                // As the QA NewTestPackageCommand Type=Touch and a File Copy step name them: the runner takes them from the repository.
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, InstallFile) values (1, 2, 'Install', @0)", "$(Repository)" + Path.DirectorySeparatorChar + "touch.cmd");
+                database.Execute("insert into PackageSteps (PackageDefinitionId, StepNumber, Type, Files) values (1, 3, 'FileCopy', @0)", "$(Repository)" + Path.DirectorySeparatorChar + "readme.txt");
             }
 
             var panel = RepositorySettingsViewModel.Current;

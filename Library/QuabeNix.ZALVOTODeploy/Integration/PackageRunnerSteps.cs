@@ -49,7 +49,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration
         /// The file with $(Repository) replaced by the repository's folder and its environment variables expanded.
         /// </summary>
         [NotNull]
-        protected static string ExpandFile([NotNull] string file)
+        protected internal static string ExpandFile([NotNull] string file)
         {
             return Environment.ExpandEnvironmentVariables(file.Replace("$(Repository)", RepositorySettings.Current.ExpandedPath));
         }

@@ -48,7 +48,8 @@ namespace QuabeNix.ZALVOTODeploy
         public StringDatabaseSetting Exclusions { get; } = DatabaseManager.CreateStringSetting("Repository.Exclusions", string.Empty);
 
         /// <summary>
-        /// The files under the repository that no package step refers to and no exclusion holds, as "\folder\file".
+        /// The files under the repository that no package step refers to (as the runner expands them) and no exclusion
+        /// holds, as "\folder\file".
         /// </summary>
         [NotNull]
         public List<string> GetUnusedFiles()
@@ -65,7 +66,7 @@ namespace QuabeNix.ZALVOTODeploy
                 used = new HashSet<string>(database.Query("select InstallFile, Files from PackageSteps")
                     .SelectMany(row => row.Get<string>("Files").SplitLines(true).Concat(new[] { row.Get<string>("InstallFile") }))
                     .Where(file => !file.IsEmpty())
-                    .Select(Environment.ExpandEnvironmentVariables), StringComparer.OrdinalIgnoreCase);
+                    .Select(Integration.PackageRunnerStep.ExpandFile), StringComparer.OrdinalIgnoreCase);
             }
 
             var exclusions = Exclusions.Value.AsString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
