@@ -186,13 +186,15 @@ namespace QuabeNix.ZALVOTODeploy
         /// Moves, or copies, the packages among the nodes into the folder of the node they were dropped or pasted on:
         /// that folder, or the one that holds the package there (the top outside folders); none on another node, as
         /// MainWindowTree.CanDropOnNode has it. MainWindowTree calls it once the tree's PreviewNodeMove allows the move; a
-        /// paste copies. A folder among the nodes moves there with its subfolders and packages.
+        /// paste copies. A folder among the nodes moves there with its subfolders and packages. Returns the moved nodes at
+        /// their new places, which the tree selects again (a moved folder's key, its path, is not the one it had).
         /// </summary>
-        public void MoveNodes([NotNull] IEnumerable<MainTreeNode> nodes, [CanBeNull] MainTreeNode newParent, bool copy)
+        [NotNull]
+        public List<MainTreeNode> MoveNodes([NotNull] IEnumerable<MainTreeNode> nodes, [CanBeNull] MainTreeNode newParent, bool copy)
         {
             if (newParent != null && !(newParent is FolderViewModelNode) && !(newParent is PackageViewModelNode))
             {
-                return;
+                return new List<MainTreeNode>();
             }
 
             var folder = (newParent as FolderViewModelNode ?? newParent?.ParentNode as FolderViewModelNode)?.ViewModel;
@@ -201,29 +203,37 @@ namespace QuabeNix.ZALVOTODeploy
             if (copy)
             {
                 ImportPackages(packages.Select(package => package.ToTransfer()).ToList(), folder);
-                return;
+                return new List<MainTreeNode>();
             }
 
             packages.ForEach(package => MovePackage(package, folder));
-            folders.ForEach(moved => MoveFolder(moved, folder));
+            var paths = folders.Select(moved => MoveFolder(moved, folder)).ToList();
+            return packages.Select(package => (MainTreeNode)Assert.NotNull(PackageViewModel.Get(package.Id)).Node)
+                .Concat(paths.Select(FolderViewModel.FindFolder).Where(moved => moved != null).Select(moved => moved.Node)).ToList();
         }
 
         /// <summary>
         /// Moves the folder, with its subfolders and packages, into the folder (to the top without one); not into itself.
+        /// Returns its path after, its expanded subfolders still expanded.
         /// </summary>
-        private void MoveFolder([NotNull] FolderViewModel moved, [CanBeNull] FolderViewModel folder)
+        [NotNull]
+        private string MoveFolder([NotNull] FolderViewModel moved, [CanBeNull] FolderViewModel folder)
         {
             var path = moved.Id.Path;
             var newPath = folder == null ? moved.Name : folder.Id.Path + "\\" + moved.Name;
             if ((newPath + "\\").StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase))
             {
-                return;
+                return path;
             }
 
+            var expanded = FolderViewModel.AllFolders.Where(item => item.Node.IsExpanded && (item.Id.Path + "\\").StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase))
+                .Select(item => newPath + item.Id.Path.Substring(path.Length)).ToList();
             PackageFolder.Move(path, newPath);
             PackageViewModel.AllPackages.Where(package => package.Path.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase))
                 .ForEach(package => Package.Move(package.Id.Value, newPath + package.Path.Substring(path.Length)));
             Load();
+            expanded.ForEach(item => Assert.NotNull(FolderViewModel.FindFolder(item)).Node.IsExpanded = true);
+            return newPath;
         }
 
         /// <summary>

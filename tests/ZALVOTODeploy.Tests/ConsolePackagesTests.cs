@@ -83,9 +83,13 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Execute(@"insert into Folders (Path) values ('Tools'), ('Tools\Empty'), ('Archive')");
             TestDatabase.Execute(@"insert into Packages (PackageId, Path, PackageDefinitionId) values (1, 'Tools\7-Zip', 7), (2, 'Tools\Zip\WinRAR', 7), (3, 'Toolset', 7)");
             AppViewModel.Current.Load();
+            FolderViewModel.FindFolder(@"Tools\Zip").Node.IsExpanded = true;
 
-            // Dropped on the folder's node: MainWindowTree.Tree_MoveNodes once Tree_PreviewNodeMove allows the move.
-            AppViewModel.Current.MoveNodes(new MainTreeNode[] { FolderViewModel.FindFolder("Tools").Node }, FolderViewModel.FindFolder("Archive").Node, false);
+            // Dropped on the folder's node: MainWindowTree.Tree_MoveNodes once Tree_PreviewNodeMove allows the move, then
+            // selects the moved folder at its new path, its expanded subfolder still expanded.
+            var moved = AppViewModel.Current.MoveNodes(new MainTreeNode[] { FolderViewModel.FindFolder("Tools").Node }, FolderViewModel.FindFolder("Archive").Node, false);
+            Assert.Same(FolderViewModel.FindFolder(@"Archive\Tools").Node, Assert.Single(moved));
+            Assert.True(FolderViewModel.FindFolder(@"Archive\Tools\Zip").Node.IsExpanded);
 
             Assert.Equal(new[] { @"Archive\Tools\7-Zip", @"Archive\Tools\Zip\WinRAR", "Toolset" }, new[] { 1, 2, 3 }.Select(id => Package.Open(id).Path));
             Assert.Equal(new[] { "Archive", @"Archive\Tools", @"Archive\Tools\Empty" }, PackageFolder.GetPaths());

@@ -357,7 +357,9 @@ namespace QuabeNix.ZALVOTODeploy
             {
                 Prompt.ShowWaitPointer();
 
-                AppViewModel.Current.MoveNodes(e.Nodes, e.NewParent, e.Result == MainTreePreviewNodeMoveResult.Copy);
+                var moved = AppViewModel.Current.MoveNodes(e.Nodes, e.NewParent, e.Result == MainTreePreviewNodeMoveResult.Copy);
+                if (moved.Any())
+                    SelectItems(moved);
             }
             catch (Exception exception)
             {
