@@ -211,17 +211,20 @@ namespace ZALVOTODeploy.Tests
             var errors = new List<string>();
             for (var run = 0; run < 2; run++)
             {
-                var deployment = new DeploymentViewModel(package, new List<string> { "old-pc.invalid" }, null);
+                var deployment = new DeploymentViewModel(package, new List<string> { "old-pc.invalid", "pc2.invalid" }, null);
                 deployment.Save();
                 RunningDeployment.Start(deployment.Id).Run();
-                errors.Add(Deployment.Open(deployment.Id).Computers.Single().Error.TypeName);
+                errors.AddRange(new[] { "old-pc.invalid", "pc2.invalid" }.Select(name => Deployment.Open(deployment.Id).Computers.Single(computer => computer.Name == name).Error.TypeName));
 
                 // As the exclusions list's Remove button does with the filter selected there.
                 filters.RemoveFilters.Execute(filters.Exclusions.Where(filter => filter.Filter == "old-*").ToList());
             }
 
             Assert.Equal("TargetExcludedException", errors[0]);
-            Assert.NotEqual("TargetExcludedException", errors[1]);
+            Assert.NotEqual("TargetExcludedException", errors[2]);
+
+            // One that no inclusion filter matches is excluded too.
+            Assert.Equal(new[] { "TargetExcludedException", "TargetExcludedException" }, new[] { errors[1], errors[3] });
             Assert.Equal(new[] { "srv*" }, filters.Exclusions.Select(filter => filter.Filter));
             Assert.Equal(new[] { "srv*" }, FilterSettings.Exclusions.Select(filter => filter.Pattern));
             Assert.Equal(new[] { "old-*" }, FilterSettings.Inclusions.Select(filter => filter.Pattern));

@@ -15,7 +15,7 @@ namespace ZALVOTODeploy.Tests
     public class ConsoleLibraryTests
     {
         [Fact]
-        public void TheLibraryPageShowsTheCatalogsPackagesAndVersionsAndItsNavigationIsPublished()
+        public void TheLibraryPageShowsTheCatalogsPackagesAndVersions()
         {
             var library = OpenLibrary();
             Assert.Equal(new[] { "7-Zip", "Notepad++", "Visual C++ Redistributable" }, library.Packages.Select(package => package.Name));
@@ -24,11 +24,6 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("23.01", sevenZip.LatestVersion.Version);
             Assert.Equal("Igor Pavlov", sevenZip.Vendor);
             Assert.Empty(library.UpdatedPackages);
-
-            LibraryPackageViewModel selected = null;
-            library.Commands.OnGotoPackageLibraryPageAndSelectPackage.Published += package => selected = package;
-            library.Commands.GotoPackageLibraryPageAndSelectPackage(sevenZip);
-            Assert.Same(sevenZip, selected);
         }
 
         [Fact]

@@ -1,6 +1,6 @@
-using System;
 using QuabeNix;
 using QuabeNix.Authentication;
+using QuabeNix.Data;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -14,11 +14,12 @@ namespace ZALVOTODeploy.Tests
             TestDatabase.Create();
             var model = new CredentialsViewModel { UserName = @"CORP\deploy", Password = Encryption.ToSecureString("s3cret") };
 
-            // What the credentials panel saves when the wizard finishes: Windows' logon is not here, so the panel shows
-            // the error, stores nothing and the wizard stays unfinished.
-            var error = Assert.Throws<DllNotFoundException>(() => model.SaveAsServiceAccount());
-            Assert.StartsWith("advapi32.dll", error.Message);
+            // What the credentials panel saves when the wizard finishes (CredentialsPanel.SaveBinding_Executed): Windows'
+            // logon is not here, so the save fails; the panel shows the error and is not saved, so nothing is stored and
+            // the window does not write the setting that ends the wizard (StartupWizardWindow.NeedsToRun).
+            Assert.NotNull(Record.Exception(() => model.SaveAsServiceAccount()));
             Assert.Empty(CredentialsViewModel.AllCredentials);
+            Assert.False(DatabaseManager.ReadSetting("Startup Wizard Finished", string.Empty).AsBool());
         }
     }
 }

@@ -183,7 +183,5 @@ namespace QuabeNix.ZALVOTODeploy.Library
         public void GotoPackageLibraryPage() => OnGotoPackageLibraryPage.Publish();
 
         public void GotoPackageLibraryUpdatesPage() => OnGotoPackageLibraryUpdatesPage.Publish();
-
-        public void GotoPackageLibraryPageAndSelectPackage([NotNull] LibraryPackageViewModel package) => OnGotoPackageLibraryPageAndSelectPackage.Publish(package);
     }
 }

@@ -29,7 +29,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
         }
 
         /// <summary>
-        /// Selects the package, as GotoPackageLibraryPageAndSelectPackage asks.
+        /// Selects the package, as OnGotoPackageLibraryPageAndSelectPackage asks.
         /// </summary>
         public void SelectPackage([CanBeNull] LibraryPackageViewModel package)
         {
