@@ -214,7 +214,7 @@ namespace ZALVOTODeploy.Tests
                 var deployment = new DeploymentViewModel(package, new List<string> { "old-pc.invalid", "pc2.invalid" }, null);
                 deployment.Save();
                 RunningDeployment.Start(deployment.Id).Run();
-                errors.AddRange(new[] { "old-pc.invalid", "pc2.invalid" }.Select(name => Deployment.Open(deployment.Id).Computers.Single(computer => computer.Name == name).Error.TypeName));
+                errors.AddRange(Deployment.Open(deployment.Id).Computers.OrderBy(computer => computer.Name).Select(computer => computer.Error.TypeName));
 
                 // As the exclusions list's Remove button does with the filter selected there.
                 filters.RemoveFilters.Execute(filters.Exclusions.Where(filter => filter.Filter == "old-*").ToList());
