@@ -2,7 +2,9 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using QuabeNix.License;
 using QuabeNix.Remote.Agent;
 using Xunit;
@@ -95,6 +97,33 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "second")));
             Assert.Equal(3, reported);
             Assert.Empty(Directory.GetFiles(Path.Combine(folder, "cache")));
+        }
+
+        [Fact]
+        public void AnAbortWhileAFileIsCopiedEndsTheCopyAsAnAbortNotAFailedCopy()
+        {
+            var folder = TestFolder.Create();
+            var source = Path.Combine(folder, "setup.msi");
+            File.WriteAllText(source, "one");
+            var runner = CreateRunner();
+            runner.Status.StartStep(new LocalStep());
+            var copyFile = typeof(FileCopy).GetMethod("CopyFile", BindingFlags.NonPublic | BindingFlags.Instance);
+            Exception error = null;
+            var copy = new Thread(() => error = Record.Exception(() => copyFile.Invoke(runner.FileCopy, new object[] { source, Path.Combine(folder, "copied") })));
+
+            // the copy's progress report waits here for the step, so the abort comes while the file is copied
+            lock (runner.Status.CurrentStep)
+            {
+                copy.Start();
+                while ((copy.ThreadState & ThreadState.WaitSleepJoin) == 0)
+                {
+                    Thread.Sleep(10);
+                }
+                runner.Abort();
+            }
+            copy.Join();
+
+            Assert.IsType<RunnerAbortingException>(error.InnerException);
         }
 
         [Fact]

@@ -172,7 +172,8 @@ namespace QuabeNix.Remote.Agent
                         Runner.Status.CurrentStep.FileBytesCopied += copied - lastCopy;
                         lastCopy = copied;
 
-                        return Runner.Status.IsAborting;
+                        Runner.Status.TestAbort();
+                        return false;
                     });
                     break;
                 }
