@@ -100,6 +100,23 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
+        public void TheFileCacheCopiesAFileCopiedAgainBeforeItIsClearedToTheNewPathToo()
+        {
+            var folder = TestFolder.Create();
+            var source = Path.Combine(folder, "setup.msi");
+            File.WriteAllText(source, "one");
+            var runner = CreateRunner();
+            runner.Target.FileSystem.IndexedDirectory = folder;
+            var cache = runner.FileCopy.Cache;
+
+            cache.CopyFile(source, Path.Combine(folder, "first"), 0, (total, copied) => false);
+            cache.CopyFile(source, Path.Combine(folder, "second"), 0, (total, copied) => false);
+
+            Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "first")));
+            Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "second")));
+        }
+
+        [Fact]
         public void AnAbortWhileAFileIsCopiedEndsTheCopyAsAnAbortNotAFailedCopy()
         {
             var folder = TestFolder.Create();

@@ -63,6 +63,10 @@ namespace QuabeNix.Remote.Agent
                     File.Move(Path.Combine(CachePath, fileGuid.ToString()), fileAccessPath);
                     CopiedFiles[fileGuid] = fileAccessPath;
                 }
+                else if (!CopiedFiles[fileGuid].EqualsIgnoreCase(fileAccessPath))
+                {
+                    File.Copy(CopiedFiles[fileGuid], fileAccessPath);
+                }
 
                 // Report the file as fully copied
                 statusCallback(localFileSize, localFileSize);
