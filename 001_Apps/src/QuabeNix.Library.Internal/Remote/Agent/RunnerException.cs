@@ -8,7 +8,7 @@ namespace QuabeNix.Remote.Agent
     [PublicAPI, Serializable]
     public sealed class AccessDeniedException : ServiceManagerException
     {
-        public AccessDeniedException() : base(unchecked ((int)0x8010006e))
+        public AccessDeniedException() : base(unchecked ((int)0x8010006a))
         {
         }
     }
