@@ -32,7 +32,7 @@ namespace QuabeNix.RemoteRepair
 			Worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
 
 			Timer.Tick += Timer_Tick;
-			Timer.Interval = new TimeSpan(500);
+			Timer.Interval = TimeSpan.FromMilliseconds(500);
 			
 			Timer.Start();
 		}
@@ -62,6 +62,7 @@ namespace QuabeNix.RemoteRepair
 
 		private void Window_Closed(object sender, EventArgs e)
 		{
+			Timer.Stop();
 			Worker.Dispose();
 		}
 

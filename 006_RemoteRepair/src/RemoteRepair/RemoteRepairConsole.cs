@@ -104,7 +104,7 @@ namespace QuabeNix.RemoteRepair
             _worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
 
             _timer.Tick += Timer_Tick;
-            _timer.Interval = new TimeSpan( 500 );
+            _timer.Interval = TimeSpan.FromMilliseconds( 500 );
         }
 
         private ProcessWindow( [NotNull] Processor processor )
@@ -149,6 +149,7 @@ namespace QuabeNix.RemoteRepair
 
         private void Window_Closed( object sender, EventArgs e )
         {
+            _timer.Stop();
             _worker.Dispose();
         }
 
