@@ -50,7 +50,7 @@ namespace QuabeNix.RemoteRepair.Engine
 				Assert.NotNull(item).Run();
 			}
 
-			foreach (var item in Items.TakeWhile(item => _running))
+			foreach (var item in Items.TakeWhile(item => item != null && item.Finished))
 			{
 				Assert.NotNull(item).Cleanup();
 			}
