@@ -59,10 +59,18 @@ namespace QuabeNix.RemoteRepair.Engine.RemoteTests
                     throw new Win32Exception();
                 }
 
-                // remove service
-                if (!Win32.DeleteService(svcHandle))
+                try
                 {
-                    throw new Win32Exception();
+                    // remove service
+                    if (!Win32.DeleteService(svcHandle))
+                    {
+                        throw new Win32Exception();
+                    }
+                }
+                finally
+                {
+                    // close service
+                    Win32.CloseServiceHandle(svcHandle);
                 }
             }
             finally
