@@ -84,13 +84,14 @@ namespace QuabeNix.ZALVOTODeploy
 
             private set
             {
+                var isChanged = this._error == null || this._error.TypeName != value.TypeName || this._error.Message != value.Message;
                 this._error = value;
                 if (!this._error.Data.ContainsKey("Package"))
                 {
                     this._error.Data["Package"] = this.Deployment.Deployment.PackagePath;
                 }
 
-                this.IsChanged = true;
+                this.IsChanged |= isChanged;
             }
         }
 
