@@ -121,6 +121,7 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal(CopyMode.Pull, saved.EffectiveCopyMode);
             Assert.Equal(30, saved.EffectiveTimeout);
             Assert.True(PackageDefinition.GetRunAsLocalSystem(7));
+            Assert.True(Package.GetRunAsLocalSystem(1));
             Assert.True(saved.OfflineStatus.TryWol);
             Assert.False(saved.OfflineStatus.UsePing);
 

@@ -72,7 +72,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         {
             using (var database = Assert.NotNull(DatabaseManager.Current).NewDatabase(readOnly: true))
             {
-                return database.Query("select RunAsLocalSystem from Packages where PackageId = @0", packageId).Select(row => row.Get<bool?>("RunAsLocalSystem")).FirstOrDefault();
+                return database.Query("select RunAsLocalSystem from PackageDefinitions where PackageDefinitionId = (select PackageDefinitionId from Packages where PackageId = @0)", packageId).Select(row => row.Get<bool?>("RunAsLocalSystem")).FirstOrDefault();
             }
         }
 
