@@ -26,7 +26,7 @@ namespace QuabeNix.Controls
             remove => CommandManager.RequerySuggested -= value;
         }
 
-        public bool CanExecute(object parameter) => (parameter is T || parameter == null) && (_canExecute?.Invoke((T)parameter) ?? true);
+        public bool CanExecute(object parameter) => (parameter is T || parameter == null && default(T) == null) && (_canExecute?.Invoke((T)parameter) ?? true);
 
         public void Execute(object parameter) => _execute((T)parameter);
     }
