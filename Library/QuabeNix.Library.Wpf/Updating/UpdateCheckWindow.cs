@@ -19,6 +19,7 @@ namespace QuabeNix.Updating
             ResizeMode = ResizeMode.NoResize;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
             var close = new Button { Content = "Close", IsCancel = true, IsDefault = true, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 12, 0, 0), MinWidth = 75 };
+            close.Click += (sender, e) => Close();
             var panel = new StackPanel { Margin = new Thickness(12) };
             panel.Children.Add(new TextBlock { Text = "{0} {1}".FormatWith(info.ProductName, info.Version) });
             panel.Children.Add(new TextBlock { Text = "No update service is available to check for a newer version.", Margin = new Thickness(0, 6, 0, 0) });
