@@ -267,7 +267,8 @@ namespace QuabeNix.ZALVOTODeploy
 
             if (e.Property == SelectedItemProperty)
             {
-                OnSelectionChanged();
+                if (!_freezeSelectedItem)
+                    OnSelectionChanged();
 
                 if (!_freezeSelectedItem)
                     Tree.SelectedNode = SelectedItem;
