@@ -215,6 +215,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
         private void ExpandParent([NotNull] TreeListNode nodeItem) {
             if (nodeItem.ParentNode != null && !nodeItem.ParentNode.IsExpanded) {
                 this.ExpandParent(nodeItem.ParentNode);
+                nodeItem.ParentNode.IsExpanded = true;
             }
         }
 
