@@ -563,6 +563,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
                 } else {
                     this.SelectedStep = null;
                 }
+            } else {
+                this.SelectedStep = null;
             }
 
             if (this._freezeSelectedNode) {
