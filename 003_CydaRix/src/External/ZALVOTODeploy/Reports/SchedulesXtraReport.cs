@@ -187,7 +187,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         }
 
         CreateDocument(true);
-        _isLoadedChanged.Publish(this, EventArgs.Empty);
+        _delayedLoading.Start();
       }
     }
 
