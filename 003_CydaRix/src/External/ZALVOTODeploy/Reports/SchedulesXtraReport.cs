@@ -467,7 +467,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
       xrTableCell12.DataBindings.AddRange(new XRBinding[] { new XRBinding("Text", null, "Schedules.NextRun") });
       xrTableCell12.Name = "xrTableCell12";
       xrTableCell12.StyleName = "oddRowStyle";
-      xrTableCell12.Text = "(ever)";
+      xrTableCell12.NullValueText = "(never)";
       xrTableCell12.Weight = 0.734103822935922D;
 
       // xrTableRow16
