@@ -754,6 +754,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
             dl._packageNameTextBlocks.ForEach(item =>
                 BindingOperations.ClearBinding(item, VisibilityManager.IsVisibleProperty));
+            dl._packageNameTextBlocks.ForEach(dl.PackageNameTextBind);
         }
 
         private readonly SafeDispatcherTimer _delayedUpdatePrintSource = new SafeDispatcherTimer();
