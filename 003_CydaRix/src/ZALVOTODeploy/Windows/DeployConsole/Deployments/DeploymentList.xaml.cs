@@ -980,7 +980,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             if (DeploymentsGrid.ItemsSource != null)
             {
                 var deployments = DeploymentsGrid.ItemsSource.OfType<DeploymentViewModel>();
-                var newest = deployments.OrderBy(item => NotNull(item).Created);
+                var newest = deployments.OrderByDescending(item => NotNull(item).Created).Take(1);
                 SelectDeployments(newest);
             }
         }
