@@ -45,7 +45,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences {
             }
             Prompt.ShowWaitPointer();
             var senderAddress = MailServerSettings.Current.Sender;
-            if (Network.IsEmailAddress(senderAddress) == false) {
+            if (Network.IsEmailAddress(address) == false) {
                 Prompt.Warning("Please enter a valid e-mail address");
                 return;
             }
