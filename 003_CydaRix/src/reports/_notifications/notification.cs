@@ -113,7 +113,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 				var start = fileName.IndexOf('(');
 				var end = fileName.IndexOf(')', start);
 				if (end > start &&
-					int.TryParse(fileName.Substring(start + 1, end - start - 2), out i))
+					int.TryParse(fileName.Substring(start + 1, end - start - 1), out i))
 				{
 					fileName = fileName.Left(start);
 				}
