@@ -55,7 +55,7 @@ namespace QuabeNix.ZALVOTODeploy
             }
 
             Prompt.ShowWaitPointer();
-            var dialog = new System.Windows.Forms.OpenFileDialog
+            using var dialog = new System.Windows.Forms.OpenFileDialog
             {
                 CheckFileExists = true,
                 CheckPathExists = true,
