@@ -24,7 +24,9 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks {
     {
       InitializeComponent();
 
-      SpiceworksGroupClient.Current.Updated.Subscribe(p => ViewModelThreads.InvokeOrBegin(() => OnGroupUpdated(p)));
+      Action<SpiceworksCollectionId> groupUpdated = p => ViewModelThreads.InvokeOrBegin(() => OnGroupUpdated(p));
+      SpiceworksGroupClient.Current.Updated.Subscribe(groupUpdated);
+      Closed += (sender, e) => SpiceworksGroupClient.Current.Updated.Unsubscribe(groupUpdated);
 
       if (this.GetIsDesignMode()) return;
 
