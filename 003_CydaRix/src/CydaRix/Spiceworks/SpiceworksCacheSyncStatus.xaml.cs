@@ -23,7 +23,9 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks
         {
             InitializeComponent();
             Loaded += (sender, e) => ShowLastSync();
-            SpiceworksGroupClient.Current.Updated.Subscribe(id => ViewModelThreads.BeginInvoke(ShowLastSync));
+            System.Action<SpiceworksCollectionId> updated = id => ViewModelThreads.BeginInvoke(ShowLastSync);
+            Loaded += (sender, e) => SpiceworksGroupClient.Current.Updated.Subscribe(updated);
+            Unloaded += (sender, e) => SpiceworksGroupClient.Current.Updated.Unsubscribe(updated);
         }
 
         public bool ShowLongDate
