@@ -75,7 +75,7 @@ namespace QuabeNix.ZALVOTODeploy
 
         private void Toolbar_OnLoaded(object sender, RoutedEventArgs e)
         {
-            ModifyWindowState();
+            _currentWindowState = ModifyWindowState();
         }
     }
 }
