@@ -1720,8 +1720,11 @@ namespace QuabeNix.ZALVOTODeploy
          {
             System.Windows.Resources.StreamResourceInfo streamInfo = System.Windows.Application.GetResourceStream(GetUri(name));
             Assert.NotNull(streamInfo);
-            Icon icon = new Icon(streamInfo.Stream);
-            return icon.ToBitmapImage();
+            using (streamInfo.Stream)
+            using (Icon icon = new Icon(streamInfo.Stream))
+            {
+               return icon.ToBitmapImage();
+            }
          }
          catch (Exception)
          {
