@@ -82,7 +82,11 @@ namespace QuabeNix.ZALVOTODeploy.Resources
             {
                 var info = System.Windows.Application.GetResourceStream(GetUri(name));
                 Assertion.NotNull(info);
-                return new Icon(info.Stream).ToBitmapSource();
+                using (info.Stream)
+                using (var icon = new Icon(info.Stream))
+                {
+                    return icon.ToBitmapSource();
+                }
             }
             catch (Exception)
             {
