@@ -78,6 +78,20 @@ namespace ZALVOTODeploy.Tests
             Assert.Equal("Mine", report.Parameters.Single(item => item.Name == "definitionNameParameter").Value);
         }
 
+        [Fact]
+        public void TheDeploymentsReportListsTheComputersOfTheDeploymentsItWasMadeWith()
+        {
+            var report = new DeploymentsXtraReport(new[] { CreateDeployment() });
+            Assert.Same(report.DataSource, Field<DetailReportBand>(report, "deploymentComputersReport").DataSource);
+        }
+
+        [Fact]
+        public void TheTargetListReportListsTheTargetsOfTheListItWasMadeWith()
+        {
+            var report = new TargetListXtraReport(new TargetListViewModel(null) { Name = "Office" });
+            Assert.Same(report.DataSource, Field<DetailReportBand>(report, "DetailReport").DataSource);
+        }
+
         private static DeploymentViewModel CreateDeployment()
         {
             TestDatabase.Create();

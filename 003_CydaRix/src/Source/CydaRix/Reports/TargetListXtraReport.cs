@@ -14,6 +14,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 			StyleSheet.AddRange( GetAllStyles );
 			InitializeComponent();
 			DataSource = (object) new TargetListReportDataSet( targetList );
+			DetailReport.DataSource = DataSource;
 		}
 
 		protected override void OnMarginOrSizeChanged( Size<DeciInch> size )

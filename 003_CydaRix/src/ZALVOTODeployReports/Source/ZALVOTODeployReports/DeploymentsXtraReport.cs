@@ -28,6 +28,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             _originalWeights[runTimeFieldDetail] = runTimeFieldDetail.Weight;
 
             DataSource = new DeploymentsReportDataSet(deployments);
+            deploymentComputersReport.DataSource = DataSource;
 
             summaryElapsedField.BeforePrint += TimeSpanOnBeforePrint;
             runTimeFieldDetail.BeforePrint += TimeSpanOnBeforePrint;
