@@ -111,11 +111,14 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             }
             else
             {
-                Loaded += (sender, args) =>
-                {
-                    ActiveTab.IsSelected = true;
-                    List?.SelectDeployment(id);
-                };
+                Loaded += onLoaded;
+            }
+
+            void onLoaded(object sender, RoutedEventArgs args)
+            {
+                Loaded -= onLoaded;
+                ActiveTab.IsSelected = true;
+                List?.SelectDeployment(id);
             }
         }
 
@@ -128,11 +131,14 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             }
             else
             {
-                Loaded += (sender, args) =>
-                {
-                    ActiveTab.IsSelected = true;
-                    List?.SelectDeployments(deployments);
-                };
+                Loaded += onLoaded;
+            }
+
+            void onLoaded(object sender, RoutedEventArgs args)
+            {
+                Loaded -= onLoaded;
+                ActiveTab.IsSelected = true;
+                List?.SelectDeployments(deployments);
             }
         }
 
