@@ -97,7 +97,13 @@ namespace QuabeNix.ZALVOTODeploy.Library
             }
             else
             {
-                Loaded += (sender, args) => Tabs.SelectedIndex = index;
+                Loaded += onLoaded;
+            }
+
+            void onLoaded(object sender, RoutedEventArgs args)
+            {
+                Loaded -= onLoaded;
+                OnGotoTab_Published(index, package);
             }
         }
 
