@@ -48,6 +48,7 @@ internal sealed class TargetImportContextMenu : AAContextMenu
     private void RefreshItems()
     {
         ItemsSource = TargetsImportMenu.CreateNewItems( AllowLinks );
+        SetCommandTarget();
     }
 
     private void SetCommandTarget()

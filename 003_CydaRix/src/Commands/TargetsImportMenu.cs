@@ -37,6 +37,7 @@ internal sealed class TargetsImportMenu : MenuBarMenu
     internal static void SetCommandTarget( [CanBeNull] List<object?>? menu, TargetsEditor target )
     {
         menu?.OfType<CommandMenuBarItem>().ForEach( item => item.CommandTarget = target );
+        menu?.OfType<MenuBarMenu>().Select( sub => sub.ItemsSource ).OfType<List<CommandMenuBarItem>>().SelectMany( items => items ).ForEach( item => item.CommandTarget = target );
     }
 
     internal static List<object?> CreateNewItems( bool allowLinks )
