@@ -172,7 +172,7 @@ public partial class PackageTree
 
 	[NotNull]
 	public static readonly DependencyProperty IncludeConsoleUserIdProperty = DependencyProperty.Register(nameof(IncludeConsoleUserId),
-		typeof(ConsoleUsersInfoId), typeof(PackageTree), new FrameworkPropertyMetadata(default(ConsoleUsersInfoId)));
+		typeof(ConsoleUsersInfoId), typeof(PackageTree), new FrameworkPropertyMetadata(default(ConsoleUsersInfoId), (d, e) => ((PackageTree)d).ResetNodes()));
 
 	public ConsoleUsersInfoId IncludeConsoleUserId
 	{
