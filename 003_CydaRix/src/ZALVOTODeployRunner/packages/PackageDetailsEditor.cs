@@ -131,7 +131,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                         DXTabItem item = o as DXTabItem;
                         if (item != null && item.Visibility == Visibility.Visible)
                         {
-                            tabs.SelectedIndex = item.TabIndex;
+                            tabs.SelectedIndex = tabs.Items.IndexOf(item);
                             break;
                         }
                     }
@@ -149,7 +149,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                                 DXTabItem item = o as DXTabItem;
                                 if (item != null && item.Visibility == Visibility.Visible)
                                 {
-                                    tabIndex = item.TabIndex;
+                                    tabIndex = tabs.Items.IndexOf(item);
                                     break;
                                 }
                             }
