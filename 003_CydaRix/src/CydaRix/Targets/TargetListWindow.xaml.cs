@@ -43,6 +43,7 @@ namespace QuabeNix.ZALVOTODeploy.Targets {
             UpdateHelpTopic();
 
             TargetListViewModel.AllTargetLists.Changed.Subscribe(this.TargetListsChanged);
+            Closed += (sender, args) => TargetListViewModel.AllTargetLists.Changed.Unsubscribe(this.TargetListsChanged);
         }
 
         TargetListWindow(TargetListViewModel list)
