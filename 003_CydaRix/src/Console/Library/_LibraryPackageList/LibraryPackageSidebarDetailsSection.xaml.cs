@@ -56,7 +56,10 @@ public partial class LibraryPackageSidebarDetailsSection
         {
             ViewModelThreads.Invoke(() =>
             {
-                LibraryPackage?.LatestVersion.PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
+                _latestVersion?.PropertyChanged.Unsubscribe(LatestVersion_OnPropertyChanged);
+                _latestVersion = LibraryPackage?.LatestVersion;
+                _latestVersion?.PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
+                descriptionBox.Text = _latestVersion?.Description;
             });
         }
     }
@@ -65,14 +68,14 @@ public partial class LibraryPackageSidebarDetailsSection
     {
         if (e.OldValue is LibraryPackageViewModel oldPackage)
         {
-            oldPackage.LatestVersion.PropertyChanged.Unsubscribe(LatestVersion_OnPropertyChanged);
+            _latestVersion?.PropertyChanged.Unsubscribe(LatestVersion_OnPropertyChanged);
             oldPackage.PropertyChanged.Unsubscribe(LibraryPackage_OnPropertyChanged);
         }
 
         if (e.NewValue is LibraryPackageViewModel newPackage)
         {
             newPackage.PropertyChanged.Subscribe(LibraryPackage_OnPropertyChanged);
-            newPackage.LatestVersion.PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
+            (_latestVersion = newPackage.LatestVersion).PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
 
             descriptionBox.Text = newPackage.LatestVersion.Description;
         }
@@ -85,6 +88,8 @@ public partial class LibraryPackageSidebarDetailsSection
     #endregion
 
     #region Properties
+
+    private LibraryPackageVersionViewModel? _latestVersion;
 
     [CanBeNull]
     public LibraryPackageViewModel LibraryPackage => DataContext as LibraryPackageViewModel;
