@@ -85,15 +85,17 @@ namespace QuabeNix.ZALVOTODeploy.Packages
             Save();
         }
 
-        private void Save()
+        private bool Save()
         {
             try
             {
                 Package.Save();
+                return true;
             }
             catch (Exception exception)
             {
                 Prompt.Warning(exception);
+                return false;
             }
         }
 
@@ -106,7 +108,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         {
             if (Package.IsChanged && Prompt.YesNo(DeployAppStrings.Save_Package_Changes_Prompt.FormatWith(Package.Name), MessageBoxResult.Yes) == MessageBoxResult.Yes)
             {
-                Save();
+                if (!Save())
+                {
+                    e.Cancel = true;
+                    return;
+                }
             }
 
             Package.RejectChanges();
