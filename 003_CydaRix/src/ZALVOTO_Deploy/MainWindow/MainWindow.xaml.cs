@@ -100,7 +100,7 @@ namespace QuabeNix.ZALVOTODeploy
         /// </summary>
         private void ResumeFailedStep_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            var deployment = GetSelectedDeployments(e.OriginalSource).Single(item => item.IsFinished && item.IsFailed);
+            var deployment = GetSelectedDeployments(e.OriginalSource).Single(item => item.IsFinished && item.IsFailed && item.ActualPackage != null);
             var failed = DeploymentComputerClient.Current.OpenAllForDeployment(deployment.Id).Where(item => item.IsFailed).ToList();
             var resume = new DeploymentViewModel(deployment, failed);
             foreach (var target in resume.Targets.OfType<TargetPackageComputerViewModel>())
