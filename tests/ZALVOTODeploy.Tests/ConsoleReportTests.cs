@@ -79,17 +79,18 @@ namespace ZALVOTODeploy.Tests
         }
 
         [Fact]
-        public void TheDeploymentsReportListsTheComputersOfTheDeploymentsItWasMadeWith()
+        public void EachReportsDetailBandsReadTheDataItWasMadeWith()
         {
-            var report = new DeploymentsXtraReport(new[] { CreateDeployment() });
-            Assert.Same(report.DataSource, Field<DetailReportBand>(report, "deploymentComputersReport").DataSource);
-        }
-
-        [Fact]
-        public void TheTargetListReportListsTheTargetsOfTheListItWasMadeWith()
-        {
-            var report = new TargetListXtraReport(new TargetListViewModel(null) { Name = "Office" });
-            Assert.Same(report.DataSource, Field<DetailReportBand>(report, "DetailReport").DataSource);
+            var deployments = new DeploymentsXtraReport(new[] { CreateDeployment() });
+            Assert.Same(deployments.DataSource, Field<DetailReportBand>(deployments, "deploymentComputersReport").DataSource);
+            var targetList = new TargetListXtraReport(new TargetListViewModel(null) { Name = "Office" });
+            Assert.Same(targetList.DataSource, Field<DetailReportBand>(targetList, "DetailReport").DataSource);
+            var schedules = new SchedulesXtraReport(new ScheduleViewModel[0]);
+            Assert.All(new[] { "targetsDetailReport1", "targetsDetailReport2", "targetsExDetailReport", "packagesDetailReport", "triggersDetailReport" },
+                name => Assert.Same(schedules.DataSource, Field<DetailReportBand>(schedules, name).DataSource));
+            var scheduleDeployments = new ScheduleDeploymentsXtraReport(new ScheduleViewModel(null), new DeploymentReportModel[0]);
+            Assert.All(new[] { "deploymentDetailsReport", "deploymentComputersReport" },
+                name => Assert.Same(scheduleDeployments.DataSource, Field<DetailReportBand>(scheduleDeployments, name).DataSource));
         }
 
         private static DeploymentViewModel CreateDeployment()

@@ -121,6 +121,11 @@ namespace QuabeNix.ZALVOTODeploy.Reports
     {
       InitializeComponent();
       ReportDataSource = new SchedulesReportDataSet();
+      targetsDetailReport1.DataSource = DataSource;
+      targetsDetailReport2.DataSource = DataSource;
+      targetsExDetailReport.DataSource = DataSource;
+      packagesDetailReport.DataSource = DataSource;
+      triggersDetailReport.DataSource = DataSource;
       ReportDataSource.LoadingCompleted.Published += LoadingCompleted;
 
       // hide sub-reports

@@ -18,6 +18,8 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             InitializeComponent();
 
             DataSource = new ScheduleDeploymentsReportDataSet(schedule, deployments);
+            deploymentDetailsReport.DataSource = DataSource;
+            deploymentComputersReport.DataSource = DataSource;
 
             _originalWeights[errorFieldDetail] = errorFieldDetail.Weight;
             _originalWeights[startedFieldDetail] = startedFieldDetail.Weight;
