@@ -86,6 +86,7 @@ namespace ZALVOTODeploy.Tests
             var cache = runner.FileCopy.Cache;
 
             cache.CopyFile(source, Path.Combine(folder, "first"), 0, (total, copied) => false);
+            cache.CopyFile(source, Path.Combine(folder, "again"), 0, (total, copied) => false);
             var copied = File.ReadAllText(Path.Combine(folder, "first"));
             cache.Clear();
             File.WriteAllText(source, "two");
@@ -93,27 +94,11 @@ namespace ZALVOTODeploy.Tests
             cache.CopyFile(source, Path.Combine(folder, "second"), 0, (total, bytes) => { reported = bytes; return false; });
 
             Assert.Equal("one", copied);
+            Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "again")));
             Assert.False(File.Exists(Path.Combine(folder, "first")));
             Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "second")));
             Assert.Equal(3, reported);
             Assert.Empty(Directory.GetFiles(Path.Combine(folder, "cache")));
-        }
-
-        [Fact]
-        public void TheFileCacheCopiesAFileCopiedAgainBeforeItIsClearedToTheNewPathToo()
-        {
-            var folder = TestFolder.Create();
-            var source = Path.Combine(folder, "setup.msi");
-            File.WriteAllText(source, "one");
-            var runner = CreateRunner();
-            runner.Target.FileSystem.IndexedDirectory = folder;
-            var cache = runner.FileCopy.Cache;
-
-            cache.CopyFile(source, Path.Combine(folder, "first"), 0, (total, copied) => false);
-            cache.CopyFile(source, Path.Combine(folder, "second"), 0, (total, copied) => false);
-
-            Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "first")));
-            Assert.Equal("one", File.ReadAllText(Path.Combine(folder, "second")));
         }
 
         [Fact]
