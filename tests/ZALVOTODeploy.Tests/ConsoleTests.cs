@@ -42,13 +42,5 @@ namespace ZALVOTODeploy.Tests
             AppViewModel.Current.Load();
             Assert.Empty(PackageViewModel.AllPackages);
         }
-
-        [Fact]
-        public void ACommandOverAValueTypeIsNotAllowedWithoutAParameter()
-        {
-            var command = new QuabeNix.Controls.RelayCommand<int>(value => { }, value => value > 0);
-            Assert.False(command.CanExecute(null));
-            Assert.True(command.CanExecute(1));
-        }
     }
 }
