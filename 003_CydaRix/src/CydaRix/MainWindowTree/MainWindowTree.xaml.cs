@@ -268,10 +268,10 @@ namespace QuabeNix.ZALVOTODeploy
             if (e.Property == SelectedItemProperty)
             {
                 if (!_freezeSelectedItem)
+                {
                     OnSelectionChanged();
-
-                if (!_freezeSelectedItem)
                     Tree.SelectedNode = SelectedItem;
+                }
             }
         }
 

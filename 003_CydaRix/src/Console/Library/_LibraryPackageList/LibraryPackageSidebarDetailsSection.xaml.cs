@@ -75,7 +75,8 @@ public partial class LibraryPackageSidebarDetailsSection
         if (e.NewValue is LibraryPackageViewModel newPackage)
         {
             newPackage.PropertyChanged.Subscribe(LibraryPackage_OnPropertyChanged);
-            (_latestVersion = newPackage.LatestVersion).PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
+            _latestVersion = newPackage.LatestVersion;
+            _latestVersion.PropertyChanged.Subscribe(LatestVersion_OnPropertyChanged);
 
             descriptionBox.Text = newPackage.LatestVersion.Description;
         }
