@@ -11,8 +11,7 @@ namespace QuabeNix.ZALVOTODeploy
         private static int Main(string[] args)
         {
             args = ProcessLegacyArguments(args);
-            int result = CommandProcessor.Execute(args);
-            return result;
+            return CommandProcessor.Execute(args);
         }
 
         private static string[] ProcessLegacyArguments(IEnumerable<string> args)
@@ -28,8 +27,7 @@ namespace QuabeNix.ZALVOTODeploy
                 }
                 else { result.Add(arg); }
             }
-            var someResult = result.ToArray();
-            return someResult;
+            return result.ToArray();
         }
     }
 }
