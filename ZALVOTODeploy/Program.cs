@@ -16,7 +16,7 @@ namespace QuabeNix.ZALVOTODeploy
 
         private static string[] ProcessLegacyArguments(IEnumerable<string> args)
         {
-            var result = new System.Collections.Generic.List<string>();
+            var result = new List<string>();
             foreach (string arg in args)
             {
                 Match match = Regex.Match(arg, @"schedule=(.+)", RegexOptions.IgnoreCase);
