@@ -52,9 +52,9 @@ namespace QuabeNix.ZALVOTODeploy.Commands
         protected override Transfer GetTransfer()
         {
             TransferMap transfer = new TransferMap("SystemInfo");
-            foreach (var di in GetItems())
+            foreach (var item in GetItems())
             {
-                transfer.Add(di.Key, di.Value, true);
+                transfer.Add(item.Key, item.Value, true);
             }
             return transfer;
         }
