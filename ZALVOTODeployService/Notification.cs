@@ -163,8 +163,7 @@ namespace QuabeNix.ZALVOTODeploy
         private static string ReplaceVariable([NotNull] string message, string name, object value)
         {
             string pattern = Regex.Escape("%{0}%".FormatWith(name));
-            string result = Regex.Replace(message, pattern, EncodeHtml(value.AsString()), RegexOptions.IgnoreCase);
-            return result;
+            return Regex.Replace(message, pattern, EncodeHtml(value.AsString()), RegexOptions.IgnoreCase);
         }
 
         public static void SendNotification([NotNull] RunningDeployment deployment)
