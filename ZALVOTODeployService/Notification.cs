@@ -147,7 +147,7 @@ namespace QuabeNix.ZALVOTODeploy
 
         private static void LoadHtmlTemplate()
         {
-            string templatePath = System.IO.Path.Combine(QuabeNix.AppInfo.Entry.AssemblyDirectory, "Notification.html");
+            string templatePath = Path.Combine(AppInfo.Entry.AssemblyDirectory, "Notification.html");
             MessageTemplate = File.Exists(templatePath) ? File.ReadAllText(templatePath) : string.Empty;
             ComputerRowTemplate = GetSubTemplate(MessageTemplate, "computerrow");
         }
