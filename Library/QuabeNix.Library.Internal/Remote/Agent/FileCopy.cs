@@ -193,9 +193,9 @@ namespace QuabeNix.Remote.Agent
 
         internal void CountBytesToCopy()
         {
-            foreach (var serviceFile in _copyDirectories)
+            foreach (var copyDirectory in _copyDirectories)
             {
-                Runner.Status.CurrentStep.FileBytesToCopy += CountDirectoryBytesToCopy(serviceFile);
+                Runner.Status.CurrentStep.FileBytesToCopy += CountDirectoryBytesToCopy(copyDirectory);
             }
             foreach (var sourceFile in _copyFiles.Keys)
             {
