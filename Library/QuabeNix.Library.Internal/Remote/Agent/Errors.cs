@@ -27,9 +27,7 @@ namespace QuabeNix.Remote.Agent
 
       if (ex is UnauthorizedAccessException)
       {
-        string detail = message;
-
-        return new AuthorizationException("Access Denied - " + detail, filePath, ex);
+        return new AuthorizationException("Access Denied - " + message, filePath, ex);
       }
 
       if (Win32.IsWin32Error(ex, 1326L))
@@ -49,10 +47,7 @@ namespace QuabeNix.Remote.Agent
 
       if (ex is IOException)
       {
-        var exception = 
-          ((IOException) ex).Reflect();
-
-        if (exception.GetPropertyValue("HResult").Reflect().AsLong() == -2147024864)
+        if (ex.Reflect().GetPropertyValue("HResult").Reflect().AsLong() == -2147024864)
           return new FileInUseException(message, ex, filePath);
       }
 

@@ -222,9 +222,7 @@ namespace QuabeNix.Remote.Agent
 
             try
             {
-                var info = new System.IO.FileInfo(installFileName);
-
-                return info.Length;
+                return new FileInfo(installFileName).Length;
             }
             catch (Exception ex)
             {

@@ -295,9 +295,7 @@ namespace QuabeNix.Remote.Agent
         if (!_currentRunStart.HasValue)
           return _lastRunTime;
 
-        TimeSpan result = _lastRunTime + _currentRunStart.Value.Elapsed().StripMilliseconds();
-
-        return result;
+        return _lastRunTime + _currentRunStart.Value.Elapsed().StripMilliseconds();
       }
     }
 
