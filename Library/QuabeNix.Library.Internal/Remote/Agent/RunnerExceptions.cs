@@ -415,7 +415,7 @@ namespace QuabeNix.Remote.Agent
     [PublicAPI, Serializable]
     public sealed class UnexpectedNetworkErrorException : FileException
     {
-        public UnexpectedNetworkErrorException(String path) : base(new Win32Exception(59).Message, path)
+        public UnexpectedNetworkErrorException(String path) : base(new Win32Exception(Win32.ERROR_UNEXP_NET_ERR).Message, path)
         {
         }
     }
