@@ -179,7 +179,7 @@ namespace QuabeNix.Remote.Agent
 
     private readonly RunnerStatus _status;
     private readonly string _title;
-    public readonly IRunnerStep _step;
+    private readonly IRunnerStep _step;
 
     internal RunnerStepStatus(RunnerStatus status, StepStatus source)
     {
