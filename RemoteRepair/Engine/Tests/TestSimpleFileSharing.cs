@@ -21,7 +21,7 @@ namespace QuabeNix.RemoteRepair.Engine.Tests
         /// </summary>
         protected override void Execute()
         {
-            var forceGuestObject = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Lsa", "ForceGuest", -1).Reflect();
+            var forceGuestObject = Registry.GetValue(RepairDisableSimpleFileSharing.RegistryKey, RepairDisableSimpleFileSharing.RegistryValue, -1).Reflect();
 
             // was simple file sharing enabled?
             if (forceGuestObject.AsInt() == 1)
