@@ -16,26 +16,26 @@ namespace QuabeNix.RemoteRepair.Engine.Dcom
 			// Microsoft name (above), and SID
 
 			// Access
-			AddDefault(PermissionSet.DefaultAccessPermission, "S-1-5-10", Limit.Local, Limit.Remote); // Self. Allow:Local+Remote
-			AddDefault(PermissionSet.DefaultAccessPermission, "S-1-5-18", Limit.Local); // Local System. Allow: Local
-			AddDefault(PermissionSet.DefaultAccessPermission, "S-1-5-32-544", Limit.Local, Limit.Remote); // Administrators Allow: Local+Remote
+			AddDefault(PermissionSet.DefaultAccessPermission, Sids.Self, Limit.Local, Limit.Remote); // Self. Allow:Local+Remote
+			AddDefault(PermissionSet.DefaultAccessPermission, Sids.LocalSystem, Limit.Local); // Local System. Allow: Local
+			AddDefault(PermissionSet.DefaultAccessPermission, Sids.Administrators, Limit.Local, Limit.Remote); // Administrators Allow: Local+Remote
 
 			// Launch
-			AddDefault(PermissionSet.DefaultLaunchPermission, "S-1-5-18", Limit.Local, Limit.LocalActivation); // Local System. Allow: Local+LocalActivation
-			AddDefault(PermissionSet.DefaultLaunchPermission, "S-1-5-32-544", Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Administrators. Allow: Local+LocalActivation+Remote+RemoteActivation
-			AddDefault(PermissionSet.DefaultLaunchPermission, "S-1-5-4", Limit.Local, Limit.LocalActivation); // INTERACTIVE. Allow: Local+LocalActivation
+			AddDefault(PermissionSet.DefaultLaunchPermission, Sids.LocalSystem, Limit.Local, Limit.LocalActivation); // Local System. Allow: Local+LocalActivation
+			AddDefault(PermissionSet.DefaultLaunchPermission, Sids.Administrators, Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Administrators. Allow: Local+LocalActivation+Remote+RemoteActivation
+			AddDefault(PermissionSet.DefaultLaunchPermission, Sids.Interactive, Limit.Local, Limit.LocalActivation); // INTERACTIVE. Allow: Local+LocalActivation
 
 			// Machine Access
-			AddDefault(PermissionSet.MachineAccessRestriction, "S-1-1-0", Limit.Local, Limit.Remote); // Everyone. Allow: Local+Remote
-			AddDefault(PermissionSet.MachineAccessRestriction, "S-1-5-32-559", Limit.Local, Limit.Remote); // Performance Log Users. Allow: Local+Remote
-			AddDefault(PermissionSet.MachineAccessRestriction, "S-1-5-32-562", Limit.Local, Limit.Remote); // Distributed COM Users Allow: Local+Remote
-			AddDefault(PermissionSet.MachineAccessRestriction, "S-1-5-7", Limit.Local); // ANONYMOUS LOGON Allow: Local
+			AddDefault(PermissionSet.MachineAccessRestriction, Sids.Everyone, Limit.Local, Limit.Remote); // Everyone. Allow: Local+Remote
+			AddDefault(PermissionSet.MachineAccessRestriction, Sids.PerformanceLogUsers, Limit.Local, Limit.Remote); // Performance Log Users. Allow: Local+Remote
+			AddDefault(PermissionSet.MachineAccessRestriction, Sids.DcomUsers, Limit.Local, Limit.Remote); // Distributed COM Users Allow: Local+Remote
+			AddDefault(PermissionSet.MachineAccessRestriction, Sids.Anonymous, Limit.Local); // ANONYMOUS LOGON Allow: Local
 
 			// Machine Launch
-			AddDefault(PermissionSet.MachineLaunchRestriction, "S-1-1-0", Limit.Local, Limit.LocalActivation); // Everyone. Allow: Local+LocalActivation
-			AddDefault(PermissionSet.MachineLaunchRestriction, "S-1-5-32-544", Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Administrators. Allow: Local+LocalActivation+Remote+RemoteActivation
-			AddDefault(PermissionSet.MachineLaunchRestriction, "S-1-5-32-559", Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Performance Log Users. Allow: Local+LocalActivation+Remote+RemoteActivation
-			AddDefault(PermissionSet.MachineLaunchRestriction, "S-1-5-32-562", Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Distributed COM Users. Allow: Local+LocalActivation+Remote+RemoteActivation
+			AddDefault(PermissionSet.MachineLaunchRestriction, Sids.Everyone, Limit.Local, Limit.LocalActivation); // Everyone. Allow: Local+LocalActivation
+			AddDefault(PermissionSet.MachineLaunchRestriction, Sids.Administrators, Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Administrators. Allow: Local+LocalActivation+Remote+RemoteActivation
+			AddDefault(PermissionSet.MachineLaunchRestriction, Sids.PerformanceLogUsers, Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Performance Log Users. Allow: Local+LocalActivation+Remote+RemoteActivation
+			AddDefault(PermissionSet.MachineLaunchRestriction, Sids.DcomUsers, Limit.Local, Limit.LocalActivation, Limit.Remote, Limit.RemoteActivation); // Distributed COM Users. Allow: Local+LocalActivation+Remote+RemoteActivation
 		}
 
 		[NotNull]
