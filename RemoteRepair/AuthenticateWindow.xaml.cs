@@ -24,7 +24,7 @@ namespace QuabeNix.RemoteRepair
 
 		private string UserName
 		{
-			get { return (DomainBox.Text.Trim().IsEmpty() ? (UserNameBox.Text) : "{0}\\{1}".FormatWith(DomainBox.Text, UserNameBox.Text)); }
+			get { return DomainBox.Text.Trim().IsEmpty() ? UserNameBox.Text : "{0}\\{1}".FormatWith(DomainBox.Text, UserNameBox.Text); }
 		}
 
 		private void OkButtonClick(object sender, RoutedEventArgs e)

@@ -125,7 +125,7 @@ namespace QuabeNix.RemoteRepair
 				ThisComputerRepairsBox.Tag = repairs;
 				ThisComputerRepairsBox.Items.Clear();
 				repairs.ForEach(item => ThisComputerRepairsBox.Items.Add(new RepairListBoxItem(Assert.NotNull(item))));
-				ThisComputerStatusLabel.Content = "{0} succeeded".FormatWith(Formatting.Plural("1 repair", "{0} repairs", (count - (ThisComputerRepairsBox.Items.Count))));
+				ThisComputerStatusLabel.Content = "{0} succeeded".FormatWith(Formatting.Plural("1 repair", "{0} repairs", count - ThisComputerRepairsBox.Items.Count));
 			}
 		}
 

@@ -27,7 +27,7 @@ namespace QuabeNix.RemoteRepair.Engine.Dcom
 		[UsedImplicitly]
 		public bool? GetPermission(Limit limit)
 		{
-			return (Values.ContainsKey(limit) ? Values[limit] : (bool?) null);
+			return Values.ContainsKey(limit) ? Values[limit] : (bool?) null;
 		}
 
 		[UsedImplicitly]
