@@ -13,7 +13,7 @@ namespace QuabeNix.RemoteRepair.Engine.Dcom
 		[NotNull]
 		private readonly Dictionary<Limit, bool> Values = new Dictionary<Limit, bool>();
 
-		[UsedImplicitlyAttribute]
+		[UsedImplicitly]
 		public Permissions() { }
 
 		internal Permissions([NotNull] params Limit[] limits)
