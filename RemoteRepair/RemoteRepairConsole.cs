@@ -153,12 +153,12 @@ namespace QuabeNix.RemoteRepair
             _worker.Dispose();
         }
 
-        private void Window_Closing( object sender, System.ComponentModel.CancelEventArgs e )
+        private void Window_Closing( object sender, CancelEventArgs e )
         {
             _processor.Abort();
         }
 
-        private void Worker_DoWork( object sender, System.ComponentModel.DoWorkEventArgs e )
+        private void Worker_DoWork( object sender, DoWorkEventArgs e )
         {
             var startTime = DateTime.Now;
 
@@ -170,7 +170,7 @@ namespace QuabeNix.RemoteRepair
                 Thread.Sleep( delay );
         }
 
-        private void Worker_RunWorkerCompleted( object sender, System.ComponentModel.RunWorkerCompletedEventArgs e )
+        private void Worker_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e )
         {
             if ( IsLoaded )
                 this.Close( true );
