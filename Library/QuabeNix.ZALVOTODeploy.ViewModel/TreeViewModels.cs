@@ -395,7 +395,7 @@ namespace QuabeNix.ZALVOTODeploy
     }
 
     /// <summary>
-    /// A named list of target computers. The target lists are the targets issue's; until then there are none.
+    /// A named list of target computers.
     /// </summary>
     public sealed partial class TargetListViewModel : IMainTreeNodeViewModel
     {

@@ -4,8 +4,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
     using QuabeNix.MainTree;
 
     /// <summary>
-    /// A package of the package library, as a package tree shows it. The library's packages, categories and vendors
-    /// are the package library's area; the package trees only show them.
+    /// A package of the package library, as a package tree shows it.
     /// </summary>
     public sealed partial class LibraryPackageViewModel : IMainTreeNodeViewModel
     {

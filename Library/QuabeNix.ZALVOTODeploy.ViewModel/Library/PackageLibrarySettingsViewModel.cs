@@ -2,8 +2,8 @@ namespace QuabeNix.ZALVOTODeploy.Library
 {
     /// <summary>
     /// The package library's settings, the page of the preferences that PackageLibraryPreferencesControl shows; the
-    /// package page opens the preferences at it. Its settings are the library area's: PackageLibrary.CatalogUrl, which
-    /// the library client reads the catalog from.
+    /// package page opens the preferences at it. Its setting is PackageLibrary.CatalogUrl, which the library client
+    /// reads the catalog from.
     /// </summary>
     public sealed partial class PackageLibrarySettingsViewModel : NotifyObject
     {

@@ -23,8 +23,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory
         public string Name { get; }
 
         /// <summary>
-        /// The scan profiles of the ZALVOTO Inventory installation; none while Inventory is not installed,
-        /// as here, where nothing reads an installation yet.
+        /// The scan profiles of the ZALVOTO Inventory installation; the console reads none from it, so the list is empty.
         /// </summary>
         [NotNull]
         public static IReadOnlyList<InventoryScanProfileViewModel> OpenAll()

@@ -87,7 +87,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
         public RunAsUser? ActualRunAs => PackageDefinition.GetRunAsLocalSystem(_model.PackageDefinitionId) == true ? RunAsUser.LocalSystem : RunAsUser.DeployUser;
 
         /// <summary>
-        /// Whether ZALVOTO Inventory scans the computers after the deployment; packages here set no scan.
+        /// Whether ZALVOTO Inventory scans the computers after the deployment; the packages hold no scan.
         /// </summary>
         public bool? ActualScanAfterDeployment => false;
 
