@@ -93,12 +93,12 @@ namespace QuabeNix.ZALVOTODeploy
 
         internal void NotifyRetryQueuePackagesChanged() => NotifyPropertyChanged(nameof(RetryQueuePackages));
 
-        /// <summary>
-        /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
-        /// </summary>
         [CanBeNull]
         public static PackageViewModel Get([CanBeNull] PackageId id) => AllPackages.FirstOrDefault(package => package.Id == id);
 
+        /// <summary>
+        /// Adds the packages' ids to copied data, so that a paste into the console knows which packages were copied.
+        /// </summary>
         public static void CopyPackageIds([NotNull] DataObject dataObject, [NotNull] IEnumerable<PackageViewModel> packages)
         {
             dataObject.SetData(PackageIdsFormat, string.Join(",", packages.Select(package => package.Id)));
