@@ -183,14 +183,14 @@ namespace QuabeNix.ZALVOTODeploy
 
         private void DropOnNode([NotNull] IDataObject data, MainTreeNode node)
         {
-            object data2 = null;
+            object files = null;
 
             if (data.HasFileDrop())
-                data2 = data.GetFileDrop();
+                files = data.GetFileDrop();
 
             SelectedItem = node;
 
-            GeneralCommands.Import.Execute(data2, this);
+            GeneralCommands.Import.Execute(files, this);
         }
 
         [CanBeNull]
