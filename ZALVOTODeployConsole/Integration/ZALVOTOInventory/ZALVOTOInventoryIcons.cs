@@ -5,7 +5,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory
 {
     static class ZALVOTOInventoryIcons
     {
-        static bool _initalized;
+        static bool _initialized;
         static void AddIcon(string name, [NotNull] string uri)
         {
             AddIcon(name, new BitmapImage(typeof(ZALVOTOInventoryIcons).Assembly.GetResourceUri(uri)));
@@ -20,9 +20,9 @@ namespace QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory
 
         public static void Initialize()
         {
-            if (!_initalized)
+            if (!_initialized)
             {
-                _initalized = true;
+                _initialized = true;
 
                 AddIcon("ADCollection", "/Images/32/ZALVOTOInventoryADCollection.png");
                 AddIcon("ADCollectionRoot", "/Images/32/ZALVOTOInventoryADCollectionRoot.png");
