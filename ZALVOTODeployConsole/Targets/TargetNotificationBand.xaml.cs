@@ -92,12 +92,12 @@ namespace QuabeNix.ZALVOTODeploy.Targets
             (e.NewValue as NotifyList<TargetRetrievalNotification>)?.Changed.Subscribe(band.NotificationsChanged);
         }
 
-        private void This_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        private void Stop_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = e.Parameter is TargetRetrievalNotification notification && !notification.Task.IsCancellationRequested;
         }
 
-        private void This_Executed(object sender, ExecutedRoutedEventArgs e)
+        private void Stop_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             (e.Parameter as TargetRetrievalNotification)?.Task.Cancel();
         }
