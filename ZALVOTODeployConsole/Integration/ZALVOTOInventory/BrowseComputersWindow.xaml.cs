@@ -185,7 +185,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory
         /// </summary>
         /// <param name="sender">Control that fired the event</param>
         /// <param name="e">Arguments for the event.</param>
-        private void CommandBinding_OnExecuted(object sender, ExecutedRoutedEventArgs e) => e.Handled = true;
+        private void FindCommand_Executed(object sender, ExecutedRoutedEventArgs e) => e.Handled = true;
 
         /// <summary>
         /// Determines whether DeselectItemCommand is valid.
