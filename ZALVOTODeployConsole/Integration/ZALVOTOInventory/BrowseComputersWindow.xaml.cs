@@ -71,7 +71,7 @@ namespace QuabeNix.ZALVOTODeploy.Integration.ZALVOTOInventory
 
             using (UISettings settings = this.Settings())
             {
-                ((UIRegistrySettings)settings).ReadWindowSize(this);
+                settings.ReadWindowSize(this);
             }
 
             SelectedComputers.Changed.Subscribe(OnSelectedComputersChanged);
