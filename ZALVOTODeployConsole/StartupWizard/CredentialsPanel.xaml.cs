@@ -32,7 +32,7 @@ namespace QuabeNix.ZALVOTODeploy.StartupWizard
 
 		#region . Properties .
 
-		private string DomainName { get { return DomainNameBox.Text.Trim().IfEmpty(".") + "\\" + UserNameBox.Text.Trim(); } }
+		private string DomainUserName { get { return DomainNameBox.Text.Trim().IfEmpty(".") + "\\" + UserNameBox.Text.Trim(); } }
 		public bool IsSaved { get; private set; }
 
 		#endregion
@@ -48,7 +48,7 @@ namespace QuabeNix.ZALVOTODeploy.StartupWizard
 			ErrorBlock.Hide();
 
 			var model = new CredentialsViewModel();
-			model.UserName = DomainName;
+			model.UserName = DomainUserName;
 			model.Password = PasswordBox.SecurePassword;
 
 			try
@@ -94,7 +94,7 @@ namespace QuabeNix.ZALVOTODeploy.StartupWizard
 			Prompt.ShowWaitPointer();
 
 			var model = new CredentialsViewModel();
-			model.UserName = DomainName;
+			model.UserName = DomainUserName;
 			model.Password = PasswordBox.SecurePassword;
 
 			model.TestCredentials(false);
