@@ -12,10 +12,10 @@ namespace QuabeNix.ZALVOTODeploy
         {
             InitializeComponent();
 
-            _currentWindowState = ModifyWindowState();
+            _currentWindowState = UpdateMaximizeRestoreButtons();
         }
 
-        private int ModifyWindowState()
+        private int UpdateMaximizeRestoreButtons()
         {
             if (App.MainWindow.WindowState == WindowState.Maximized)
             {
@@ -38,7 +38,7 @@ namespace QuabeNix.ZALVOTODeploy
         private void MaximizeCommand_OnExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             App.MainWindow.WindowState = WindowState.Maximized;
-            _currentWindowState = ModifyWindowState();
+            _currentWindowState = UpdateMaximizeRestoreButtons();
         }
 
         private void MinimizeCommand_OnExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -56,7 +56,7 @@ namespace QuabeNix.ZALVOTODeploy
         private void RestoreCommand_OnExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             App.MainWindow.WindowState = WindowState.Normal;
-            _currentWindowState = ModifyWindowState();
+            _currentWindowState = UpdateMaximizeRestoreButtons();
         }
 
         private void MaximizeRestoreCommand_OnExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -70,12 +70,12 @@ namespace QuabeNix.ZALVOTODeploy
                 App.MainWindow.WindowState = WindowState.Normal;
             }
 
-            _currentWindowState = ModifyWindowState();
+            _currentWindowState = UpdateMaximizeRestoreButtons();
         }
 
         private void Toolbar_OnLoaded(object sender, RoutedEventArgs e)
         {
-            _currentWindowState = ModifyWindowState();
+            _currentWindowState = UpdateMaximizeRestoreButtons();
         }
     }
 }
