@@ -38,7 +38,7 @@ namespace QuabeNix.ZALVOTODeploy
         public static String WriteHostCmdletName => "Write-Host";
         public static String WriteOutputCmdletName => "Write-Output";
 
-        private void Hyperlink_OnClick(Object sender, RoutedEventArgs e)
+        private void DontShowAgain_OnClick(Object sender, RoutedEventArgs e)
         {
             ShowWriteHostWarning = false;
             using (UISettings settings = this.Settings())
