@@ -167,13 +167,13 @@ internal static class ZALVOTOInventoryIntegration
     /// <summary>
     /// Opens the computers in the ZALVOTOInventory console.
     /// </summary>
-    /// <param name="args">
+    /// <param name="computers">
     /// The <see cref="IEnumerable{T}"/> of logical computers.
     /// </param>
-    public static void OpenComputerInInventory(IEnumerable<string> args)
+    public static void OpenComputerInInventory(IEnumerable<string> computers)
     {
         if (TestInstalled()) {
-            StartingZALVOTOSiblingWindow.Show(() => ZALVOTOInventoryIntegration.OpenComputers(args));
+            StartingZALVOTOSiblingWindow.Show(() => ZALVOTOInventoryIntegration.OpenComputers(computers));
         }
     }
 
@@ -183,12 +183,12 @@ internal static class ZALVOTOInventoryIntegration
     /// <returns>
     /// <see langword="true"/> if the computer can be opened in the ZALVOTO Inventory console; otherwise <see langword="false"/>.
     /// </returns>
-    /// <param name="computer">
+    /// <param name="computers">
     /// The <see cref="IEnumerable{T}"/> of logical computers.
     /// </param>
-    public static bool OpenComputerInInventoryCanExecute(IEnumerable<string> computer)
+    public static bool OpenComputerInInventoryCanExecute(IEnumerable<string> computers)
     {
-        return computer.Where(item => item.IsNotEmpty()).IsNotEmpty()
+        return computers.Where(item => item.IsNotEmpty()).IsNotEmpty()
         && Integration.ZALVOTOInventoryInstallation.Current.Version >= ZALVOTOInventoryInstallation.OpenComputerMinInventoryVersion
         && Integration.ZALVOTOInventoryInstallation.Current.ConsoleExecutable != null;
     }
