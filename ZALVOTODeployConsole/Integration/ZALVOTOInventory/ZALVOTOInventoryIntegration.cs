@@ -310,9 +310,9 @@ internal static class ZALVOTOInventoryIntegration
                 computersByHostName.Add(TargetNames.Lookup(computer).HostName);
             }
             else {
-                computersByHostName.Add(Network.TryLookupHostEntry(computer, out var localhost) &&
-                    localhost.HostName.IsNotEmpty() ?
-                    localhost.HostName :
+                computersByHostName.Add(Network.TryLookupHostEntry(computer, out var hostEntry) &&
+                    hostEntry.HostName.IsNotEmpty() ?
+                    hostEntry.HostName :
                     computer);
             }
         });
