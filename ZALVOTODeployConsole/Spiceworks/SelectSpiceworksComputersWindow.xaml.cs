@@ -24,7 +24,7 @@ namespace QuabeNix.ZALVOTODeploy.Spiceworks {
     {
       InitializeComponent();
 
-      Action<SpiceworksCollectionId> groupUpdated = p => ViewModelThreads.InvokeOrBegin(() => OnGroupUpdated(p));
+      Action<SpiceworksCollectionId> groupUpdated = id => ViewModelThreads.InvokeOrBegin(() => OnGroupUpdated(id));
       SpiceworksGroupClient.Current.Updated.Subscribe(groupUpdated);
       Closed += (sender, e) => SpiceworksGroupClient.Current.Updated.Unsubscribe(groupUpdated);
 
