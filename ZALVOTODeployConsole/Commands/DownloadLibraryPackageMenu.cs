@@ -22,9 +22,9 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 				};
 			}
 		}
-		private sealed class DownoadStandardPackageMenuItem : CommandMenuBarItem
+		private sealed class DownloadStandardPackageMenuItem : CommandMenuBarItem
 		{
-			public DownoadStandardPackageMenuItem(DownloadLibraryPackageMenu parent)
+			public DownloadStandardPackageMenuItem(DownloadLibraryPackageMenu parent)
 				: base(LibraryPackageViewModel.CommandHandlers.DownloadAsStandardPackages, string.Concat("As ", DeployAppStrings.Standard_Package_Header), ApplicationSVGs.Package)
 			{
 			}
@@ -47,7 +47,7 @@ namespace QuabeNix.ZALVOTODeploy.Commands
 			List<CommandMenuBarItem> retval = new List<CommandMenuBarItem>
 			{
 				new DownloadAutoDownloadPackageMenuItem(this),
-				new DownoadStandardPackageMenuItem(this),
+				new DownloadStandardPackageMenuItem(this),
 			};
 			retval.ForEach(item =>
 			{

@@ -201,13 +201,13 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 			}, (firstDeployment) =>
 			{
 				// Get the first package's copy mode.
-				var firtsCopyMode = firstDeployment.ActualCopyMode;
+				var firstCopyMode = firstDeployment.ActualCopyMode;
 
 				// If all packages use the same copy mode, save that. Otherwise, set to null.
-				if (Deployments.All(item => Assertion.NotNull(item.ActualPackage).Definition.ActualCopyMode == firtsCopyMode))
+				if (Deployments.All(item => Assertion.NotNull(item.ActualPackage).Definition.ActualCopyMode == firstCopyMode))
 				{
 					CopyModeDefaultText = DeployAppStrings.Use_Package_Setting;
-					CopyModeDefault = firtsCopyMode;
+					CopyModeDefault = firstCopyMode;
 				}
 				else
 				{
@@ -345,7 +345,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 			Deployments.ResetWith(deployments);
 			Deployments.Changed.Subscribe(DeploymentsChanged);
 
-			RefreshTargetListPackgeIds();
+			RefreshTargetListPackageIds();
 
 			Deployments.ForEach(item =>
 			{
@@ -745,7 +745,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 			RefreshPackageWarning();
 			SetOptionSettings();
 			RefreshTitle();
-			RefreshTargetListPackgeIds();
+			RefreshTargetListPackageIds();
 		}
 
 		private void DeploymentWindowResized(object sender, SizeChangedEventArgs e)
@@ -1056,7 +1056,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 				item.ActualPackage == null || (!item.ActualPackage.CanDeploy && item.RBACManager.HasPermissionToModify));
 		}
 
-		private void RefreshTargetListPackgeIds()
+		private void RefreshTargetListPackageIds()
 		{
 			var packageId = Deployments.Count == 1 ? Deployments.Single().PackageId : null;
 			TargetsEditor.PackageId = packageId;

@@ -22,6 +22,6 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             }
         }
 
-        private DeploymentDetailReportDefinitionViewModelBase DeploymentReportDefintion => DataContext as DeploymentDetailReportDefinitionViewModelBase;
+        private DeploymentDetailReportDefinitionViewModelBase DeploymentReportDefinition => DataContext as DeploymentDetailReportDefinitionViewModelBase;
     }
 }

@@ -33,7 +33,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
 		public NotificationService()
 		{
-			Log.Current.Debug(DeployEventIds.Deployment.StartNoficationService, "Starting NotificationService");
+			Log.Current.Debug(DeployEventIds.Deployment.StartNotificationService, "Starting NotificationService");
 			ProductDatabaseConfig.Initialize(new DeploySchemaInfo());
 
 			DeployProtocolClient.Initialize(false);

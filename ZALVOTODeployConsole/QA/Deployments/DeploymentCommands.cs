@@ -79,7 +79,7 @@ namespace QuabeNix.ZALVOTODeploy.QA.Deployments
 	internal class WaitDeploymentCommand : QAConsoleCommand
 	{
 		#region Properties
-		private IEnumerable<DeploymentViewModel> RunningDeplyoments
+		private IEnumerable<DeploymentViewModel> RunningDeployments
 		{
 			get { return DeploymentViewModel.AllDeployments.Where(item => item.IsRunning); }
 		}
@@ -89,11 +89,11 @@ namespace QuabeNix.ZALVOTODeploy.QA.Deployments
 		{
 			// Wait 15 seconds for the deployment to appear in the list
 			DateTime start = DateTime.Now;
-			while ((start.Elapsed().TotalSeconds < 15) && RunningDeplyoments.IsEmpty())
+			while ((start.Elapsed().TotalSeconds < 15) && RunningDeployments.IsEmpty())
 			{
 				Thread.Sleep(100);
 			}
-			List<DeploymentViewModel> deployments = RunningDeplyoments.ToList();
+			List<DeploymentViewModel> deployments = RunningDeployments.ToList();
 			start = DateTime.Now;
 			while (deployments.IsNotEmpty())
 			{

@@ -24,10 +24,10 @@ namespace QuabeNix.ZALVOTODeploy.QA.Schedules {
                     throw new Exception("No schedule is selected in list");
                 }
 
-                var seletedSchedule = Invoke(() => (ScheduleViewModel) list.SelectedItem);
+                var selectedSchedule = Invoke(() => (ScheduleViewModel) list.SelectedItem);
                 dynamic result = new ExpandoObject();
-                result.Id = seletedSchedule.Id;
-                result.NextRunElapsed = -seletedSchedule.NextRunElapsed;
+                result.Id = selectedSchedule.Id;
+                result.NextRunElapsed = -selectedSchedule.NextRunElapsed;
                 Result = result;
             }
         }
