@@ -123,7 +123,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             public static NotifyPublisher OnGotoAllDeploymentsPage { get; } = new NotifyPublisher();
 
             [NotNull]
-            public static NotifyPublisher<DeploymentId> OnGotoAllDepoymentsPageDeployment { get; } = new NotifyPublisher<DeploymentId>();
+            public static NotifyPublisher<DeploymentId> OnGotoAllDeploymentsPageDeployment { get; } = new NotifyPublisher<DeploymentId>();
 
             [NotNull]
             public static NotifyPublisher<IEnumerable<DeploymentId>> GotoAllDeploymentsPageSelectDeployments { get; } = new NotifyPublisher<IEnumerable<DeploymentId>>();

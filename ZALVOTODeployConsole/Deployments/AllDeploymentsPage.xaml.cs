@@ -166,7 +166,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             _gotoActiveTab.Publish();
         }
 
-        private static void OnGotoAllDepoymentsPageDeploymentOnPublished(DeploymentId id)
+        private static void OnGotoAllDeploymentsPageDeploymentOnPublished(DeploymentId id)
         {
             App.MainWindow.GotoNode(((SystemItemViewModel)AllDeploymentsViewModel.Current).Node);
             _gotoDeployment.Publish(id);
@@ -182,7 +182,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
         private static void ViewModelEventInitializer()
         {
             AllDeploymentsViewModel.CommandHandlers.OnGotoAllDeploymentsPage.Published += OnGotoAllDeploymentsPageOnPublished;
-            AllDeploymentsViewModel.CommandHandlers.OnGotoAllDepoymentsPageDeployment.Published += OnGotoAllDepoymentsPageDeploymentOnPublished;
+            AllDeploymentsViewModel.CommandHandlers.OnGotoAllDeploymentsPageDeployment.Published += OnGotoAllDeploymentsPageDeploymentOnPublished;
             AllDeploymentsViewModel.CommandHandlers.GotoAllDeploymentsPageSelectDeployments.Published += GotoAllDeploymentsPageSelectDeploymentsOnPublished;
         }
     }
