@@ -729,10 +729,10 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
         private static void OnDeploymentsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            (d as DeploymentList)?.HandleComputersChanged(d, e);
+            (d as DeploymentList)?.HandleDeploymentsChanged(d, e);
         }
 
-        private void HandleComputersChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void HandleDeploymentsChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             var oldCollectionView = e.OldValue as INotifyCollectionView<DeploymentViewModel>;
             oldCollectionView?.UnbindPropertyChangedTo<DeploymentViewModel>(DeploymentPropertyChanged);

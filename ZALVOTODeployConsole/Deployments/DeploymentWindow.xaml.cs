@@ -1116,8 +1116,8 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 		private void SaveCommand_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
 			Prompt.ShowWaitPointer();
-			var canSave = Deployments.FirstOrDefault()?.RBACManager?.SaveDeploymentsBlocked(Deployments.Count);
-			if (canSave == true) { return; }
+			var saveBlocked = Deployments.FirstOrDefault()?.RBACManager?.SaveDeploymentsBlocked(Deployments.Count);
+			if (saveBlocked == true) { return; }
 
 			using (var settings = this.Settings())
 			{

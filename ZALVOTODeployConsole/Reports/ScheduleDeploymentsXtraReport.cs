@@ -106,11 +106,11 @@ namespace QuabeNix.ZALVOTODeploy.Reports
                 return;
             }
 
-            var error = new XRTableCellVisibilityController();
+            var controller = new XRTableCellVisibilityController();
 
-            error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.Started), startedFieldHeader, startedFieldDetail);
-            error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.Finished), finishedFieldHeader, finishedFieldDetail);
-            error.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.RunTime), runTimeFieldHeader, runTimeFieldDetail);
+            controller.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.Started), startedFieldHeader, startedFieldDetail);
+            controller.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.Finished), finishedFieldHeader, finishedFieldDetail);
+            controller.Control(columns.HasFlag(DeploymentDetailReportComputerColumns.RunTime), runTimeFieldHeader, runTimeFieldDetail);
 
             errorFieldHeader.Visible = errorFieldDetail.Visible = columns.HasFlag(DeploymentDetailReportComputerColumns.Error);
 
@@ -118,7 +118,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             {
                 var weight = _originalWeights[errorFieldDetail];
 
-                error.HiddenCells.ForEach(pair => { weight += _originalWeights[pair.Value]; });
+                controller.HiddenCells.ForEach(pair => { weight += _originalWeights[pair.Value]; });
 
                 errorFieldHeader.Weight = errorFieldDetail.Weight = weight;
             }
@@ -126,8 +126,8 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             computerHeaderRow2.Cells.Clear();
             computerDetailRow2.Cells.Clear();
 
-            computerHeaderRow2.Cells.AddRange(error.VisibleCells.Select(item => item.Key).ToArray());
-            computerDetailRow2.Cells.AddRange(error.VisibleCells.Select(item => item.Value).ToArray());
+            computerHeaderRow2.Cells.AddRange(controller.VisibleCells.Select(item => item.Key).ToArray());
+            computerDetailRow2.Cells.AddRange(controller.VisibleCells.Select(item => item.Value).ToArray());
 
             if (errorFieldDetail.Visible)
             {

@@ -11,7 +11,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
             InitializeComponent();
         }
 
-        private void DetailReportWindow_OnLoaded(object sender, RoutedEventArgs e)
+        private void ScheduleReportDefinitionPanel_OnLoaded(object sender, RoutedEventArgs e)
         {
             NameBox.Focus();
             NameBox.SelectAll();
