@@ -167,11 +167,11 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 		{
 			try
 			{
-				int num = this.SelectedComputers.Count();
-				if (num != 0)
+				int count = this.SelectedComputers.Count();
+				if (count != 0)
 				{
 					var rbacManager = this.SelectedComputers.FirstOrDefault()?.Deployment?.RBACManager;
-					if (!(rbacManager?.AbortDeploymentsBlocked(num) ?? false))
+					if (!(rbacManager?.AbortDeploymentsBlocked(count) ?? false))
 					{
 						foreach (DeploymentComputerViewModel selectedComputer in this.SelectedComputers)
 						{
@@ -181,9 +181,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 					}
 				}
 			}
-			catch (Exception warning)
+			catch (Exception ex)
 			{
-				Prompt.Warning(warning);
+				Prompt.Warning(ex);
 			}
 		}
 
@@ -351,9 +351,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 					DeploymentComputerStepsWindow.Open(currentComputer);
 				}
 			}
-			catch (Exception warning)
+			catch (Exception ex)
 			{
-				Prompt.Warning(warning);
+				Prompt.Warning(ex);
 			}
 		}
 
@@ -411,9 +411,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 				Prompt.ShowWaitPointer();
 				Redeploy.Execute(this.SelectedComputers, Parent as IInputElement);
 			}
-			catch (Exception warning)
+			catch (Exception ex)
 			{
-				Prompt.Warning(warning);
+				Prompt.Warning(ex);
 			}
 		}
 
@@ -431,9 +431,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 					e.Handled = true;
 				}
 			}
-			catch (Exception warning)
+			catch (Exception ex)
 			{
-				Prompt.Warning(warning);
+				Prompt.Warning(ex);
 			}
 		}
 

@@ -896,9 +896,9 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
             try
             {
                 Prompt.ShowWaitPointer();
-                var deploymentandPackageCombos = DeploymentsGrid.SelectedItems.OfType<DeploymentViewModel>().Where(item => item.IsFailed).GroupBy(item => item.ActualPackage)
+                var deploymentAndPackageCombos = DeploymentsGrid.SelectedItems.OfType<DeploymentViewModel>().Where(item => item.IsFailed).GroupBy(item => item.ActualPackage)
                     .Where(item => item.Key != null).ToList();
-                foreach (var deploymentAndPackage in deploymentandPackageCombos)
+                foreach (var deploymentAndPackage in deploymentAndPackageCombos)
                 {
                     var computers = new List<string>();
 
@@ -912,7 +912,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                     }
 
 
-                    if (deploymentandPackageCombos.Count == 1)
+                    if (deploymentAndPackageCombos.Count == 1)
                     {
                         var dep = deploymentAndPackage.First();
                         bool singleDeployment = deploymentAndPackage.Count() == 1;
@@ -928,12 +928,12 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
                     }
                     else
                     {
-                        var veryNewDeployment = new DeploymentViewModel(deploymentAndPackage.Key, computers, null);
-                        if (veryNewDeployment.RBACManager.SaveDeploymentsBlocked(deploymentandPackageCombos.Count))
+                        var newDeployment = new DeploymentViewModel(deploymentAndPackage.Key, computers, null);
+                        if (newDeployment.RBACManager.SaveDeploymentsBlocked(deploymentAndPackageCombos.Count))
                         {
                             return;
                         }
-                        veryNewDeployment.Save();
+                        newDeployment.Save();
                     }
                 }
             }

@@ -299,7 +299,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
                 foreach (var otherDeployment in rightDeployments)
                 {
-                    var otherComputer = DeploymentComputerClient.Current.OpenAllForDeployment(otherDeployment?.Id).FirstOrDefault(item2 => item2.Name.EqualsIgnoreCase(thisComputer.Name));
+                    var otherComputer = DeploymentComputerClient.Current.OpenAllForDeployment(otherDeployment?.Id).FirstOrDefault(item => item.Name.EqualsIgnoreCase(thisComputer.Name));
 
                     if (otherComputer != null)
                     {

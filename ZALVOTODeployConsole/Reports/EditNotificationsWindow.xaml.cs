@@ -67,8 +67,8 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 				return;
 			}
 
-			var final = viewModel.NotificationDefinitions.Select(item => item.Model).AsList();
-			if (final.IsEmpty())
+			var definitions = viewModel.NotificationDefinitions.Select(item => item.Model).AsList();
+			if (definitions.IsEmpty())
 			{
 				return;
 			}
@@ -92,7 +92,7 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 					return;
 				}
 
-				Data.Exporter.Export(AppInfo.Entry, final.AssertNotNull()).Save(dialog.FileName);
+				Data.Exporter.Export(AppInfo.Entry, definitions.AssertNotNull()).Save(dialog.FileName);
 			}
 		}
 

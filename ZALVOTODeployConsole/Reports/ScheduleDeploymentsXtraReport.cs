@@ -219,16 +219,16 @@ namespace QuabeNix.ZALVOTODeploy.Reports
         {
             base.UseDefinition(definition);
 
-            if (!(definition is ScheduleDeploymentsDetailReportNotificationDefinitionViewModel definitionDefinition))
+            if (!(definition is ScheduleDeploymentsDetailReportNotificationDefinitionViewModel settings))
             {
                 return;
             }
 
-            HideScheduleSummaryFields(definitionDefinition.ScheduleSummaryOptions);
-            HideDeploymentSummaryFields(definitionDefinition.SummaryOptions);
-            HideFields(definitionDefinition.ComputerColumns);
-            SortFields(definitionDefinition.ComputerSort, definitionDefinition.ComputerSortAscending);
-            Filter(definitionDefinition.ComputerFilter);
+            HideScheduleSummaryFields(settings.ScheduleSummaryOptions);
+            HideDeploymentSummaryFields(settings.SummaryOptions);
+            HideFields(settings.ComputerColumns);
+            SortFields(settings.ComputerSort, settings.ComputerSortAscending);
+            Filter(settings.ComputerFilter);
         }
 
         #region Designer Code
