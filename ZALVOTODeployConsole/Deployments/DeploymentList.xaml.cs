@@ -131,7 +131,7 @@ namespace QuabeNix.ZALVOTODeploy.Deployments
 
         public bool LinkToPackage
         {
-            [UsedImplicitly] get => ((object)GetValue(LinkToPackageProperty)).Reflect().AsBool();
+            [UsedImplicitly] get => GetValue(LinkToPackageProperty).Reflect().AsBool();
             set => SetValue(LinkToPackageProperty, value);
         }
 

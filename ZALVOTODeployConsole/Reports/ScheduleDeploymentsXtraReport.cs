@@ -154,15 +154,15 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 
         protected override void OnMarginOrSizeChanged(Size<DeciInch> size)
         {
-            pageHeaderTable.SetWidthSafely((Length) size.Width);
-            pageDetailTable.SetWidthSafely((Length) size.Width);
-            deploymentDetailsTable.SetWidthSafely((Length) size.Width);
-            computersHeaderTable.SetWidthSafely((Length) size.Width);
-            computerDetailsTable.SetWidthSafely((Length) size.Width);
-            pageFooterTable.SetWidthSafely((Length) size.Width);
-            pageHeaderTextLabel.SetWidthSafely((Length) size.Width);
-            pageFooterTextLabel.SetWidthSafely((Length) size.Width);
-            footerLine.SetWidthSafely((Length) size.Width);
+            pageHeaderTable.SetWidthSafely(size.Width);
+            pageDetailTable.SetWidthSafely(size.Width);
+            deploymentDetailsTable.SetWidthSafely(size.Width);
+            computersHeaderTable.SetWidthSafely(size.Width);
+            computerDetailsTable.SetWidthSafely(size.Width);
+            pageFooterTable.SetWidthSafely(size.Width);
+            pageHeaderTextLabel.SetWidthSafely(size.Width);
+            pageFooterTextLabel.SetWidthSafely(size.Width);
+            footerLine.SetWidthSafely(size.Width);
             deploymentDetailsLine.SetWidthSafely(deploymentDetailsTable);
             pageHeaderLine1.SetWidthSafely(pageHeaderTable);
             pageHeaderLine2.SetWidthSafely(pageDetailTable);

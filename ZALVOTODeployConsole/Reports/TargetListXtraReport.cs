@@ -13,21 +13,21 @@ namespace QuabeNix.ZALVOTODeploy.Reports
 		{
 			StyleSheet.AddRange( GetAllStyles );
 			InitializeComponent();
-			DataSource = (object) new TargetListReportDataSet( targetList );
+			DataSource = new TargetListReportDataSet( targetList );
 			DetailReport.DataSource = DataSource;
 		}
 
 		protected override void OnMarginOrSizeChanged( Size<DeciInch> size )
 		{
 			#region Control Widths
-			pageHeaderTable.SetWidthSafely( (double) (Length) size.Width );
-			pageDetailTable.SetWidthSafely( (double) (Length) size.Width );
-			detailHeaderTable.SetWidthSafely( (double) (Length) size.Width );
-			detailTable.SetWidthSafely( (double) (Length) size.Width );
-			detailFooterTable.SetWidthSafely( (double) (Length) size.Width );
-			pageHeaderTextLabel.SetWidthSafely( (double) (Length) size.Width );
-			pageFooterTextLabel.SetWidthSafely( (double) (Length) size.Width );
-			footerLine.SetWidthSafely( (double) (Length) size.Width );
+			pageHeaderTable.SetWidthSafely( size.Width );
+			pageDetailTable.SetWidthSafely( size.Width );
+			detailHeaderTable.SetWidthSafely( size.Width );
+			detailTable.SetWidthSafely( size.Width );
+			detailFooterTable.SetWidthSafely( size.Width );
+			pageHeaderTextLabel.SetWidthSafely( size.Width );
+			pageFooterTextLabel.SetWidthSafely( size.Width );
+			footerLine.SetWidthSafely( size.Width );
 			#endregion
 
 			#region Control Width Bindings
