@@ -192,25 +192,24 @@ namespace QuabeNix.ZALVOTODeploy.Reports
                 result.Add(detail.FormatWith(EncodeHtml(computer.Name)));
                 result.Add(detail.FormatWith(EncodeHtml(computer.IsFailed ? DeployAppStrings.Failed_Header : DeployAppStrings.Report_Content_Status_Successful)));
                 result.Add(detail.FormatWith(EncodeHtml(computer.ReportingStepDisplay)));
-                var computer1 = computer;
                 columnsList.ForEach(column =>
                 {
                     switch (column)
                     {
                         case DeploymentDetailReportComputerColumns.Started:
-                            result.Add(detail.FormatWith(EncodeHtml(computer1.Started.AsString())));
+                            result.Add(detail.FormatWith(EncodeHtml(computer.Started.AsString())));
                             break;
                         case DeploymentDetailReportComputerColumns.Ended:
-                            result.Add(detail.FormatWith(EncodeHtml(computer1.Ended.AsString())));
+                            result.Add(detail.FormatWith(EncodeHtml(computer.Ended.AsString())));
                             break;
                         case DeploymentDetailReportComputerColumns.Runtime:
-                            result.Add(detail.FormatWith(EncodeHtml(computer1.RunTimeFormatted)));
+                            result.Add(detail.FormatWith(EncodeHtml(computer.RunTimeFormatted)));
                             break;
                         case DeploymentDetailReportComputerColumns.ErrorDescription:
-                            result.Add(detail.FormatWith(EncodeHtml(computer1.ErrorMessage)));
+                            result.Add(detail.FormatWith(EncodeHtml(computer.ErrorMessage)));
                             break;
                         case DeploymentDetailReportComputerColumns.DeploymentUser:
-                            result.Add(detail.FormatWith(EncodeHtml(computer1.DeploymentUser)));
+                            result.Add(detail.FormatWith(EncodeHtml(computer.DeploymentUser)));
                             break;
                         default:
                             throw new ArgumentOutOfRangeException("column", column, null);
