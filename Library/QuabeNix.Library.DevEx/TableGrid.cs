@@ -37,7 +37,7 @@ namespace QuabeNix.DevEx
             View = new TableGridView();
             FilterChanged += (sender, e) => OnFilterChanged();
             CustomColumnSort += (sender, e) => (e.Column as TableGridColumn)?.CustomColumnSort.Publish(sender, e);
-            CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && ((DataGrid)this).SelectedItems.Count > 0));
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, (sender, e) => CopySelection(), (sender, e) => e.CanExecute = CopyToDataObject != null && SelectedItems.Count > 0));
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace QuabeNix.DevEx
             UnselectAll();
             foreach (var row in rows.Cast<object>().Where(row => row != null))
             {
-                ((DataGrid)this).SelectedItems.Add(row);
+                SelectedItems.Add(row);
             }
         }
 
@@ -173,7 +173,7 @@ namespace QuabeNix.DevEx
 
         private void UpdateSelectedObjects()
         {
-            var selected = ((DataGrid)this).SelectedItems.Cast<object>().ToList();
+            var selected = SelectedItems.Cast<object>().ToList();
             SelectedObjects?.Reset(selected);
             (GetValue(SelectedItemsProperty) as ITableGridSelectedObjects)?.Reset(selected);
         }
@@ -222,7 +222,7 @@ namespace QuabeNix.DevEx
         {
             if (row != null)
             {
-                ((DataGrid)Grid).SelectedItems.Add(row);
+                Grid.SelectedItems.Add(row);
             }
         }
 
