@@ -54,7 +54,7 @@ namespace QuabeNix.Converters
         public static IValueConverter IntegerToBooleanConverter { get; } = new IntegerToBoolean();
 
         /// <summary>
-        /// The number in the plural format that the parameter gives (StringExtensions.Plural).
+        /// The number in the plural format that the parameter gives (Formatting.Plural).
         /// </summary>
         [NotNull]
         public static IValueConverter IntegerToPluralConverter { get; } = new IntegerToPlural();
