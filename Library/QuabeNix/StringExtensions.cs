@@ -8,7 +8,6 @@ namespace QuabeNix
 
     public static class StringExtensions
     {
-        [ContractAnnotation("null => true")]
         /// <summary>
         /// The text cut to the length, its end replaced by the ellipsis, when it is longer.
         /// </summary>
@@ -18,6 +17,7 @@ namespace QuabeNix
             return value.Length <= length ? value : value.Substring(0, Math.Max(0, length - ellipsis.Length)) + ellipsis;
         }
 
+        [ContractAnnotation("null => true")]
         public static bool IsEmpty([CanBeNull] this string value)
         {
             return string.IsNullOrEmpty(value);
