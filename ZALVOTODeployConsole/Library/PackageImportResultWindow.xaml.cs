@@ -8,7 +8,7 @@ using QuabeNix.Updating;
 namespace QuabeNix.ZALVOTODeploy.Library;
 
 /// <summary>
-/// Interaction logic for PackageDownloadResultWindow.xaml
+/// Interaction logic for PackageImportResultWindow.xaml
 /// </summary>
 [PublicAPI]
 internal partial class PackageImportResultWindow
