@@ -54,7 +54,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     //////////////////////////////////
     #region Events
 
-    private void PackageConditionsConrolLoaded(object sender, RoutedEventArgs e)
+    private void PackageConditionsControlLoaded(object sender, RoutedEventArgs e)
     {
       StepConditionsControl = sender as PackageStepConditionsControl;
     }

@@ -26,7 +26,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
     }
 
     [CanBeNull]
-    public static List<ExcludeFolderMenuItem> GetMenuitems(UnusedFilesCollection selectedUnusedFiles)
+    public static List<ExcludeFolderMenuItem> GetMenuItems(UnusedFilesCollection selectedUnusedFiles)
     {
       if ((selectedUnusedFiles is null) || selectedUnusedFiles.Count != 1)
       {
@@ -66,7 +66,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
 
     private void Refresh()
     {
-      ItemsSource = GetMenuitems(SelectedUnusedFiles);
+      ItemsSource = GetMenuItems(SelectedUnusedFiles);
     }
   }
 

@@ -12,7 +12,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
 
         /// <summary>
         /// If true don't process OnAreSelectedTriggersEnabledChanged. 
-        /// Used to reset after SelectedTriggersChanaged.
+        /// Used to reset after SelectedTriggersChanged.
         /// </summary>
         private bool _freezeEnabledChanged = false;
 
@@ -21,7 +21,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
         public ScheduleListSidebarScheduleSection() {
             InitializeComponent();
 
-            this.SelectedSchedules.Changed.Subscribe(this.SelectedTriggersChanaged);
+            this.SelectedSchedules.Changed.Subscribe(this.SelectedTriggersChanged);
             this._listBox.SelectedObjects = this.SelectedSchedules;
         }
         #endregion
@@ -74,7 +74,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
             }
         }
 
-        private void SelectedTriggersChanaged(object? sender, NotifyListChangedEventArgs<ScheduleTriggerViewModel> c) {
+        private void SelectedTriggersChanged(object? sender, NotifyListChangedEventArgs<ScheduleTriggerViewModel> c) {
             try {
                 this._freezeEnabledChanged = true;
 

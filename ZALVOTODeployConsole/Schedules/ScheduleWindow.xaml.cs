@@ -103,7 +103,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
         }
 
         [ViewModelEventInitializer]
-        private static void InitalizeViewModelListeners() {
+        private static void InitializeViewModelListeners() {
             ScheduleViewModel.CommandHandlers.OnOpenForEdit.Published += OnOpenForEdit_Published;
             ScheduleViewModel.CommandHandlers.RequestClonedSchedules.Published += CommandHandlersOnRequestClonedSchedules;
         }
