@@ -21,14 +21,14 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
         public ScheduleListSidebarScheduleSection() {
             InitializeComponent();
 
-            this.SelectedSchedules.Changed.Subscribe(this.SelectedTriggersChanged);
-            this._listBox.SelectedObjects = this.SelectedSchedules;
+            this.SelectedTriggers.Changed.Subscribe(this.SelectedTriggersChanged);
+            this._listBox.SelectedObjects = this.SelectedTriggers;
         }
         #endregion
 
         #region Properties
 
-        public ScheduleTriggerViewModelCollection SelectedSchedules { get; } = new();
+        public ScheduleTriggerViewModelCollection SelectedTriggers { get; } = new();
 
         #region AreSelectedTriggersEnabled - DP
         /// <summary>
@@ -57,7 +57,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
 
         private void ListItemDoubleClicked(object sender, MouseButtonEventArgs e) {
             ViewModelThreads.BeginInvoke(() => {
-                ScheduleViewModel.CommandHandlers.OnOpenForEditPublish(new ScheduleViewModel.OpenScheduleEventArgs(SelectedViewModel!, SelectedSchedules.FirstOrDefault()));
+                ScheduleViewModel.CommandHandlers.OnOpenForEditPublish(new ScheduleViewModel.OpenScheduleEventArgs(SelectedViewModel!, SelectedTriggers.FirstOrDefault()));
             });
         }
 
@@ -69,19 +69,19 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
 
             // Only process when this changes from actual value
             if (section is not null && !section._freezeEnabledChanged) {
-                section.SelectedSchedules.ForEach(item => item.IsEnabled = enabled);
+                section.SelectedTriggers.ForEach(item => item.IsEnabled = enabled);
                 section.SelectedViewModel!.AcceptChanges();
             }
         }
 
-        private void SelectedTriggersChanged(object? sender, NotifyListChangedEventArgs<ScheduleTriggerViewModel> c) {
+        private void SelectedTriggersChanged(object? sender, NotifyListChangedEventArgs<ScheduleTriggerViewModel> e) {
             try {
                 this._freezeEnabledChanged = true;
 
-                if (this.SelectedSchedules.All(item => item.IsEnabled))
+                if (this.SelectedTriggers.All(item => item.IsEnabled))
                     this.AreSelectedTriggersEnabled = true;
 
-                else if (this.SelectedSchedules.All(item => !item.IsEnabled))
+                else if (this.SelectedTriggers.All(item => !item.IsEnabled))
                     this.AreSelectedTriggersEnabled = false;
 
                 else
