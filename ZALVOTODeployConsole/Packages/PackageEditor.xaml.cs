@@ -625,16 +625,16 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
             }
         }
 
-        public void SelectItem([CanBeNull] PackageStepViewModel package) {
-            var match = this.ItemsSource.OfType<PackageEditorTreeSectionNode>().FirstOrDefault(item => item.Children.Any(child => child.ViewModel == package));
+        public void SelectItem([CanBeNull] PackageStepViewModel stepViewModel) {
+            var match = this.ItemsSource.OfType<PackageEditorTreeSectionNode>().FirstOrDefault(item => item.Children.Any(child => child.ViewModel == stepViewModel));
 
             if (match is null) {
-                this._stepsToSelect = new List<object> { package };
+                this._stepsToSelect = new List<object> { stepViewModel };
                 return;
             }
 
             PackageEditorTreeNodeBase step =
-                match.Children.FirstOrDefault(child => child.ViewModel == package);
+                match.Children.FirstOrDefault(child => child.ViewModel == stepViewModel);
             TreeListNode nodeItem = this.Tree.GetNodeByContent(step);
             if (nodeItem != null) {
                 this.Tree.Tree.UnselectAll();
@@ -645,11 +645,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
             }
         }
 
-        public void SelectItems(IEnumerable<PackageStepViewModel> packages) {
-            var packageList = packages.AsList();
-            var items = this.GetAllNodes(this.ItemsSource).Where(node => packageList.Contains(node.ViewModel)).ToList();
-            if (items.Count != packageList.Count) {
-                this._stepsToSelect = new List<object>(packageList);
+        public void SelectItems(IEnumerable<PackageStepViewModel> steps) {
+            var stepList = steps.AsList();
+            var items = this.GetAllNodes(this.ItemsSource).Where(node => stepList.Contains(node.ViewModel)).ToList();
+            if (items.Count != stepList.Count) {
+                this._stepsToSelect = new List<object>(stepList);
             }
 
             if (items.IsNotEmpty()) {
@@ -699,11 +699,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
             }
         }
 
-        public void ShowStep(PackageStepViewModel package) {
+        public void ShowStep(PackageStepViewModel step) {
             if (this.IsLoaded) {
-                this.SelectItem(package);
+                this.SelectItem(step);
             }
-            this._stepToShow = package;
+            this._stepToShow = step;
         }
 
         private void StepChanged(object sender, PropertyChangedEventArgs e) {
