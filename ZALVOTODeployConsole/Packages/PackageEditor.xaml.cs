@@ -309,9 +309,9 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
         }
 
         private bool IsWithin(PackageEditorTreeNodeBase targetNode, PackageEditorTreeNodeBase item) {
-            TreeListNode portal = this.Tree.GetNodeByContent(item);
+            TreeListNode itemNode = this.Tree.GetNodeByContent(item);
             for (TreeListNode node = this.Tree.GetNodeByContent(targetNode); node != null; node = node.ParentNode) {
-                if (ReferenceEquals(node, portal)) {
+                if (ReferenceEquals(node, itemNode)) {
                     return true;
                 }
             }
@@ -660,9 +660,9 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
 
         public void ShowTab(PackageWindow.PackageTabs tab) {
             ViewModelThreads.BeginInvoke(() => {
-                var propertyInfo = this.ItemsSource.OfType<PackageEditorTreePropertiesNode>().FirstOrDefault();
-                if (propertyInfo is not null) {
-                    var propertyItem = this.TreeGrid.View.GetNodeByContent(propertyInfo);
+                var propertiesNode = this.ItemsSource.OfType<PackageEditorTreePropertiesNode>().FirstOrDefault();
+                if (propertiesNode is not null) {
+                    var propertyItem = this.TreeGrid.View.GetNodeByContent(propertiesNode);
                     if (propertyItem != null) {
                         this.TreeGrid.SelectedItems.Clear();
                         this.TreeGrid.SelectItem(propertyItem);
@@ -688,9 +688,9 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
         }
 
         public void ShowRunAsOption() {
-            var propertyInfo = this.ItemsSource.OfType<PackageEditorTreePropertiesNode>().FirstOrDefault();
-            if (propertyInfo is not null) {
-                var propertyItem = this.TreeGrid.View.GetNodeByContent(propertyInfo);
+            var propertiesNode = this.ItemsSource.OfType<PackageEditorTreePropertiesNode>().FirstOrDefault();
+            if (propertiesNode is not null) {
+                var propertyItem = this.TreeGrid.View.GetNodeByContent(propertiesNode);
                 if (propertyItem != null) {
                     this.TreeGrid.SelectedItems.Clear();
                     this.TreeGrid.SelectItem(propertyItem);
@@ -914,8 +914,8 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
                         e.SourceManager.DraggingRows.OfType<TreeListNode>().Select(item => item.Content)
                             .Cast<PackageEditorTreeNodeBase>().ToList();
                     foreach (PackageEditorTreeNodeBase sourceNode in sourceNodes) {
-                        var targetNode = this.Tree.GetNodeByContent(sourceNode);
-                        if (targetNode != null && targetNode.Content is PackageEditorTreeNode nodeItem &&
+                        var sourceTreeNode = this.Tree.GetNodeByContent(sourceNode);
+                        if (sourceTreeNode != null && sourceTreeNode.Content is PackageEditorTreeNode nodeItem &&
                             !sourceNodes.Any(item => item.GetAllChildren().Contains(nodeItem))) {
                             movingNodes.Add(nodeItem);
                         }
