@@ -274,8 +274,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
       public static DisplayValue GetDefaultValue(string displayText, CopyMode? defaultRunAsUser)
       {
-        const AppliedCopyMode value = AppliedCopyMode.UseField;
-        return new DisplayValue(value, defaultRunAsUser + " " + displayText);
+        return new DisplayValue(AppliedCopyMode.UseField, defaultRunAsUser + " " + displayText);
       }
 
       public override string ToString()

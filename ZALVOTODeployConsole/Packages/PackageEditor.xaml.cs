@@ -118,8 +118,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
             if (packageId is null) {
                 return null;
             }
-            bool b = this.Package?.Id == packageId;
-            if (b) {
+            if (this.Package?.Id == packageId) {
                 return this._selectedStep?.Id;
             }
             return null;
@@ -181,8 +180,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages {
                 return false;
             }
 
-            bool condition = this.Package?.RBACManager?.HasPermissionToModify is not true;
-            if (condition) {
+            if (this.Package?.RBACManager?.HasPermissionToModify is not true) {
                 return false;
             }
 

@@ -73,11 +73,10 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
 
     private void OpenRepoDirectoryInExplorer_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-      var repoRelativePath = Path.Combine(
+      var path = Path.Combine(
         RepositorySettingsViewModel.Current.ExpandedPath,
         e.Parameter.AsString().TrimStart('\\'));
 
-      var path = repoRelativePath;
       if (path.SafeFileExists())
       {
         path = path.TryGetDirectoryName();
@@ -92,11 +91,9 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
     {
       var selectedItems = _exclusionListView.Grid.SelectedItems;
 
-      var statusMessage = SharedStrings.Display_Items_Selected.FormatWith(
+      ExceptionListStatusMessage = SharedStrings.Display_Items_Selected.FormatWith(
         selectedItems.Count,
         RepositorySettingsViewModel.Current.ExclusionList.Count);
-
-      ExceptionListStatusMessage = statusMessage;
     }
   }
 }

@@ -19,8 +19,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
             var schedules = values[0] as INotifyCollectionView<ScheduleViewModel>;
             if (schedules != null)
             {
-                object alreadyAttachedData = values[1];
-                List<ScheduleViewModel> alreadyAttached = alreadyAttachedData as List<ScheduleViewModel>;
+                List<ScheduleViewModel> alreadyAttached = values[1] as List<ScheduleViewModel>;
 
                 if (alreadyAttached != null && alreadyAttached.Any())
                 {
