@@ -64,7 +64,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
       {
         var window = System.Windows.Application.Current.Windows
                        .OfType<ExclusionWindow>()
-                       .FirstOrDefault() as Window ??
+                       .FirstOrDefault() ??
                      new ExclusionWindow();
         window.Show();
         window.Activate();

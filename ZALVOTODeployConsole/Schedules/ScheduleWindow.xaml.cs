@@ -19,7 +19,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
 
         public void GetUnsavedWindows(object sender, Dictionary<string, int> arg) {
             if (Schedule != null && Schedule.Id != null) {
-                if ((Schedule as EditableViewModel<Schedule>).IsChanged) {
+                if (Schedule.IsChanged) {
                     if (!arg.ContainsKey("Schedule")) {
                         arg["Schedule"] = 0;
                     }
@@ -95,7 +95,7 @@ namespace QuabeNix.ZALVOTODeploy.Schedules {
                 var scheduleWindow = App.Current.Windows
                                         .OfType<ScheduleWindow>()
                                         .FirstOrDefault(item => id != null && item.Schedule != null && !item.Schedule.IsNew && item.Schedule.Id == id && item.IsVisible);
-                (scheduleWindow as Window)?.Activate();
+                scheduleWindow?.Activate();
                 return scheduleWindow;
             }
 
