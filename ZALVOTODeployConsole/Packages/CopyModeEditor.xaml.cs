@@ -272,9 +272,9 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
       public AppliedCopyMode Value { get; }
 
-      public static DisplayValue GetDefaultValue(string displayText, CopyMode? defaultRunAsUser)
+      public static DisplayValue GetDefaultValue(string displayText, CopyMode? defaultCopyMode)
       {
-        return new DisplayValue(AppliedCopyMode.UseField, defaultRunAsUser + " " + displayText);
+        return new DisplayValue(AppliedCopyMode.UseField, defaultCopyMode + " " + displayText);
       }
 
       public override string ToString()

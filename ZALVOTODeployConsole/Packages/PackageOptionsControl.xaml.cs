@@ -21,7 +21,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
                       DependencyProperty.Register("Definition", typeof(PackageDefinitionViewModel), typeof(PackageOptionsControl),
                                                   new FrameworkPropertyMetadata(null));
 
-        public Action CustomTimeout_Click
+        public Action GotoTimeoutPreferences
         { get { return new Action(() => { PreferencesWindow.Open<DeploymentSettingsViewModel>(); }); } }
         public PackageDefinitionViewModel Definition
         {
@@ -53,7 +53,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         private void TimeoutLink_Click(object sender, RoutedEventArgs e)
         {
-            CustomTimeout_Click();
+            GotoTimeoutPreferences();
         }
     }
 }

@@ -324,9 +324,9 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
         private static void OnPackageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var u = (PackagePage)d;
-            u._packageViewModel = (PackageViewModel)e.NewValue;
-            u.InvalidatePrintSource();
+            var page = (PackagePage)d;
+            page._packageViewModel = (PackageViewModel)e.NewValue;
+            page.InvalidatePrintSource();
         }
 
         /// <summary>Updates the License Warning</summary>

@@ -97,10 +97,10 @@ public partial class PackageTree
 					{
 						HiddenNodesParents[node] = [];
 					}
-					var hiddenparents = HiddenNodesParents[node];
-					if (!hiddenparents.Contains(item.Key))
+					var hiddenParents = HiddenNodesParents[node];
+					if (!hiddenParents.Contains(item.Key))
 					{
-						hiddenparents.Add(item.Key);
+						hiddenParents.Add(item.Key);
 					}
 				});
 				// Remove item from its parent nodes
@@ -135,10 +135,10 @@ public partial class PackageTree
 					{
 						parents.ForEach(parent =>
 						{
-							var hiddenny = ChildNodes[parent];
-							if (hiddenny != null && !hiddenny.Contains(node))
+							var children = ChildNodes[parent];
+							if (children != null && !children.Contains(node))
 							{
-								hiddenny.Add(node);
+								children.Add(node);
 							}
 						});
 						HiddenNodesParents[node].Clear();
@@ -319,7 +319,7 @@ public class SelectedPackagesCollection : TableGridSelectedObjects<PackageViewMo
 
 public class ScheduleToPackageViewModelConverter : IValueConverter
 {
-	public PackageViewModel pvm { set; get; }
+	public PackageViewModel Package { set; get; }
 
 	public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 	{

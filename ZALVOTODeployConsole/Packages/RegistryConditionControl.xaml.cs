@@ -28,7 +28,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     /// Gets the registry condition.
     /// </summary>
     /// <value>The registry condition.</value>
-    private RegistryConditionViewModel FileCondition => DataContext as RegistryConditionViewModel;
+    private RegistryConditionViewModel RegistryCondition => DataContext as RegistryConditionViewModel;
 
 
     public HelpTopic HelpTopic
@@ -55,7 +55,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 
     private void RadioButton_OnClick(object sender, RoutedEventArgs e)
     {
-      _expander.IsExpanded = FileCondition != null && FileCondition.ConditionMode.IsOneOf(FileConditionMode.Exists, FileConditionMode.DoesNotExist);
+      _expander.IsExpanded = RegistryCondition != null && RegistryCondition.ConditionMode.IsOneOf(FileConditionMode.Exists, FileConditionMode.DoesNotExist);
     }
   }
 }

@@ -205,11 +205,11 @@ namespace QuabeNix.ZALVOTODeploy.Packages
 			return (value as DisplayValue)?.Value;
 		}
 
-		internal static string GetDisplay(bool? copyMode)
+		internal static string GetDisplay(bool? scan)
 		{
-			if (copyMode.HasValue)
+			if (scan.HasValue)
 			{
-				if (!copyMode.Value)
+				if (!scan.Value)
 				{
 					return DeployAppStrings.Scan_After_Deployment_Do_Not_Scan;
 				}
