@@ -25,11 +25,11 @@ public partial class LibraryPackageSidebarDetailsSection
 
     private void GoToPageCommand_Executed(object? sender, ExecutedRoutedEventArgs e)
     {
-        if (e.OriginalSource is Hyperlink {NavigateUri: { } x})
+        if (e.OriginalSource is Hyperlink {NavigateUri: { } uri})
         {
             try
             {
-                Documentation.OpenUrl(x.ToString());
+                Documentation.OpenUrl(uri.ToString());
             }
             catch (Exception ex)
             {

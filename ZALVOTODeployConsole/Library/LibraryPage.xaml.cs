@@ -107,7 +107,7 @@ namespace QuabeNix.ZALVOTODeploy.Library
             }
         }
 
-        private static void OnGotoTabPublish(int param, LibraryPackageViewModel package) => _onGotoTabPublisher.Publish(param, package);
+        private static void OnGotoTabPublish(int index, LibraryPackageViewModel package) => _onGotoTabPublisher.Publish(index, package);
 
         private static void OnShowUpdatesLinkChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

@@ -76,8 +76,8 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
       _selectSchedules.Publish(scheduleViewModels);
     }
 
-    private void SelectSchedulesPublished(IEnumerable<ScheduleViewModel> obj) {
-      List.List.GotoSchedules(obj.ToArray());
+    private void SelectSchedulesPublished(IEnumerable<ScheduleViewModel> schedules) {
+      List.List.GotoSchedules(schedules.ToArray());
     }
 
     private void DeployOnce_CanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e) {

@@ -20,9 +20,9 @@ namespace QuabeNix.ZALVOTODeploy.Schedules
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            bool? into = value as bool?;
+            bool? isEnabled = value as bool?;
             string text = DeployAppStrings.Menu_Enable_Schedule;
-            if (into == true)
+            if (isEnabled == true)
             {
                 text = DeployAppStrings.Menu_Disable_Schedule;
             }
