@@ -56,7 +56,7 @@ namespace QuabeNix.ZALVOTODeploy
 
         public static string File_Browse_Type_Powershell_Script_Files => "PowerShell Scripts";
 
-        public static string Fle_Browse_Type_Package_Definition => "Package Definition";
+        public static string File_Browse_Type_Package_Definition => "Package Definition";
 
         public static string Dialog_Title_Export => "Export";
 

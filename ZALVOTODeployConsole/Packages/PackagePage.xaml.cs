@@ -20,7 +20,7 @@ namespace QuabeNix.ZALVOTODeploy.Packages
     internal sealed partial class PackagePage : AAUserControl, IReportSourceProvider
     {
         private static readonly DialogFileType _packageDefinitionFileType =
-            new DialogFileType(DeployAppStrings.Fle_Browse_Type_Package_Definition, new[] { ".xml" });
+            new DialogFileType(DeployAppStrings.File_Browse_Type_Package_Definition, new[] { ".xml" });
 
         private readonly Collection<PackageReportSourceViewModel> _printSource =
             new Collection<PackageReportSourceViewModel>();
