@@ -39,7 +39,7 @@ namespace QuabeNix.ZALVOTODeploy.Preferences
       MailNotificationSettingsViewModel.Current.SelectDefinitions.Subscribe(SelectItems);
       SelectedMailNotifications.Changed.Published += (s, e) =>
       {
-        MailNotificationSettingsViewModel.Current.SelectedMailNotificaionSetting =
+        MailNotificationSettingsViewModel.Current.SelectedMailNotificationSetting =
           SelectedMailNotifications.FirstOrDefault();
       };
     }

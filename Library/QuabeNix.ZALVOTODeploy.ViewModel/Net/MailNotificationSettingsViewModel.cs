@@ -41,7 +41,7 @@ namespace QuabeNix.ZALVOTODeploy.Net
         /// The notification the list has selected.
         /// </summary>
         [CanBeNull]
-        public DetailReportDefinitionViewModel SelectedMailNotificaionSetting { get; set; }
+        public DetailReportDefinitionViewModel SelectedMailNotificationSetting { get; set; }
 
         /// <summary>
         /// Published with the notifications the list is to select, as a new one.
